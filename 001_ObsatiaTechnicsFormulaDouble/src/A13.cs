@@ -1,0 +1,17 @@
+using System;
+using Obsatia.Technics.Formula;
+
+namespace Obsatia.Technics.Formula.Double
+{
+    class A13 : IDoubleFormula
+    {
+        public double Evaluate(ArgumentCollection arguments)
+        {
+            double N1 = 4;
+            if (arguments.Contains("n13")) N1 = arguments["n13"];
+            // The default 4 gives 91, n13 of 8 gives 46, and 0 gives infinity.
+            return 90.0 / (N1 / 4) + 1;
+        }
+
+    }
+}

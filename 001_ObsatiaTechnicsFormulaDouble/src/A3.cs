@@ -1,0 +1,17 @@
+using System;
+using Obsatia.Technics.Formula;
+
+namespace Obsatia.Technics.Formula.Double
+{
+    class A3 : IDoubleFormula
+    {
+        public double Evaluate(ArgumentCollection arguments)
+        {
+            double N1 = 4;
+            if (arguments.Contains("n3")) N1 = arguments["n3"];
+            // The default 4 gives 91, n3 of 8 gives 46, and 0 gives infinity.
+            return 90.0 / (N1 / 4) + 1;
+        }
+
+    }
+}

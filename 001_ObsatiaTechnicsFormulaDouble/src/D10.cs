@@ -1,0 +1,30 @@
+using System;
+using System.Linq;
+
+namespace Obsatia.Technics.Formula.Double
+{
+    /// <summary>
+    /// Returns the D10 argument as is, or 0 when it is absent, so a missing measurement never
+    /// throws.
+    /// </summary>
+    internal class D10 : IDoubleFormula
+    {
+        #region Methods
+
+        #region Implementation of IDoubleFormula
+
+        public double Evaluate(ArgumentCollection arguments)
+        {
+            double ret = 0;
+            if (arguments.Contains("D10"))
+            {
+                ret = (double) arguments["D10"];
+            }
+            return ret;
+        }
+        #endregion
+
+        #endregion //Methods
+
+    }
+}

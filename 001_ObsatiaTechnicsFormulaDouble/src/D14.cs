@@ -1,0 +1,30 @@
+using System;
+using System.Linq;
+
+namespace Obsatia.Technics.Formula.Double
+{
+    /// <summary>
+    /// Returns the D14 argument as is, or 0 when it is absent, so a missing measurement never
+    /// throws.
+    /// </summary>
+    internal class D14 : IDoubleFormula
+    {
+        #region Methods
+
+        #region Implementation of IDoubleFormula
+
+        public double Evaluate(ArgumentCollection arguments)
+        {
+            double ret = 0;
+            if (arguments.Contains("D14"))
+            {
+                ret = (double) arguments["D14"];
+            }
+            return ret;
+        }
+        #endregion
+
+        #endregion //Methods
+
+    }
+}

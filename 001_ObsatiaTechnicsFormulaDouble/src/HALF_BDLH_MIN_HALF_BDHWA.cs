@@ -1,0 +1,21 @@
+using System;
+
+namespace Obsatia.Technics.Formula.Double
+{
+    /// <summary>
+    /// Half of BDLH minus half of BDHWA
+    /// </summary>
+    public class HALF_BDLH_MIN_HALF_BDHWA : IDoubleFormula
+    {
+        public double Evaluate(ArgumentCollection arguments)
+        {
+            // Parameter
+            DoubleParameter bdlh = new DoubleParameter("BDLH", 80, arguments);
+            DoubleParameter bdhwa = new DoubleParameter("BDHWA", 43.5, arguments);
+
+            // Calculate half of BDLH minus half of BDHWA
+            double result = (double)bdlh / 2.0 - (double)bdhwa / 2.0;
+            return result;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Obsatia.Technics.Formula.Double
+{
+    internal class IF_UITV_IS_2 : IDoubleFormula
+    {
+        public double Evaluate(ArgumentCollection arguments)
+        {
+            double holds = 0, result = 0;
+            // Flag is 1 only for a UITV of exactly 2. Absent gives 0.
+            if (arguments.Contains("UITV")) holds = (double)arguments["UITV"];
+            if (holds.Equals(2)) result = 1;
+
+            return result;
+        }
+
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace Obsatia.Technics.Formula.Double
+{
+    /// <summary>
+    /// Returns a quarter of H, 0 when absent. For example, H=400 gives 100.
+    /// </summary>
+    public class KWART_H : IDoubleFormula
+    {
+        # region IDoubleFormula Members
+
+        public double Evaluate(ArgumentCollection arguments)
+        {
+            double h = 0;
+            if (arguments.Contains("H"))
+            {
+                h = (double)arguments["H"];
+            }
+            return h / 4;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using Obsatia.Technics.Formula;
+
+namespace Obsatia.Technics.Formula.String
+{
+    class CON1ASM_D1BIG : IStringFormula
+    {
+        public string Evaluate(ArgumentCollection arguments)
+        {
+            double D1 = arguments.Contains("D1") ? arguments["D1"] : 0.0;
+            double D2 = arguments.Contains("D2") ? arguments["D2"] : 0.0;
+
+            // Missing diameters count as 0. Equal diameters, including both missing, pick
+            // connection 1.
+            if (D1 >= D2) return "%CONNECTION%%1%"; else return "%CONNECTION%%2%";
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using Obsatia.Technics.Formula;
+
+namespace Obsatia.Technics.Formula.String
+{
+    /// <summary>
+    /// Does not implement IStringFormula, so the evaluator reports it as existing without that
+    /// interface.
+    /// </summary>
+    class CON2ASM_D2SMALL
+    {
+        public string Evaluate(ArgumentCollection arguments)
+        {
+            double D1 = arguments.Contains("D1") ? arguments["D1"] : 0.0;
+            double D2 = arguments.Contains("D2") ? arguments["D2"] : 0.0;
+
+            // Equal diameters, including both missing, pick connection 2.
+            if (D1 < D2) return "%CONNECTION%%1%"; else return "%CONNECTION%%2%";
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace Obsatia.Technics.Formula.Double
+{
+    /// <summary>
+    /// Formula is used to calculate an outer width for the second window.
+    /// </summary>
+    internal class WV2 : IDoubleFormula
+    {
+        /// <summary>
+        /// Formula is used to calculate an outer width for the second window.
+        /// </summary>
+        /// <param name="arguments">Collection of arguments used in this formula.</param>
+        /// <returns>Calculated outer width for the second window.</returns>
+        public double Evaluate(ArgumentCollection arguments)
+        {
+            // When WV2 is absent the width defaults to 6, unlike the matching height default of
+            // 12; the value passes through unchanged, with no extra terms added.
+            double value = 6.0;
+            
+            if(arguments.Contains("WV2"))
+            {
+                value = (double) arguments["WV2"];
+            }
+
+            return value;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Galritra.Core
+{
+    public interface IServiceConfiguration
+    {
+        IServiceCollectionConfiguration AsSingleton();
+
+        IServiceCollectionConfiguration AsSingletonPerRequest();
+
+        IServiceCollectionConfiguration AsSingletonPerThread();
+    }
+}

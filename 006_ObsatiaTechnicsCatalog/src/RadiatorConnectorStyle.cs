@@ -1,0 +1,12 @@
+namespace Obsatia.Technics.Catalog
+{
+    /// <summary>
+    /// Values are implicit, with None = 0 as the default.
+    /// </summary>
+    public enum RadiatorConnectorStyle
+    {
+        None,
+        Supply,
+        Return
+    }
+}

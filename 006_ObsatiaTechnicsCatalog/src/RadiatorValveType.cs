@@ -1,0 +1,14 @@
+namespace Obsatia.Technics.Catalog
+{
+    /// <summary>
+    /// Values are implicit, with None = 0 as the default.
+    /// </summary>
+    public enum RadiatorValveType
+    {
+        None,
+        Straight,
+        StraightWithElbow,
+        Perpendicular,
+        PerpendicularInverted
+    }
+}

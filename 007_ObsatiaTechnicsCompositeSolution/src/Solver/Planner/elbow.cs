@@ -1,0 +1,25 @@
+using DecisionModel.Resultaat;
+using Obsatia.Technics.Geometry;
+using Obsatia.Technics.Managers;
+using Obsatia.Technics.Catalog;
+using Obsatia.Technics.Catalog.Locations;
+using Obsatia.Technics.Catalog.Discover;
+
+
+namespace Obsatia.Technics.CompositeSolution.Solver.Planner
+{
+    public enum ElbowOption
+    {
+        Default,
+        Collection
+    }
+
+    /// <summary>
+    /// Explicit values 1 and 2 keep stored or compared numbers fixed.
+    /// </summary>
+    public enum PathOption
+    {
+        Ortho = 1,
+        Oblique = 2
+    }
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using Obsatia.Technics.Catalog;
+using Obsatia.Technics.Geometry;
+
+namespace DecisionModel.Selectie
+{
+    /// <summary>
+    /// Matches when at least one connector is at least the given dimension, using ShapeDimension's
+    /// &gt;= operator; a part with no connectors fails.
+    /// </summary>
+    public class DimensionBiggerOrEqualSpecification : PartSpecification
+    {
+        private ShapeDimension m_dimension;
+
+        public DimensionBiggerOrEqualSpecification(ShapeDimension dimension)
+        {
+            this.m_dimension = dimension;
+        }
+
+        public override bool AppliesTo(Obsatia.Technics.Catalog.Part part)
+        {
+            IList<Connector> connectors = part.GetConnectors();
+            foreach(Connector connector in connectors)
+            {
+                if (connector.Dimension >= this.m_dimension)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+}

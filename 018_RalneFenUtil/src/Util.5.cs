@@ -1,0 +1,35 @@
+using System;
+using System.Text.RegularExpressions;
+using Autodesk.Revit.DB;
+using Obsatia.Technics.Geometry;
+using RalneFen.Logging;
+
+namespace RalneFen.Util;
+
+public static partial class Util
+{
+    public static string WildCardToRegular(string value)
+    {
+        return "^" + Regex.Escape(value).Replace("\\?", ".").Replace("\\*", ".*") + "$";
+    }
+    public static bool IsVertical(XYZ v, double tolerance)
+    {
+
+        return IsZero(v.X, tolerance) && IsZero(v.Y, tolerance);
+    }
+
+    public static bool IsZero(double a, double tolerance)
+    {
+        return tolerance > Math.Abs(a);
+    }
+
+    public static bool IsZero(double value)
+    {
+        return (value < 0.0001) && (value > -0.0001);
+    }
+
+    public static bool IsZero(int value)
+    {
+        return (value < 1) && (value > -1);
+    }
+}

@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+using RalneFen.General;
+
+namespace RalneFen.Content
+{
+    static class IOHelper
+    {
+        /// <summary>
+        /// Get content of Brands.clb
+        /// </summary>
+        public static string GetBrandString()
+        {
+            // Stays empty when the brand file is missing, so callers must handle an empty string
+            // rather than null.
+            string brandData = string.Empty;
+
+            if (File.Exists(Global.ConfigPath + @"\Brands.clb"))
+            {
+                using (TextReader tw = new StreamReader(Global.ConfigPath + @"\Brands.clb"))
+                {
+                    brandData = tw.ReadToEnd();
+                }
+            }
+
+            return brandData;
+        }
+
+
+        public static void ReadTempPath()
+        {
+            Global.tempPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"Galritra Group\Temp\");
+
+            Dictionary<string, string> settings = RegistryHelper.GetSettings();
+
+            string path = "";
+
+            // A TempPath setting replaces the default folder; without it the per-user local
+            // application data path is kept.
+            if (settings.TryGetValue("TempPath", out path))
+            {
+                Global.tempPath = path;
+            }
+
+            // Expansion runs after the override so a user-supplied path may hold environment
+            // variables.
+            Global.tempPath = WinRegistry.DalrivikRegistry.GetExpandedPath(Global.tempPath);
+
+            // Appends the host version with exactly one separator, e.g. "D:\Tmp" or "D:\Tmp\" both
+            // give "D:\Tmp\2024\".
+            if (Global.tempPath.EndsWith(@"\"))
+            {
+                Global.tempPath = Global.tempPath + Global.RevitVersion + @"\";
+            }
+            else
+            {
+                Global.tempPath = Global.tempPath + @"\" + Global.RevitVersion + @"\";
+            }
+
+            // Each host version gets its own folder, created on first use; the path always ends
+            // with a backslash.
+            if (!Directory.Exists(Global.tempPath))
+            {
+                Directory.CreateDirectory(Global.tempPath);
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace RalneFen.Definitions
+{
+    public enum ViewRotation
+    {
+        /// <summary>
+        /// Values are degrees, so the number can be used as an angle directly, e.g. Right is 90.
+        /// </summary>
+        Left = -90,
+        None = 0, // Default
+        Right = 90,
+        UpsideDown = 180,
+    }
+}
