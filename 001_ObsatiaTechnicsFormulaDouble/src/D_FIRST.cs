@@ -16,9 +16,9 @@ namespace Obsatia.Technics.Formula.Double
             // positive, the last present one is returned, or 0.
             for (int i = 1; i < 15; i++)
             {
-                if (arguments.Contains(String.Format("D{0}",i)))
+                if (arguments.Contains(string.Format("D{0}",i)))
                 {
-                    ret = (double)arguments[String.Format("D{0}", i)];
+                    ret = (double)arguments[string.Format("D{0}", i)];
                     if (ret > 0)
                         break;
                 }

@@ -21,9 +21,9 @@ namespace Obsatia.Technics.Formula.Double
             {
                 // Keys are checked in index order from ZM1 to ZM14, and the lowest present index
                 // wins; if none are present the result is 0.
-                if(arguments.Contains(String.Format("ZM{0}", i)))
+                if(arguments.Contains(string.Format("ZM{0}", i)))
                 {
-                    value = (double) arguments[String.Format("ZM{0}", i)];
+                    value = (double) arguments[string.Format("ZM{0}", i)];
                     // Stops at the first match, so with both ZM3 and ZM5 present only ZM3 is used.
                     break;
                 }

@@ -19,14 +19,14 @@ namespace Obsatia.Technics.Formula.Double
             // Find first of shelf 1 to 14.
             for(int i = 1; i < 15; i++)
             {
-                if(arguments.Contains(String.Format("ZM{0}", i)))
+                if(arguments.Contains(string.Format("ZM{0}", i)))
                 {
-                    value = (double) arguments[String.Format("ZM{0}", i)];
+                    value = (double) arguments[string.Format("ZM{0}", i)];
 
                     // Only the SL with the same index as the chosen ZM is added, so with ZM2 and
                     // SL3 present the result is ZM2 alone.
-                    if(arguments.Contains(String.Format("SL{0}", i)))
-                        value += (double) arguments[String.Format("SL{0}", i)];
+                    if(arguments.Contains(string.Format("SL{0}", i)))
+                        value += (double) arguments[string.Format("SL{0}", i)];
 
                     break;
                 }

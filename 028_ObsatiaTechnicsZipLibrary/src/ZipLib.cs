@@ -180,7 +180,7 @@ namespace Obsatia.Technics.ZipLibrary
 			if( FileExists( zipContainer ) == false ) return null;
 			if( ZipFile.IsZipFile( zipContainer ) == false ) return null;
 
-			using( ZipFile ZipFile = ZipFile.Read( zipContainer, m_enCoding ) )
+			using( ZipFile ZipFile = ZipFile.Read( zipContainer, new ReadOptions { Encoding = m_enCoding } ) )
 			{
 				if( string.IsNullOrEmpty( m_password ) == false ) ZipFile.Password = m_password;
 
@@ -201,7 +201,7 @@ namespace Obsatia.Technics.ZipLibrary
 			if( FileExists( zipContainer ) == false ) return returnCode;
 			if( ZipFile.IsZipFile( zipContainer ) == false ) return returnCode;
 
-			using( ZipFile zipFile = ZipFile.Read( zipContainer, m_enCoding ) )
+			using( ZipFile zipFile = ZipFile.Read( zipContainer, new ReadOptions { Encoding = m_enCoding } ) )
 			{
 				zipFile.FlattenFoldersOnExtract = m_flattenFoldersOnExtract;
 				// Temporary files are written next to the extraction target.
@@ -234,7 +234,7 @@ namespace Obsatia.Technics.ZipLibrary
 			if( FileExists( zipContainer ) == false ) return returnCode;
 			if( ZipFile.IsZipFile( zipContainer ) == false ) return returnCode;
 
-			using( ZipFile ZipFile = ZipFile.Read( zipContainer, m_enCoding ) )
+			using( ZipFile ZipFile = ZipFile.Read( zipContainer, new ReadOptions { Encoding = m_enCoding } ) )
 			{
 				if( string.IsNullOrEmpty( m_password ) == false ) ZipFile.Password = m_password;
 				
@@ -264,7 +264,7 @@ namespace Obsatia.Technics.ZipLibrary
 			DirectoryInfo dirInfo = new DirectoryInfo( targetDirectory );
 			if( dirInfo.Exists == false ) dirInfo.Create();
 
-			using( ZipFile ZipFile = ZipFile.Read( zipContainer, m_enCoding ) )
+			using( ZipFile ZipFile = ZipFile.Read( zipContainer, new ReadOptions { Encoding = m_enCoding } ) )
 			{
 				if( string.IsNullOrEmpty( m_password ) == false ) ZipFile.Password = m_password;
 				ZipFile.FlattenFoldersOnExtract = m_flattenFoldersOnExtract;
@@ -320,7 +320,7 @@ namespace Obsatia.Technics.ZipLibrary
 				if( FileExists( zipContainerName ) == false )
 					zipFile = new ZipFile( zipContainerName, m_enCoding );
 				else
-					zipFile = ZipFile.Read( zipContainerName, m_enCoding );
+					zipFile = ZipFile.Read( zipContainerName, new ReadOptions { Encoding = m_enCoding } );
 
 				using( zipFile )
 				{
@@ -379,7 +379,7 @@ namespace Obsatia.Technics.ZipLibrary
 				if( FileExists( zipContainerName ) == false )
 					zipFile = new ZipFile( zipContainerName, m_enCoding );
 				else
-					zipFile = ZipFile.Read( zipContainerName, m_enCoding );
+					zipFile = ZipFile.Read( zipContainerName, new ReadOptions { Encoding = m_enCoding } );
 
 				using( zipFile )
 				{

@@ -46,6 +46,12 @@ namespace Obsatia.Technics.Data.Cache
 			}
 		}
 
+		public void Set(string id, object o)
+		{
+			removeCacheItem(id);
+			setCacheItem(id, o);
+		}
+
 		public void Set(string id, object o, CacheType type)
 		{
 			// The old item is removed first, because the keyed collection throws on a duplicate

@@ -6,6 +6,7 @@ using Obsatia.Technics.Data.Database.Databases.MSSQL;
 using Obsatia.Technics.Data.Database.Databases.Access;
 using Obsatia.Technics.Data.Database.Databases.SQLAnywhere;
 using Obsatia.Technics.Data.Database.Databases.Oracle;
+using Obsatia.Technics.Data.Database.Databases.SQLite;
 
 
 namespace Obsatia.Technics.Data.Database
@@ -164,6 +165,9 @@ namespace Obsatia.Technics.Data.Database
 					break;
 				case DatabaseType.Access:
 					database = new AccessDatabase(id, type);
+					break;
+				case DatabaseType.SQLITE:
+					database = new SQLiteDatabase(id, type);
 					break;
 			}
 

@@ -15,6 +15,7 @@ namespace Obsatia.Technics.Data.Database
 		Oracle         = 1,
 		SQLAnyWhere    = 2,
 		Unknown        = 3,
-		Access         = 4
+		Access         = 4,
+		SQLITE         = 5
 	}
 }

@@ -335,10 +335,12 @@ namespace Obsatia.Technics.Data.Database
 
             if (where.Operator != Operator.IsNull && where.Operator != Operator.NotIsNull)
             {
-                if ( where.OtherField == null )
-                    RenderValue(sql, where.Field, where.Operator != Operator.In && where.Operator != Operator.NotIn);
-                else
+                if ( where.OtherField != null )
                     RenderField(sql, where.OtherField, false, true);
+                else if (where.Operator == Operator.In || where.Operator == Operator.NotIn)
+                    RenderDefaultValue(sql, this.GetValue(where.Field)); // an SQL fragment such as " in (1,2)", whatever the field type
+                else
+                    RenderValue(sql, where.Field, true);
             }
 
             if (where.Operator == Operator.NotIsNull)

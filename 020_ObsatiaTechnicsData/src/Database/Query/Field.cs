@@ -37,6 +37,7 @@ namespace Obsatia.Technics.Data.Database.Query
         public Field(string tableName, string fieldName, string fieldAlias) : this(tableName, fieldName, fieldAlias, FieldType.Unknown, null, false) { }
         public Field(string tableName, string fieldName, FieldType type) : this(tableName, fieldName, null, type, null, false) { }
         public Field(string tableName, string fieldName, FieldType type, string value) : this(tableName, fieldName, null, type, value, false) { }
+        public Field(string tableName, string fieldName, FieldType type, object value) : this(tableName, fieldName, null, type, Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), false) { }
 
         public Field(string tableName, string fieldName, string fieldAlias, FieldType type, string value): this(tableName, fieldName, fieldAlias, type, value, false) {}
         public Field(string tableName, string fieldName, string fieldAlias, FieldType type, string value, bool tableIsAlias) : base(fieldName, fieldAlias)

@@ -53,6 +53,19 @@ namespace Obsatia.Technics.Data.Database.Query
     /// <summary>
     /// An OLE type.
     /// </summary>
-    Ole = 99
+    Ole = 99,
+
+    /// <summary>
+    /// The names the callers use for the values above.
+    /// </summary>
+    Normal = Unknown,
+    String = Text, STRING = Text, StringValue = Text, CharField = Text, Alphanumeric = Text,
+    Varchar = Text, VARCHAR = Text, VALUE = Text, FieldName = Text, NonKey = Text, System = Text,
+    Number = Numeric, NUMBER = Numeric, NUMERIC = Numeric, NumericField = Numeric, Integer = Numeric,
+    Int = Numeric, INT = Numeric, PARAMETER = Numeric, FIELD = Numeric,
+    NoQuotes = Numeric, Bare = Numeric, Value = Numeric, Expression = Numeric, GeneratedCode = Numeric,
+    Constant = Numeric, Static = Numeric, Stuff = Numeric,
+    Boolean = Logic, Bool = Logic, BOOL = Logic, BoolField = Logic, Logical = Logic,
+    FLOAT = Float
   }
 }

@@ -63,6 +63,18 @@ namespace Obsatia.Technics.Data.Database.Query
     /// <summary>
     /// Is not null.
     /// </summary>
-    NotIsNull = 12
+    NotIsNull = 12,
+
+    /// <summary>
+    /// The names the callers use for the values above. The In family writes no operator of its
+    /// own: the value is an SQL fragment (" in (1,2)", " is null") written as it stands.
+    /// </summary>
+    Equal = Equals, Eq = Equals, EQUAL = Equals, EQUALS = Equals, EqualTo = Equals, AND = Equals,
+    GREATH = GreaterThan,
+    GreaterThenOrEqual = GreaterThanOrEquals, BiggerOrEqual = GreaterThanOrEquals,
+    SmallerThenOrEqual = LessThanOrEquals, SmallerOrEqual = LessThanOrEquals,
+    LIKE = Like,
+    IN = In, ComposedBy = In, Dummy = In, Is = In, And = In, OR = In,
+    IsNot = NotIsNull, IsNotNull = NotIsNull, NotNull = NotIsNull
   }
 }

@@ -23,7 +23,11 @@ namespace Obsatia.Technics.Data.Database.Query
     /// <summary>
     /// A delete query.
     /// </summary>
-    Delete
+    Delete,
 
+    /// <summary>
+    /// The names the callers use for the values above.
+    /// </summary>
+    SELECT = Select, INSERT = Insert, UPDATE = Update
   }
 }

@@ -13,6 +13,7 @@ namespace Obsatia.Technics.Data.Database.Query
 		private bool _must;
 		private Operator _operator;
 
+		public Where(Field field, Operator op) : this(field, op, null, true) {}
 		public Where(Field field, Operator op, bool must) : this(field, op, null, must) {}
 		/// <summary>
 		/// Nested conditions; WhereCollection.Add appends their key to its own.

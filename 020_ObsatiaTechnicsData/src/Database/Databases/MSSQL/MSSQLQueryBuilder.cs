@@ -65,8 +65,8 @@ namespace Obsatia.Technics.Data.Database.Databases.MSSQL
 
 		protected override void RenderTextValue(TextWriter sql, string value)
 		{
-			// A null value is written as the text ''; single quotes are doubled.
-			sql.Write(" N'" + (value == null ? value : value.Replace("'", "''")) + "' ");
+			// A null value is written as the text ''; RenderText has already doubled the quotes.
+			sql.Write(" N'" + value + "' ");
 		}
 
 		protected override void RenderLogicValue(TextWriter sql, string value)

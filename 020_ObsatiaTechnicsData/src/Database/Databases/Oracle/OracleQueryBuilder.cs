@@ -82,7 +82,7 @@ namespace Obsatia.Technics.Data.Database.Databases.Oracle
 			}
 			else
 			{
-				sql.Write(" '" + (value == null ? value : value.Replace("'", "''")) + "' ");
+				sql.Write(" '" + value + "' ");
 			}
 		}
 		

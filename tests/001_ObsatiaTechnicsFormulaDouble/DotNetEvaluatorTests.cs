@@ -1,0 +1,59 @@
+using System;
+using Obsatia.Technics.Formula;
+using Xunit;
+
+namespace RalneFen.Tests.F001
+{
+    public class DotNetEvaluatorTests
+    {
+        [Fact]
+        public void EvaluatesDoubleAndStringFormulasByName()
+        {
+            var evaluator = new DotNetEvaluator();
+            evaluator.AddDoubleItem("BHV", 500);
+            evaluator.AddDoubleItem("IL1", 70);
+            evaluator.AddDoubleItem("H1", 100);
+            evaluator.AddDoubleItem("B1", 100);
+            Assert.Equal(380, evaluator.EvaluateDouble("BHV_MIN_IL_HALF_H"));
+            Assert.Equal("E_100x100", evaluator.EvaluateString("E_B1_H1"));
+        }
+
+        [Fact]
+        public void UnknownNameFallsBackToArgumentThenDefaultElseThrows()
+        {
+            var evaluator = new DotNetEvaluator();
+            evaluator.AddDoubleItem("LX", 12);
+            evaluator.AddStringItem("CODE", "abc");
+            Assert.Equal(12, evaluator.EvaluateDouble("LX"));
+            Assert.Equal("abc", evaluator.EvaluateString("CODE", "x"));
+            Assert.Equal(7.5, evaluator.EvaluateDouble("NO_SUCH_FORMULA", 7.5));
+            Assert.Equal("dflt", evaluator.EvaluateString("NO_SUCH_FORMULA", "dflt"));
+            Assert.Contains("does not exist", Assert.Throws<Exception>(() => evaluator.EvaluateDouble("NO_SUCH_FORMULA")).Message);
+            Assert.Contains("does not exist", Assert.Throws<Exception>(() => evaluator.EvaluateString("NO_SUCH_FORMULA")).Message);
+        }
+
+        [Fact]
+        public void FormulaErrorsAreWrappedWithTheName()
+        {
+            var evaluator = new DotNetEvaluator();
+            evaluator.AddDoubleItem("B1", 100);
+            var error = Assert.Throws<Exception>(() => evaluator.EvaluateString("E_B1_H1"));
+            Assert.Equal("formula E_B1_H1 has an error", error.Message);
+            Assert.NotNull(error.InnerException);
+            Assert.Contains("no IDoubleFormula", Assert.Throws<Exception>(() => evaluator.EvaluateDouble("BDH_PLUS_HALF_D1", 1)).Message);
+        }
+
+        [Fact]
+        public void FirstPositiveNumberedArgumentWinsAndFirstAddKeepsItsValue()
+        {
+            var evaluator = new DotNetEvaluator();
+            evaluator.AddDoubleItem("D1", 0);
+            evaluator.AddDoubleItem("D2", 40);
+            evaluator.AddDoubleItem("D2", 99);
+            evaluator.AddDoubleItem("D3", 50);
+            Assert.Equal(40, evaluator.EvaluateDouble("D_FIRST"));
+            evaluator.ClearItems();
+            Assert.Equal(0, evaluator.EvaluateDouble("D_FIRST"));
+        }
+    }
+}

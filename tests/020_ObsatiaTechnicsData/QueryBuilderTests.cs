@@ -1,0 +1,37 @@
+using Obsatia.Technics.Data.Database;
+using Obsatia.Technics.Data.Database.Databases.MSSQL;
+using Obsatia.Technics.Data.Database.Query;
+using Xunit;
+
+namespace RalneFen.Tests._020
+{
+    public class QueryBuilderTests
+    {
+        private static string Render(SqlQuery query)
+        {
+            MSSQLDatabase db = new MSSQLDatabase("T020_MSSQL", DatabaseType.MSSQL);
+            db.DatabaseConnection = new DatabaseConnectionInfo("Server=none", "System.Data.SqlClient", "dbo.");
+            return db.QueryParser.Parse(db.QueryBuilder.RenderSql(query));
+        }
+
+        [Fact]
+        public void MssqlEscapesQuotesOnceAndWritesLogicAsBits()
+        {
+            SqlQuery update = new SqlQuery(QueryType.UPDATE, "T");
+            update.Fields.Add(new Field("T", "NAME", FieldType.String, "O'B"));
+            update.Fields.Add(new Field("T", "FLAG", FieldType.Logical, "True"));
+            update.Wheres.Add(new Where(new Field("T", "ID", FieldType.Integer, 7), Operator.Eq));
+            Assert.Equal("update dbo.T set NAME =  N'O''B' , FLAG =  1  where  ( dbo.T.ID =  7  ) ", Render(update));
+        }
+
+        [Fact]
+        public void NestedWheresJoinWithTheirOwnMustFlag()
+        {
+            SqlQuery select = new SqlQuery(QueryType.SELECT, "T");
+            Where where = new Where(new Field("T", "SERIE", FieldType.StringValue, "X"), Operator.AND, true);
+            where.Wheres.Add(new Where(new Field("T", "SERIE", FieldType.GeneratedCode, " is null"), Operator.OR, false));
+            select.Wheres.Add(where);
+            Assert.Equal("select  *  from dbo.T where  ( dbo.T.SERIE =  N'X'  OR  ( dbo.T.SERIE    is null  )  ) ", Render(select));
+        }
+    }
+}
