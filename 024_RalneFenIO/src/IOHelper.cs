@@ -780,7 +780,7 @@ namespace RalneFen.IO
                 return extracted;
 
             zipStream.Seek(0, SeekOrigin.Begin);
-            using (var zip = ZipFile.Read(zipStream, m_enCoding))
+            using (var zip = ZipFile.Read(zipStream, new ReadOptions { Encoding = m_enCoding }))
             {
                 zip.FlattenFoldersOnExtract = flattenOnExtract;
                 zip.TempFileFolder = extractionPath;

@@ -186,9 +186,9 @@ public class InfinitePlane
             d1 = d1.GetNormal();
             if(Math.Abs(d1.InProduct(planenormal)) < 0.001)
             {
-                Vector d2 = cone.Axis + v2.MultiplyBy(a) - v1.MultiplyBy(aa);
-                d2 = d2.GetNormal();
-                return new Vector[2]{d1,d2};
+                Vector d3 = cone.Axis + v2.MultiplyBy(a) - v1.MultiplyBy(aa);
+                d3 = d3.GetNormal();
+                return new Vector[2]{d1,d3};
             }
             d1 = cone.Axis - v2.MultiplyBy(a) + v1.MultiplyBy(aa);
             d1 = d1.GetNormal();

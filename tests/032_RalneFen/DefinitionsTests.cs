@@ -83,6 +83,22 @@ namespace RalneFen.Tests.R032
         }
 
         [Fact]
+        public void FavoritesSnapshotIsNotChangedByLaterEdits()
+        {
+            var favorites = new SearchFavorites();
+            favorites.GroupDictionary.Add("Pompen", 10);
+            favorites.Favorites.Add(new SearchFavorite { Name = "Circulatie", GroupName = "Pompen" });
+            var snapshot = favorites.CloneValues();
+
+            favorites.Favorites[0].Name = "Hernoemd";
+            favorites.Favorites.Add(new SearchFavorite { Name = "Nieuw", GroupName = "Kranen" });
+            favorites.GroupDictionary.Add("Kranen", 20);
+
+            Assert.Equal("Circulatie", snapshot.Favorites.Single().Name);
+            Assert.Equal(new[] { "Pompen" }, snapshot.GroupDictionary.Keys);
+        }
+
+        [Fact]
         public void MaterialFromRgbIsNamedByPaddedChannelsAndClampsValues()
         {
             var material = MaterialDefinition.CreateFromRGB(5, 128, 255);

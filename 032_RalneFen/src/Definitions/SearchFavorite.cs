@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace RalneFen.Definitions
 {
@@ -43,12 +44,15 @@ namespace RalneFen.Definitions
         #region Public functions
 
         /// <summary>
-        /// A shallow copy: the clone shares the same Favorites list and GroupDictionary with the
-        /// original. Edits through either one are seen by both.
+        /// A copy with its own Favorites list, favorites and GroupDictionary, so the favourites
+        /// dialog can put the snapshot back on Cancel.
         /// </summary>
         public SearchFavorites CloneValues()
         {
-            return MemberwiseClone() as SearchFavorites;
+            var clone = MemberwiseClone() as SearchFavorites;
+            clone.Favorites = Favorites?.Select(item => new SearchFavorite { FavoriteGuid = item.FavoriteGuid, Name = item.Name, GroupName = item.GroupName, OrderNumber = item.OrderNumber }).ToList();
+            clone.GroupDictionary = GroupDictionary == null ? null : new Dictionary<string, int>(GroupDictionary);
+            return clone;
         }
         #endregion
     }
