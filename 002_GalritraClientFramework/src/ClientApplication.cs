@@ -6,6 +6,8 @@ namespace Galritra.Client.Framework
     public enum ClientApplication
     {
         Modules,
-        RalneFen
+        RalneFen,
+        Revit,
+        Galritra
     }
 }

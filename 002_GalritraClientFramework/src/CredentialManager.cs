@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Security;
 using CredentialManagement;
+using Galritra.Client.Framework.Managers;
 
 namespace Galritra.Client.Framework
 {

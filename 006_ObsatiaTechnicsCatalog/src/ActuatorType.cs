@@ -13,6 +13,8 @@ namespace Obsatia.Technics.Catalog
         Handle = 2,
         Motor = 3,
         Pneumatic = 4,
-        MagnetCoil = 5
+        MagnetCoil = 5,
+        Flange = 6,
+        Pipe = 7
     }
 }

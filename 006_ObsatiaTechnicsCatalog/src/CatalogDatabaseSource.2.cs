@@ -8,12 +8,10 @@ namespace Obsatia.Technics.Catalog
   using Obsatia.Technics.Catalog;
   using Obsatia.Technics.Data.Database;
   using Obsatia.Technics.Data.Database.Query;
-  using Obsatia.Technics.XmlSerializer;
 
   using NPQ.T.W32;
   using System.Windows.Forms;
 
-  using Module = Obsatia.Technics.Web.Json.Module;
 
   using Newtonsoft.Json;
 

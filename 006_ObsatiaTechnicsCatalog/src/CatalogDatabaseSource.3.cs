@@ -15,15 +15,6 @@ namespace Obsatia.Technics.Catalog
         #region Query definition
 
         /// <summary>
-        /// Cached query objects are created on first access by their properties and then reused.
-        /// They hold no results, only the query definition.
-        /// </summary>
-        SqlQuery m_connectorQuery;
-        SqlQuery m_portDescriptionQuery;
-        SqlQuery m_nodeImplementationQuery;
-        SqlQuery m_partIdConnectorQuery;
-
-        /// <summary>
         /// Adds every column the connector query selects, covering the part connection (C008),
         /// property name (C015), port description (C023), connection method (C007), connection
         /// display (C100), NL-SfB code (C024) and the connection itself (C011). Each table named

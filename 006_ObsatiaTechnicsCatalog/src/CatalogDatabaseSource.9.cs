@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Linq;
-using Geometry.Geometries.V2D;
 using Obsatia.Technics.Data.Database;
 using Obsatia.Technics.Data.Database.Query;
 using Obsatia.Technics.Geometry.Geometries.Base;

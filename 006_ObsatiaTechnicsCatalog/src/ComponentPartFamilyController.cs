@@ -7,7 +7,6 @@ using Obsatia.Technics.Data.Cache;
 using Obsatia.Technics.Data.Database;
 using Obsatia.Technics.Data.Database.Query;
 using Obsatia.Technics.Exceptions;
-using Geometry;
 using System.Linq;
 
 namespace Obsatia.Technics.Catalog

@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 
-using Obsatia.Technics.Catalog.Data;
 using Obsatia.Technics.Catalog.Preferences;
 
 namespace Obsatia.Technics.Catalog

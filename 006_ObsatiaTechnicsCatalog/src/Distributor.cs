@@ -3,7 +3,6 @@ using System.ComponentModel;
 
 using SmartAssembly.Attributes;
 
-using Obsatia.Technics.Catalog.Data;
 using Obsatia.Technics.Catalog.Preferences;
 
 namespace Obsatia.Technics.Catalog

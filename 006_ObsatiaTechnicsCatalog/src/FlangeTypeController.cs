@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Windows.Forms;
-using Geometry;
 using NPQ.T.W32;
 using Obsatia.Technics.Geometry;
 using Obsatia.Technics.Component;

@@ -9,6 +9,7 @@ namespace Obsatia.Technics.Catalog
     {
         Compact,
         WithSupport,
-        WithoutSupport
+        WithoutSupport,
+        WithOneExtension
     }
 }

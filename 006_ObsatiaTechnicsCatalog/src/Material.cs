@@ -1,6 +1,5 @@
 using System;
 using Galritra.Properties;
-using Exceptions;
 
 namespace Obsatia.Technics.Catalog
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Data.Common;
 using System.IO;
-using Geometry;
 
 using Obsatia.Technics.Exceptions;
 

@@ -11,6 +11,14 @@ namespace Obsatia.Technics.Catalog
     [DoNotObfuscateTypeAttribute]
     public class NameValue
     {
+        /// <summary>
+        /// The value types by the names callers use for them.
+        /// </summary>
+        public static class NameValueType
+        {
+            public const ParameterType Float = ParameterType.Numerical;
+        }
+
         string m_name = "";
         string m_description = "";
         ParameterType m_parameterType;

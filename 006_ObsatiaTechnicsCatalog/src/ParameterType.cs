@@ -12,6 +12,13 @@ namespace Obsatia.Technics.Catalog
         Numerical = 0,
         NumericalList = 3,
         Text = 1,
-        TextList = 4
+        TextList = 4,
+        Double = Numerical,
+        String = Text,
+        Bool = Boolean,
+        DoubleList = NumericalList,
+        StringList = TextList,
+        Int = Numerical,
+        Polygon = TextList
     }
 }

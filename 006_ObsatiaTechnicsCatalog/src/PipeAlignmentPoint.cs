@@ -14,6 +14,11 @@ namespace Obsatia.Technics.Catalog
         MiddleRight = 7,
         TopCenter = 3,
         TopLeft = 0,
-        TopRight = 6
+        TopRight = 6,
+        Middle = MiddleCenter,
+        TopMiddle = TopCenter,
+        BottomMiddle = BottomCenter,
+        Left = MiddleLeft,
+        Right = MiddleRight
     }
 }

@@ -226,9 +226,8 @@ namespace Obsatia.Technics.Catalog
 		private void ChangeToNewPortDefinition()
 		{
 			ConnectorCollection connectors = GetConnectors();
-			// Renumbering is skipped for more than 10 connectors and when the indexer returns null
-			// for key 1.
-			if(connectors.Count > 10 || connectors[1] == null)
+			// Renumbering is skipped for more than 10 connectors and when there is no port 1.
+			if(connectors.Count > 10 || !connectors.Contains(1))
 				return;
 			foreach(Connector connector in connectors)
 			{

@@ -13,6 +13,14 @@ namespace Obsatia.Technics.Catalog
     [DoNotPruneType]
     public class RvtFamily
     {
+        /// <summary>
+        /// Property names for data binding.
+        /// </summary>
+        public static class FieldNameList
+        {
+            public const string Code = "Code";
+            public const string Description = "Description";
+        }
 
         private int id;
         private string m_code = string.Empty;

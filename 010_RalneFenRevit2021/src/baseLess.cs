@@ -1628,11 +1628,7 @@ namespace RalneFen.Revit2021
 				{
 					if (!existingTemperatureValues.Contains(kvp.Key))
 					{
-						// The temperature key is rounded to a whole number by Convert.ToInt64
-						// (midpoint to even, so 30.5 becomes 30 and 31.5 becomes 32), but the
-						// duplicate check above compares the unrounded double. A key of 30.4
-						// therefore passes the check even when 30 already exists.
-						temperatureRatingType.AddCorrectionFactor(Convert.ToInt64(kvp.Key), kvp.Value);
+						temperatureRatingType.AddCorrectionFactor(kvp.Key, kvp.Value);
 					}
 					else
 					{

@@ -164,7 +164,7 @@ namespace RalneFen.ExtensibleStorage
                 string foundData = eStorage.GetData(document, "Ranges", new Guid(eStorage.RangesGUID));
                 // The trailing colon in the check limits it to whole range keys rather than any
                 // substring of the data.
-                if (foundData.Contains(newName + ":"))
+                if (("#" + foundData).Contains("#" + newName + ":"))
                 {
                     return false;
                 }
@@ -174,7 +174,7 @@ namespace RalneFen.ExtensibleStorage
                     // GeteData splits on "#".
                     foundData += "#";
                 }
-                foundData = foundData.Replace(name + ":", newName + ":");
+                foundData = ("#" + foundData).Replace("#" + name + ":", "#" + newName + ":").Substring(1);
                 eStorage.FillStorage(document, eStorage.RangesGUID, "Ranges", foundData);
                 return true;
             }

@@ -509,7 +509,7 @@ namespace RalneFen.Revit20xx
                 {
                     // value.GetType() throws if value is null, which would replace the original
                     // failure with a NullReferenceException.
-                    RalneFen.Logging.ForApp("RalneFen").LogText(Logging.LogEntryType.INFORMATION, "SetEntityData", String.Format("Set data for field {0} type {1} without displayunittype", fieldName, value.GetType()));
+                    RalneFen.Logging.Logging.ForApp("RalneFen").LogText(Logging.LogEntryType.INFORMATION, "SetEntityData", String.Format("Set data for field {0} type {1} without displayunittype", fieldName, value.GetType()));
                     RalneFen.Revit2021.baseLess.SetEntityData<T>(fieldName, value, entity);
                 }
             }
@@ -523,7 +523,7 @@ namespace RalneFen.Revit20xx
                 }
                 catch
                 {
-                    RalneFen.Logging.ForApp("RalneFen").LogText(Logging.LogEntryType.INFORMATION, "SetEntityData", String.Format("Set data for field {0} type {1} without displayunittype", fieldName, value.GetType()));
+                    RalneFen.Logging.Logging.ForApp("RalneFen").LogText(Logging.LogEntryType.INFORMATION, "SetEntityData", String.Format("Set data for field {0} type {1} without displayunittype", fieldName, value.GetType()));
                     RalneFen.Revit2021.baseLess.SetEntityData<T>(fieldName, value, entity);
                 }
             }

@@ -76,31 +76,31 @@ public static partial class Util
 
     public static double Watt2rvt(double wattValue)
     {
-        return Unit.ConvertToAPI(wattValue, RalneFen.Definitions.RevitDisplayUnitType.UT_ElectricalPower);
+        return Unit.ConvertToAPI(wattValue, RalneFen.Definitions.RevitDisplayUnitType.DUT_WATTS);
 
     }
 
     public static double rvt2Watt(double rvtValue)
     {
-        return Unit.ConvertFromAPI(RalneFen.Definitions.RevitDisplayUnitType.UT_ElectricalPower, rvtValue);
+        return Unit.ConvertFromAPI(RalneFen.Definitions.RevitDisplayUnitType.DUT_WATTS, rvtValue);
     }
     public static double Volts2rvt(double voltsValue)
     {
-        return Unit.ConvertToAPI(voltsValue, RalneFen.Definitions.RevitDisplayUnitType.UT_Electrical_Potential);
+        return Unit.ConvertToAPI(voltsValue, RalneFen.Definitions.RevitDisplayUnitType.DUT_VOLTS);
     }
 
     public static double rvt2Volts(double rvtValue)
     {
-        return Unit.ConvertFromAPI(RalneFen.Definitions.RevitDisplayUnitType.UT_Electrical_Potential, rvtValue);
+        return Unit.ConvertFromAPI(RalneFen.Definitions.RevitDisplayUnitType.DUT_VOLTS, rvtValue);
     }
 
     public static double M3hToCFS(double m3hValue)
     {
-        return Unit.ConvertToAPI(m3hValue, RalneFen.Definitions.RevitDisplayUnitType.UT_AirFlow);
+        return Unit.ConvertToAPI(m3hValue, RalneFen.Definitions.RevitDisplayUnitType.DUT_CUBIC_METERS_PER_HOUR);
     }
 
     public static double CFSToM3h(double cfsValue)
     {
-        return Unit.ConvertFromAPI(RalneFen.Definitions.RevitDisplayUnitType.UT_AirFlow, cfsValue);
+        return Unit.ConvertFromAPI(RalneFen.Definitions.RevitDisplayUnitType.DUT_CUBIC_METERS_PER_HOUR, cfsValue);
     }
 }

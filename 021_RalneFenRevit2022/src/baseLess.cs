@@ -80,7 +80,7 @@ namespace RalneFen.Revit2022
             if (forgeTypeId != null)
                 parameter = element.GetParameter(forgeTypeId);
             else
-                parameter = element.get_Parameter(builtInParameter);
+                parameter = element.get_Parameter((BuiltInParameter)builtInParameter);
 
             return parameter;
         }
@@ -708,7 +708,7 @@ namespace RalneFen.Revit2022
             {
                 // Throws for enum values the platform does not know. The exception is swallowed,
                 // and the empty id is kept.
-                forgeTypeId = ParameterUtils.GetParameterTypeId(builtInParameter);
+                forgeTypeId = ParameterUtils.GetParameterTypeId((BuiltInParameter)builtInParameter);
             }
             catch { }
             return forgeTypeId;
@@ -1020,7 +1020,7 @@ namespace RalneFen.Revit2022
             try
             {
                 // Any exception here is swallowed, and the empty id set above is returned.
-                forgeTypeId = ParameterUtils.GetParameterGroupTypeId(builtInParameterGroup);
+                forgeTypeId = ParameterUtils.GetParameterGroupTypeId((BuiltInParameterGroup)builtInParameterGroup);
             }
             catch { }
             return forgeTypeId;

@@ -21,6 +21,7 @@ using RalneFen.WinRegistry;
 using RalneFen.Definitions;
 using RalneFen.AzureHelper;
 using RalneFen.General.Resources;
+using RalneFen.Models;
 using RalneFen.Logging;
 
 namespace RalneFen.General

@@ -316,7 +316,8 @@ namespace Galritra.Client.Framework.Managers
         private void ClearCookies()
         {
             //Clear cookie cache
-            InternetSetOption(IntPtr.Zero, 42, IntPtr.Zero, 0);
+            GalritraBrowser.EndBrowserSession();
+            try { InternetSetOption(IntPtr.Zero, 42, IntPtr.Zero, 0); } catch (DllNotFoundException) { } // no wininet off Windows
 
             //Reset UserInfo so that when the page reloads it will once again check if the (now new) token is valid
 

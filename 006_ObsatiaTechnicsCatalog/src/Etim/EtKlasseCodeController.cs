@@ -8,8 +8,6 @@ using Obsatia.Technics.Data;
 using Obsatia.Technics.Data.Cache;
 using Obsatia.Technics.Exceptions;
 
-using Catalog.Importers.MsAccess;
-using Obsatia.Technics.Catalog.RalneFen.Artikelstamkaart;
 
 namespace Obsatia.Technics.Catalog.Etim
 {

@@ -7,7 +7,7 @@ using Obsatia.Technics.Data;
 using Obsatia.Technics.Data.Cache;
 using Obsatia.Technics.Generic;
 using Obsatia.Technics.Exceptions;
-using RalneFen.Definitions.FilterFeatures;
+using RalneFen.Definitions;
 
 namespace Obsatia.Technics.Catalog.Etim
 {

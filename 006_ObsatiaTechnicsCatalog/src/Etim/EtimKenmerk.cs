@@ -9,6 +9,11 @@ namespace Obsatia.Technics.Catalog.Etim
     /// </summary>
     public class EtimKenmerk
     {
+        public const string ValueType_A = "A";
+        public const string ValueType_N = "N";
+        public const string ValueType_L = "L";
+        public const string ValueType_R = "R";
+
         #region Fields
         private string m_name = string.Empty;
         private string m_eccode = string.Empty;

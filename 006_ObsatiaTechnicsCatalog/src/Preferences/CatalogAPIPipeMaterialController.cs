@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Data.Common;
 
 using Obsatia.Technics.Data;
-using Obsatia.Technics.Catalog.Database;
 using Obsatia.Technics.Data.Database;
 using Obsatia.Technics.Data.Database.Query;
 using Obsatia.Technics.Data.Cache;

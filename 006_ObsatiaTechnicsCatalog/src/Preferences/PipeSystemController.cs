@@ -1,6 +1,7 @@
 using System;
 using Obsatia.Technics.Catalog;
 using Obsatia.Technics.Data;
+using Database = Obsatia.Technics.Data.Database;
 using Obsatia.Technics.Data.Database.Preferences;
 using System.Text;
 using Obsatia.Technics.Data.Database;
@@ -663,7 +664,7 @@ namespace Obsatia.Technics.Catalog.Preferences
         /// column names, which lets this method serve both. Each row creates a new manufacturer
         /// controller and a new pipe definition controller, and looks up both records.
         /// </summary>
-        private PipeSystem createPipeSystem(Database.DbDataReaderHelper dataReader)
+        private PipeSystem createPipeSystem(DbDataReaderHelper dataReader)
         {
             PipeSystem pipeSystem = new PipeSystem();
             pipeSystem.Id = dataReader.GetInt("C026_ID");

@@ -10,5 +10,6 @@ namespace Obsatia.Technics.Catalog.Solution
         UpperLeft,
         UpperRight,
         Round,
+        Unknown,
     }
 }

@@ -14,7 +14,10 @@ namespace RalneFen.Definitions
         FILENOTFOUND = 0,
         GROUPNOTFOUND = 1,
         PARAMETERNOTFOUND = 2,
-        OTHER = 3
+        OTHER = 3,
+        Missing,
+        ParameterGroup,
+        InvalidOperation
     }
 
     /// <summary>
@@ -30,7 +33,11 @@ namespace RalneFen.Definitions
         ALL = 0,
         SHEET,
         PROJECTINFO,
-        ALLFAMILIES
+        ALLFAMILIES,
+        Project,
+        AllCategories,
+        OnlyDataStorage,
+        OnlyProjectInformation
     }
 
     /// <summary>
@@ -49,7 +56,15 @@ namespace RalneFen.Definitions
         LevelParameter,
         SheetParameter,
         CircuitParameter,
-        CategoryParameter
+        CategoryParameter,
+        Attribute,
+        DocumentInfoParameter,
+        ElementBuiltInParameter,
+        ElementParameter,
+        LevelBuiltInParameter,
+        ProjectInfoParameter,
+        Separator,
+        Space
     }
 
     /// <summary>
@@ -60,7 +75,12 @@ namespace RalneFen.Definitions
         Elements = 1,
         SelectLevels,
         SpecifiedLevels,
-        DependentViews
+        DependentViews,
+        Accessibility,
+        Exterior,
+        LandscapeGarden,
+        UCC,
+        NewViewOnCurrentDocument
     }
 
     /// <summary>
@@ -83,7 +103,37 @@ namespace RalneFen.Definitions
         RevitScopeBoxDependencies = 722,
         RevitSpaces = 750,
         RalneFenProjectGroup = 901,
-        RalneFenProjectGroupDependencies = 902
+        RalneFenProjectGroupDependencies = 902,
+        // The view repository's (005) element kinds, numbered on from 1001.
+        Assemblies = 1001,
+        AssembliesAndGroupTypes,
+        AssembliesPerProject,
+        AssemblyTypes,
+        CategoriesPerAssembly,
+        CategoriesPerGroup,
+        CategoriesPerLevel,
+        CategoriesPerView,
+        CategoryTypesPerCategory,
+        CurrentProject,
+        ElementTypes,
+        ElementsPerView,
+        GroupType,
+        Groups,
+        Levels,
+        ProjectInformation_Level,
+        ProjectInformation_Project,
+        RevisionSchedule,
+        Rooms,
+        ScheduleView,
+        Sheets,
+        SheetsAndGroupedSheets,
+        SingleElements,
+        Spaces,
+        Spaces_Level,
+        Spaces_ScopeBox,
+        // The sheet repository's names for the same selections.
+        ElementsSingle = SingleElements,
+        ElementsPerProject = CurrentProject
     }
 
     /// <summary>
@@ -109,7 +159,31 @@ namespace RalneFen.Definitions
         Top,
         CutU = 401,
         Bottom,
-        None = 900
+        None = 900,
+        // Names the view repository (005) uses; the aliases keep the stored values above.
+        Elevation_Front = Front, ElevationFront = Front,
+        Elevation_Back = Back, ElevationBack = Back,
+        Left = SideL, Elevation_Left = SideL, ElevationLeft = SideL,
+        Right = SideR, Elevation_Right = SideR, ElevationRight = SideR,
+        Section_Front = CutF, SectionFront = CutF,
+        Section_Back = CutB, SectionBack = CutB,
+        Section_Left = CutL, SectionLeft = CutL,
+        Section_Right = CutR, SectionRight = CutR,
+        Plan_CutDown = CutD, CutDownCut = CutD,
+        Plan_TopDown = Top, TopDown = Top,
+        Plan_CutUp = CutU, CutUpCut = CutU,
+        Plan_BottomUp = Bottom, BottomUp = Bottom,
+        Isometric_View = ThreeD, ThreeDimensional = ThreeD, Twee3D = ThreeD,
+        FloorPlaceholder = Placeholder,
+        MultiFloorPlaceholder = MultiPlaceHolder,
+        Plan = 501,
+        Horizontal,
+        Level,
+        FrontLeftUp,
+        FrontRightDown,
+        FrontRightUp,
+        LeftBackUp,
+        RightFrontUp
     }
 
     /// <summary>
@@ -135,7 +209,8 @@ namespace RalneFen.Definitions
     public enum FilterPosition {
         First = 10,
         Last = 90,
-        Replace = 50
+        Replace = 50,
+        Second = 20
     }
 
     /// <summary>

@@ -27,5 +27,13 @@ namespace RalneFen.Definitions
         NotBeginsWith = 11,
         EndsWith = 12,
         NotEndsWith = 13,
+        // The names the view repository (005) uses for the same criteria.
+        None = Invalid,
+        Greater = GreaterThan,
+        GreaterOrEqual = GreaterThanOrEqual,
+        Lower = LessThan,
+        LowerOrEqual = LessThanOrEqual,
+        StartsWith = BeginsWith,
+        NotStartsWith = NotBeginsWith,
     }
 }

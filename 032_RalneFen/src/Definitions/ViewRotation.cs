@@ -9,5 +9,7 @@ namespace RalneFen.Definitions
         None = 0, // Default
         Right = 90,
         UpsideDown = 180,
+        CW90 = Right,
+        CCW90 = Left,
     }
 }

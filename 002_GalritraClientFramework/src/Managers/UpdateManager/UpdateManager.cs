@@ -25,8 +25,7 @@ namespace Galritra.Client.Framework.Managers.UpdateManager
         }
 
         /// <summary>
-        /// suppressFix is logged nowhere and never read here, so Fix updates are offered just like
-        /// the others.
+        /// With suppressFix, a Fix update is not offered.
         /// </summary>
         public void CheckForUpdate(ClientApplication application, string addinVersion, bool suppressFix = true)
         {
@@ -44,7 +43,7 @@ namespace Galritra.Client.Framework.Managers.UpdateManager
                     var result = _httpManager.HandleHttpResponse<UpdateResult>(application, execBlock, response, false);
 
                     // If no result come back that probably means no update was needed
-                    if (result == null)
+                    if (result == null || (suppressFix && result.UpdateType == UpdateType.Fix))
                     {
                         _loggingManager.OK(execBlock);
                         return;

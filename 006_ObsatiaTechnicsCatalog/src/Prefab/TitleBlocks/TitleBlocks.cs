@@ -127,7 +127,7 @@ namespace Obsatia.Technics.Catalog.Prefab.TitleBlocks
                 }
             }
             reader.Close();
-            Cache.Set(cacheItemName, result, Cache.CacheType.Global);
+            Cache.Set(cacheItemName, result, Data.Cache.CacheType.Global);
             return result;
         }
 
@@ -171,7 +171,7 @@ namespace Obsatia.Technics.Catalog.Prefab.TitleBlocks
             }
             reader.Close();
             // If no rows match, result stays null and the CloneValues call below throws.
-            Cache.Set(cacheItemName, result, Cache.CacheType.Global);
+            Cache.Set(cacheItemName, result, Data.Cache.CacheType.Global);
             return result.CloneValues();
         }
 

@@ -150,7 +150,7 @@ namespace Obsatia.Technics.Catalog.Prefab.ViewPorts
                 SetLayer(reader, result);
             }
             reader.Close();
-            Cache.Set(cacheItemName, result, Cache.CacheType.Global);
+            Cache.Set(cacheItemName, result, Data.Cache.CacheType.Global);
             return result.CloneValues();
         }
 

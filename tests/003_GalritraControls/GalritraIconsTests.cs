@@ -1,0 +1,17 @@
+using Galritra.Controls;
+using Xunit;
+
+namespace RalneFen.Tests._003
+{
+    public class GalritraIconsTests
+    {
+        [Fact]
+        public void IconIsReadFromTheEmbeddedResources()
+        {
+            var icon = GalritraIcons.ic_search_black_18dp;
+
+            Assert.Equal(18, icon.Width);
+            Assert.Equal(18, icon.Height);
+        }
+    }
+}
