@@ -516,7 +516,7 @@ namespace Galritra.Revit
                                     int parameterId = (int)RevitBuiltInParameter.LEVEL_ELEV;
                                     if (parameterId.ToString().Equals(nameSyntaxItem.Key))
                                     {
-                                        Parameter parameter = level.GetParameter(RevitBuiltInParameter.LEVEL_ELEV);
+                                        Parameter parameter = baseLess.GetParameter(level, RevitBuiltInParameter.LEVEL_ELEV);
                                         // The elevation is given as the parameter's display
                                         // string, in project units.
                                         nameBuilder.Append(parameter == null ? ParameterRepository.GetParameterValue(level, nameSyntaxItem.Value) : parameter.AsValueString());
@@ -858,7 +858,7 @@ namespace Galritra.Revit
         /// "A" gives "B", "B12" gives "B13", "AZ" gives "BA", "ZZ" gives "AAA", and "A-" gives
         /// "B-".
         /// </summary>
-        public static string GetNextHigherValue(string currentValue, bool allowDecimals = false)
+        public static string GetNextHigherValue(this string currentValue, bool allowDecimals = false)
         {
             if (string.IsNullOrEmpty(currentValue))
                 return "1";
@@ -1018,7 +1018,7 @@ namespace Galritra.Revit
         /// <param name="text"></param>
         /// <param name="illegalChars"></param>
         /// <returns></returns>
-        public static string ReplaceIllegalChars(string text, string illegalChars)
+        public static string ReplaceIllegalChars(this string text, string illegalChars)
         {
             return ReplaceIllegalChars(text, illegalChars, "_");
         }

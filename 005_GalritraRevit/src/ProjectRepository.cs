@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
-using Galritra.Revit.Interfaces;
-using Galritra.Revit.Interfaces.Enums;
 using RalneFen.Definitions;
 using RalneFen.Revit20xx;
 using Document = Autodesk.Revit.DB.Document;
@@ -41,7 +39,7 @@ namespace Galritra.Revit
 
             foreach (var projectParameter in _document.ProjectInformation.GetOrderedParameters())
                 if (projectParameter.StorageType != StorageType.ElementId &&
-                !(projectParameter.Definition.GetParameterType() == RevitParameterType.Image))
+                !(baseLess.GetParameterType(projectParameter.Definition) == RevitParameterType.Image))
                     projectParameters.Add(projectParameter.IsShared
                         ? projectParameter.GUID.ToString()
                         : projectParameter.Id.IntegerValue.ToString(), projectParameter.Definition.Name);

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Galritra.Global;
 using Galritra.Revit.Resources;
+using View = Autodesk.Revit.DB.View;
 
 namespace Galritra.Revit
 {

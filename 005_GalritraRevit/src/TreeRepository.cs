@@ -9,7 +9,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Mechanical;
 
-using Galritra.Revit.ExtensibleStorage;
+using RalneFen.ExtensibleStorage;
 using Galritra.Revit.Resources;
 
 using RalneFen.Definitions;

@@ -8,14 +8,14 @@ using System.Xml;
 using Autodesk.Revit.DB;
 using Galritra.Global;
 using Galritra.Revit.DependencyResolver;
-using Galritra.Revit.ExtensibleStorage;
-using Galritra.Revit.Interfaces;
+using RalneFen.ExtensibleStorage;
 using Galritra.Revit.Resources;
 using RalneFen.Definitions;
 using RalneFen.Revit20xx;
 using FilterRule = Autodesk.Revit.DB.FilterRule;
 using View = Autodesk.Revit.DB.View;
 using ViewSchedule = Autodesk.Revit.DB.ViewSchedule;
+using ScheduleDefinition = RalneFen.Definitions.ScheduleDefinition;
 
 namespace Galritra.Revit
 {
@@ -3783,8 +3783,8 @@ namespace Galritra.Revit
                 .Select(p => new XyzComparable(t.OfPoint(p)))
                 .ToArray();
 
-            b.Min = (XYZ)a.Min();
-            b.Max = (XYZ)a.Max();
+            b.Min = new XYZ(a.Min(p => p.X), a.Min(p => p.Y), a.Min(p => p.Z));
+            b.Max = new XYZ(a.Max(p => p.X), a.Max(p => p.Y), a.Max(p => p.Z));
             b.Max += height * XYZ.BasisZ;
 
             return b;
@@ -3813,8 +3813,8 @@ namespace Galritra.Revit
 
             var a = q.Select(p => new XyzComparable(p)).ToArray();
 
-            b.Min = (XYZ)a.Min();
-            b.Max = (XYZ)a.Max();
+            b.Min = new XYZ(a.Min(p => p.X), a.Min(p => p.Y), a.Min(p => p.Z));
+            b.Max = new XYZ(a.Max(p => p.X), a.Max(p => p.Y), a.Max(p => p.Z));
             b.Max += height * XYZ.BasisZ;
 
             return b;

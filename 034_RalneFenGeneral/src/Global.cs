@@ -19,7 +19,7 @@ namespace RalneFen.General
         public static string Language { get; set; } = "en";
         public static string DefaultLanguage { get; set; } = "en";
         public static string StandardName { get; set; } = string.Empty;
-        public static string tempPath { get; set; } = Path.GetTempPath();
+        public static string tempPath { get; set; } = string.Empty;
         public static string RevitVersion { get; set; } = string.Empty;
         public static string WebUrl { get; set; } = string.Empty;
         public static string AppUrl { get; set; } = string.Empty;
@@ -66,7 +66,10 @@ namespace RalneFen.General
         /// </summary>
         public static void SetGalritraClientFrameWork()
         {
-            Globals.LogFileName = Path.Combine(tempPath, "Galritra.Client.Framework.log");
+            if (!string.IsNullOrEmpty(tempPath))
+            {
+                Globals.LogFileName = Path.Combine(tempPath, "Galritra.Client.Framework.log");
+            }
             foreach (ClientApplication application in Enum.GetValues(typeof(ClientApplication)))
             {
                 Globals.SetBaseUrl(application, AppUrl);

@@ -43,11 +43,12 @@ namespace RalneFen.General
         }
 
         /// <summary>
-        /// The logger settings XML; null leaves the logger at its defaults.
+        /// The logger settings XML (Config\Messages LoggingSettings), else the default settings of
+        /// the resources; null leaves the logger at its defaults.
         /// </summary>
         public static string ReadLoggerSettings()
         {
-            return ReadSetting("LoggingSettings", null);
+            return ReadSetting("LoggingSettings", Properties.Resources.DefaultLoggerSettings);
         }
 
         public static string ReadActiveStandard()

@@ -61,7 +61,7 @@ namespace RalneFen.RevitLayer
                 {
                     // With a monitor block the error is logged through the global logging;
                     // otherwise it is logged to the "RalneFen" app log.
-                    General.Global.GetLogging().AddinException(monitoredExecutionBlock, message, ex);
+                    RalneFen.General.Global.GetLogging().AddinException(monitoredExecutionBlock, message, ex);
 
                     if (correlationId != Guid.Empty)
                     {
@@ -121,7 +121,7 @@ namespace RalneFen.RevitLayer
 
             if (monitoredExecutionBlock != null)
             {
-                General.Global.GetLogging().AddinException(monitoredExecutionBlock, message, ex);
+                RalneFen.General.Global.GetLogging().AddinException(monitoredExecutionBlock, message, ex);
 
                 if (correlationId != Guid.Empty)
                 {
@@ -182,7 +182,7 @@ namespace RalneFen.RevitLayer
 
             if (monitoredExecutionBlock != null)
             {
-                General.Global.GetLogging().AddinException(monitoredExecutionBlock, ex.Message, ex);
+                RalneFen.General.Global.GetLogging().AddinException(monitoredExecutionBlock, ex.Message, ex);
 
                 if(correlationId != Guid.Empty)
                 {
@@ -226,7 +226,7 @@ namespace RalneFen.RevitLayer
         {
             // Unlike the overloads taking an exception, this one loads the title in the configured
             // language.
-            TaskDialog returnDialog = new TaskDialog(RalneFenResourceManager.GetResourceString("Error", General.Global.Language));
+            TaskDialog returnDialog = new TaskDialog(RalneFenResourceManager.GetResourceString("Error", RalneFen.General.Global.Language));
 
             returnDialog.MainInstruction = errormessage;
 
@@ -236,7 +236,7 @@ namespace RalneFen.RevitLayer
             if (monitoredExecutionBlock != null)
             {
                 // Passes a null exception, so the logger receives only the message.
-                General.Global.GetLogging().AddinException(monitoredExecutionBlock, errormessage, null);
+                RalneFen.General.Global.GetLogging().AddinException(monitoredExecutionBlock, errormessage, null);
 
                 if (correlationId != Guid.Empty)
                 {
@@ -269,7 +269,7 @@ namespace RalneFen.RevitLayer
         /// <param name="correlationId">the correlationId</param>
         public static TaskDialogResult ShowErrorAskContinue(string errormessage, IMonitoredExecutionBlock monitoredExecutionBlock, Guid correlationId)
         {
-            TaskDialog returnDialog = new TaskDialog(RalneFenResourceManager.GetResourceString("Error", General.Global.Language));
+            TaskDialog returnDialog = new TaskDialog(RalneFenResourceManager.GetResourceString("Error", RalneFen.General.Global.Language));
 
             // The localized question about continuing is added below the message, after a blank
             // line.
@@ -279,7 +279,7 @@ namespace RalneFen.RevitLayer
 
             if (monitoredExecutionBlock != null)
             {
-                General.Global.GetLogging().AddinException(monitoredExecutionBlock, errormessage, null);
+                RalneFen.General.Global.GetLogging().AddinException(monitoredExecutionBlock, errormessage, null);
 
                 if (correlationId != Guid.Empty)
                 {
@@ -307,7 +307,7 @@ namespace RalneFen.RevitLayer
         {
             // This is the WPF clipboard; it needs an STA thread, and it can throw if another
             // process holds the clipboard.
-            System.Windows.Clipboard.SetText(text);
+            System.Windows.Forms.Clipboard.SetText(text);
         }
     }
 }

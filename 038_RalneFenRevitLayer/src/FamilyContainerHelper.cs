@@ -9,6 +9,7 @@ using System.Windows.Interop;
 using RalneFen.Definitions;
 using Autodesk.Revit.DB;
 using Obsatia.Technics.Catalog;
+using Connector = Autodesk.Revit.DB.Connector;
 using Newtonsoft.Json;
 using RalneFen.CloudServices;
 using RalneFen.General;
@@ -1469,7 +1470,7 @@ namespace RalneFen.RevitLayer
                 }
             }
 
-            if (!cloudStore.FileExistsInCloud(lookupUri, ref lastModifiedDate))
+            if (!cloudStore.FileExistsInCloud(lookupUri, out lastModifiedDate))
             {                
                 lookupUri = new Uri(Global.BlobSettings.MIDENOBlob + "LookUps/" + fileName);
             }

@@ -307,11 +307,11 @@ namespace RalneFen.RevitLayer {
       }
 
       //get path
-      string outpath = IO.IOHelper.GetFirstValidPath(strFamilyTemplateName,
+      string outpath = IO.IOHelper.GetFirstValidPath(strFamilyTemplateName, new[] {
                                                   IOPath.Combine(strStandardLocation, RevitLayerGlobal.RevObj.Application.VersionNumber),
                                                   IOPath.Combine(strStandardLocation, iFileVers.ToString()),
                                                   strStandardLocation,
-                                                  strTemplatePath);
+                                                  strTemplatePath });
 
       // When outpath is empty, this yields the bare template name, which the fallbacks below
       // replace.
@@ -321,17 +321,17 @@ namespace RalneFen.RevitLayer {
       // "Metric "-prefixed name, and last the generic metric model template.
       if (string.IsNullOrEmpty(outpath)) {
         // As a last step try the metric version as source template
-        outpath = IO.IOHelper.GetFirstValidPath("Metric " + strFamilyTemplateName,
+        outpath = IO.IOHelper.GetFirstValidPath("Metric " + strFamilyTemplateName, new[] {
                                              strStandardLocation,
-                                             strTemplatePath);
+                                             strTemplatePath });
         filepath = IOPath.Combine(outpath, "Metric " + strFamilyTemplateName);
       }
 
       if (string.IsNullOrEmpty(outpath)) {
         // try the generic metric template
-        outpath = IO.IOHelper.GetFirstValidPath("Metric Generic model.rft",
+        outpath = IO.IOHelper.GetFirstValidPath("Metric Generic model.rft", new[] {
                                              strStandardLocation,
-                                             strTemplatePath);
+                                             strTemplatePath });
         filepath = IOPath.Combine(outpath, "Metric Generic model.rft");
       }
 

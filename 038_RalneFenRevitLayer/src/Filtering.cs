@@ -13,6 +13,7 @@ using Autodesk.Revit.DB.Architecture;
 
 namespace RalneFen.RevitLayer
 {
+    using Logging = RalneFen.Logging.Logging;
     /// <summary>
     /// Finds the elements held by or crossing host elements in one view and copies host parameter
     /// values onto the children found; every lookup goes through RevitLayerGlobal.RevObj.Document,

@@ -1007,7 +1007,7 @@ namespace RalneFen.RevitLayer
                         break;
                     case StorageType.Double:
                         string retNum = parameter.AsValueString();
-                        retNum = UtilsHelper.ExtractValue(retNum);
+                        retNum = ParameterEditing.ExtractValue(retNum);
                         // When the last comma follows the last dot, the comma is the decimal mark:
                         // "1.234,5" becomes "1234.5". A value with only a comma, "2,5", becomes
                         // "2.5".

@@ -32,11 +32,11 @@ namespace RalneFen.RevitLayer
                 {
                     if (id != null && !doc.GetElement(id).IsHidden(doc.ActiveView))
                     {
-                        // The whole set of link instances is hidden and recorded on each pass that
-                        // finds a visible one, so the list can hold the same collection several
-                        // times.
+                        // The whole set of link instances is hidden and recorded once, at the first
+                        // visible one.
                         doc.ActiveView.HideElements(linkedElementIds);
                         HiddenElements.Add(linkedElementIds);
+                        break;
                     }
                 }
 

@@ -7,6 +7,7 @@ using RalneFen.Revit20xx;
 
 namespace RalneFen.RevitLayer
 {
+    using Logging = RalneFen.Logging.Logging;
     public static class ParameterEditing
     {
         #region Element

@@ -16,6 +16,7 @@ using RalneFen.Revit20xx;
 
 namespace RalneFen.RevitLayer
 {
+    using Logging = RalneFen.Logging.Logging;
     /// <summary>
     /// Static helpers that find, create and bind shared parameters and read or write their values
     /// with unit conversion.

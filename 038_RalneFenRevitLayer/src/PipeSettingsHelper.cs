@@ -382,7 +382,7 @@ namespace RalneFen.RevitLayer
 
             DuctSizeSettings ductSizeSettings = DuctSizeSettings.GetDuctSizeSettings(RevitLayerGlobal.RevObj.Document);
             DuctShape ductShape = (DuctShape)shapeValue;
-            List<double> sizes = baseLess.GetDuctSizes(ductSizeSettings, ductShape);
+            List<double> sizes = baseLess.GetDuctSizes(ductSizeSettings, ductShape).Cast<MEPSize>().Select(s => s.NominalDiameter).ToList();
             valid = sizes.Contains(Unit.ConvertToAPI(sizeInMM, RevitDisplayUnitType.appDU_MillimetersU));
             return valid;
         }
@@ -455,7 +455,7 @@ namespace RalneFen.RevitLayer
 
                 // The shared parameter is created on the type if it is missing, and the value is
                 // written only when the definition comes back.
-                Definition databaseCode = ParameterHelper.GetOrCreateElemSharedParam(pipeType, "dbcode", "Database reference code", "151_GalritraParameters", RevitParameterType.String, true, false, true);
+                Parameter databaseCode = ParameterHelper.GetOrCreateElemSharedParam(pipeType, "dbcode", "Database reference code", "151_GalritraParameters", RevitParameterType.String, true, false, true);
                 if (databaseCode != null)
                 {
                     ParameterHelper.SetElementParameter(pipeType, "dbcode", pipeSettingsDefinition.PipeSystemCode);
@@ -538,7 +538,7 @@ namespace RalneFen.RevitLayer
                     ClearRoutingPreferenceRules(pipeType);
                     RoutingPreferenceManager routingPreferenceManager = pipeType.RoutingPreferenceManager;
                     
-                    routingPreferenceManager.PreferredJunctionType = pipeSettingsDefinition.PreferredJunctionType;
+                    routingPreferenceManager.PreferredJunctionType = (PreferredJunctionType)pipeSettingsDefinition.PreferredJunctionType;
                     foreach (RoutingRuleDefinition routingRuleDefinition in pipeSettingsDefinition.RoutingRules)
                     {
                         // reducer 2014 and up - only
@@ -560,7 +560,7 @@ namespace RalneFen.RevitLayer
                                 // Rules are appended in definition order, so the first rule in
                                 // each group stays the preferred one. A rule Revit rejects is
                                 // logged and skipped, leaving the rest to be added.
-                                routingPreferenceManager.AddRule(routingRuleDefinition.GroupType, routingPreferenceRule);
+                                routingPreferenceManager.AddRule((RoutingPreferenceRuleGroupType)routingRuleDefinition.GroupType, routingPreferenceRule);
                             }
                             catch (Autodesk.Revit.Exceptions.ArgumentException ex)
                             {
@@ -706,7 +706,7 @@ namespace RalneFen.RevitLayer
 
                 }
 
-                Definition databaseCode = ParameterHelper.GetOrCreateElemSharedParam(ductType, "dbcode", "Database reference code", "151_GalritraParameters", RevitParameterType.String, true, false, true);
+                Parameter databaseCode = ParameterHelper.GetOrCreateElemSharedParam(ductType, "dbcode", "Database reference code", "151_GalritraParameters", RevitParameterType.String, true, false, true);
                 if (databaseCode != null)
                 {
                     ParameterHelper.SetElementParameter(ductType, "dbcode", pipeSettingsDefinition.PipeSystemCode);
@@ -724,11 +724,11 @@ namespace RalneFen.RevitLayer
                     ClearRoutingPreferenceRules(ductType);
                     RoutingPreferenceManager routingPreferenceManager = ductType.RoutingPreferenceManager;
 
-                    routingPreferenceManager.PreferredJunctionType = pipeSettingsDefinition.PreferredJunctionType;
+                    routingPreferenceManager.PreferredJunctionType = (PreferredJunctionType)pipeSettingsDefinition.PreferredJunctionType;
                     //add or update rules
                     foreach (RoutingRuleDefinition routingRuleDefinition in pipeSettingsDefinition.RoutingRules.OrderBy(item => (int)item.GroupType))
                     {
-                        RoutingPreferenceRuleGroupType groupType = routingRuleDefinition.GroupType;
+                        RoutingPreferenceRuleGroupType groupType = (RoutingPreferenceRuleGroupType)routingRuleDefinition.GroupType;
                         // For ducts, the size criterion is always "all sizes", whatever range the
                         // definition holds.
                         RoutingPreferenceRule routingPreferenceRule = CreateRoutingPreferenceRule(routingRuleDefinition, true);
@@ -795,7 +795,7 @@ namespace RalneFen.RevitLayer
 
                 }
 
-                Definition databaseCode = ParameterHelper.GetOrCreateElemSharedParam(cableTrayType, "dbcode", "Database reference code", "151_GalritraParameters", RevitParameterType.String, true, false, true);
+                Parameter databaseCode = ParameterHelper.GetOrCreateElemSharedParam(cableTrayType, "dbcode", "Database reference code", "151_GalritraParameters", RevitParameterType.String, true, false, true);
                 if (databaseCode != null)
                 {
                     ParameterHelper.SetElementParameter(cableTrayType, "dbcode", pipeSettingsDefinition.PipeSystemCode);
@@ -1494,7 +1494,7 @@ namespace RalneFen.RevitLayer
                     return pipeSettingsDefinition;
 
                 // said to be set - can always be obtained from the routing preference manager
-                pipeSettingsDefinition.PreferredJunctionType = routingPreferenceManager.PreferredJunctionType;
+                pipeSettingsDefinition.PreferredJunctionType = (TMJunctionType)routingPreferenceManager.PreferredJunctionType;
 
                 // dont assume that there is only one per group type - there can be several Rules in each group
                 // we are only considering one segment rule that is handled below
@@ -1650,7 +1650,7 @@ namespace RalneFen.RevitLayer
                         minimumSize = primarySizeCriterion.MinimumSize;
                         maximumSize = primarySizeCriterion.MaximumSize;
                     }
-                    routingRuleDefinition = new RoutingRuleDefinition(ruleGroupType, familyContainer.FamilyName, familyContainer.TypeName, minimumSize, maximumSize);
+                    routingRuleDefinition = new RoutingRuleDefinition((TMRoutingPreferenceRuleGroupType)ruleGroupType, familyContainer.FamilyName, familyContainer.TypeName, minimumSize, maximumSize);
                     routingRuleDefinition.Description = routingRule.Description;
                 }
             }
@@ -1705,7 +1705,7 @@ namespace RalneFen.RevitLayer
                 // primary size criterion
                 double minimumSize = 0;
                 double maximumSize = double.MaxValue;
-                routingRuleDefinition = new RoutingRuleDefinition(ruleGroupType, familyContainer.FamilyName, familyContainer.TypeName, minimumSize, maximumSize);
+                routingRuleDefinition = new RoutingRuleDefinition((TMRoutingPreferenceRuleGroupType)ruleGroupType, familyContainer.FamilyName, familyContainer.TypeName, minimumSize, maximumSize);
                 routingRuleDefinition.Description = ruleGroupType.ToString();
             }
             

@@ -13,6 +13,7 @@ using RalneFen.Definitions.ExtensibleStorage;
 using RalneFen.General;
 using RalneFen.General.Resources;
 using RalneFen.IO;
+using IOHelper = RalneFen.IO.IOHelper;
 using RalneFen.Logging;
 using RalneFen.Revit20xx;
 using RalneFen.RevitLayer.RevitGui;

@@ -11,6 +11,7 @@ using RalneFen.General;
 
 namespace RalneFen.RevitLayer
 {
+    using Logging = RalneFen.Logging.Logging;
     public static class ProjectHelper
     {
         public static void SaveFamilies(bool removeLookupTables, bool saveThumbnails)
@@ -76,7 +77,7 @@ namespace RalneFen.RevitLayer
                                     // category share one folder. A family with the same name as
                                     // one already there is passed again to FamilySaveAs with that
                                     // path.
-                                    if (!Directory.Exists(familiesFolder + "\\" + cat.Name)) Directory.CreateDirectory(familiesFolder + "\\" + cat.Name);
+                                    if (!Directory.Exists(Path.Combine(familiesFolder, cat.Name))) Directory.CreateDirectory(Path.Combine(familiesFolder, cat.Name));
 
                                     // remove lookup tables about diameters
                                     if (removeLookupTables)
@@ -97,7 +98,7 @@ namespace RalneFen.RevitLayer
                                     }
 
                                     // save into this directory
-                                    string sPath = familiesFolder + "\\" + cat.Name + "\\" + fam.Name + ".rfa";
+                                    string sPath = Path.Combine(familiesFolder, cat.Name, fam.Name + ".rfa");
                                     RevitHelper.FamilySaveAs(familyDoc, sPath);
                                     if (saveThumbnails)
                                         Thumbnail.Extract(sPath);

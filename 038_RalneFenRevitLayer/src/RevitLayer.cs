@@ -25,6 +25,7 @@ using Gui = RalneFen.General.Gui;
 
 namespace RalneFen.RevitLayer
 {
+    using Logging = RalneFen.Logging.Logging;
     public static class RevitHelper
     {
         public static Element GetElement(ElementId elementId)
@@ -375,7 +376,7 @@ namespace RalneFen.RevitLayer
                     }
                     else
                     {
-                        idDOR = RalneFen.General.UtilsHelper.ExtractValue(idDOR);
+                        idDOR = ParameterEditing.ExtractValue(idDOR);
                         // For de, fr, ... based systems, this is necessary since the point and the comma have different meanings
                         if (idDOR.LastIndexOf(",", StringComparison.Ordinal) > idDOR.LastIndexOf(".", StringComparison.Ordinal))
                         {

@@ -52,8 +52,7 @@ namespace RalneFen.RevitLayer
             _uiapp = commandData.Application;
             _uidoc = _uiapp.ActiveUIDocument;
 
-            // The flag is set here, but the reads below still dereference _uidoc, so construction
-            // with no active document throws before the flag can be used.
+            // With no active document the flag is set and the document fields stay null.
             if (_uidoc == null)
                 _nouidoc = true;
             else
@@ -67,15 +66,15 @@ namespace RalneFen.RevitLayer
             _bottom = Screen.PrimaryScreen.Bounds.Bottom;
             _app = _uiapp.Application;
             _versionname = _app.VersionName;
-            _doc = _uidoc.Document;
-            _pathname = _doc.PathName;
+            _doc = _uidoc?.Document;
+            _pathname = _doc?.PathName;
             // Stays null when Global.uiControlledApplication holds anything other than a
             // UIControlledApplication.
             _uiControlledApplication = Global.uiControlledApplication as UIControlledApplication;
 
             // OwnerFamily is set only in family documents, so project documents keep the empty
             // category name.
-            if (_doc.OwnerFamily != null)
+            if (_doc?.OwnerFamily != null)
             {
                 var or = _doc.OwnerFamily.GetFamilyCategory();
 
@@ -108,11 +107,11 @@ namespace RalneFen.RevitLayer
             _bottom = Screen.PrimaryScreen.Bounds.Bottom;
             _app = _uiapp.Application;
             _versionname = _app.VersionName;
-            _doc = _uidoc.Document;
-            _pathname = _doc.PathName;
+            _doc = _uidoc?.Document;
+            _pathname = _doc?.PathName;
             _uiControlledApplication = Global.uiControlledApplication as UIControlledApplication;
 
-            if (_doc.OwnerFamily != null)
+            if (_doc?.OwnerFamily != null)
             {
                 var or = _doc.OwnerFamily.GetFamilyCategory();
 

@@ -9,6 +9,7 @@ using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.DB.Structure;
 
 using Obsatia.Technics.Catalog;
+using Material = Autodesk.Revit.DB.Material;
 
 using RalneFen.Definitions;
 using RalneFen.Logging;
@@ -188,7 +189,7 @@ namespace RalneFen.RevitLayer
             {
                 // Rectangular and square shapes share the same width and height parameters. Only
                 // oval uses its own pair.
-                if (dimension.GetShape().Value == Shape.Oval) //Oval geometri
+                if (dimension.GetShape().Value == Shape.OvalValue) //Oval geometri
                 {
                     SetParamValue(mepCurve, RevitBuiltInParameter.RBS_CURVE_OVAL_HEIGHT_PARAM, dimension.Height.m2F());
                     SetParamValue(mepCurve, RevitBuiltInParameter.RBS_CURVE_OVAL_WIDTH_PARAM, dimension.Width.m2F());

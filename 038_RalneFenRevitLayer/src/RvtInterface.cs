@@ -9,6 +9,7 @@ using RalneFen.Util;
 using Connector = Autodesk.Revit.DB.Connector;
 using Part = Obsatia.Technics.Catalog.Part;
 using PartType = Autodesk.Revit.DB.PartType;
+using Domain = Autodesk.Revit.DB.Domain;
 
 namespace RalneFen.RevitLayer
 {

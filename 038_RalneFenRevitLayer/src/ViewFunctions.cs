@@ -5,6 +5,7 @@ using RalneFen.General;
 
 namespace RalneFen.RevitLayer
 {
+    using Logging = RalneFen.Logging.Logging;
     /// <summary>
     /// Wraps one View supplied through Load; every member assumes Load has already run.
     /// </summary>

@@ -424,6 +424,16 @@ namespace RalneFen.RevitLayer
 		}
 		#endregion
 
+		public static FilterStringRule GetFilterStringRule(FilterableValueProvider valueProvider, FilterStringRuleEvaluator evaluator, string ruleString, bool caseSensitive)
+		{
+			return RalneFen.Revit20xx.baseLess.GetFilterStringRule(valueProvider, evaluator, ruleString, caseSensitive);
+		}
+
+		public static Material CreateMaterial(Document document, MaterialDefinition materialDefinition)
+		{
+			return RalneFen.Revit20xx.baseLess.CreateMaterial(document, materialDefinition);
+		}
+
 		#region Material
 		/// <summary>
 		/// The material colour and pattern setters and getters below all pass straight through to

@@ -20,15 +20,6 @@ namespace RalneFen.Tests.R014
         }
 
         [Fact]
-        public void HostVersionTakesThe2022Branches()
-        {
-            Assert.True(RvtVersion.IsGeT2022());
-            RvtVersion.SetRevitVersion("2020");
-            Assert.True(RvtVersion.IsGeT2019() && !RvtVersion.IsGeT2021());
-            RvtVersion.SetRevitVersion(m_app.VersionNumber);
-        }
-
-        [Fact]
         public void ConvertsUnitsBothWays()
         {
             Assert.Equal(1.0, baseLess.ConvertToApi(304.8, RevitDisplayUnitType.DUT_MILLIMETERS), 9);

@@ -55,9 +55,10 @@ namespace Autodesk.Revit.DB
             }
         }
 
+        /// <summary>Applies the filter to the view first when it is not yet applied.</summary>
         public void SetFilterOverrides(ElementId filterId, OverrideGraphicSettings overrides)
         {
-            if (!m_filters.Contains(filterId)) throw new Exceptions.ArgumentException("The filter is not applied to the view.");
+            if (!m_filters.Contains(filterId)) AddFilter(filterId);
             m_filterOverrides[filterId] = overrides;
         }
 

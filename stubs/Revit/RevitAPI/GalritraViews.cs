@@ -81,7 +81,11 @@ namespace Autodesk.Revit.DB
         }
 
         public void RemoveFilter(ElementId filterElementId) { m_filters.Remove(filterElementId); m_filterVisibility.Remove(filterElementId); }
-        public void SetFilterVisibility(ElementId filterElementId, bool visibility) => m_filterVisibility[filterElementId] = visibility;
+        public void SetFilterVisibility(ElementId filterElementId, bool visibility)
+        {
+            if (!m_filters.Contains(filterElementId)) m_filters.Add(filterElementId);
+            m_filterVisibility[filterElementId] = visibility;
+        }
         public bool GetFilterVisibility(ElementId filterElementId) => m_filterVisibility.TryGetValue(filterElementId, out bool v) && v;
         public bool IsFilterApplied(ElementId filterElementId) => m_filters.Contains(filterElementId);
 

@@ -9,8 +9,9 @@ for line in open(src):
     if not line or line.startswith('#'): continue
     m = re.match(r'\[(\w+)\]', line)
     if m: cur = m.group(1); sections[cur] = []; continue
-    name, val = [x.strip() for x in line.split('=')]
-    sections[cur].append((name, val))
+    parts = [x.strip() for x in line.split('=')]
+    if cur is None or len(parts) < 2 or not re.match(r'\w+$', parts[0]): continue
+    sections[cur].append((parts[0], parts[-1]))
 def members(sec, keep=lambda n: True, extra=()):
     out = []
     for n, v in sections[sec]:

@@ -176,6 +176,8 @@ namespace Autodesk.Revit.DB
         public bool Contains(string name) => m_map.ContainsKey(name);
         public Category get_Item(string name) => m_map.TryGetValue(name, out Category c) ? c : null;
         public void Insert(string name, Category category) => m_map[name] = category;
+        [System.Runtime.CompilerServices.IndexerName("Items")]
+        public Category this[string name] => get_Item(name);
         public IEnumerator GetEnumerator() => m_map.Values.GetEnumerator();
     }
 
@@ -203,6 +205,7 @@ namespace Autodesk.Revit.DB
         public Category get_Item(BuiltInCategory categoryId) => Get(categoryId);
         public Category get_Item(string name) => Enum.GetValues(typeof(BuiltInCategory)).Cast<BuiltInCategory>().Select(Get).FirstOrDefault(c => c != null && c.Name == name);
         public int Size => Enum.GetValues(typeof(BuiltInCategory)).Length - 1;
+        public bool Contains(string name) => get_Item(name) != null;
         public IEnumerator GetEnumerator() => Enum.GetValues(typeof(BuiltInCategory)).Cast<BuiltInCategory>().Select(Get).Where(c => c != null).GetEnumerator();
     }
 

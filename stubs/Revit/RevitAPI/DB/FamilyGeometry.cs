@@ -48,6 +48,8 @@ namespace Autodesk.Revit.DB
         public bool IsEmpty => m_items.Count == 0;
         public void Append(CurveArray curveArray) => m_items.Add(curveArray);
         public CurveArray get_Item(int index) => m_items[index];
+        [System.Runtime.CompilerServices.IndexerName("Items")]
+        public CurveArray this[int index] => get_Item(index);
         public void Clear() => m_items.Clear();
         public IEnumerator GetEnumerator() => m_items.GetEnumerator();
     }
@@ -89,6 +91,10 @@ namespace Autodesk.Revit.DB
         public CurveArrArray Profile { get; set; }
     }
 
+    public partial class GenericForm : CombinableElement
+    {
+    }
+
     public partial class ModelText : GenericForm
     {
         public string Text { get; set; } = string.Empty;
@@ -96,15 +102,40 @@ namespace Autodesk.Revit.DB
         public double Depth { get; set; }
     }
 
+    /// <summary>An element that can be joined with others into one geometry (forms).</summary>
+    public partial class CombinableElement : Element
+    {
+    }
+
     public partial class CombinableElementArray : IEnumerable
     {
-        private readonly List<Element> m_items = new List<Element>();
+        private readonly List<CombinableElement> m_items = new List<CombinableElement>();
         public int Size => m_items.Count;
         public bool IsEmpty => m_items.Count == 0;
-        public void Append(Element element) => m_items.Add(element);
-        public Element get_Item(int index) => m_items[index];
+        public void Append(CombinableElement element) => m_items.Add(element);
+        public CombinableElement get_Item(int index) => m_items[index];
         public void Clear() => m_items.Clear();
         public IEnumerator GetEnumerator() => m_items.GetEnumerator();
+    }
+}
+
+namespace Autodesk.Revit.DB.Mechanical
+{
+    public enum DuctFlowConfigurationType
+    {
+        Calculated = 0,
+        Preset = 1,
+        System = 2,
+    }
+}
+
+namespace Autodesk.Revit.DB.Plumbing
+{
+    public enum PipeFlowConfigurationType
+    {
+        Calculated = 0,
+        Preset = 1,
+        System = 2,
     }
 }
 

@@ -134,6 +134,7 @@ namespace Autodesk.Revit.DB
 
     public partial class MEPSystemType : ElementType
     {
+        public MEPSystemClassification SystemClassification { get; set; }
     }
 
     public partial class ConnectorElement : Element
@@ -189,7 +190,6 @@ namespace Autodesk.Revit.DB.Plumbing
 
     public partial class PipingSystemType : MEPSystemType
     {
-        public PipeSystemType SystemClassification { get; set; }
     }
 
     public partial class PipeScheduleType : ElementType
@@ -241,7 +241,6 @@ namespace Autodesk.Revit.DB.Mechanical
 
     public partial class MechanicalSystemType : MEPSystemType
     {
-        public DuctSystemType SystemClassification { get; set; }
     }
 
     public partial class DuctSizes : IEnumerable

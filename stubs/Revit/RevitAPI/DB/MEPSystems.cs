@@ -239,10 +239,9 @@ namespace Autodesk.Revit.DB.Plumbing
         public static PipingSystemType Create(Document document, MEPSystemClassification systemClassification, string name)
         {
             document.EnsureModifiable();
-            return document.AddElement(new PipingSystemType { Name = name, SystemClassification = (PipeSystemType)(int)systemClassification, Classification = systemClassification });
+            return document.AddElement(new PipingSystemType { Name = name, SystemClassification = systemClassification });
         }
 
-        public MEPSystemClassification Classification { get; private set; }
         public string Abbreviation { get; set; } = string.Empty;
         public RiseDropSymbol SingleLineBendDropType { get; set; }
         public RiseDropSymbol SingleLineBendRiseType { get; set; }
@@ -286,7 +285,7 @@ namespace Autodesk.Revit.DB.Mechanical
         public static MechanicalSystemType Create(Document document, MEPSystemClassification systemClassification, string name)
         {
             document.EnsureModifiable();
-            return document.AddElement(new MechanicalSystemType { Name = name, SystemClassification = (DuctSystemType)(int)systemClassification });
+            return document.AddElement(new MechanicalSystemType { Name = name, SystemClassification = systemClassification });
         }
 
         public string Abbreviation { get; set; } = string.Empty;

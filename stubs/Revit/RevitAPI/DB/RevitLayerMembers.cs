@@ -554,3 +554,62 @@ namespace Autodesk.Revit.DB
         public void SetViewDisplayModel(ViewDisplayModel model) => m_displayModel = new ViewDisplayModel { Transparency = model.Transparency };
     }
 }
+
+namespace Autodesk.Revit.DB
+{
+    public partial class Element
+    {
+        /// <summary>Stand-in host: the phase the element was created in; InvalidElementId when the element has no phases.</summary>
+        public ElementId CreatedPhaseId { get; set; } = ElementId.InvalidElementId;
+        public bool HasPhases() => CreatedPhaseId != ElementId.InvalidElementId;
+        public bool IsPhaseCreatedValid(ElementId createdPhaseId) => Document?.GetElement(createdPhaseId) is Phase;
+    }
+
+    public static partial class ElementTransformUtils
+    {
+        /// <summary>A copy of the element moved by the translation.</summary>
+        public static ICollection<ElementId> CopyElement(Document document, ElementId elementToCopy, XYZ translation) =>
+            CopyElements(document, new List<ElementId> { elementToCopy }, document, Transform.CreateTranslation(translation), new CopyPasteOptions());
+    }
+
+    public partial class RevitLinkInstance
+    {
+        public Transform GetTotalTransform() => GetTransform();
+    }
+
+    public partial class Dimension
+    {
+        public int NumberOfSegments => Segments.Size;
+        public XYZ TextPosition { get => m_textPosition ?? Origin; set => m_textPosition = value; }
+        private XYZ m_textPosition;
+    }
+}
+
+namespace Autodesk.Revit.DB.Mechanical
+{
+    public partial class Space
+    {
+        /// <summary>The room whose box holds the space's location point.</summary>
+        public Autodesk.Revit.DB.Architecture.Room Room
+        {
+            get
+            {
+                if (!(Location is LocationPoint lp) || Document == null) return null;
+                var probe = new Element { BoundingBox = new BoundingBoxXYZ { Min = lp.Point, Max = lp.Point } };
+                return new FilteredElementCollector(Document).OfClass(typeof(Autodesk.Revit.DB.Architecture.Room)).Cast<Autodesk.Revit.DB.Architecture.Room>()
+                    .FirstOrDefault(r => r.BoundingBox != null && new BoundingBoxIsInsideFilter(new Outline(r.BoundingBox.Min, r.BoundingBox.Max)).PassesFilter(probe));
+            }
+        }
+    }
+}
+
+namespace Autodesk.Revit.ApplicationServices
+{
+    public partial class Application
+    {
+        public event EventHandler<Autodesk.Revit.DB.Events.DocumentChangedEventArgs> DocumentChanged;
+
+        /// <summary>Stand-in host: reports what a committed change did.</summary>
+        public void RaiseDocumentChanged(Autodesk.Revit.DB.Events.DocumentChangedEventArgs args) => DocumentChanged?.Invoke(this, args);
+    }
+}

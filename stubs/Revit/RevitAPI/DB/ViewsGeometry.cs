@@ -169,9 +169,6 @@ namespace Autodesk.Revit.DB
         public Curve GeometryCurve { get; set; }
     }
 
-    public partial class GenericForm : Element
-    {
-    }
 
     public partial class Element
     {

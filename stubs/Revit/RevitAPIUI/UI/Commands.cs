@@ -25,3 +25,12 @@ namespace Autodesk.Revit.UI
         public void PostCommand(RevitCommandId commandId) => PostedCommands.Add(commandId);
     }
 }
+
+namespace Autodesk.Revit.UI
+{
+    public partial class UIApplication
+    {
+        /// <summary>The add-in the host is running a call of.</summary>
+        public Autodesk.Revit.DB.AddInId ActiveAddInId { get; set; } = new Autodesk.Revit.DB.AddInId(System.Guid.Empty);
+    }
+}

@@ -212,8 +212,9 @@ namespace Autodesk.Revit.UI
             return item;
         }
 
-        // The host's own accessor of the Windows ribbon item behind this one (the parts reach it by reflection).
-        private Autodesk.Windows.RibbonItem getRibbonItem() => m_awItem;
+        // The host's own accessor of the Windows ribbon item behind this one (the parts reach it by reflection
+        // on the derived button types, so it is not private).
+        internal Autodesk.Windows.RibbonItem getRibbonItem() => m_awItem;
     }
 
     public partial class RibbonButton : RibbonItem
