@@ -801,9 +801,9 @@ namespace RalneFen.CloudServices
 			}
 		}
 
-		public static FamilyContainer GetFamilyContainerWithLookupForProduct(string productId, string manufacturerCode, string revitVersion, string style, string token, string culture, string standardName, string productVersion, bool isCLABFromRalneFen = false)
+		public static FamilyContainer GetFamilyContainerWithLookupForProduct(string productGUID, string manufacturerCode, string revitversion, string brand, string securityToken, string language, string standardName, string packageVersion, bool isCLABFromRalneFen = false)
 		{
-			return Task.Run(() => GetFamilyContainerWithLookupForProductASync(productId, manufacturerCode, revitVersion, style, token, culture, standardName, productVersion, isCLABFromRalneFen)).Result;
+			return Task.Run(() => GetFamilyContainerWithLookupForProductASync(productGUID, manufacturerCode, revitversion, brand, securityToken, language, standardName, packageVersion, isCLABFromRalneFen)).Result;
 		}
 
 		private async static Task<FamilyContainer> GetFamilyContainerWithLookupForProductASync(string productId, string manufacturerCode, string revitVersion, string style, string token, string culture, string standardName, string productVersion, bool isCLABFromRalneFen = false)

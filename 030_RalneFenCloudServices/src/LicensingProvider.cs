@@ -173,7 +173,7 @@ namespace RalneFen.CloudServices
                 }
                 else 
                 {
-                    Logging.Log4NetWrapper.ForApp("RalneFen").LogText(LogEntryType.Error, "Error getting blobsettings", response.ReasonPhrase);
+                    Log4NetWrapper.ForApp("RalneFen").LogText(LogEntryType.Error, "Error getting blobsettings", response.ReasonPhrase);
                 }
                 return returnValue;
             }
@@ -197,13 +197,13 @@ namespace RalneFen.CloudServices
                 catch (Exception ex)
                 {
 
-                    Logging.Log4NetWrapper.ForApp("RalneFen").LogText(LogEntryType.Error,"Error getting blobsettings",ex.ToString()); 
+                    Log4NetWrapper.ForApp("RalneFen").LogText(LogEntryType.Error,"Error getting blobsettings",ex.ToString()); 
                 }
             }
             // make sure we can se some values, as default
             if (Global.BlobSettings == null) 
             {
-                Logging.Log4NetWrapper.ForApp("RalneFen").LogText(LogEntryType.Error, "Error getting blobsettings", "Blobsettings is null");
+                Log4NetWrapper.ForApp("RalneFen").LogText(LogEntryType.Error, "Error getting blobsettings", "Blobsettings is null");
                 // When Global.BlobSettings is null, the method returns before any default or slash
                 // is applied. Callers still see null.
                 return;

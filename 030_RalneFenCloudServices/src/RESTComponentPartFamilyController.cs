@@ -7,6 +7,7 @@ using RalneFen.Definitions;
 
 namespace RalneFen.CloudServices
 {
+    using Logging = RalneFen.Logging.Logging;
     /// <summary>
     /// Builds modelling family descriptions for catalogue parts from the cached component part
     /// mapping dataset. The dataset is loaded once per instance; when a required table is missing

@@ -6,7 +6,7 @@ using RalneFen.General;
 
 namespace RalneFen.Content
 {
-    static class IOHelper
+    static partial class IOHelper
     {
         /// <summary>
         /// Get content of Brands.clb

@@ -165,7 +165,7 @@ namespace RalneFen.Content
         }
 
         Dictionary<string, string> identifiers = GetIdentifiers(familyInstance);
-        ContainerStorageHelper csHelper = new ContainerStorageHelper(ContentGlobal.GetContentFolder(null), useCache: false, Global.Language, Global.StandardName);
+        ContainerStorageHelper csHelper = new ContainerStorageHelper(ContentGlobal.GetContentFolder(null), false, Global.Language, Global.StandardName);
         FamilyContainer familyContainer = null;
         if ((identifiers != null) && (identifiers.Count > 0))
         {

@@ -76,7 +76,7 @@ namespace RalneFen.Content
                 }
                 else
                 {
-                    loggingManager.AddinException(block, _result.ToString());
+                    loggingManager.AddinException(block, _result.ToString(), null);
                     return;
                 }
             }
@@ -94,7 +94,7 @@ namespace RalneFen.Content
             return eventDictionary;
         }
 
-        private static Autodesk.Windows.RibbonItem GetRibbonItem(Autodesk.Revit.UI.RibbonItem item)
+        internal static Autodesk.Windows.RibbonItem GetRibbonItem(Autodesk.Revit.UI.RibbonItem item)
         {
             if (item == null)
             {

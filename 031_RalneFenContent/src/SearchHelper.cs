@@ -26,6 +26,7 @@ using RalneFen.General.Helpers;
 
 namespace RalneFen.Content
 {
+    using Logging = RalneFen.Logging.Logging;
     /// <summary>
     ///  helps to put the purchased/downloaded families into the Revit-database and place the type based or instances.
     /// </summary>

@@ -194,11 +194,15 @@ namespace RalneFen.MEP
         return familyContainerCollection;
       }
 
-      // The ETIM object is created for each product but not stored, so the collection returned is
-      // always empty.
+      // The collection is keyed by port number: each container gets its position in the list.
       foreach (Product product in products)
       {
-        EtimProductConverter.GetEtimObjectFromProduct(product);
+        FamilyContainer familyContainer = GetFamilyContainer(EtimProductConverter.GetEtimObjectFromProduct(product));
+        if (familyContainer != null)
+        {
+          familyContainer.PortNr = familyContainerCollection.Count;
+          familyContainerCollection.Add(familyContainer);
+        }
       }
 
       return familyContainerCollection;

@@ -83,9 +83,9 @@ namespace RalneFen.RevitLayer {
     public FamilyController(Autodesk.Revit.UI.UIDocument uiDocument) {
       m_uiDocument = uiDocument;
       m_document = uiDocument.Document;
-      // The temp folder sits under %TEMP% and is only created on demand in SaveAndLoadFamily. If
-      // TEMP is unset, Path.Combine receives null and throws here.
-      m_tempPath = IOPath.Combine(System.Environment.GetEnvironmentVariable("TEMP"), "RalneFen");
+      // The temp folder sits under the user's temp folder and is only created on demand in
+      // SaveAndLoadFamily.
+      m_tempPath = IOPath.Combine(IOPath.GetTempPath(), "RalneFen");
     }
     #endregion
 

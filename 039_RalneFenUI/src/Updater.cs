@@ -12,6 +12,8 @@ using RalneFen.RevitLayer;
 using RalneFen.WinRegistry;
 
 namespace RalneFen.UI {
+    using Logging = RalneFen.Logging.Logging;
+    using Resources = RalneFen.General.Resources;
     public static class Updater {
         // <Members>
 

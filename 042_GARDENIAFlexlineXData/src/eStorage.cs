@@ -116,8 +116,9 @@ namespace GARDENIA.Flexline.XData
                 else if (entity.WriteAccessGranted())
                 {
                     // Setting a field on an entity obtained from GetEntity changes only that
-                    // entity; this branch never calls SetEntity.
+                    // entity, so it is stored back on the element.
                     entity.Set(field, fieldValue);
+                    element.SetEntity(entity);
                     result = true;
                 }
             }

@@ -180,8 +180,6 @@ namespace Ninject.Modules
     {
         private StandardKernel _kernel;
 
-        public IKernel Kernel => _kernel;
-
         public void OnLoad(IKernel kernel)
         {
             _kernel = (StandardKernel)kernel;

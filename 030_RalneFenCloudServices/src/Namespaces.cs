@@ -1,0 +1,4 @@
+// Namespaces the files of this part name in `using` lines only; no type of this product lives in them.
+namespace Obsatia.Technics.IO { }
+namespace RalneFen.Log { }
+namespace Catalog.Runtime.BusinessRules { }

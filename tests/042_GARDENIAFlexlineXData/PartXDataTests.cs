@@ -1,0 +1,103 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.ExtensibleStorage;
+using GARDENIA.Flexline.XData;
+using Obsatia.Technics.Catalog;
+using RalneFen.Revit20xx;
+using RalneFen.Tests._006;
+using Xunit;
+using Document = Autodesk.Revit.DB.Document;
+using Part = Obsatia.Technics.Catalog.Part;
+
+namespace RalneFen.Tests._042
+{
+    /// <summary>C6: a catalogue part as XData/XML and as family and symbol parameters on stand-in elements.</summary>
+    [Collection("006 catalogue")]
+    public class PartXDataTests
+    {
+        public PartXDataTests()
+        {
+            RvtVersion.SetRevitVersion(new Autodesk.Revit.ApplicationServices.Application().VersionNumber);
+        }
+
+        private static Part GetElbow()
+        {
+            PartController controller = new PartController(CatalogTestDatabase.Catalog);
+            Part part = controller.GetPart(new ManufacturerArticle { ManufacturerCode = "WAVIN", ArticleNumber = "B110" });
+            controller.AddDisplayParameters(part);
+            return part;
+        }
+
+        [Fact]
+        public void PartWrittenToXmlIsReadBack()
+        {
+            Part part = GetElbow();
+
+            System.Xml.XmlDocument xml = XMLParser.ToXML(new PartXData(part).ToXData());
+            PartXData read = new PartXData();
+            read.StoreXData(XMLParser.ToXData(xml));
+
+            Assert.Equal("B110", read.Part.ArticleNr);
+            Assert.Equal("B90", read.Part.SubType.Code);
+            Assert.Equal(2, read.Part.GetConnectors().Count);
+            Assert.Equal(110, read.Part.GetConnector(2).Diameter);
+            Assert.Equal(150, read.Part.GetDisplayParameter("HOH").DoubleValue);
+        }
+
+        [Fact]
+        public void PartIsWrittenAsFamilyAndSymbolParameters()
+        {
+            Autodesk.Revit.ApplicationServices.Application app = new Autodesk.Revit.ApplicationServices.Application();
+            app.SharedParametersFilename = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "t042_shared.txt");
+            DefinitionFile sharedFile = app.OpenSharedParameterFile();
+            if (sharedFile.Groups.get_Item("800_CGA_Family") == null)
+                sharedFile.Groups.Create("800_CGA_Family").Definitions.Create(new ExternalDefinitionCreationOptions("subtype", SpecTypeId.String.Text));
+            ExternalDefinition subtype = (ExternalDefinition)sharedFile.Groups.get_Item("800_CGA_Family").Definitions.get_Item("subtype");
+            PartXData partXData = new PartXData(GetElbow()) { SPDefinitionFile = sharedFile };
+
+            // the family: the shared parameter is added, the built-in model parameter written
+            Document family = new Document("Bocht", true, app);
+            FamilyParameter model = family.FamilyManager.AddBuiltInParameter(BuiltInParameter.ALL_MODEL_MODEL, SpecTypeId.String.Text, false);
+            using (Transaction t = new Transaction(family, "xdata"))
+            {
+                t.Start();
+                new PartXDataController(app, family).Write(partXData);
+                t.Commit();
+            }
+            FamilyParameter familySubtype = family.FamilyManager.get_Parameter(subtype.GUID);
+            Assert.Equal("Bocht 90", family.FamilyManager.CurrentType.AsString(familySubtype));
+            Assert.Equal("Bocht 90", family.FamilyManager.CurrentType.AsString(model));
+
+            // the symbol in a project: only the parameters it has are written
+            Document project = new Document("Project", false, app);
+            FamilySymbol symbol = project.AddElement(new FamilySymbol { Name = "B110" });
+            symbol.AddParameter(new Parameter(subtype));
+            using (Transaction t = new Transaction(project, "xdata"))
+            {
+                t.Start();
+                new PartXDataSymbolController(app, symbol).Write(partXData);
+                t.Commit();
+            }
+            Assert.Equal("Bocht 90", symbol.get_Parameter(subtype.GUID).AsString());
+            Assert.Null(symbol.LookupParameter("uitvoering"));
+        }
+
+        [Fact]
+        public void StoredEntityIsUpdatedOnTheElement()
+        {
+            Document doc = new Document();
+            Element element = doc.AddElement(new Element());
+            PartXDataController controller = new PartXDataController(doc.Application, null);
+            using (Transaction t = new Transaction(doc, "etim"))
+            {
+                t.Start();
+                Assert.True(controller.SetEtimProductData(element, new RalneFen.Definitions.Product { Productcode = "P-1" }));
+                Assert.True(controller.SetEtimProductData(element, new RalneFen.Definitions.Product { Productcode = "P-2" }));
+                t.Commit();
+            }
+            Schema schema = Schema.Lookup(new System.Guid("7d726257-0002-49e6-9d83-4a598c6c7b1a"));
+            string json = element.GetEntity(schema).Get<string>(schema.GetField("etimproduct"));
+            Assert.Equal("P-2", XMLParser.ToEtimProduct(json).Productcode);
+        }
+    }
+}
