@@ -156,7 +156,6 @@ namespace RalneFen.Content
             {
                 awItem.UID = menuButton.Id;
                 awItem.Tag = menuButton.Params;
-                awItem.ShowText = menuButton.ShowText || !menuButton.IsSmall;
             }
         }
     }

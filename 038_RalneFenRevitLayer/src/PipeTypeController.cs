@@ -876,9 +876,7 @@ namespace RalneFen.RevitLayer
             // both lower case.
             pipeTypeName = pipeTypeName.ToLower();
             string fileName = string.Empty;
-            // The name's casing differs from "Pipetypes.xml" used when reading. The two only point
-            // to the same file on a file system that ignores case.
-            XmlDocument doc = GetXMLDocument("PipeTypes.xml", out fileName);
+            XmlDocument doc = GetXMLDocument("Pipetypes.xml", out fileName);
             if (doc == null)
             {
                 return success;

@@ -15,6 +15,7 @@ using RalneFen.WinRegistry;
 
 namespace RalneFen.UI
 {
+    using Logging = RalneFen.Logging.Logging;
     public class RibbonHelper
     {
         #region Private fields

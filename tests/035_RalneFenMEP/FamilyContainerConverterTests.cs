@@ -77,6 +77,22 @@ insert into ET01_VERTAALKLASSE (ET01_ID,ET01_ECKLASSECODE,R188_ID) values (350,'
         }
 
         [Fact]
+        public void DuctWithoutAFamilyGetsAContainerWithItsPartOnly()
+        {
+            IDatabaseConnection catalog = Catalog;
+            FamilyContainerConverter converter = new FamilyContainerConverter();
+            Part duct = new Part { ArticleNr = "KAN-200", Type = PartType.Duct };
+            Part valve = new Part { ArticleNr = "V-1", Type = new PartType { Code = "AF" } };
+
+            FamilyContainer container = converter.GetFamilyContainer(duct);
+            Assert.Equal("", container.FamilyName);
+            Assert.Contains("KAN-200", container.PartJSON);
+
+            Assert.Null(converter.GetFamilyContainer(valve));
+            Assert.Contains("No mapping of part to family", converter.ErrorMessage);
+        }
+
+        [Fact]
         public void EtimProductsBecomeFamilyContainers()
         {
             IDatabaseConnection catalog = Catalog;

@@ -257,6 +257,6 @@ namespace RalneFen.Definitions
         UT_AirFlow = 246,
         UT_ElectricalPower = 247,
         UT_Electrical_Potential = 248,
-        appDU_MillimetersU = 249
+        appDU_MillimetersU = DUT_MILLIMETERS
     }
 }

@@ -49,6 +49,10 @@ namespace Autodesk.Revit.UI
                 throw new Exceptions.ArgumentException("The tab name is empty or a tab with this name already exists.");
             }
             m_tabs.Add(tabName);
+            if (Autodesk.Windows.ComponentManager.Ribbon.FindTab(tabName) == null)
+            {
+                Autodesk.Windows.ComponentManager.Ribbon.Tabs.Add(new Autodesk.Windows.RibbonTab { Id = tabName, Name = tabName, Title = tabName });
+            }
         }
 
         public RibbonPanel CreateRibbonPanel(string panelName) => CreateRibbonPanel(AddInsTab, panelName);
@@ -65,6 +69,13 @@ namespace Autodesk.Revit.UI
             }
             RibbonPanel panel = new RibbonPanel(tabName, panelName);
             m_panels.Add(panel);
+            Autodesk.Windows.RibbonTab awTab = Autodesk.Windows.ComponentManager.Ribbon.FindTab(tabName);
+            if (awTab == null)
+            {
+                awTab = new Autodesk.Windows.RibbonTab { Id = tabName, Name = tabName, Title = tabName };
+                Autodesk.Windows.ComponentManager.Ribbon.Tabs.Add(awTab);
+            }
+            awTab.Panels.Add(panel.AWPanel);
             return panel;
         }
 
@@ -82,7 +93,14 @@ namespace Autodesk.Revit.UI
             TabName = tabName;
             Name = name;
             Title = name;
+            AWPanel = new Autodesk.Windows.RibbonPanel();
+            AWPanel.Source.Id = $"CustomCtrl_%{tabName}%{name}";
+            AWPanel.Source.Name = name;
+            AWPanel.Source.Title = name;
         }
+
+        /// <summary>The Windows ribbon panel behind this one.</summary>
+        internal Autodesk.Windows.RibbonPanel AWPanel { get; }
 
         public string TabName { get; }
         public string Name { get; set; }
@@ -96,6 +114,7 @@ namespace Autodesk.Revit.UI
         {
             RibbonItem item = RibbonItem.Create(itemData, TabName, Name);
             m_items.Add(item);
+            AWPanel.Source.Items.Add(item.getRibbonItem());
             return item;
         }
 
@@ -238,6 +257,7 @@ namespace Autodesk.Revit.UI
         {
             PushButton button = (PushButton)Create(buttonData, "", Name);
             m_buttons.Add(button);
+            (getRibbonItem() as Autodesk.Windows.RibbonListButton)?.Items.Add(button.getRibbonItem());
             return button;
         }
 
