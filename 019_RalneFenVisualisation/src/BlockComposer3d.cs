@@ -19,7 +19,6 @@ namespace RalneFen.Visualisation
     using RalneFen.Definitions;
     using RalneFen.RevitLayer;
     using RalneFen.Util;
-    using RalneFen.XData;
     using Matrix = Obsatia.Technics.Geometry.Matrix;
     using Point = Obsatia.Technics.Geometry.Point;
     using Util = RalneFen.Util;

@@ -24,6 +24,7 @@ using RalneFen.Util;
 
 using RalneFen.Definitions;
 using RalneFen.RevitLayer;
+using Material = Autodesk.Revit.DB.Material;
 
  
 

@@ -16,7 +16,7 @@ namespace  RalneFen.Visualisation
     /// <summary>
     /// Defines the visualisation of a part
     /// </summary>
-    public interface IVisual
+    public partial interface IVisual
     {
         /// <summary>
         /// Gets/sets the part contained in this visual

@@ -76,7 +76,10 @@ namespace RalneFen.Visualisation
     public Element Make3d(Part part, Element element, FamilyContainer familyContainer)
     {
       if (part == null)
+      {
         ErrorHandling.ShowDefaultError("PartMayNotBeNull");
+        return null;
+      }
 
       // The returned visual already carries the part, length and connectors. The assignments below
       // add per-call context.
@@ -226,7 +229,10 @@ namespace RalneFen.Visualisation
     public string GetBlockName3d(Part part, Element element)
     {
       if (part == null)
+      {
         ErrorHandling.ShowDefaultError("PartMayNotBeNull");
+        return string.Empty;
+      }
 
       IVisual visual = GetInitialisedVisual(part);
       if (visual == null)
@@ -255,24 +261,14 @@ namespace RalneFen.Visualisation
     Fine = 3,
   }
 
-  public interface IVisual
+  /// <summary>
+  /// The rest of IVisual (see IVisual.cs): the members the controller sets on a visual.
+  /// </summary>
+  public partial interface IVisual
   {
     RvtTransaction RvtMainTransaction { get; set; }
-    Autodesk.Revit.ApplicationServices.Application Revit { get; set; }
-    UIDocument UiDocument { get; set; }
-    Document MainDocument { get; set; }
 
     PipeSystem PipeSystem { get; set; }
-
-    Document FamilyDocument { get; set; }
-
-    Autodesk.Revit.Creation.FamilyItemFactory FamilyItemFactory { get; set; }
-
-    FamilySymbol FamilySymbol { get; set; }
-
-    Element Element { get; set; }
-
-    VisualisationMode VisualMode { get; set; }
 
     bool CoarseVisualised { get; set; }
 
@@ -280,12 +276,7 @@ namespace RalneFen.Visualisation
 
     bool FineVisualised { get; set; }
 
-    bool UpdateExistingVisual { get; set; }
-
     bool Make3d();
-    void MakeInvisible();
-    string GetFamilyName();
-    string GetTemplateName();
   }
 
   public enum Poly3dType
@@ -327,5 +318,6 @@ namespace RalneFen.Visualisation
     medium = 1,
     mediumAndFine = 2,
     fine = 3,
+    initial = 4,
   }
 }

@@ -76,6 +76,25 @@ namespace RalneFen.Content
                 m_browser.DialogResult = DialogResult.OK;
                 m_browser.Close();
             }
+
+            /// <summary>The product chosen ("brand|id" or the id), with the class filter and criteria the page ended on.</summary>
+            public void SetProduct(string productGuid, string etimClassFilter, string lastCriteria)
+            {
+                m_browser.ProductGuid = productGuid;
+                m_browser.EtimClassFilter = etimClassFilter;
+                m_browser.LastCriteria = lastCriteria;
+                m_browser.DialogResult = DialogResult.OK;
+                m_browser.Close();
+            }
+
+            /// <summary>Several products chosen at once (';'-separated "brand|id" values).</summary>
+            public void SetProductList(string products)
+            {
+                m_browser.ProductGuid = string.Empty;
+                m_browser.ProductList = new List<string>((products ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
+                m_browser.DialogResult = DialogResult.OK;
+                m_browser.Close();
+            }
         }
     }
 }

@@ -6,9 +6,12 @@ using Autodesk.Revit.UI.Events;
 
 using RalneFen.General;
 using RalneFen.RevitLayer;
+using RalneFen.Definitions;
+using RalneFen.Logging;
 
 namespace RalneFen.Content
 {
+    using Logging = RalneFen.Logging.Logging;
     class ContentIdlingHandler
     {
         private static EventHandler<IdlingEventArgs> _idlingHandler;

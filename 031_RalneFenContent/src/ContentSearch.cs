@@ -6,9 +6,9 @@ using RalneFen.Definitions;
 using RalneFen.General;
 using RalneFen.General.Resources;
 using RalneFen.Revit20xx;
+using RalneFen.RevitLayer;
 using RalneFen.WinRegistry;
 using System.Windows.Forms;
-using System.Windows.Forms.Integration;
 using System.Windows;
 
 namespace RalneFen.Content

@@ -9,12 +9,14 @@ using System.Windows.Forms;
 using RalneFen.Definitions;
 using RalneFen.General;
 using RalneFen.Util;
+using RalneFen.Logging;
 
 using RalnefenResourceManager = RalneFen.General.Resources.RalneFenResourceManager;
 using RevitErrorHandling = RalneFen.RevitLayer.ErrorHandling;
 
 namespace RalneFen.Content
 {
+    using Logging = RalneFen.Logging.Logging;
     public partial class FamilySelector : Form
     {
         private string _brand = "IDX";

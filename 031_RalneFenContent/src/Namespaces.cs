@@ -4,6 +4,8 @@ namespace RalneFen.General.Helpers { }
 namespace RalneFen.General.MouseHook { }
 namespace RalneFen.RevitLayer.Extensions { }
 namespace RalneFen.UIRvtLayer.PlumbingSelection { }
-// The parts of these two (017, 040) are not referenced on the start path yet (issue 12); these lines go then.
 namespace RalneFen.UserContent { }
-namespace RalneFen.UIRvtLayer { }
+namespace RalneFen.RevitLayer.Helpers { }
+namespace RalneFen.RevitLayer.ConfigGenerator { }
+namespace RalneFen.Content.PipesAndFittings.Definitions { }
+namespace Galritra.App { }

@@ -25,6 +25,8 @@ using RalneFen.WinRegistry;
 
 namespace RalneFen.Content
 {
+    using baseLess = RalneFen.RevitLayer.baseLess;
+    using PartType = Autodesk.Revit.DB.PartType;
     /// <summary>
     /// Places building-services families in the working document. Holds the ids of temporary views
     /// it creates, so they can be deleted afterwards, and the ids of elements added while a

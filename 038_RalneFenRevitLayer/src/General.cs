@@ -101,7 +101,7 @@ namespace RalneFen.RevitLayer
             UIDocument uidoc = RevitLayerGlobal.RevObj.UIDocument;
             List<ElementId> ids = new List<ElementId>();
                         
-            Autodesk.Revit.UI.Selection.Selection s = new Autodesk.Revit.UI.Selection.Selection(uidoc);
+            Selection s = new Selection(uidoc);
             s.Clear();
 
             foreach (var i in elementIDs)
@@ -111,7 +111,7 @@ namespace RalneFen.RevitLayer
 
             if (ids.Count > 0)
             {
-                var sel = new Autodesk.Revit.UI.Selection.Selection(uidoc);
+                var sel = new Selection(uidoc);
                 sel.SetSelected(ids);
                 // Zooms the active view to the newly selected elements.
                 uidoc.ShowElements(ids);

@@ -37,7 +37,7 @@ namespace Obsatia.Technics.Catalog
             // SQLite calls the attached file "main"; naming it lets CatalogDatabaseSource match a
             // transaction's database against this connection.
             DatabaseConnectionInfo info = new DatabaseConnectionInfo("Data Source=" + file + ";Database=main", providerName, "");
-            CatalogSQLiteDatabase database = new CatalogSQLiteDatabase(id);
+            SQLiteDatabase database = new SQLiteDatabase(id, DatabaseType.SQLITE);
             database.DatabaseConnection = info;
             DatabaseConnections.Register(database);
             CreateSchema(database);
@@ -67,44 +67,6 @@ namespace Obsatia.Technics.Catalog
                     continue;
                 connection.ExecuteNonQuery(sql);
             }
-        }
-    }
-
-    /// <summary>
-    /// SQLite connection whose readers hold their rows: the catalogue disposes each command right
-    /// after ExecuteReader, and Mono.Data.Sqlite closes a reader together with its command. The
-    /// rows are read on a connection of their own, as the base does for readers.
-    /// </summary>
-    internal class CatalogSQLiteDatabase : SQLiteDatabase
-    {
-        public CatalogSQLiteDatabase(string id) : base(id, DatabaseType.SQLITE)
-        {
-        }
-
-        public override DbDataReaderHelper ExecuteReader(DbCommand command)
-        {
-            DataSet set = new DataSet();
-            set.EnforceConstraints = false;
-            DataTable table = set.Tables.Add();
-            DbConnection connection = createNewConnection();
-            try
-            {
-                command.Connection = connection;
-                command.Transaction = null;
-                using (DbDataReader reader = command.ExecuteReader())
-                {
-                    table.Load(reader);
-                }
-            }
-            catch (System.Exception exception)
-            {
-                throw new Obsatia.Technics.Exceptions.TechnicsException("The ExecuteReader '" + command.CommandText + "' failed.", exception);
-            }
-            finally
-            {
-                connection.Close();
-            }
-            return new DbDataReaderHelper(table.CreateDataReader(), connection);
         }
     }
 }

@@ -18,7 +18,6 @@ namespace mshtml {
         /// wrong slot.
         /// </summary>
         [DispId(1001)]
-        [TypeLibFunc(0x40)]
         IHTMLElement srcElement { [DispId(1001)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.Interface)] get; }
 
     }
@@ -37,18 +36,14 @@ namespace mshtml {
         [TypeLibFunc(0x40)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         object getAttribute([In, MarshalAs(UnmanagedType.BStr)] string strAttributeName, [In] int lFlags = 0);
-        [TypeLibFunc(0x40)]
         [DispId(-2147417110)]
         string id { [DispId(-2147417110)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [DispId(-2147417110)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
-        [TypeLibFunc(0x40)]
         [DispId(-2147418104)]
         IHTMLElement parentElement { [DispId(-2147418104)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.Interface)] get; }
         [DispId(-2147417086)]
-        [TypeLibFunc(0x40)]
         string innerHTML { [DispId(-2147417086)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; [DispId(-2147417086)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: MarshalAs(UnmanagedType.BStr), In] set; }
 
         [DispId(-2147417084)]
-        [TypeLibFunc(0x40)]
         string outerHTML { [DispId(-2147417084)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [DispId(-2147417084)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
 
     }

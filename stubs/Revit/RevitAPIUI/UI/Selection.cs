@@ -62,7 +62,7 @@ namespace Autodesk.Revit.UI.Selection
     {
         private readonly Document m_document;
         private readonly List<ElementId> m_selected;
-        private readonly Queue<IList<ElementId>> m_picks = new Queue<IList<ElementId>>();
+        private readonly Queue<IList<KeyValuePair<ElementId, XYZ>>> m_picks = new Queue<IList<KeyValuePair<ElementId, XYZ>>>();
         private readonly Queue<XYZ> m_points = new Queue<XYZ>();
 
         /// <summary>A view of the document's selection; every Selection of one UIDocument shares it.</summary>
@@ -75,7 +75,13 @@ namespace Autodesk.Revit.UI.Selection
         /// <summary>Stand-in host: the elements the "user" will pick next, one call per pick.</summary>
         public void GivePicks(params ICollection<ElementId>[] picks)
         {
-            foreach (var pick in picks) m_picks.Enqueue(pick.ToList());
+            foreach (var pick in picks) m_picks.Enqueue(pick.Select(id => new KeyValuePair<ElementId, XYZ>(id, null)).ToList());
+        }
+
+        /// <summary>Stand-in host: the next pick is the element clicked at the point (its reference's GlobalPoint).</summary>
+        public void GivePickAt(ElementId elementId, XYZ point)
+        {
+            m_picks.Enqueue(new List<KeyValuePair<ElementId, XYZ>> { new KeyValuePair<ElementId, XYZ>(elementId, point) });
         }
 
         /// <summary>Stand-in host: the points the "user" will pick next.</summary>
@@ -128,9 +134,9 @@ namespace Autodesk.Revit.UI.Selection
         {
             if (m_picks.Count == 0) return new List<Reference>();
             return m_picks.Dequeue()
-                .Select(id => m_document.GetElement(id))
-                .Where(e => e != null && (filter == null || filter.AllowElement(e)))
-                .Select(e => new Reference(e))
+                .Select(pick => new { Element = m_document.GetElement(pick.Key), Point = pick.Value })
+                .Where(p => p.Element != null && (filter == null || filter.AllowElement(p.Element)))
+                .Select(p => new Reference(p.Element) { GlobalPoint = p.Point })
                 .ToList();
         }
     }

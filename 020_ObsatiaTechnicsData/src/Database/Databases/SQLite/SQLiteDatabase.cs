@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Data.Common;
 
 namespace Obsatia.Technics.Data.Database.Databases.SQLite
@@ -23,6 +24,36 @@ namespace Obsatia.Technics.Data.Database.Databases.SQLite
 			command.CommandText += ";select last_insert_rowid()";
 			object id = ExecuteScalar(command);
 			return id == null ? 0 : Convert.ToInt32(id);
+		}
+
+		/// <summary>
+		/// Reads the rows into memory: callers dispose the command right after ExecuteReader, and
+		/// Mono.Data.Sqlite closes a reader together with its command.
+		/// </summary>
+		public override DbDataReaderHelper ExecuteReader(DbCommand command)
+		{
+			DataSet set = new DataSet();
+			set.EnforceConstraints = false;
+			DataTable table = set.Tables.Add();
+			DbConnection connection = createNewConnection();
+			try
+			{
+				command.Connection = connection;
+				command.Transaction = null;
+				using (DbDataReader reader = command.ExecuteReader())
+				{
+					table.Load(reader);
+				}
+			}
+			catch (Exception exception)
+			{
+				throw new Obsatia.Technics.Exceptions.TechnicsException("The ExecuteReader '" + command.CommandText + "' failed.", exception);
+			}
+			finally
+			{
+				connection.Close();
+			}
+			return new DbDataReaderHelper(table.CreateDataReader(), connection);
 		}
 
 		public override IQueryBuilder QueryBuilder
