@@ -1,7 +1,7 @@
 using Obsatia.Technics.Catalog;
 using Obsatia.Technics.CompositeSolution.Layout.Branching;
 using Obsatia.Technics.Geometry;
-using Obsatia.Technics.DecisionModel.Resultaat;
+using DecisionModel.Resultaat;
 
 namespace Obsatia.Technics.CompositeSolution
 {

@@ -75,13 +75,16 @@ namespace Obsatia.Technics.CompositeSolution
         /// Resets errors and candidates, so every call starts fresh. The early returns are ordered:
         /// an empty candidate list, a connection check, a split or a unite each stop before any
         /// fittings are removed or material changed. Specifications are only rebuilt on the full
-        /// path, so after an early return the public specification fields keep their earlier
-        /// values.
+        /// path, so they are cleared first: after an early return no earlier request's
+        /// specifications and corrections are left to run.
         /// </summary>
         public void Init(Solution skeleton, SolutionType type, SingleSolver solver)
         {
             m_compositionErrors.Clear();
             m_candidates.Clear();
+            NextDimensionEqualSpecification = null;
+            NextConnectionFitsSpecification = null;
+            WeldingSpaceSpecification = null;
 
             m_skeleton = skeleton;
             m_type = type;

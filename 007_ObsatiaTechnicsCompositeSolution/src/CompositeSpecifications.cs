@@ -1,12 +1,12 @@
 using System;
 using System.Linq;
 
-using Obsatia.Technics.DecisionModel.Resultaat;
+using DecisionModel.Resultaat;
 
 
 using Geom = Obsatia.Technics.Geometry;
 using Cat = Obsatia.Technics.Catalog;
-using DM = Obsatia.Technics.DecisionModel;
+using DM = DecisionModel;
 
 namespace Obsatia.Technics.CompositeSolution
 {

@@ -1,11 +1,11 @@
 using System.Text;
 using Obsatia.Technics.Geometry;
 using Obsatia.Technics.Catalog;
-using Obsatia.Technics.DecisionModel;
+using DecisionModel;
 using System.Collections.ObjectModel;
 using Obsatia.Technics.CompositeSolution.Decision;
 using Obsatia.Technics.CompositeSolution.Solutions;
-using Obsatia.Technics.DecisionModel.Resultaat;
+using DecisionModel.Resultaat;
 
 namespace Obsatia.Technics.CompositeSolution
 {

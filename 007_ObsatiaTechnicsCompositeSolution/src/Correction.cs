@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Threading;
 
-using Obsatia.Technics.DecisionModel.Resultaat;
+using DecisionModel.Resultaat;
 
 namespace Obsatia.Technics.CompositeSolution
 {

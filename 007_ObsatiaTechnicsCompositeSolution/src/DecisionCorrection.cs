@@ -1,6 +1,6 @@
 using Obsatia.Technics.Catalog;
 using Obsatia.Technics.CompositeSolution.Decision;
-using Obsatia.Technics.DecisionModel.Resultaat;
+using DecisionModel.Resultaat;
 
 namespace Obsatia.Technics.CompositeSolution
 {

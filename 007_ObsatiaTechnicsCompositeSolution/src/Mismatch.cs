@@ -1,6 +1,6 @@
 using Obsatia.Technics.CompositeSolution.Connection;
 using Obsatia.Technics.Geometry;
-using Obsatia.Technics.DecisionModel.Resultaat;
+using DecisionModel.Resultaat;
 using System.Collections.ObjectModel;
 
 namespace Obsatia.Technics.CompositeSolution

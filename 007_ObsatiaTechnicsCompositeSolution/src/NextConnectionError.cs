@@ -1,6 +1,6 @@
 using System.Text;
 
-using Obsatia.Technics.DecisionModel.Resultaat;
+using DecisionModel.Resultaat;
 using Obsatia.Technics.Catalog;
 using Obsatia.Technics.Geometry;
 

@@ -2,7 +2,7 @@ using System.Linq;
 
 using Obsatia.Technics.Catalog;
 using Obsatia.Technics.Geometry;
-using Obsatia.Technics.DecisionModel.Resultaat;
+using DecisionModel.Resultaat;
 
 namespace Obsatia.Technics.CompositeSolution
 {

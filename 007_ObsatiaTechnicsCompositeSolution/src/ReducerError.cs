@@ -5,7 +5,6 @@ using DecisionModel.Resultaat;
 
 using Point = Obsatia.Technics.Geometry.Point;
 
-using Exceptions;
 
 namespace Obsatia.Technics.CompositeSolution {
 	/// <summary>

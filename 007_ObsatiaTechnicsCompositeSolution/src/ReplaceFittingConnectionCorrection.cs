@@ -1,7 +1,7 @@
 using System;
 using Obsatia.Technics.Catalog;
-using Obsatia.Technics.DecisionModel;
-using Obsatia.Technics.DecisionModel.Resultaat;
+using DecisionModel;
+using DecisionModel.Resultaat;
 using Obsatia.Technics.CompositeSolution.Solutions;
 
 namespace Obsatia.Technics.CompositeSolution

@@ -1,8 +1,8 @@
 using Obsatia.Technics.Geometry;
 using Obsatia.Technics.Catalog;
 using Obsatia.Technics.Catalog.Solution;
-using Obsatia.Technics.Catalog.Drawings;
 using Obsatia.Technics.CompositeSolution.Layout.Branching;
+using Preferences = Obsatia.Technics.Catalog.Preferences;
 
 namespace Obsatia.Technics.CompositeSolution {
 	/// <summary>

@@ -1,8 +1,6 @@
 using System;
 
 using Obsatia.Technics.Catalog;
-using Obsatia.Technics.Catalog.Drawings.Dxf;
-using Obsatia.Technics.Catalog.Drawings.Dxf.Tables;
 using Obsatia.Technics.CompositeSolution.Solutions;
 using Obsatia.Technics.CompositeSolution.Layout.PartFigures;
 using Obsatia.Technics.CompositeSolution.Layout.Branching;

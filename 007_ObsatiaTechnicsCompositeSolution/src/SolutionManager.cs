@@ -5,7 +5,7 @@ using Obsatia.Technics.Catalog;
 using Obsatia.Technics.Catalog.Preferences;
 using SGraphPartNodeCollection = DecisionModel.Resultaat.GraphPartNodeCollection;
 
-using CompositeSolver = Obsatia.Technics.CompositeSolution.Solver.CompositeSolver;
+using CompositeSolver = Obsatia.Technics.CompositeSolution.CompositeSolver;
 using SewerSolver = Obsatia.Technics.CompositeSolution.Solver.SewerSolver;
 using SewerTeeSolver = Obsatia.Technics.CompositeSolution.Solver.SewerTeeSolver;
 using TeeSolver = Obsatia.Technics.CompositeSolution.Solver.TeeSolver;

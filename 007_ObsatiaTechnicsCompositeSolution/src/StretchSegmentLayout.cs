@@ -3,7 +3,7 @@ using System.Linq;
 using Geom = Obsatia.Technics.Geometry;
 using Cat = Obsatia.Technics.Catalog;
 
-using Obsatia.Technics.DecisionModel.Resultaat;
+using DecisionModel.Resultaat;
 
 namespace Obsatia.Technics.CompositeSolution
 {

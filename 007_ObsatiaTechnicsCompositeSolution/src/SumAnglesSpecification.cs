@@ -1,8 +1,8 @@
-using Obsatia.Technics.DecisionModel.Resultaat;
+using DecisionModel.Resultaat;
 using Obsatia.Technics.Catalog;
 
 
-using DM = Obsatia.Technics.DecisionModel;
+using DM = DecisionModel;
 
 namespace Obsatia.Technics.CompositeSolution
 {

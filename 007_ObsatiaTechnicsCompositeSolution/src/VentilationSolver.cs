@@ -2,9 +2,8 @@ using Obsatia.Technics.CompositeSolution;
 
 using Geom    = Obsatia.Technics.Geometry;
 using Cat     = Obsatia.Technics.Catalog;
-using DM      = Obsatia.Technics.DecisionModel;
+using DM      = DecisionModel;
 using EA      = Obsatia.Technics.Exceptions;
-using Log     = Obsatia.Technics.GARDENIA.WebServices.Log;
 using Diag    = System.Diagnostics;
 using Text    = System.Text;
 

@@ -1,4 +1,4 @@
-using Obsatia.Technics.DecisionModel.Resultaat;
+using DecisionModel.Resultaat;
 using Obsatia.Technics.CompositeSolution.Decision;
 using Obsatia.Technics.CompositeSolution.JointLayout;
 

@@ -1,7 +1,6 @@
 using System;
 using Obsatia.Technics.CompositeSolution.Solutions.TeeSolutions;
 using Obsatia.Technics.Catalog;
-using Obsatia.Technics.Geometry.Path;
 using Geo = Obsatia.Technics.Geometry;
 using M = System.Math;
 using DecisionModel.Resultaat;

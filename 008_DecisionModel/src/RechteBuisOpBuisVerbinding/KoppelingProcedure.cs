@@ -235,7 +235,7 @@ namespace DecisionModel.RechteBuisOpBuisVerbinding
             if (ErrorAsker != null)
             {
                 string msg =
-                    string.Format(DecisionModel.Properties.Resources.NoCouplingForConnectionMethodSizeFound,
+                    string.Format(DecisionModel.Resources.NoCouplingForConnectionMethodSizeFound,
                                   MAT2.Description,
                                   DIA2.ToString());
                 ErrorAsker.ShowMessage(msg);

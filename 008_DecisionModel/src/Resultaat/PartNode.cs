@@ -219,6 +219,18 @@ namespace DecisionModel.Resultaat
         }
 
         /// <summary>
+        /// A node for a part not yet placed: the part is copied, the transform stays the identity
+        /// and no id is set.
+        /// </summary>
+        public PartNode(Part part)
+        {
+            if (part != null)
+            {
+                m_part = part.CloneValues();
+            }
+        }
+
+        /// <summary>
         /// MemberwiseClone shares references, so the part, matrix and pipe system are replaced with
         /// copies; value fields and flags carry over unchanged.
         /// </summary>
@@ -673,7 +685,7 @@ namespace DecisionModel.Resultaat
                     else 
                     {
                         Vector widthDirection = GetWidthDirection(connectorFrom);
-                        SetSegment(pointTo, tapPoint, widthDirection);
+                        SetSegment(pointFrom, tapPoint, widthDirection);
                     }
                     return true;
                 }

@@ -177,7 +177,7 @@ namespace DecisionModel.Verloop
         public void ShowError()
         {
             // Only the single-method message is used, whatever AANSL2 holds.
-            string message = string.Format(Properties.Resources.NoCouplingForConnectionMethodSizeFound,
+            string message = string.Format(Resources.NoCouplingForConnectionMethodSizeFound,
                 RESCONN.ConnectionMethod.Description,
                 DIA2.ToString());
             ErrorAsker.ShowMessage(message);

@@ -196,13 +196,13 @@ namespace DecisionModel.Verloop
             // methods.
             if (AANSL2 == null)
             {
-                message = string.Format(Properties.Resources.NoCouplingForConnectionMethodSizeFound,
+                message = string.Format(Resources.NoCouplingForConnectionMethodSizeFound,
                     RESCONN.ConnectionMethod.Description,
                     DIA2.ToString());
             }
             else
             {
-                message = string.Format(Properties.Resources.NoCouplingConnectingConnectionMethodsSizeFound,
+                message = string.Format(Resources.NoCouplingConnectingConnectionMethodsSizeFound,
                     RESCONN.ConnectionMethod.Description,
                     AANSL2.Description,
                     DIA2.ToString());

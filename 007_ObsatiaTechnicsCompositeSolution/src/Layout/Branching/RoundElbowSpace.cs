@@ -27,7 +27,7 @@ namespace Obsatia.Technics.CompositeSolution.Layout.Branching {
 			// 1.571.
 			Double angle = elbow.Angle * Math.PI / 180;
 
-			m_elbow = new Elbow( position1, direction1, zaagMaat1, diameter1, position2, direction2, zaagMaat2, diameter2, angle );
+			m_elbow = new Geometry.Part.Elbow( position1, direction1, zaagMaat1, diameter1, position2, direction2, zaagMaat2, diameter2, angle );
 
 			Point pos = partNode.Transform.Origin;
 			// Each bounding radius combines the connector's offset from the origin with half the
@@ -65,7 +65,7 @@ namespace Obsatia.Technics.CompositeSolution.Layout.Branching {
 		#endregion
 
 		#region fields
-		private Elbow m_elbow;
+		private Geometry.Part.Elbow m_elbow;
 		#endregion
 	}
 }

@@ -1,9 +1,6 @@
 using DecisionModel.Resultaat;
 using Obsatia.Technics.Geometry;
-using Obsatia.Technics.Managers;
 using Obsatia.Technics.Catalog;
-using Obsatia.Technics.Catalog.Locations;
-using Obsatia.Technics.Catalog.Discover;
 
 
 namespace Obsatia.Technics.CompositeSolution.Solver.Planner

@@ -15,7 +15,7 @@ namespace Obsatia.Technics.CompositeSolution.Solver.SewerSolvers
     /// </summary>
     public class SewerElbowPathSolver : Planner.ElbowPathSolver
     {
-        TeeSolutions.PathSolution m_candidate;
+        PathSolution m_candidate;
         Layout.Elbow.PositionElbowLayout m_elbowPositioner = new Layout.Elbow.PositionElbowLayout();
         Res.GraphPartNodeCollection m_2x45Nodes = new Res.GraphPartNodeCollection();
         Res.GraphPartNodeCollection m_2x45AndPipeNodes = new Res.GraphPartNodeCollection();
@@ -49,8 +49,8 @@ namespace Obsatia.Technics.CompositeSolution.Solver.SewerSolvers
                 }
 
                 // Candidates are removed after the loop for the same reason.
-                Collection<TeeSolutions.PathSolution> toRemove = new Collection<TeeSolutions.PathSolution>();
-                foreach (TeeSolutions.PathSolution candidate in Candidates)
+                Collection<PathSolution> toRemove = new Collection<PathSolution>();
+                foreach (PathSolution candidate in Candidates)
                 {
                     m_candidate = candidate;
                     // A candidate whose right-angle elbow has no matching catalogue replacement is
@@ -69,7 +69,7 @@ namespace Obsatia.Technics.CompositeSolution.Solver.SewerSolvers
                     }
                 }
 
-                foreach (TeeSolutions.PathSolution tr in toRemove)
+                foreach (PathSolution tr in toRemove)
                 {
                     Candidates.Remove(tr);
                 }
@@ -79,12 +79,12 @@ namespace Obsatia.Technics.CompositeSolution.Solver.SewerSolvers
         /// <summary>
         /// Returns a copy of all Candidates with StandPipeSolutions
         /// </summary>
-        Collection<TeeSolutions.PathSolution> GetStandPipeSolutions()
+        Collection<PathSolution> GetStandPipeSolutions()
         {
-            Collection < TeeSolutions.PathSolution > newCandidates = new Collection<TeeSolutions.PathSolution>();
+            Collection < PathSolution > newCandidates = new Collection<PathSolution>();
             foreach (Solution solution in Candidates)
             {
-                var standPipeSolution = GetStandPipeSolution((TeeSolutions.PathSolution)solution);
+                var standPipeSolution = GetStandPipeSolution((PathSolution)solution);
                 if (standPipeSolution != null)
                 {
                     newCandidates.Add(standPipeSolution);
@@ -97,7 +97,7 @@ namespace Obsatia.Technics.CompositeSolution.Solver.SewerSolvers
         /// Returns a copy using the collection elbow option when at least one 90 degree elbow in
         /// the candidate needs two 45 degree elbows with a pipe; otherwise returns null.
         /// </summary>
-        static TeeSolutions.PathSolution GetStandPipeSolution(TeeSolutions.PathSolution candidate)
+        static PathSolution GetStandPipeSolution(PathSolution candidate)
         {
             foreach (Res.GraphPartNode ngraph in candidate)
             {
@@ -107,7 +107,7 @@ namespace Obsatia.Technics.CompositeSolution.Solver.SewerSolvers
                     var sewerTurn = GetSewerTurn(partnode);
                     if (sewerTurn.Angle90IsTwo45ElbowsAndPipe())
                     {
-                        return new TeeSolutions.PathSolution(candidate){
+                        return new PathSolution(candidate){
                             ElbowOption = Solver.Planner.ElbowOption.Collection,                            
                         };
                     }
