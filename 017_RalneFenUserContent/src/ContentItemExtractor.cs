@@ -18,6 +18,7 @@ namespace RalneFen.UserContent
     public enum ExistingItemOverwriteOption
     {
         NotSet = 0,
+        Ask = NotSet,
         OverwriteAll = 1,
         OverwriteNone = 2,
         CreateForThisVersion = 4

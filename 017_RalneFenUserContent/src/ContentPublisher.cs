@@ -25,6 +25,7 @@ using IOHelper = RalneFen.IO.IOHelper;
 
 namespace RalneFen.UserContent
 {
+   using Logging = RalneFen.Logging.Logging;
    public class ContentPublisher
    {
       #region Properties
@@ -308,7 +309,7 @@ namespace RalneFen.UserContent
                      Dictionary<ContentItem, ContentItemExistance> existingItems = m_existingGroups[group.Name];
                      // Same-standard entries for this group name were approved for replacement
                      // during the check. They are deleted before the new file is written.
-                     m_contentStore.DeleteItems((from item in existingItems select item.Key).ToList(), true);
+                     m_contentStore.DeleteItems((from existingItem in existingItems select existingItem.Key).ToList(), true);
                   }
 
                   ContentItem item = CreateContentItem(standardName, searchKeys, group);
@@ -345,7 +346,7 @@ namespace RalneFen.UserContent
                if (m_existingFamilyContainers.ContainsKey(container))
                {
                   Dictionary<ContentItem, ContentItemExistance> existingItems = m_existingFamilyContainers[container];
-                  m_contentStore.DeleteItems((from item in existingItems select item.Key).ToList(), true);
+                  m_contentStore.DeleteItems((from existingItem in existingItems select existingItem.Key).ToList(), true);
                }
 
                ContentItem item = CreateContentItem(standardName, searchKeys, container, symbol);
@@ -371,7 +372,7 @@ namespace RalneFen.UserContent
                if (m_existingFamilyContainers.ContainsKey(container))
                {
                   Dictionary<ContentItem, ContentItemExistance> existingItems = m_existingFamilyContainers[container];
-                  m_contentStore.DeleteItems((from item in existingItems select item.Key).ToList(), true);
+                  m_contentStore.DeleteItems((from existingItem in existingItems select existingItem.Key).ToList(), true);
                }
 
                ContentItem item = CreateContentItem(standardName, searchKeys, container);

@@ -17,6 +17,7 @@ using RalneFen.RevitLayer;
 
 namespace RalneFen.UserContent
 {
+    using Logging = RalneFen.Logging.Logging;
     /// <summary>
     /// Keeps a Lucene index at the content root and one JSON data file per item beneath it. The
     /// index holds the searchable fields plus the Id and SubPath needed to find each data file.

@@ -9,6 +9,8 @@ using RalneFen.General;
 
 namespace RalneFen.UserContent
 {
+    using Logging = RalneFen.Logging.Logging;
+    using LogEntryType = RalneFen.Logging.LogEntryType;
     /// <summary>
     /// Helper calss for (user) Content
     /// </summary>

@@ -17,6 +17,9 @@ using RalneFen.UI;
 using RalneFen.Util;
 using RalneFen.CloudServices;
 
+using baseLess = RalneFen.RevitLayer.baseLess;
+using Material = Autodesk.Revit.DB.Material;
+
 namespace RalneFen.CADConversion
 {
     /// <summary>

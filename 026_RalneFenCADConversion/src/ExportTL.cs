@@ -86,8 +86,7 @@ namespace RalneFen.CADConversion
       AddCADSymbols(zipFile, fileName, x.SymbolsDocument);
 
       zipFile.Save(fileName);
-      // Returns the initial false even after a saved archive, so callers cannot use the result to
-      // detect success.
+      flag = true;
       return flag;
     }
 

@@ -14,6 +14,8 @@ using RalneFen.WinRegistry;
 
 using Obsatia.Technics.Catalog;
 
+using MaterialController = RalneFen.RevitLayer.MaterialController;
+
 namespace RalneFen.CADConversion
 {
     public class RalneFenExport

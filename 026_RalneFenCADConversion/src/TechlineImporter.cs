@@ -14,6 +14,8 @@ using RalneFen.General;
 using RalneFen.IO;
 using RalneFen.MEPHelper;
 
+using IOHelper = RalneFen.IO.IOHelper;
+
 namespace RalneFen.CADConversion;
 
 /// <summary>
@@ -371,7 +373,7 @@ internal class TechlineImporter
         }
         // Paths are flattened, so every .dwg lands directly in unzipPath and files with the same
         // name overwrite each other silently.
-        using (ZipFile zipFile = ZipFile.Read(this.m_containerFile, Encoding.UTF8))
+        using (ZipFile zipFile = ZipFile.Read(this.m_containerFile, new ReadOptions { Encoding = Encoding.UTF8 }))
         {
             zipFile.FlattenFoldersOnExtract = true;
             zipFile.TempFileFolder = unzipPath;

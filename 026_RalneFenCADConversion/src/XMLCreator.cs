@@ -28,6 +28,8 @@ using Part = Obsatia.Technics.Catalog.Part;
 using PartType = Obsatia.Technics.Catalog.PartType;
 using Connector = Autodesk.Revit.DB.Connector;
 using CatalogConnector = Obsatia.Technics.Catalog.Connector;
+using PipeTypeController = RalneFen.RevitLayer.PipeTypeController;
+using IOHelper = RalneFen.IO.IOHelper;
 
 namespace RalneFen.CADConversion
 {
@@ -322,7 +324,7 @@ namespace RalneFen.CADConversion
                             foreach (Connector c in cSet)
                             {
                                 List<Element> possibleSkippedElements = null;
-                                connectingElement = RvtInterface.GetConnectedMepCurve(c, ref possibleSkippedElements, false);
+                                connectingElement = RvtInterface.GetConnectedMepCurve(c, out possibleSkippedElements, false);
 
                                 if (connectingElement != null)
                                 {
@@ -1191,7 +1193,7 @@ namespace RalneFen.CADConversion
                     if (connectingElement == null)
                     {
                         List<Element> possibleSkippedElements = new List<Element>();
-                        connectingElement = RvtInterface.GetConnectedMepCurve(contCon, ref possibleSkippedElements, true);
+                        connectingElement = RvtInterface.GetConnectedMepCurve(contCon, out possibleSkippedElements, true);
                     }
 
                     Point connectingPoint = new Point(contCon.Origin.ToArrayM());
@@ -1321,19 +1323,19 @@ namespace RalneFen.CADConversion
             }
             List<Element> fittingsInBetween1 = new List<Element>();
             Element connector1Element = null;
-            MEPCurve mepCurve = RvtInterface.GetConnectedMepCurve(connectors[connectorUnique], ref fittingsInBetween1, false);
+            MEPCurve mepCurve = RvtInterface.GetConnectedMepCurve(connectors[connectorUnique], out fittingsInBetween1, false);
             connector1Element = GetValidConnectingElement(mepCurve, ref fittingsInBetween1);
             skippedElements.AddRange(fittingsInBetween1);
 
             List<Element> fittingsInBetween2 = new List<Element>();
             Element connector2Element = null;
-            MEPCurve mepCurve2 = RvtInterface.GetConnectedMepCurve(connectors[connector1], ref fittingsInBetween2, false);
+            MEPCurve mepCurve2 = RvtInterface.GetConnectedMepCurve(connectors[connector1], out fittingsInBetween2, false);
             connector2Element = GetValidConnectingElement(mepCurve2, ref fittingsInBetween2);
             skippedElements.AddRange(fittingsInBetween2);
 
             List<Element> fittingsInBetween3 = new List<Element>();
             Element connector3Element = null;
-            MEPCurve mepCurve3 = RvtInterface.GetConnectedMepCurve(connectors[connector2], ref fittingsInBetween3, true);
+            MEPCurve mepCurve3 = RvtInterface.GetConnectedMepCurve(connectors[connector2], out fittingsInBetween3, true);
             connector3Element = GetValidConnectingElement(mepCurve3, ref fittingsInBetween3);
             skippedElements.AddRange(fittingsInBetween3);
 

@@ -8,6 +8,7 @@ using RalneFen.Drawing.Core.Extensions;
 
 namespace RalneFen.ClientReporting
 {
+	using Logging = RalneFen.Logging.Logging;
 	public class DatabaseReportDefinition : IReportDefinition
 	{
 		public DatabaseReportDefinition()

@@ -197,6 +197,11 @@ namespace RalneFen.ClientReporting
                     sb.Append("D:");
                 }
 
+                if (col.Editable)
+                {
+                    sb.Append("E:");
+                }
+
                 sb.Append(col.HeaderName);
             }
 
@@ -330,7 +335,7 @@ namespace RalneFen.ClientReporting
                         sb.Append(" and ");
                     }
 
-                    sb.Append(col.HeaderName + " " + col.FilterValue);
+                    sb.Append("(" + col.HeaderName + " " + col.FilterValue + ")");
                 }
             }
 

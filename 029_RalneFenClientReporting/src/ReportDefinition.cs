@@ -8,6 +8,7 @@ using RalneFen.Drawing.Core.Extensions;
 
 namespace RalneFen.ClientReporting
 {
+	using Logging = RalneFen.Logging.Logging;
 	/// <summary>
 	/// Report built from drawing objects; values are read by reflection using each column's
 	/// property name.

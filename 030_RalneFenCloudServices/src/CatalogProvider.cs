@@ -60,7 +60,7 @@ namespace RalneFen.CloudServices
                     forRevitOnly = "1";
 
                 string standard = string.IsNullOrEmpty(Global.StandardName) ? string.Empty : "|STD=" + Global.StandardName;
-                HttpResponseMessage response = await client.GetAsync(string.Format(controller + "/getpipesystemsnv" + "/" + "{0}|LANG={1}", forRevitOnly, Global.Language, standard));
+                HttpResponseMessage response = await client.GetAsync(string.Format(controller + "/getpipesystemsnv" + "/" + "{0}|LANG={1}{2}", forRevitOnly, Global.Language, standard));
                 if (response.IsSuccessStatusCode)
                 {
                     var data = response.Headers.Location;

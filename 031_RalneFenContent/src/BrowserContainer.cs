@@ -24,6 +24,12 @@ namespace RalneFen.Content
         {
             return base.ShowDialog() == DialogResult.OK;
         }
+
+        /// <summary>The window is kept for the next search: closing it after its dialog hides it, not disposes it.</summary>
+        public new void Close()
+        {
+            Hide();
+        }
     }
 
     /// <summary>The modeless component browser SearchObject keeps (ContentGlobal.componentBrowser).</summary>

@@ -153,7 +153,7 @@ namespace RalneFen.Content
                                     doSearch = true;
                                 }
 
-                                if (string.IsNullOrEmpty(ContentGlobal.browserContainer.EtimClassFilter) && !string.IsNullOrEmpty(ContentGlobal.componentBrowser.EtimGroupFilter))
+                                if (string.IsNullOrEmpty(ContentGlobal.browserContainer.EtimClassFilter) && !string.IsNullOrEmpty(ContentGlobal.browserContainer.EtimGroupFilter))
                                 {
                                     // The remembered class for the chosen group is stored under
                                     // its own key, Search\brand\Groups\group. A stored class found

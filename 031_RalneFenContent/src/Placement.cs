@@ -723,7 +723,7 @@ namespace RalneFen.Content
                                                                     if ((newFamilyInstance.Symbol.Id).Equals(instanceToConfigure.Symbol.Id))
                                                                     {
 
-                                                                        RvtInterface.CopyInstanceParameterValues(instanceToConfigure, newFamilyInstance);
+                                                                        RvtInterface.CopyInstanceParameterValues(instanceToConfigure, newFamilyInstance, false);
                                                                         ElementTransformUtils.MoveElement(doc, newFamilyInstance.Id, new XYZ(0, 0, 0));
                                                                         lInstancesCreatedByTwoLevel.Add(newFamilyInstance);
                                                                     }

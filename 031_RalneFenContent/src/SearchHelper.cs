@@ -396,6 +396,21 @@ namespace RalneFen.Content
             return result;
         }
 
+        /// <summary>
+        /// The family container for a generic ETIM product (no article of a manufacturer): built locally from
+        /// the product's ETIM class and features. The brand and token are those of the search that gave it.
+        /// </summary>
+        public static FamilyContainer getFamilyContainerForGeneric(Product product, string brand, string securityToken)
+        {
+            if (product == null)
+            {
+                return null;
+            }
+
+            LocalFamilyContainerConverter converter = new LocalFamilyContainerConverter(false, Global.Language, Global.AcceptedCultureSubPaths);
+            return converter.GetFamilyContainers(new List<Product> { product }).FirstOrDefault();
+        }
+
         public static FamilyContainer getFamilyContainerForProduct(string productGUID, string brand, string securityToken, string productVersion = "", bool isCLABFromRalneFen = false)
         {
             FamilyContainer result = null;

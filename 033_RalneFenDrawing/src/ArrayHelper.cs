@@ -26,6 +26,7 @@ using Document = Autodesk.Revit.DB.Document;
 
 namespace RalneFen.Drawing
 {
+    using Logging = RalneFen.Logging.Logging;
     public class ArrayHelper
     {
         private readonly UIDocument _uiDocument;

@@ -25,6 +25,7 @@ using RalneFen.Drawing.Parts;
 using RalneFen.RevitLayer;
 
 namespace RalneFen.Drawing;
+using Logging = RalneFen.Logging.Logging;
 
 public class ModelingHelper
 {
@@ -1212,7 +1213,7 @@ public class ModelingHelper
         {
             var element = DocumentClasses.GetElement(_workingDocument, elementId);
             if (element == null) continue;
-            foreach (var connectedConnector in RvtInterface.GetConnectedConnectors(element))
+            foreach (Connector connectedConnector in RvtInterface.GetConnectedConnectors(element))
             {
                 // Electrical links and links between two listed elements stay intact; only links
                 // leading out of the set are broken.

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 using Obsatia.Technics.Catalog;
+using Connector = Autodesk.Revit.DB.Connector;
 
 namespace RalneFen.Drawing
 {

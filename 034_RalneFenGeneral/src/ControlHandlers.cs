@@ -69,14 +69,14 @@ namespace RalneFen.General
         /// Fills the combo box with the pairs (shown by value, read back as KeyValuePair) and
         /// selects the one whose key is selectedKey, else the first.
         /// </summary>
-        public static void FillComboBox(ComboBox comboBox, Dictionary<string, string> items, string selectedKey)
+        public static void FillComboBox<TValue>(ComboBox comboBox, Dictionary<string, TValue> items, string selectedKey)
         {
             comboBox.BeginUpdate();
             comboBox.Items.Clear();
             comboBox.DisplayMember = "Value";
             comboBox.ValueMember = "Key";
             int selectedIndex = 0;
-            foreach (KeyValuePair<string, string> item in items)
+            foreach (KeyValuePair<string, TValue> item in items)
             {
                 int index = comboBox.Items.Add(item);
                 if (item.Key.Equals(selectedKey ?? string.Empty, StringComparison.InvariantCultureIgnoreCase))

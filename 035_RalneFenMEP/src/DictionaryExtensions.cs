@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("RalneFen.CloudServices")]
+
 namespace RalneFen.MEP
 {
 	/// <summary>

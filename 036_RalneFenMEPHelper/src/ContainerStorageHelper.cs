@@ -753,7 +753,7 @@ namespace RalneFen.MEPHelper
             // Path layout: store folder, optional culture or standard prefix, then
             // Store\family\type. Quotes in the type name become apostrophes before illegal
             // characters are replaced.
-            pathName = Path.Combine(string.IsNullOrEmpty(prefix) ? m_storeLocation : Path.Combine(m_storeLocation, prefix), string.Format("Store\\{0}\\{1}", Util.ReplaceIllegalChars(familyName), Util.ReplaceIllegalChars(typeName.Replace("\"", "'"))));
+            pathName = Path.Combine(string.IsNullOrEmpty(prefix) ? m_storeLocation : Path.Combine(m_storeLocation, prefix), Path.Combine("Store", Util.ReplaceIllegalChars(familyName), Util.ReplaceIllegalChars(typeName.Replace("\"", "'"))));
 
             return pathName;
         }
@@ -1005,7 +1005,9 @@ namespace RalneFen.MEPHelper
 
             var webClient = new System.Net.WebClient();
 
-            string versionURL = @"https://contentstore.example/store/ContentStore.ver";
+            // The store container sits beside the base blob's container (by default
+            // https://contentstore.example/store/ContentStore.ver).
+            string versionURL = new Uri(new Uri(RalneFen.General.Global.BlobSettings.BaseBlob), "../store/ContentStore.ver").ToString();
             string versionString = "";
             versionString = webClient.DownloadString(versionURL);
             if (!string.IsNullOrEmpty(versionString))

@@ -156,9 +156,8 @@ namespace RalneFen.UI
             foreach (System.Windows.Forms.TreeNode child in node.Nodes)
             {
                 myTreeNode cTN = child as myTreeNode;
-                if (node == null)
+                if (cTN == null)
                     return;
-                // A null cTN from a non-myTreeNode child throws here.
                 cTN.Checked = state;
                 if (cTN.Nodes.Count > 0)
                     updateChildren(cTN, state);

@@ -12,6 +12,7 @@ using RalneFen.General;
 using RalneFen.General.Resources;
 using RalneFen.IO.Excel;
 using RalneFen.RevitLayer;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace RalneFen.UIRvtLayer
 {

@@ -13,6 +13,7 @@ using RalneFen.WinRegistry;
 
 namespace RalneFen.UIRvtLayer
 {
+    using Logging = RalneFen.Logging.Logging;
     /// <summary>
     /// Static helpers that show InfoCenter balloons and the weekly news window; every call touches
     /// the shared InfoCenter palette or the user's registry settings.

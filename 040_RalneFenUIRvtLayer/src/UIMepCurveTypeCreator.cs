@@ -17,6 +17,7 @@ using RalneFen.MEPHelper;
 
 namespace RalneFen.UIRvtLayer
 {
+    using Logging = RalneFen.Logging.Logging;
     /// <summary>
     /// Creates MEP curve types in the open document from cloud-stored definitions, inside one
     /// TransactionGroup so all of them undo as one step.

@@ -14,7 +14,7 @@ using Newtonsoft.Json.Linq;
 
 namespace RalneFen.Stubs.WebService
 {
-    public class WebServiceServer : IDisposable
+    public partial class WebServiceServer : IDisposable
     {
         private readonly HttpListener m_listener = new HttpListener();
         private readonly Dictionary<string, Func<Request, Response>> m_routes = new Dictionary<string, Func<Request, Response>>(StringComparer.OrdinalIgnoreCase);
@@ -35,12 +35,17 @@ namespace RalneFen.Stubs.WebService
             m_routes["api/licensing/getaddinmenubyversion"] = GetAddinMenuByVersion;
             m_routes["api/licensing/getclabexternalservices"] = GetClabExternalServices;
             m_routes["api/licensing/checkoutlicense"] = r => Response.Text(403, "No license available");
-            m_routes["api/licensing/getclientcontextviewmodel"] = r => Response.Text(401, "No licensed rights");
+            m_routes["api/Update"] = GetUpdate;
             m_routes["api/licensing/releaselicense"] = r => Response.Json(true);
             m_routes["api/family/getacceptedculturesubpaths"] = GetAcceptedCultureSubPaths;
             m_routes["setups"] = r => DataFile(Path.Combine("setups", r.Rest));
             m_routes["blob"] = r => DataFile(Path.Combine("blob", r.Rest));
+            RegisterPortalRoutes();
+            RegisterCloudRoutes();
         }
+
+        /// <summary>The catalogue, family, pipe-definition and solution endpoints (WebServiceServer.Cloud.cs).</summary>
+        partial void RegisterCloudRoutes();
 
         public void Start()
         {
@@ -83,6 +88,7 @@ namespace RalneFen.Stubs.WebService
         private void Handle(HttpListenerContext context)
         {
             Response response;
+            Request request = null;
             string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath).Trim('/');
             try
             {
@@ -91,7 +97,7 @@ namespace RalneFen.Stubs.WebService
                     .OrderByDescending(key => key.Length).FirstOrDefault();
                 response = route == null
                     ? Response.Text(404, "No such endpoint")
-                    : m_routes[route](new Request(context.Request, path.Substring(route.Length).Trim('/')));
+                    : m_routes[route](request = new Request(context.Request, path.Substring(route.Length).Trim('/')));
             }
             catch (Exception ex)
             {
@@ -103,6 +109,14 @@ namespace RalneFen.Stubs.WebService
                 context.Response.StatusCode = response.Status;
                 context.Response.ContentType = response.ContentType;
                 context.Response.ContentLength64 = response.Body.Length;
+                foreach (KeyValuePair<string, string> header in response.Headers)
+                {
+                    context.Response.AddHeader(header.Key, header.Value);
+                }
+                if (request?.SetCookie != null)
+                {
+                    context.Response.AddHeader("Set-Cookie", request.SetCookie);
+                }
                 if (response.LastModified.HasValue)
                 {
                     context.Response.Headers[HttpResponseHeader.LastModified] = response.LastModified.Value.ToUniversalTime().ToString("R");
@@ -180,6 +194,29 @@ namespace RalneFen.Stubs.WebService
             return Response.JsonText(services.ToString(Formatting.None));
         }
 
+        // api/Update?software=..&version=..: (in the portal's result envelope) the update of that software when its served version is newer
+        // (Major, Minor or Fix by the first part that differs); no content when the client is up to date.
+        private Response GetUpdate(Request request)
+        {
+            JObject updates = JObject.Parse(ReadData("portal/updates.json") ?? "{}");
+            JToken update = updates[request.Get("software") ?? string.Empty];
+            Version served, client;
+            if (update == null || !Version.TryParse((string)update["Version"], out served) || !Version.TryParse(request.Get("version"), out client) || served <= client)
+            {
+                return new Response(204, "application/json", new byte[0]);
+            }
+            int updateType = served.Major != client.Major ? 0 : served.Minor != client.Minor ? 1 : 2;
+            return Response.Json(new
+            {
+                ApiResultData = new
+                {
+                    UpdateType = updateType,
+                    Url = ((string)update["Url"]).Replace("{self}", request.Self),
+                    ReleaseNotesUrl = ((string)update["ReleaseNotesUrl"]).Replace("{self}", request.Self),
+                }
+            });
+        }
+
         // api/family/getacceptedculturesubpaths/LANG=xx|BRD=..: the culture sub paths of the brand (or the
         // default ones), as a JSON string.
         private Response GetAcceptedCultureSubPaths(Request request)
@@ -212,11 +249,26 @@ namespace RalneFen.Stubs.WebService
 
             public string Rest { get; }
             public string Self { get; }
+            public string Method { get; }
+
+            /// <summary>The request body (POST/PUT), empty when there is none.</summary>
+            public string Body { get; }
+
+            public System.Collections.Specialized.NameValueCollection Headers { get; }
+
+            /// <summary>A session cookie the answer sets (the portal's sign-in).</summary>
+            public string SetCookie { get; set; }
 
             public Request(HttpListenerRequest request, string rest)
             {
                 Rest = rest;
+                Headers = request.Headers;
                 Self = $"{request.Url.Scheme}://{request.Url.Authority}/";
+                Method = request.HttpMethod;
+                using (StreamReader reader = new StreamReader(request.InputStream, request.ContentEncoding ?? Encoding.UTF8))
+                {
+                    Body = request.HasEntityBody ? reader.ReadToEnd() : string.Empty;
+                }
                 // Parameters come as one path segment: KEY=value|KEY=value
                 foreach (string part in rest.Split('|'))
                 {
@@ -232,6 +284,12 @@ namespace RalneFen.Stubs.WebService
                 }
             }
 
+            public string Cookie(string name)
+            {
+                return (Headers["Cookie"] ?? string.Empty).Split(';').Select(c => c.Trim().Split(new[] { '=' }, 2))
+                    .Where(c => c.Length == 2 && c[0] == name).Select(c => c[1]).FirstOrDefault();
+            }
+
             public string Get(string key)
             {
                 string value;
@@ -245,6 +303,7 @@ namespace RalneFen.Stubs.WebService
             public string ContentType { get; }
             public byte[] Body { get; }
             public DateTime? LastModified { get; set; }
+            public Dictionary<string, string> Headers { get; } = new Dictionary<string, string>();
 
             public Response(int status, string contentType, byte[] body)
             {

@@ -53,4 +53,13 @@ namespace mshtml {
     /// </summary>
     [TypeIdentifier("3050f1c5-98b5-11cf-bb82-00aa00bdce0b", "mshtml.HTMLDocumentEvents2_onclickEventHandler")]
     public delegate bool HTMLDocumentEvents2_onclickEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
+
+    /// <summary>
+    /// The document object of the browser (DomDocument); only cast to, no members used.
+    /// </summary>
+    [ComImport]
+    [Guid("3050F55F-98B5-11CF-BB82-00AA00BDCE0B")]
+    [TypeIdentifier]
+    public interface HTMLDocument {
+    }
 }

@@ -17,7 +17,9 @@ namespace RalneFen.Definitions
     /// </summary>
     public enum PipeSystemOrigin {
         C026 = 26,
-        Fixed = 0
+        Fixed = 0,
+        Autosys = 1,
+        Clab = 2
     }
 
 

@@ -11,6 +11,17 @@ namespace RalneFen.Definitions
         FamilyContainer = 2,
         GalritraFamily = 3,
         // Arbitrary offset
-        PipeDefinition = 9
+        PipeDefinition = 9,
+        // The kinds of the user content library (017), numbered on from 10.
+        None = 10,
+        RvtFamily,
+        UserRvtFamily,
+        RevitGroup,
+        MIDENO,
+        MIDENORfaFamily,
+        Model,
+        user,
+        rlm,
+        group
     }
 }

@@ -12,6 +12,7 @@ using RalneFen.Drawing.Absolute;
 using RalneFen.Drawing.Parts;
 using RalneFen.General.Resources;
 using RalneFen.Revit20xx;
+using RalneFen.RevitLayer;
 using RalneFen.SolutionBuilder.Definitions.Solution;
 using RalneFen.Util;
 

@@ -65,8 +65,7 @@ namespace Autodesk.Revit.UI.Selection
         private readonly Queue<IList<KeyValuePair<ElementId, XYZ>>> m_picks = new Queue<IList<KeyValuePair<ElementId, XYZ>>>();
         private readonly Queue<XYZ> m_points = new Queue<XYZ>();
 
-        /// <summary>A view of the document's selection; every Selection of one UIDocument shares it.</summary>
-        public Selection(UIDocument document)
+        internal Selection(UIDocument document)
         {
             m_document = document.Document;
             m_selected = document.SelectedIds;
@@ -97,9 +96,6 @@ namespace Autodesk.Revit.UI.Selection
             m_selected.Clear();
             m_selected.AddRange(elementIds);
         }
-
-        public void SetSelected(ICollection<ElementId> elementIds) => SetElementIds(elementIds);
-        public void Clear() => m_selected.Clear();
 
         public Reference PickObject(ObjectType objectType) => PickObject(objectType, null, null);
         public Reference PickObject(ObjectType objectType, string statusPrompt) => PickObject(objectType, null, statusPrompt);

@@ -66,7 +66,7 @@ namespace Autodesk.Revit.UI
             foreach (TaskDialogResult answer in answers) s_answers.Enqueue(answer);
         }
 
-        public string Title { get; }
+        public string Title { get; set; }
         public string MainInstruction { get; set; } = string.Empty;
         public string MainContent { get; set; } = string.Empty;
         public string ExpandedContent { get; set; } = string.Empty;

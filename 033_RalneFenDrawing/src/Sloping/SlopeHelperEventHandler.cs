@@ -1,0 +1,4 @@
+namespace RalneFen.Drawing.Sloping
+{
+    public delegate void SlopeHelperEventHandler(object sender, SlopeHelperEventArgs e);
+}

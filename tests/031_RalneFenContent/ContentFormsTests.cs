@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using RalneFen.Content;
+using RalneFen.Content.Forms;
+using RalneFen.Definitions;
+using RalneFen.General;
+using Xunit;
+
+namespace RalneFen.Tests.R031
+{
+    /// <summary>The add-in's own dialogs (jobs A10, A11), driven under Xvfb as the user would.</summary>
+    [Collection("031 add-in")]
+    public class ContentFormsTests
+    {
+        public ContentFormsTests()
+        {
+            Global.ConfigPath = Path.Combine(Path.GetTempPath(), "031-forms-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(Global.ConfigPath, "User Data"));
+        }
+
+        [Fact]
+        public void FavouriteRenamedInTheDialogAndCancelRestoresTheOriginal()
+        {
+            SearchFavorites favorites = new SearchFavorites();
+            favorites.GroupDictionary["Pumps"] = 10;
+            favorites.Favorites.Add(new SearchFavorite { FavoriteGuid = "f1", Name = "Circulators", GroupName = "Pumps", OrderNumber = 1 });
+
+            using (ManageSearchFavorites dialog = new ManageSearchFavorites { SearchFavorites = favorites })
+            {
+                string listedAfterRename = null;
+                string nameAfterRename = null;
+                dialog.Shown += (sender, e) =>
+                {
+                    ListView list = FormsDriver.Find<ListView>(dialog, "lvFavorites");
+                    list.Items[0].Selected = true;
+                    FormsDriver.WhenOpen("InputBox", box =>
+                    {
+                        box.Controls.OfType<TextBox>().Single().Text = "Heat pumps";
+                        box.AcceptButton.PerformClick();
+                    });
+                    FormsDriver.Find<Button>(dialog, "btnEdit").PerformClick();
+                    listedAfterRename = list.Items[0].Text;
+                    nameAfterRename = dialog.SearchFavorites.Favorites[0].Name;
+                    FormsDriver.Find<Button>(dialog, "btnCancel").PerformClick();
+                };
+
+                Assert.Equal(DialogResult.Cancel, dialog.ShowDialog());
+                Assert.Equal("Heat pumps", listedAfterRename);
+                Assert.Equal("Heat pumps", nameAfterRename);
+                // Cancel puts back the snapshot taken when the dialog opened
+                Assert.Equal("Circulators", dialog.SearchFavorites.Favorites[0].Name);
+                Assert.Equal("Heat pumps", favorites.Favorites[0].Name);
+            }
+        }
+
+        [Fact]
+        public void CbnlClassPickedInTheBrowserIsMappedToItsEtimClass()
+        {
+            File.WriteAllText(Path.Combine(Global.ConfigPath, "User Data", "CBNL-Etim.xml"),
+                "<Mapping><CBNL><cbclass value=\"https://cbnl.example/class/pump\">EC010101</cbclass>" +
+                "<cbclass value=\"https://cbnl.example/class/valve\">EC011343</cbclass><cbclass>EC000000</cbclass></CBNL></Mapping>");
+            CBNLSearch search = new CBNLSearch();
+
+            FormsDriver.WhenOpen("CBNLBrowser", browser =>
+            {
+                ListBox classes = browser.Controls.OfType<ListBox>().Single();
+                Assert.Equal(2, classes.Items.Count);
+                classes.SelectedItem = "https://cbnl.example/class/valve";
+                browser.AcceptButton.PerformClick();
+            });
+            Assert.Equal("EC011343", search.GetEtimClass());
+            Assert.Equal("https://cbnl.example/class/valve", search.CBNLClass);
+
+            // closed without a choice: no class, and the remembered CBNL class is cleared
+            FormsDriver.WhenOpen("CBNLBrowser", browser => browser.Close());
+            Assert.Equal(string.Empty, search.GetEtimClass());
+            Assert.Equal(string.Empty, search.CBNLClass);
+        }
+    }
+}

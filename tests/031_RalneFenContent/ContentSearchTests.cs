@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using RalneFen.Content;
+using RalneFen.General;
+using RalneFen.Stubs.WebService;
+using RalneFen.WinRegistry;
+using Xunit;
+
+namespace RalneFen.Tests.R031
+{
+    /// <summary>
+    /// The product search (job A5): the shared search window opens on the search page with the filters the
+    /// call and the remembered settings give; the page's choice comes back as the product's family container
+    /// from the web stand-in. (No browser engine runs under Mono: the test calls the window's scripting object
+    /// as the page does.)
+    /// </summary>
+    [Collection("031 add-in")]
+    public class ContentSearchTests
+    {
+        private const string ProductId = "4f6e2c1a-0b7d-4c1e-9a35-5d2f1e7c8b90";
+        private static readonly string DataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
+
+        private static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static WebServiceServer StartServer()
+        {
+            WebServiceServer server = new WebServiceServer(FreePort(), DataFolder);
+            server.Start();
+            Global.WebUrl = server.BaseUrl;
+            Global.RevitVersion = "2022";
+            Global.LookUpTableLocation = Path.Combine(Path.GetTempPath(), "031-lookup-" + Guid.NewGuid().ToString("N"));
+            return server;
+        }
+
+        [Fact]
+        public void ProductChosenOnTheSearchPageComesBackAsItsFamilyContainer()
+        {
+            using (WebServiceServer server = StartServer())
+            {
+                Uri searchPage = new Uri(server.BaseUrl + "ASearch/Index/");
+                Uri opened = null;
+                FormsDriver.WhenOpen("BrowserContainer", browser =>
+                {
+                    opened = ((IComponentBrowser)browser).browserUrl;
+                    ComponentBrowser.BrowserFunctions page = (ComponentBrowser.BrowserFunctions)browser.Controls.OfType<WebBrowser>().Single().ObjectForScripting;
+                    page.SetProduct(ProductId, "EC010101", "DN=110");
+                });
+
+                ContentSearch search = new ContentSearch(searchPage, "IDX", new[] { "PipeFitting" }, string.Empty, null);
+
+                Assert.Equal(searchPage, opened);
+                Assert.Equal(ProductId, search.Result);
+                Assert.Equal("52_Bocht_PP-HT", search.FamilyContainer.FamilyName);
+                // the container has no class of its own: it takes the class the page ended on, which is remembered
+                Assert.Equal("EC010101", search.FamilyContainer.EtimClassId);
+                Assert.Equal("EC010101", dalrivikRegistry.GetRegValue("Search\\IDX", "LastClass", ""));
+                Assert.Equal("DN=110", dalrivikRegistry.GetRegValue("Search\\IDX\\EC010101", "LastCriteria", ""));
+            }
+        }
+
+        [Fact]
+        public void GroupWithoutClassOpensOnTheClassLastUsedInThatGroup()
+        {
+            using (WebServiceServer server = StartServer())
+            {
+                dalrivikRegistry.SetRegValue("Search\\IDX\\Groups\\EG000020", "LastClass", "EC011343");
+                string group = null;
+                string etimClass = null;
+                FormsDriver.WhenOpen("BrowserContainer", browser =>
+                {
+                    group = ((IComponentBrowser)browser).EtimGroupFilter;
+                    etimClass = ((IComponentBrowser)browser).EtimClassFilter;
+                    browser.Close();
+                });
+
+                ContentSearch search = new ContentSearch(new Uri(server.BaseUrl + "ASearch/Index/"), "IDX", new[] { "PipeFitting", "G:EG000020" }, string.Empty, null);
+
+                Assert.Equal("EG000020", group);
+                Assert.Equal("EC011343", etimClass);
+                // closed without a choice: nothing comes back
+                Assert.Null(search.Result);
+                Assert.Null(search.FamilyContainer);
+            }
+        }
+    }
+}

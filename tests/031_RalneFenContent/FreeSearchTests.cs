@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Autodesk.Revit.UI;
+using RalneFen.Content;
+using RalneFen.Stubs.RevitHost;
+using RalneFen.Stubs.WebService;
+using Xunit;
+
+namespace RalneFen.Tests.R031
+{
+    /// <summary>Job A2: the ribbon's free-search box opens the component browser on the search page with the typed query.</summary>
+    [Collection("RevitLayerGlobal")]
+    public class FreeSearchTests
+    {
+        private static readonly string Manifest = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RalneFen.Content.addin");
+        private static readonly string DataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
+
+        private static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        [Fact]
+        public void EnterInTheSearchBoxOpensTheSearchPageWithTheQuery()
+        {
+            using (WebServiceServer server = new WebServiceServer(FreePort(), DataFolder))
+            {
+                server.Start();
+                AddinHost.WriteAddinConfiguration(server.BaseUrl);
+                AddinHost.PrepareRevitProfile();
+                AddinHost host = new AddinHost(Manifest);
+                Assert.Equal(Result.Succeeded, host.Startup());
+                TextBox searchBox = host.UIControlledApplication.GetRibbonPanels("Galritra RalneFen").SelectMany(panel => panel.GetItems()).OfType<TextBox>().Single(item => item.Name == "tbAzFreeSearch");
+
+                Uri opened = null;
+                FormsDriver.WhenOpen("ComponentBrowser", browser =>
+                {
+                    opened = ((IComponentBrowser)browser).browserUrl;
+                    browser.Close();
+                });
+                searchBox.PressEnter(host.UIApplication, "ball 'valve'");
+
+                Assert.StartsWith(server.BaseUrl + "ASearch/Index/", opened.AbsoluteUri);
+                // the quote characters the search service can't take become spaces
+                Assert.EndsWith("|QRY$eq$ball  valve $T", Uri.UnescapeDataString(opened.Query));
+                Assert.Equal(Result.Succeeded, host.Shutdown());
+            }
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using RalneFen.Definitions;
+using RalneFen.General;
+using RalneFen.RevitLayer;
+using RalneFen.Stubs.WebService;
+using Xunit;
+using View = Autodesk.Revit.DB.View;
+
+namespace RalneFen.Tests.R038
+{
+    /// <summary>R4: a catalogue product's family, served by the web stand-in, loaded with its parameters and lookup table.</summary>
+    [Collection("RevitLayerGlobal")]
+    public class FamilyContainerTests
+    {
+        private static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        [Fact]
+        public void LoadsACatalogueProductWithItsParametersAndLookupTable()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "r4_" + Guid.NewGuid().ToString("N"));
+            string blob = Path.Combine(root, "data", "blob", "ralnefen2014", "uobcdc", "2022");
+            Directory.CreateDirectory(blob);
+            File.WriteAllText(Path.Combine(blob, "Bend.rfa"), "family");
+            RalneFen.Revit20xx.RvtVersion.SetRevitVersion("2022");
+            Global.tempPath = Path.Combine(root, "temp");
+            Global.LookUpTableLocation = Path.Combine(root, "lookups");
+            Directory.CreateDirectory(Global.tempPath);
+            Directory.CreateDirectory(Path.Combine(Global.LookUpTableLocation, "Pipe"));
+            File.WriteAllText(Path.Combine(Global.LookUpTableLocation, "Pipe", "BendSizes.csv"), "DN##length##millimeters,D##length##millimeters\n54,54\n");
+
+            Document doc = new Document("Building");
+            doc.ActiveView = doc.AddElement(new View { Name = "Level 1" });
+            doc.Application.SharedParametersFilename = Path.Combine(root, "shared.txt");
+            RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
+            // What the served Bend.rfa holds once it is downloaded: a pipe fitting with one type.
+            Document bendFile = new Document("Bend.rfa", true, doc.Application) { OwnerFamily = new Family { Name = "Bend", Category = Category.GetCategory(doc, BuiltInCategory.OST_PipeFitting) } };
+            bendFile.FamilyManager.NewType("XPress 54");
+            doc.Application.RegisterDocument(Path.Combine(Global.tempPath, "Bend.rfa"), bendFile);
+            FamilyContainer bend = new FamilyContainer
+            {
+                FamilyName = "Bend",
+                TypeName = "XPress 54",
+                IsFitting = true,
+                LookupTableName = "BendSizes",
+                ParameterValues = new Dictionary<string, string> { { "Description", "Bend 90 XPress" } },
+            };
+
+            using (WebServiceServer server = new WebServiceServer(FreePort(), Path.Combine(root, "data")))
+            {
+                server.Start();
+                Global.BlobSettings.MIDENOBlob = server.BaseUrl + "blob/ralnefen2014/uobcdc/";
+                bend.Path = Global.BlobSettings.MIDENOBlob + "%rvtversion%/";
+                FamilySymbol symbol;
+                using (Transaction t = new Transaction(doc, "load"))
+                {
+                    t.Start();
+                    symbol = FamilyContainerHelper.LoadFamilySymbol(doc, bend, out IList<string> reload, false, false);
+                    t.Commit();
+                }
+
+                Assert.NotNull(symbol);
+                Assert.Equal("Bend", symbol.Family.Name);
+                Assert.Equal("XPress 54", symbol.Name);
+                Assert.True(symbol.IsActive);
+                // The type exists already: the values are kept for its instances.
+                Assert.Equal("Bend 90 XPress", bend.InstanceParameterValues["Description"]);
+                Assert.True(FamilySizeTableManager.GetFamilySizeTableManager(doc, symbol.Family.Id).HasSizeTable("BendSizes"));
+                Assert.False(string.IsNullOrEmpty(symbol.LookupParameter("lookuptableversion").AsString()));
+            }
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Plumbing;
+using Autodesk.Revit.UI;
+using RalneFen.Definitions;
+using RalneFen.RevitLayer;
+using Xunit;
+
+namespace RalneFen.Tests.R038
+{
+    /// <summary>R9: a pipe type created from a catalogue definition, and exported back to a definition.</summary>
+    [Collection("RevitLayerGlobal")]
+    public class PipeSettingsTests
+    {
+        private static PipeSettingsDefinition Definition() => new PipeSettingsDefinition
+        {
+            PipeTypeName = "XPress RVS",
+            Manufacturer = "Obnenia",
+            PreferredJunctionType = TMJunctionType.Tap,
+            PipeSegmentDefinition = new PipeSegmentDefinition
+            {
+                MaterialName = "RVS",
+                PipeScheduleTypeName = "XPress",
+                RoughNess = 0.05,
+                MepSizeDefinitions = new List<MepSizeDefinition> { new MepSizeDefinition(15, 15, 13), new MepSizeDefinition(22, 22, 19.6), new MepSizeDefinition(28, 28, 25.6) },
+            },
+            MaterialDefinition = new MaterialDefinition { MaterialName = "RVS", RGBColor = "82,82,81", Shininess = 128, Smoothness = 90 },
+            RoutingRules = new List<RoutingRuleDefinition> { new RoutingRuleDefinition(TMRoutingPreferenceRuleGroupType.Segments, "RVS", "XPress", 15, 28) },
+        };
+
+        [Fact]
+        public void CreatesAPipeTypeFromADefinitionAndExportsItBack()
+        {
+            Document doc = new Document("Building");
+            doc.ActiveView = doc.AddElement(new View { Name = "Level 1" });
+            RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
+            PipeType standard = doc.AddElement(new PipeType { Name = "Default" });
+            standard.AddParameter(new Parameter(new InternalDefinition("Assembly Description", SpecTypeId.String.Text, BuiltInParameter.UNIFORMAT_DESCRIPTION)));
+            doc.AddElement(new PipeScheduleType { Name = "Standard" });
+            PipeSettingsHelper helper = new PipeSettingsHelper(doc);
+
+            MEPCurveType pipeType;
+            using (Transaction t = new Transaction(doc, "Create PipeType"))
+            {
+                t.Start();
+                pipeType = helper.GetOrCreatePipeType(Definition());
+                t.Commit();
+            }
+
+            Assert.Equal("XPress RVS", pipeType.Name);
+            Assert.Equal(2, new FilteredElementCollector(doc).OfClass(typeof(PipeType)).Count());
+            PipeSettingsDefinition exported = helper.GetPipeSettingsDefinition(pipeType, false);
+            Assert.Equal("XPress RVS", exported.PipeTypeName);
+            Assert.Equal("Obnenia", exported.Manufacturer);
+            Assert.Equal(TMJunctionType.Tap, exported.PreferredJunctionType);
+            RoutingRuleDefinition segment = Assert.Single(exported.RoutingRules);
+            Assert.Equal(TMRoutingPreferenceRuleGroupType.Segments, segment.GroupType);
+            Assert.Equal("RVS", exported.PipeSegmentDefinition.MaterialName);
+            Assert.Equal("XPress", exported.PipeSegmentDefinition.PipeScheduleTypeName);
+            Assert.Equal(new double[] { 15, 22, 28 }, exported.PipeSegmentDefinition.MepSizeDefinitions.Select(s => System.Math.Round(s.NominalDiameter, 3)));
+            Assert.Equal("RVS", exported.MaterialDefinition.MaterialName);
+
+            // A second run finds the type by name and adds none.
+            using (Transaction t = new Transaction(doc, "Create PipeType"))
+            {
+                t.Start();
+                Assert.Same(pipeType, helper.GetOrCreatePipeType(Definition()));
+                t.Commit();
+            }
+            Assert.Equal(2, new FilteredElementCollector(doc).OfClass(typeof(PipeType)).Count());
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using RalneFen.RevitLayer;
+using RalneFen.WinRegistry;
+using Xunit;
+using View = Autodesk.Revit.DB.View;
+
+namespace RalneFen.Tests.R038
+{
+    /// <summary>R5: every type of every family file in a folder (and its subfolders) placed in the model.</summary>
+    [Collection("RevitLayerGlobal")]
+    public class PlacementToolsTests
+    {
+        [Fact]
+        public void PlacesEveryTypeOfTheFamiliesInAFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "r5_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "Valves"));
+            Document doc = new Document("Building");
+            Level level = doc.AddElement(new Level { Name = "Level 1" });
+            doc.ActiveView = doc.AddElement(new View { Name = "Level 1", LevelId = level.Id });
+            UIApplication uiApp = new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) };
+            RevitLayerGlobal.SetRevitObject(new RevitObject(uiApp));
+
+            // A family file with two types, and one in a subfolder with its single default type.
+            Document bend = new Document("Bend.rfa", true, doc.Application);
+            bend.FamilyManager.NewType("DN50");
+            bend.FamilyManager.NewType("DN63");
+            File.WriteAllText(Path.Combine(folder, "Bend.rfa"), "family");
+            doc.Application.RegisterDocument(Path.Combine(folder, "Bend.rfa"), bend);
+            File.WriteAllText(Path.Combine(folder, "Valves", "Valve.rfa"), "family");
+            File.WriteAllText(Path.Combine(folder, "readme.txt"), "not a family");
+
+            DalrivikRegistry.SetRegValue(@"Forms\PathSelection", "InsertPath", folder);
+            uiApp.ActiveUIDocument.Selection.GivePoints(new XYZ(10, 20, 0));
+            bool placed = AnswerFolderDialog(() => new PlacementTools(uiApp).PlaceFromFolder());
+
+            Assert.True(placed);
+            var instances = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().ToList();
+            Assert.Equal(new[] { "DN50", "DN63", "Valve" }, instances.Select(i => i.Symbol.Name).OrderBy(n => n));
+            Assert.All(instances, i => Assert.True(i.Symbol.IsActive));
+            // The types of one family share a column right of and below the picked point.
+            XYZ dn50 = ((LocationPoint)instances.Single(i => i.Symbol.Name == "DN50").Location).Point;
+            XYZ dn63 = ((LocationPoint)instances.Single(i => i.Symbol.Name == "DN63").Location).Point;
+            Assert.Equal(dn50.X, dn63.X, 6);
+            Assert.True(dn50.X > 10 && dn50.Y < 20);
+            Assert.False(File.Exists(Path.Combine(folder, "ErrorInsertFamilyTypes.txt")));
+        }
+
+        /// <summary>Answers the folder dialog the command opens with OK (it keeps the folder it opened on).</summary>
+        private static T AnswerFolderDialog<T>(Func<T> action)
+        {
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                    {
+                        form.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                return action();
+            }
+        }
+    }
+}
