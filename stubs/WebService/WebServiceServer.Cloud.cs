@@ -72,13 +72,15 @@ namespace RalneFen.Stubs.WebService
         }
 
         // api/family/getfamilycontainers4family/<family>|PAGE=n|PS=..[|FU=1]|LANG=..[|STD=..]: the blob URL of the
-        // n-th package (pages from 1), its version folder written as 2014 for the client to fill in.
+        // n-th package (pages from 1; a family of one page is asked as page 0), its version folder written as 2014
+        // for the client to fill in.
         private Response GetFamilyContainersForFamily(Request request)
         {
             string version;
             string[] packages = FamilyPackages(request, out version);
             int page;
             int.TryParse(request.Get("PAGE"), out page);
+            page = Math.Max(page, 1);
             var answer = new System.Collections.Generic.Dictionary<string, string>();
             if (page >= 1 && page <= packages.Length)
             {
@@ -127,7 +129,7 @@ namespace RalneFen.Stubs.WebService
                 .Where(system => OfStandard(system, standard))
                 .ToDictionary(system => (string)system["Code"], system => new
                 {
-                    PipeSystemOrigin = 26,
+                    PipeSystemOrigin = 1, // Autosys: the catalogue's systems
                     Code = (string)system["Code"],
                     Name = Describe(system["Description"], request.Get("LANG")),
                     MepCurveInt = (int)system["MepCurveInt"],
@@ -151,7 +153,7 @@ namespace RalneFen.Stubs.WebService
             JToken types = brands.Properties().FirstOrDefault(p => p.Name.Equals(request.Get("BRD"), StringComparison.OrdinalIgnoreCase))?.Value ?? new JArray();
             return Response.Json(types.Where(type => OfStandard(type, request.Get("STD"))).ToDictionary(type => (string)type["Code"], type => new
             {
-                PipeSystemOrigin = 0,
+                PipeSystemOrigin = 2, // Clab: the brand's own pipe types
                 Code = (string)type["System"],
                 Name = Describe(type["Description"], request.Get("LANG")),
                 Manufacturer = request.Get("BRD"),

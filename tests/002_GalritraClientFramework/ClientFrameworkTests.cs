@@ -19,68 +19,71 @@ namespace RalneFen.Tests._002
         [Fact]
         public void ExpiredTokenIsRefreshedFromThePortalBeforeTheClientUsesIt()
         {
-            var fresh = PortalServer.Jwt(DateTime.UtcNow.AddHours(1));
-            var routes = new Dictionary<string, Func<HttpListenerRequest, (int, string)>>
-            {
-                ["portal"] = r => (200, "{\"AccessToken\":\"" + fresh + "\"}")
-            };
-            using (var server = new PortalServer(routes))
+            using (var server = WebStandIn.Start())
             {
                 Globals.SetBaseUrl(App, server.BaseUrl);
-                Globals.SetUserInfo(App, new UserInfo { AccessToken = PortalServer.Jwt(DateTime.UtcNow.AddMinutes(-5)) });
+                WebStandIn.StoreCredential(App);
+                var expired = WebStandIn.Jwt(DateTime.UtcNow.AddMinutes(-5));
+                Globals.SetUserInfo(App, new UserInfo { AccessToken = expired });
                 var authentication = Globals.GetAuthenticationManager();
 
                 Assert.True(authentication.UserLoggedIn(App, false));
 
-                Assert.Equal(fresh, Globals.GetUserInfo(App).AccessToken);
+                var fresh = Globals.GetUserInfo(App).AccessToken;
+                Assert.NotEqual(expired, fresh);
                 Assert.Equal(fresh, authentication.GetHttpClient(App).DefaultRequestHeaders.Authorization.Parameter);
+                // the stand-in accepts the token it issued
+                Assert.Equal(HttpStatusCode.OK, authentication.GetHttpClient(App).GetAsync(server.BaseUrl + "api/licensing/getclientcontextviewmodel/V=1/").Result.StatusCode);
+            }
+        }
+
+        [Fact]
+        public void ExpiredTokenThePortalWillNotRefreshLeavesNoUser()
+        {
+            using (var server = WebStandIn.Start())
+            {
+                Globals.SetBaseUrl(App, server.BaseUrl);
+                WebStandIn.StoreCredential(App, "wrong");
+                Globals.SetUserInfo(App, new UserInfo { AccessToken = WebStandIn.Jwt(DateTime.UtcNow.AddMinutes(-5)) });
+
+                Assert.False(Globals.GetAuthenticationManager().UserLoggedIn(App, false));
+                Assert.Null(Globals.GetUserInfo(App));
             }
         }
 
         [Fact]
         public void UpdateCheckAsksTheUserAboutTheOfferedUpdateButNotAboutASuppressedFix()
         {
-            var offered = UpdateType.Minor;
-            var routes = new Dictionary<string, Func<HttpListenerRequest, (int, string)>>
-            {
-                ["api/Update"] = r => (200, "{\"ApiResultData\":{\"UpdateType\":" + (int)offered + ",\"Url\":\"http://127.0.0.1/none.msi\",\"ReleaseNotesUrl\":\"\"}}")
-            };
-            using (var server = new PortalServer(routes))
+            var requests = new List<string>();
+            using (var server = WebStandIn.Start(s => { lock (requests) requests.Add(s); }))
             {
                 Globals.SetBaseUrl(App, server.BaseUrl);
-                Globals.SetUserInfo(App, new UserInfo { AccessToken = PortalServer.Jwt(DateTime.UtcNow.AddHours(1)) });
+                Globals.SetUserInfo(App, new UserInfo { AccessToken = WebStandIn.Jwt(DateTime.UtcNow.AddHours(1)) });
 
-                var dialogs = Dialogs.Answer(DialogResult.No, () => Globals.GetUpdateManager().CheckForUpdate(App, "1.2.3.4", false));
+                // the stand-in serves Modules 1.2.3.5
+                var dialogs = Dialogs.Answer(DialogResult.No, () => Globals.GetUpdateManager().CheckForUpdate(App, "1.1.0.0", false));
 
-                var request = server.Requests.Single();
-                Assert.Equal("?software=Modules&version=1.2.3.4", request.Url.Query);
                 var dialog = Assert.Single(dialogs);
                 Assert.StartsWith("Modules - Update|", dialog);
                 Assert.Contains("A minor update is available.", dialog);
 
-                offered = UpdateType.Fix;
                 Assert.Empty(Dialogs.Answer(DialogResult.No, () => Globals.GetUpdateManager().CheckForUpdate(App, "1.2.3.4", true)));
-                Assert.Equal(2, server.Requests.Count);
+                Assert.Equal(2, requests.Count(r => r == "GET /api/Update -> 200"));
             }
         }
 
         [Fact]
         public void FilesDownloadInParallelAndFailuresAreReported()
         {
-            var routes = new Dictionary<string, Func<HttpListenerRequest, (int, string)>>
-            {
-                ["files/a.txt"] = r => (200, "alpha"),
-                ["files/b.txt"] = r => (200, "beta")
-            };
             var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            using (var server = new PortalServer(routes))
+            using (var server = WebStandIn.Start())
             {
-                var result = Globals.GetFileManager().DownloadFiles(new List<string> { server.BaseUrl + "files/a.txt", server.BaseUrl + "files/b.txt", server.BaseUrl + "files/missing.txt" }, folder);
+                var result = Globals.GetFileManager().DownloadFiles(new List<string> { server.BaseUrl + "setups/ContentLab/ContentLAB_Dalrivik.ver", server.BaseUrl + "blob/store/ContentStore.ver", server.BaseUrl + "setups/missing.ver" }, folder);
 
-                Assert.Equal(new[] { "a.txt", "b.txt" }, result.DownloadedFiles.Select(Path.GetFileName).OrderBy(n => n));
-                Assert.Equal("missing.txt", Path.GetFileName(Assert.Single(result.FailedFiles)));
-                Assert.Equal("beta", File.ReadAllText(Path.Combine(folder, "b.txt")));
+                Assert.Equal(new[] { "ContentLAB_Dalrivik.ver", "ContentStore.ver" }, result.DownloadedFiles.Select(Path.GetFileName).OrderBy(n => n));
+                Assert.Equal("missing.ver", Path.GetFileName(Assert.Single(result.FailedFiles)));
+                Assert.Equal(File.ReadAllText(Path.Combine(server.DataFolder, "blob", "store", "ContentStore.ver")), File.ReadAllText(Path.Combine(folder, "ContentStore.ver")));
             }
             Directory.Delete(folder, true);
         }

@@ -12,6 +12,7 @@ using Newtonsoft.Json;
 using RalneFen.General;
 using RalneFen.General.Resources;
 using RalneFen.General.Security;
+using RalneFen.Stubs.WebService;
 using RalneFen.Tests._002;
 using RalneFen.ViewModels;
 using Xunit;
@@ -23,19 +24,14 @@ namespace RalneFen.Tests._034
     {
         private const ClientApplication App = ClientApplication.RalneFen;
 
-        private static PortalServer Start(Dictionary<string, Func<HttpListenerRequest, (int, string)>> routes)
+        private static WebServiceServer Start(Action<string> log = null)
         {
-            var server = new PortalServer(routes);
+            var server = WebStandIn.Start(log);
             Global.WebUrl = server.BaseUrl;
             Global.AppUrl = server.BaseUrl;
             Global.Language = "en";
             Global.SetGalritraClientFrameWork();
             return server;
-        }
-
-        private static void StoreCredential(string user, string password)
-        {
-            new CredentialManagement.Credential(user, password, Globals.GetApplicationName(App), CredentialManagement.CredentialType.Generic).Save();
         }
 
         private static bool HasStoredCredential()
@@ -46,56 +42,39 @@ namespace RalneFen.Tests._034
         [Fact]
         public void LoginSignsInReadsTheUserContextAndShowsTheLicenceRefusal()
         {
-            var token = PortalServer.Jwt(DateTime.UtcNow.AddHours(1));
-            var context = new ClientContextViewModel
+            using (var server = Start())
             {
-                User = new UserViewModel { Id = Guid.NewGuid(), Email = "user@example.test" },
-                Products = new[]
-                {
-                    new ClientProductViewModel
-                    {
-                        Id = Guid.NewGuid(), MainFeatureId = 5, Name = "ContentLAB",
-                        Features = new[] { new ClientFeatureViewModel { Id = Guid.NewGuid(), MenuItems = new[] { Guid.NewGuid() } } }
-                    }
-                }
-            };
-            var contextJson = JsonConvert.SerializeObject(context);
-            var basic = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("user@example.test:secret"));
-            var routes = new Dictionary<string, Func<HttpListenerRequest, (int, string)>>
-            {
-                ["Account/Login"] = r => r.Headers["Authorization"] == basic ? (200, "") : (401, ""),
-                ["portal"] = r => (200, "{\"AccessToken\":\"" + token + "\"}"),
-                ["api/licensing/getclientcontextviewmodel"] = r => r.Headers["Authorization"] == "Bearer " + token ? (200, contextJson) : (401, ""),
-                ["api/licensing/checkoutlicense"] = r => (200, "[{\"ProductName\":\"ContentLAB\",\"ProductCoreId\":\"5\",\"IsLicensed\":false,\"Status\":\"No license available\"}]")
-            };
-            using (var server = Start(routes))
-            {
-                StoreCredential("user@example.test", "secret");
+                Globals.SetUserInfo(App, null);
+                WebStandIn.StoreCredential(App);
                 bool loggedIn = true;
 
                 var dialogs = Dialogs.Answer(DialogResult.OK, () => loggedIn = GalritraAuthentication.LoginUser());
 
                 Assert.False(loggedIn);
-                Assert.Equal("user@example.test", Global.GetUserEmail());
-                Assert.Equal("No license available", Assert.Single(Global.LicensingResult).Status);
+                Assert.Equal(WebStandIn.User, Global.GetUserEmail());
+                Assert.Equal("Galritra Demo", Global.ClientContextViewModel.Tenant.Name);
+                Assert.Equal("ContentLAB", Assert.Single(Global.ClientContextViewModel.Products).Name);
+                // the licence server refuses: no licence, no licensed menu items, the "no product" message
+                Assert.Empty(Global.LicensingResult);
                 Assert.Empty(Authentication.GetAssignedMenuItems());
-                Assert.StartsWith("RalneFen - Authentication|", Assert.Single(dialogs));
+                Assert.StartsWith("RalneFen - Authentication - " + RalneFenResourceManager.GetResourceString("LabelNoLicense") + "|", Assert.Single(dialogs));
+                Assert.Contains(RalneFenResourceManager.GetResourceString("MessageNoProductAssociatedUser"), dialogs[0]);
             }
         }
 
         [Fact]
         public void LogoffSignsOutAtThePortalAndForgetsUserAndCredentials()
         {
-            var routes = new Dictionary<string, Func<HttpListenerRequest, (int, string)>> { ["Account/Logout"] = r => (200, "") };
-            using (var server = Start(routes))
+            var requests = new List<string>();
+            using (var server = Start(s => { lock (requests) requests.Add(s); }))
             {
-                Globals.SetUserInfo(App, new UserInfo { AccessToken = PortalServer.Jwt(DateTime.UtcNow.AddHours(1)) });
+                Globals.SetUserInfo(App, new UserInfo { AccessToken = WebStandIn.Jwt(DateTime.UtcNow.AddHours(1)) });
                 Global.ClientContextViewModel = new ClientContextViewModel();
-                StoreCredential("user@example.test", "secret");
+                WebStandIn.StoreCredential(App);
 
                 Assert.True(GalritraAuthentication.LogoffUser());
 
-                Assert.Contains(server.Requests, r => r.Url.AbsolutePath == "/Account/Logout");
+                Assert.Contains("GET /Account/Logout -> 200", requests);
                 Assert.Null(Global.ClientContextViewModel);
                 Assert.False(GalritraAuthentication.IsAccesTokenValid());
                 Assert.False(HasStoredCredential());
@@ -105,24 +84,20 @@ namespace RalneFen.Tests._034
         [Fact]
         public void WebClientRefreshesAnExpiredTokenAndSendsItWithTheClientVersion()
         {
-            var fresh = PortalServer.Jwt(DateTime.UtcNow.AddHours(1));
-            var routes = new Dictionary<string, Func<HttpListenerRequest, (int, string)>>
+            using (var server = Start())
             {
-                ["portal"] = r => (200, "{\"AccessToken\":\"" + fresh + "\"}"),
-                ["api/ping"] = r => (200, "{}")
-            };
-            using (var server = Start(routes))
-            {
-                Globals.SetUserInfo(App, new UserInfo { AccessToken = PortalServer.Jwt(DateTime.UtcNow.AddMinutes(-1)) });
+                WebStandIn.StoreCredential(App);
+                var expired = WebStandIn.Jwt(DateTime.UtcNow.AddMinutes(-1));
+                Globals.SetUserInfo(App, new UserInfo { AccessToken = expired });
 
                 using (var client = GalritraAuthentication.GetWebHttpClient())
                 {
-                    Assert.True(client.GetAsync("api/ping").Result.IsSuccessStatusCode);
+                    Assert.NotEqual(expired, client.DefaultRequestHeaders.Authorization.Parameter);
+                    Assert.Equal(InfoHelper.GetAssemblyVersion(), client.DefaultRequestHeaders.GetValues("x-tm-clientver").Single());
+                    // the stand-in answers the user context for the refreshed token
+                    var context = JsonConvert.DeserializeObject<ClientContextViewModel>(client.GetStringAsync("api/licensing/getclientcontextviewmodel/V=1/").Result);
+                    Assert.Equal(WebStandIn.User, context.User.Email);
                 }
-
-                var request = server.Requests.Last();
-                Assert.Equal("Bearer " + fresh, request.Headers["Authorization"]);
-                Assert.Equal(InfoHelper.GetAssemblyVersion(), request.Headers["x-tm-clientver"]);
             }
         }
 

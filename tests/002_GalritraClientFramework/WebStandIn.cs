@@ -1,0 +1,47 @@
+using System;
+using System.IdentityModel.Tokens.Jwt;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Claims;
+using Galritra.Client.Framework;
+using RalneFen.Stubs.WebService;
+
+namespace RalneFen.Tests._002
+{
+    /// <summary>
+    /// Starts the web stand-in (stubs/WebService, its data copied beside the tests) on a free 127.0.0.1 port;
+    /// the user of its data/portal/users.json and a token helper.
+    /// </summary>
+    public static class WebStandIn
+    {
+        public const string User = "user@example.test";
+        public const string Password = "secret";
+
+        public static WebServiceServer Start(Action<string> log = null)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new WebServiceServer(port, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data")) { Log = log ?? (s => { }) };
+            server.Start();
+            GalritraBrowser.EndBrowserSession();
+            return server;
+        }
+
+        public static void StoreCredential(ClientApplication application, string password = Password)
+        {
+            new CredentialManagement.Credential(User, password, Globals.GetApplicationName(application), CredentialManagement.CredentialType.Generic).Save();
+        }
+
+        /// <summary>
+        /// An unsigned JWT that expires at the given time (a token the stand-in did not issue).
+        /// </summary>
+        public static string Jwt(DateTime expires)
+        {
+            var token = new JwtSecurityToken("portal", "addin", new[] { new Claim("email", User) }, expires.AddHours(-2), expires);
+            return new JwtSecurityTokenHandler().WriteToken(token);
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using Galritra.Client.Framework;
+using RalneFen.General;
+using RalneFen.Tests._002;
+using RalneFen.UI;
+using Xunit;
+
+namespace RalneFen.Tests.R039
+{
+    /// <summary>
+    /// Tenant switch (job R11) against the web stand-in: RibbonHelper.SetDatabase releases the licence, saves the
+    /// user's new tenant at the portal, reloads the user context and checks a licence out again (refused).
+    /// </summary>
+    [Collection("WinForms")]
+    public class TenantSwitchTests
+    {
+        private const string Office2 = "c0000000-0000-0000-0000-000000000002";
+
+        [Fact]
+        public void SwitchingTenantSavesItAtThePortalAndReloadsTheContextButAnUnknownOneIsIgnored()
+        {
+            var requests = new List<string>();
+            using (var server = WebStandIn.Start(s => { lock (requests) requests.Add(s); }))
+            {
+                Global.WebUrl = server.BaseUrl;
+                Global.AppUrl = server.BaseUrl;
+                Global.SetGalritraClientFrameWork();
+                Globals.SetUserInfo(ClientApplication.RalneFen, null);
+                WebStandIn.StoreCredential(ClientApplication.RalneFen);
+                Assert.True(GalritraAuthentication.IsUserLoggedIn());
+                Global.ClientContextViewModel = GalritraAuthentication.GetUserContext();
+
+                RibbonHelper.SetDatabase("c0000000-0000-0000-0000-00000000000f", false);
+                Assert.Equal("Galritra Demo", Global.ClientContextViewModel.Tenant.Name);
+                Assert.DoesNotContain(requests, r => r.StartsWith("GET /api/licensing/releaselicense"));
+
+                RibbonHelper.SetDatabase(Office2, false);
+
+                Assert.Equal("Galritra Office 2", Global.ClientContextViewModel.Tenant.Name);
+                Assert.Equal("RalneFen", Assert.Single(Global.ClientContextViewModel.Products).Name);
+                Assert.Contains(requests, r => r.StartsWith("GET /api/licensing/releaselicense"));
+                Assert.Contains("PUT /api/user -> 200", requests);
+                Assert.Empty(Global.LicensingResult);
+            }
+        }
+    }
+}
