@@ -1,6 +1,7 @@
-// Stand-in for the vendor's web API (see WebServiceServer.cs): the catalogue, family and pipe-definition
-// endpoints the cloud-services part (030) calls, each answer computed from the files under data/catalog,
-// data/family and data/pipedefinition and from the request's parameters.
+// Stand-in for the vendor's web API (see WebServiceServer.cs): the catalogue, family, pipe-definition and
+// solution endpoints the cloud-services part (030) calls, each answer computed from the files under data/catalog,
+// data/family, data/pipedefinition and data/blob and from the request's parameters. It has no solver: a solution
+// request comes back as its own graph with the parts' family containers looked up.
 using System;
 using System.IO;
 using System.Linq;
@@ -24,6 +25,186 @@ namespace RalneFen.Stubs.WebService
             m_routes["api/catalog/getfamilymirroring"] = r => FamilyValues("familymirroring.json", r);
             m_routes["api/family/getarticlecount4family"] = GetArticleCountForFamily;
             m_routes["api/family/getfamilycontainers4family"] = GetFamilyContainersForFamily;
+            m_routes["api/solutions"] = GetSolutionResult;
+            m_routes["api/catalog/getmodelingstandardsdict"] = GetModelingStandardsDict;
+            m_routes["api/catalog/getpipematerialsnv"] = r => Response.Json(PipeDefinitions(null).Select(d => (string)d["materialCode"]).Distinct().Select(code => new { Name = code, StringValue = code }));
+            m_routes["api/catalog/getpipedefinitionsnv"] = r => Response.Json(PipeDefinitions(r.Rest).Select(d => new { Name = (string)d["Segment"], StringValue = (string)d["Segment"] }));
+            m_routes["api/family/getrvtfamilybyid"] = r => RvtFamily("Id", r.Rest);
+            m_routes["api/family/getrvtfamilybycode"] = r => RvtFamily("Code", r.Rest);
+            m_routes["api/family/getrvtfamilybyname"] = r => RvtFamily("FamilyName", r.Rest);
+            m_routes["api/family/getfamilycontainer4part"] = r => GetFamilyContainerForProduct(r, false);
+            m_routes["api/family/getpart4partid"] = GetPartForPartId;
+            m_routes["api/family/getfamilyconfiguration"] = GetFamilyConfiguration;
+            m_routes["api/catalog/getetimvaluedescription"] = GetEtimValueDescription;
+            m_routes["api/catalog/getpipesystemswithshape"] = r => Response.Json(PipeSystems(r).ToDictionary(system => (string)system["Code"], system => (string)system["Shape"]));
+            m_routes["api/family/fillfamilycontainers"] = FillFamilyContainers;
+            m_routes["api/catalog/getpipedefinitionsdict"] = GetPipeDefinitionsDict;
+            m_routes["api/catalog/getpipesettingsdefinition"] = GetPipeSettingsDefinition;
+            // LANG=..[|STD=..]: the catalogue's mapping tables (C005/R188 family mapping, overrides, parameter links,
+            // connection methods, nested families, manufacturers, node implementations, materials, standards and
+            // translations) as a DataSet, table name -> rows; the client selects culture and standard in them itself
+            m_routes["api/catalog/getcomponentpartmapping"] = r => DataFile(Path.Combine("catalog", "componentpartmapping.json"));
+            m_routes["api/catalog/getrgbforral"] = r => JObject.Parse(ReadData(Path.Combine("catalog", "ral.json")) ?? "{}")[r.Get("RAL") ?? string.Empty] is JToken rgb
+                ? Response.Json((string)rgb) : Response.Text(404, $"No RAL {r.Get("RAL")}");
+        }
+
+        // api/catalog/getpipedefinitionsdict/SC=<standardization>|LANG=..[|STD=..]: pipe definition code -> the name
+        // of its pipe system in LANG and that system's MEP curve number (catalog/pipedefinitioncodes.json: the
+        // definitions of each standardization code and their systems in catalog/pipesystems.json).
+        private Response GetPipeDefinitionsDict(Request request)
+        {
+            JArray codes = JArray.Parse(ReadData(Path.Combine("catalog", "pipedefinitioncodes.json")) ?? "[]");
+            JArray systems = JArray.Parse(ReadData(Path.Combine("catalog", "pipesystems.json")) ?? "[]");
+            var answer = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.KeyValuePair<string, int>>();
+            foreach (JToken code in codes.Where(c => c["Standardizations"].Any(sc => ((string)sc).Equals(request.Get("SC"), StringComparison.OrdinalIgnoreCase))))
+            {
+                JToken system = systems.FirstOrDefault(ps => (string)ps["Code"] == (string)code["System"] && OfStandard(ps, request.Get("STD")));
+                if (system != null)
+                {
+                    answer[(string)code["Code"]] = new System.Collections.Generic.KeyValuePair<string, int>(Describe(system["Description"], request.Get("LANG")), (int)system["MepCurveInt"]);
+                }
+            }
+            return Response.Json(answer);
+        }
+
+        // api/catalog/getpipesettingsdefinition/BRD=..|LANG=..|SHP=<shape>|PSC=<codes;..>|OVR=0/1[|STD=..]/: pipe system
+        // code -> the blob URL of the brand's pipe settings definition of that system and shape
+        // (blob/ralnefen2014/pipesettings/<BRD>/<code>_<shape>.json); codes without one are left out.
+        private Response GetPipeSettingsDefinition(Request request)
+        {
+            string brand = request.Get("BRD") ?? string.Empty;
+            var answer = new System.Collections.Generic.Dictionary<string, string>();
+            foreach (string code in (request.Get("PSC") ?? string.Empty).Split(';').Where(c => c.Length > 0 && (brand + c).IndexOfAny(Path.GetInvalidFileNameChars()) < 0))
+            {
+                string relative = $"blob/ralnefen2014/pipesettings/{brand}/{code}_{request.Get("SHP")}.json";
+                if (File.Exists(Path.Combine(DataFolder, relative)))
+                {
+                    answer[code] = request.Self + relative;
+                }
+            }
+            return Response.Json(answer);
+        }
+
+        // POST api/family/fillfamilycontainers/ with a JSON list of family names or part keys: name -> the family
+        // container of the Revit family of that name (family/rvtfamilies.json) or of the product of that key
+        // (family/products/<key>.json), its path for the X-RvtVersion; names with neither are left out.
+        private Response FillFamilyContainers(Request request)
+        {
+            JArray families = JArray.Parse(ReadData(Path.Combine("family", "rvtfamilies.json")) ?? "[]");
+            string revitVersion = request.Headers["X-RvtVersion"] ?? "%rvtversion%";
+            JObject answer = new JObject();
+            foreach (string name in JArray.Parse(request.Body).Select(n => (string)n).Where(n => !string.IsNullOrEmpty(n)).Distinct())
+            {
+                JToken family = families.FirstOrDefault(f => name.Equals((string)f["FamilyName"], StringComparison.OrdinalIgnoreCase));
+                string text = family == null && name.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 ? ReadData(Path.Combine("family", "products", name + ".json")) : null;
+                JObject container = family != null
+                    ? new JObject { ["FamilyName"] = family["FamilyName"], ["Description"] = family["Description"], ["Path"] = "%uobblob%%rvtversion%/" + (string)family["Path"] }
+                    : text == null ? null : (JObject)JObject.Parse(text)["FamilyContainer"];
+                if (container != null)
+                {
+                    container["Culture"] = request.Headers["Accept-Language"];
+                    container["Path"] = ((string)container["Path"]).Replace("%rvtversion%", revitVersion);
+                    answer[name] = container;
+                }
+            }
+            return Response.JsonText(answer.ToString(Formatting.None));
+        }
+
+        // api/family/getpart4partid/LANG=..|BRD=..|PID=..|MC=..|ART=..[|STD=..]: the catalogue part of that id
+        // (the "Part" of family/products/<PID>.json) for a brand it is sold under; 404 otherwise.
+        private Response GetPartForPartId(Request request)
+        {
+            string productId = request.Get("PID") ?? string.Empty;
+            string text = productId.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 ? ReadData(Path.Combine("family", "products", productId + ".json")) : null;
+            JObject product = text == null ? null : JObject.Parse(text);
+            return product?["Part"] == null || !product["Brands"].Any(b => ((string)b).Equals(request.Get("BRD"), StringComparison.OrdinalIgnoreCase))
+                ? Response.Text(404, $"No part {productId}")
+                : Response.JsonText(product["Part"].ToString(Formatting.None));
+        }
+
+        // api/family/getfamilyconfiguration/<family>[|SC=..|UC=..]|LANG=..[|STD=..] or dummyfamily|FC=<code>|..: the
+        // configuration settings of the family of that name or code (family/configurations.json); 404 otherwise.
+        private Response GetFamilyConfiguration(Request request)
+        {
+            string family = request.Rest.Split('|')[0];
+            JArray configurations = JArray.Parse(ReadData(Path.Combine("family", "configurations.json")) ?? "[]");
+            JToken configuration = configurations.FirstOrDefault(c => request.Get("FC") != null
+                ? request.Get("FC") == (string)c["Code"]
+                : family.Equals((string)c["FamilyName"], StringComparison.OrdinalIgnoreCase));
+            return configuration == null ? Response.Text(404, $"No configuration for {family}") : Response.JsonText(configuration["Settings"].ToString(Formatting.None));
+        }
+
+        // api/catalog/getetimvaluedescription/FT=<field>|VC=<value code>|LANG=..: the value's description in LANG
+        // (catalog/etimvalues.json, field -> code -> descriptions), as a JSON string; 404 for an unknown code.
+        private Response GetEtimValueDescription(Request request)
+        {
+            JObject fields = JObject.Parse(ReadData(Path.Combine("catalog", "etimvalues.json")) ?? "{}");
+            JToken descriptions = fields[request.Get("FT") ?? string.Empty]?[request.Get("VC") ?? string.Empty];
+            return descriptions == null ? Response.Text(404, "No such ETIM value") : Response.Json(Describe(descriptions, request.Get("LANG")));
+        }
+
+        // POST api/solutions with a SolutionRequest: the stand-in has no solver, so the request's graph comes back
+        // as the one solution, each part node tied to the family container of its part (family/products/<id>.json,
+        // in the request's Accept-Language); a part with no container is a solution error on its node.
+        private Response GetSolutionResult(Request request)
+        {
+            JObject solutionRequest = JObject.Parse(request.Body);
+            JObject graph = (JObject)solutionRequest["ElementGraph"] ?? new JObject();
+            JArray containers = new JArray();
+            JArray errors = new JArray();
+            foreach (JObject node in (graph["ElementNodes"] as JArray ?? new JArray()).OfType<JObject>())
+            {
+                JObject part = (node["ElementPartNode"] as JObject)?["Part"] as JObject ?? (node["ElementLWPartNode"] as JObject)?["LWPart"] as JObject;
+                string partId = (string)part?["PartId"] ?? (string)part?["PartGuid"];
+                if (part == null)
+                {
+                    continue;
+                }
+                string text = partId != null && partId.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 ? ReadData(Path.Combine("family", "products", partId + ".json")) : null;
+                if (text == null)
+                {
+                    errors.Add(new JObject { ["Message"] = $"No family container for part {partId}", ["NodeId"] = node["NodeId"] });
+                    continue;
+                }
+                JObject container = (JObject)JObject.Parse(text)["FamilyContainer"];
+                container["Culture"] = request.Headers["Accept-Language"];
+                node["FamilyContainerId"] = containers.Count;
+                containers.Add(new JObject { ["FamilyContainerId"] = containers.Count, ["PartKey"] = partId, ["FamilyContainer"] = container });
+            }
+            return Response.Json(new JObject { ["Solutions"] = new JArray(graph), ["FamilyContainers"] = containers, ["Errors"] = errors });
+        }
+
+        // api/catalog/getmodelingstandardsdict/LANG=..[|STD=..]: standard name -> modelling standard
+        // (catalog/modelingstandards.json), the one asked or all, described in LANG.
+        private Response GetModelingStandardsDict(Request request)
+        {
+            JArray standards = JArray.Parse(ReadData(Path.Combine("catalog", "modelingstandards.json")) ?? "[]");
+            return Response.Json(standards
+                .Where(s => string.IsNullOrEmpty(request.Get("STD")) || request.Get("STD").Equals((string)s["StandardName"], StringComparison.OrdinalIgnoreCase))
+                .ToDictionary(s => (string)s["StandardName"], s => new
+                {
+                    StandardName = (string)s["StandardName"],
+                    Description = Describe(s["Description"], request.Get("LANG")),
+                    TypeNameSyntax = (string)s["TypeNameSyntax"],
+                    TypeNameSyntaxFittings = (string)s["TypeNameSyntaxFittings"],
+                    SharedParameterFileName = (string)s["SharedParameterFileName"],
+                }));
+        }
+
+        // the pipe definitions (pipedefinition/definitions.json), of one discipline when a code is given
+        private JToken[] PipeDefinitions(string disciplineCode)
+        {
+            return JArray.Parse(ReadData(Path.Combine("pipedefinition", "definitions.json")) ?? "[]")
+                .Where(d => string.IsNullOrEmpty(disciplineCode) || disciplineCode == "-" || disciplineCode == (string)d["Discipline"]).ToArray();
+        }
+
+        // api/family/getrvtfamilyby{id,code,name}/<value>: the Revit family (family/rvtfamilies.json) whose field
+        // has that value; 404 when there is none.
+        private Response RvtFamily(string field, string value)
+        {
+            JArray families = JArray.Parse(ReadData(Path.Combine("family", "rvtfamilies.json")) ?? "[]");
+            JToken family = families.FirstOrDefault(f => string.Equals((string)f[field], value, StringComparison.OrdinalIgnoreCase));
+            return family == null ? Response.Text(404, $"No Revit family {value}") : Response.JsonText(family.ToString(Formatting.None));
         }
 
         // The container packages of a family in the blob store: content/<version>/[<STD>/]containers/<family>.zip,
@@ -118,15 +299,7 @@ namespace RalneFen.Stubs.WebService
         // definitions of those pipe systems (all for "-"), of those disciplines, Revit ones only, of that standard.
         private Response GetPipeSystemsDefinition(Request request)
         {
-            string[] codes = (request.Get("PSC") ?? "-") == "-" ? null : request.Get("PSC").Split(';');
-            string[] disciplines = string.IsNullOrEmpty(request.Get("dc")) ? null : request.Get("dc").Split(';');
-            string standard = request.Get("STD");
-            JArray systems = JArray.Parse(ReadData(Path.Combine("catalog", "pipesystems.json")) ?? "[]");
-            return Response.Json(systems
-                .Where(system => codes == null || codes.Contains((string)system["Code"]))
-                .Where(system => disciplines == null || disciplines.Contains((string)system["Discipline"]))
-                .Where(system => request.Get("FORREVIT") != "1" || (bool)system["RevitOnly"])
-                .Where(system => OfStandard(system, standard))
+            return Response.Json(PipeSystems(request)
                 .ToDictionary(system => (string)system["Code"], system => new
                 {
                     PipeSystemOrigin = 1, // Autosys: the catalogue's systems
@@ -138,6 +311,19 @@ namespace RalneFen.Stubs.WebService
                     NlSfb = (string)system["NlSfb"],
                     Description = Describe(system["Description"], request.Get("LANG")),
                 }));
+        }
+
+        // the pipe systems of PSC (codes;.. or "-" for all), dc (disciplines;..), FORREVIT=1 and STD
+        private JToken[] PipeSystems(Request request)
+        {
+            string[] codes = (request.Get("PSC") ?? "-") == "-" ? null : request.Get("PSC").Split(';');
+            string[] disciplines = string.IsNullOrEmpty(request.Get("dc")) ? null : request.Get("dc").Split(';');
+            JArray systems = JArray.Parse(ReadData(Path.Combine("catalog", "pipesystems.json")) ?? "[]");
+            return systems
+                .Where(system => codes == null || codes.Contains((string)system["Code"]))
+                .Where(system => disciplines == null || disciplines.Contains((string)system["Discipline"]))
+                .Where(system => request.Get("FORREVIT") != "1" || (bool)system["RevitOnly"])
+                .Where(system => OfStandard(system, request.Get("STD"))).ToArray();
         }
 
         private static bool OfStandard(JToken item, string standard)
@@ -175,7 +361,8 @@ namespace RalneFen.Stubs.WebService
             return (string)(descriptions[twoLetters] ?? descriptions["en"]);
         }
 
-        // api/family/getfamilycontainer[withlookup]4productid/LANG=..|BRD=..|PID=..|RVT=..[|STD=..]: the family
+        // api/family/getfamilycontainer[withlookup]4productid/LANG=..|BRD=..|PID=..|RVT=..[|STD=..] (and
+        // getfamilycontainer4part/..|PID=<part id>|MC=..|ART=.., its path left for any Revit version): the family
         // container of the product (family/products/<PID>.json) for a brand it is sold under, in that culture
         // and standard, its path for that Revit version; with lookup, the lookup table it reads
         // (family/lookuptables/<name>.csv), its file name and date.
@@ -191,7 +378,7 @@ namespace RalneFen.Stubs.WebService
             JObject container = (JObject)product["FamilyContainer"];
             container["Culture"] = request.Get("LANG");
             container["StandardName"] = request.Get("STD") ?? string.Empty;
-            container["Path"] = ((string)container["Path"]).Replace("%rvtversion%", request.Get("RVT"));
+            container["Path"] = ((string)container["Path"]).Replace("%rvtversion%", request.Get("RVT") ?? "%rvtversion%");
             if (!withLookup)
             {
                 return Response.JsonText(container.ToString(Formatting.None));
