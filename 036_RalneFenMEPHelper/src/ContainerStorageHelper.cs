@@ -952,7 +952,7 @@ namespace RalneFen.MEPHelper
             {
                 string fullName = string.IsNullOrEmpty(prefix) ? Path.Combine(m_storeLocation, m_storeIndexFile) : Path.Combine(m_storeLocation, prefix, m_storeIndexFile);
 
-                Directory.CreateDirectory(m_storeLocation);
+                Directory.CreateDirectory(Path.GetDirectoryName(fullName));
 
                 m_indexXML.Save(fullName);
             }

@@ -43,7 +43,7 @@ namespace RalneFen.RevitLayer
             m_guidDict.Add("materiaal_oms", new Guid("bad4541d-e0f5-4372-b142-1280f4cf9f11"));
             m_guidDict.Add("domein", new Guid("c0112bd2-a2c7-4c1e-9bfe-73e769942c15"));
             m_guidDict.Add("druktrap", new Guid("1e6abe21-bb1c-4f35-ac9f-42f10adefe9f"));
-            m_guidDict.Add("artikelnummer", new Guid("69bbe648-b1ac-419c-gardenia7-de9be9dffd6b"));
+            m_guidDict.Add("artikelnummer", new Guid("69bbe648-b1ac-419c-dea7-de9be9dffd6b"));
             m_guidDict.Add("fabrikant", new Guid("78415c0f-9efd-4ffe-b732-a5c4bb891df0"));
             m_guidDict.Add("omschrijving", new Guid("af60623c-4323-4a14-8fd8-068db29a286e"));
             m_guidDict.Add("debiet", new Guid("2eb95031-85b5-439d-914b-2308380e962b"));

@@ -337,13 +337,22 @@ namespace RalneFen.Stubs.WebService
         {
             JObject brands = JObject.Parse(ReadData(Path.Combine("catalog", "clabpipetypes.json")) ?? "{}");
             JToken types = brands.Properties().FirstOrDefault(p => p.Name.Equals(request.Get("BRD"), StringComparison.OrdinalIgnoreCase))?.Value ?? new JArray();
-            return Response.Json(types.Where(type => OfStandard(type, request.Get("STD"))).ToDictionary(type => (string)type["Code"], type => new
+            JArray systems = JArray.Parse(ReadData(Path.Combine("catalog", "pipesystems.json")) ?? "[]");
+            return Response.Json(types.Where(type => OfStandard(type, request.Get("STD"))).ToDictionary(type => (string)type["Code"], type =>
             {
-                PipeSystemOrigin = 2, // Clab: the brand's own pipe types
-                Code = (string)type["System"],
-                Name = Describe(type["Description"], request.Get("LANG")),
-                Manufacturer = request.Get("BRD"),
-                Description = Describe(type["Description"], request.Get("LANG")),
+                // the category, curve kind and shape are those of the pipe system the type belongs to
+                JToken system = systems.FirstOrDefault(s => (string)s["Code"] == (string)type["System"]);
+                return new
+                {
+                    PipeSystemOrigin = 2, // Clab: the brand's own pipe types
+                    Code = (string)type["System"],
+                    Name = Describe(type["Description"], request.Get("LANG")),
+                    Manufacturer = request.Get("BRD"),
+                    MepCurveInt = system == null ? 0 : (int)system["MepCurveInt"],
+                    Category = (string)system?["Category"],
+                    Shape = (string)system?["Shape"],
+                    Description = Describe(type["Description"], request.Get("LANG")),
+                };
             }));
         }
 

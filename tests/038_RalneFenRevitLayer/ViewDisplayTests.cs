@@ -61,7 +61,7 @@ namespace RalneFen.Tests.R038
             UIView uiView = uiDoc.GetOpenUIViews().Single();
             uiView.ZoomAndCenterRectangle(new XYZ(0, 0, 0), new XYZ(8, 4, 0));
             new ZoomMethods(uiView).Zoom(2);
-            Assert.Equal(new[] { new XYZ(2, 1, 0), new XYZ(6, 3, 0) }, uiView.GetZoomCorners());
+            Assert.Equal(new[] { new XYZ(2, 1, 0).ToString(), new XYZ(6, 3, 0).ToString() }, uiView.GetZoomCorners().Select(c => c.ToString()));
         }
 
         [Fact]
@@ -97,6 +97,27 @@ namespace RalneFen.Tests.R038
                 doc.AddElement(new AssemblyInstance { Name = name });
 
             Assert.Equal(new[] { "50% (2x)", "50 mm (1x)", "O'Brien (1x)" }, SearchHelper.GetAssemblies().Rows.Cast<DataRow>().Select(r => (string)r["Name"]));
+        }
+
+        [Fact]
+        public void ElementDescriptionIsTypeAndMarkOrTheIdWithoutAMark()
+        {
+            Document doc = new Document("Building");
+            Open(doc);
+            Category fixtures = Category.GetCategory(doc, BuiltInCategory.OST_PlumbingFixtures);
+            ElementType type = doc.AddElement(new ElementType { Name = "600" });
+            Element marked = doc.AddElement(new Element { Name = "Basin", Category = fixtures, TypeId = type.Id });
+            using (var t = new Transaction(doc, "mark"))
+            {
+                t.Start();
+                marked.AddParameter(new Parameter(new InternalDefinition("Mark", SpecTypeId.String.Text))).Set("W1");
+                t.Commit();
+            }
+            Element unmarked = doc.AddElement(new Element { Name = "Basin", Category = fixtures, TypeId = type.Id });
+
+            Assert.Equal("Basin: 600 (W1)", RevitLayer.General.GetElementDescription(marked.Id.IntegerValue));
+            Assert.Equal($"Basin: 600 ({unmarked.Id.IntegerValue})", RevitLayer.General.GetElementDescription(unmarked.Id.IntegerValue));
+            Assert.Equal("999999", RevitLayer.General.GetElementDescription(999999));
         }
 
         [Fact]

@@ -60,6 +60,8 @@ namespace Autodesk.Revit.ApplicationServices
         {
             if (!File.Exists(templateFileName)) throw new Autodesk.Revit.Exceptions.ArgumentException("The template does not exist: " + templateFileName);
             Document document = new Document("Family" + (m_open.Size + 1), true, this);
+            // A family template brings its view types, the 3D one among them.
+            document.AddElement(new Autodesk.Revit.DB.ViewFamilyType { Name = "3D View", ViewFamily = Autodesk.Revit.DB.ViewFamily.ThreeDimensional });
             m_open.Insert(document);
             return document;
         }

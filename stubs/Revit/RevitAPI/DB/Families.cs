@@ -238,6 +238,7 @@ namespace Autodesk.Revit.Creation
             {
                 Name = symbol.Name, Symbol = symbol, TypeId = symbol.Id, Category = symbol.Category, Host = host,
                 Location = new LocationPoint(location), LevelId = level?.Id ?? ElementId.InvalidElementId,
+                Geometry = symbol.Geometry,
             };
             return Document.AddElement(instance);
         }
