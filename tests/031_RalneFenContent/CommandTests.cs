@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Plumbing;
+using Autodesk.Revit.UI;
+using RalneFen.Definitions;
+using RalneFen.Stubs.RevitHost;
+using RalneFen.Stubs.WebService;
+using Xunit;
+using Button = System.Windows.Forms.Button;
+using DataGridView = System.Windows.Forms.DataGridView;
+using DataGridViewRow = System.Windows.Forms.DataGridViewRow;
+
+namespace RalneFen.Tests.R031
+{
+    /// <summary>
+    /// The add-in's model commands run as Revit runs a button's class (IExternalCommand.Execute on the host's
+    /// document, after the add-in started against the web stand-in).
+    /// </summary>
+    [Collection("031 add-in")]
+    public class CommandTests
+    {
+        private static readonly string Manifest = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RalneFen.Content.addin");
+        private static readonly string DataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
+
+        private static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private const string UserConfig = @"Software\Galritra Group\RalneFen\Config\User";
+
+        // the user's settings read at start: a fresh temp and content folder, and the active modelling standard
+        private static AddinHost StartHost(WebServiceServer server, string standard = "")
+        {
+            server.Start();
+            AddinHost.WriteAddinConfiguration(server.BaseUrl);
+            using (Microsoft.Win32.RegistryKey user = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(UserConfig))
+            {
+                string folder = Path.Combine(Path.GetTempPath(), "031-" + Guid.NewGuid().ToString("N"));
+                user.SetValue("ActiveStandard", standard);
+                user.SetValue("TempPath", Path.Combine(folder, "Temp") + @"\");
+                user.SetValue("ContentPath", Path.Combine(folder, "Content") + Path.DirectorySeparatorChar);
+            }
+            AddinHost.PrepareRevitProfile();
+            AddinHost host = new AddinHost(Manifest);
+            Assert.Equal(Result.Succeeded, host.Startup());
+            // a project opens on a plan view of its level
+            Level level = host.Document.AddElement(new Level { Name = "Level 1" });
+            host.Document.ActiveView = host.Document.AddElement(new View { Name = "Level 1", LevelId = level.Id });
+            return host;
+        }
+
+        private static string WriteModel(string json)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "031-model-" + Guid.NewGuid().ToString("N") + ".json");
+            File.WriteAllText(path, json);
+            return path;
+        }
+
+        [Fact]
+        public void PlaceContainersForFamilyPlacesEachArticleOfTheSelectedFamily()
+        {
+            using (WebServiceServer server = new WebServiceServer(FreePort(), DataFolder))
+            {
+                // the stand-in's containers are NEN ones
+                AddinHost host = StartHost(server, "NEN");
+                IList<ElementId> model = host.LoadModel(WriteModel(@"{""Elements"": [
+                    { ""Class"": ""Family"", ""Name"": ""52_Bocht_PP-HT"", ""Category"": ""OST_PipeFitting"" },
+                    { ""Class"": ""FamilySymbol"", ""Name"": ""DN110"", ""Family"": ""52_Bocht_PP-HT"", ""Category"": ""OST_PipeFitting"" },
+                    { ""Class"": ""FamilyInstance"", ""Name"": ""Bocht DN110"", ""Symbol"": ""DN110"", ""Location"": [10.0, 5.0, 0.0] } ]}"));
+                host.UIApplication.ActiveUIDocument.Selection.SetElementIds(new[] { model[2] });
+                // what the served 52_Bocht_PP-HT.rfa holds once downloaded: the pipe fitting with its one type
+                Document bends = new Document("52_Bocht_PP-HT.rfa", true, host.Application) { OwnerFamily = new Family { Name = "52_Bocht_PP-HT", Category = Category.GetCategory(host.Document, BuiltInCategory.OST_PipeFitting) } };
+                bends.FamilyManager.NewType("PP-HT bocht 45°");
+                host.Application.RegisterDocument(Path.Combine(RalneFen.General.Global.tempPath, "52_Bocht_PP-HT.rfa"), bends);
+
+                Result result = host.RunCommand("RalneFen.Content.PlaceContainersForFamily", out string message, out IList<ElementId> added);
+
+                Assert.Equal(Result.Succeeded, result);
+                // both articles of the served package, each an instance of the family's type loaded from the blob
+                Assert.Equal(new[] { "52_Bocht_PP-HT", "52_Bocht_PP-HT" }, added.Select(host.Document.GetElement).OfType<FamilyInstance>().Select(f => f.Symbol.Family.Name));
+                host.Shutdown();
+            }
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(UserConfig, false);
+        }
+        [Fact]
+        public void CreatePipeTypeCreatesTheTypeOfTheSystemChosen()
+        {
+            using (WebServiceServer server = new WebServiceServer(FreePort(), DataFolder))
+            {
+                AddinHost host = StartHost(server, "NEN");
+                // the project template's pipe type and schedule, which a new type is made from
+                host.Document.AddElement(new PipeType { Name = "Default" });
+                host.Document.AddElement(new PipeScheduleType { Name = "Standard" });
+                List<string> offered = new List<string>();
+                FormsDriver.WhenOpen("SelectPipeSystem", dialog =>
+                {
+                    DataGridView grid = FormsDriver.Find<DataGridView>(dialog, "dgvSelectPipeType");
+                    grid.ClearSelection();
+                    foreach (DataGridViewRow row in grid.Rows)
+                    {
+                        PipeSystemDefinition definition = (PipeSystemDefinition)row.Cells["ObjectDef"].Value;
+                        offered.Add(definition.Code);
+                        row.Selected = definition.Code == "VWA";
+                    }
+                    FormsDriver.Find<Button>(dialog, "btnOK").PerformClick();
+                });
+
+                Result result = host.RunCommand("RalneFen.Content.CreatePipeType", out string message, out IList<ElementId> added);
+
+                Assert.Equal(Result.Succeeded, result);
+                Assert.Contains("HWA", offered);
+                // the brand's type of the chosen system (VWA), as its pipe settings name it
+                Assert.Equal("Dalrivik PP-HT afvoer", added.Select(host.Document.GetElement).OfType<PipeType>().Select(t => t.Name).Single());
+                host.Shutdown();
+            }
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(UserConfig, false);
+        }
+        [Fact]
+        public void AFittingAddedGetsItsArticleDataFromTheUpdater()
+        {
+            using (WebServiceServer server = new WebServiceServer(FreePort(), DataFolder))
+            {
+                AddinHost host = StartHost(server);
+                // the local store holds the family's served package, as the content download leaves it
+                string package = Path.Combine(RalneFen.General.Global.tempPath, "52_Bocht_PP-HT.zip");
+                using (WebClient client = new WebClient())
+                {
+                    client.DownloadFile(server.BaseUrl + "blob/ralnefen2014/content/2022/NEN/containers/52_Bocht_PP-HT.zip", package);
+                }
+                string store = RalneFen.General.Global.GetContentFolder();
+                Assert.True(new RalneFen.MEPHelper.ContainerStorageHelper(store, false, RalneFen.General.Global.Language, RalneFen.General.Global.StandardName).AddZippedStoreToLocal(package));
+
+                IList<ElementId> model = host.LoadModel(WriteModel(@"{""Elements"": [
+                    { ""Class"": ""Family"", ""Name"": ""52_Bocht_PP-HT"", ""Category"": ""OST_PipeFitting"" },
+                    { ""Class"": ""FamilySymbol"", ""Name"": ""PP-HT bocht 45°"", ""Family"": ""52_Bocht_PP-HT"", ""Category"": ""OST_PipeFitting"",
+                      ""Parameters"": { ""uitvoering_code"": ""MM"", ""druktrap_code"": ""10"" } },
+                    { ""Class"": ""FamilyInstance"", ""Name"": ""Bocht 125"", ""Symbol"": ""PP-HT bocht 45°"", ""Location"": [10.0, 5.0, 0.0],
+                      ""Parameters"": { ""con 1_RN"": 62.5, ""con 2_RN"": 62.5, ""hoek"": 45.0, ""uitvoering_code"": """" } } ]}"));
+                IList<string> ran = host.FireUpdatersForAdded(model);
+
+                Assert.Equal(new[] { "RalneFen Pipe Fitting Updater" }, ran);
+                // the article data of the stored container of that size (C1/C2 125, hoek 45) lands on the instance
+                Assert.Equal("MM", host.Document.GetElement(model[2]).LookupParameter("uitvoering_code").AsString());
+                host.Shutdown();
+            }
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(UserConfig, false);
+        }
+    }
+}
