@@ -37,6 +37,14 @@ namespace RalneFen.General
             return ReadSetting("AppURL", string.Empty);
         }
 
+        /// <summary>
+        /// The base URL of the setups the updater checks (Config\Web SetupsURL), else the given one.
+        /// </summary>
+        public static string ReadSetupsURL(string defaultUrl)
+        {
+            return ReadSetting("SetupsURL", defaultUrl);
+        }
+
         public static string ReadLanguage()
         {
             return ReadSetting("Language", Global.DefaultLanguage);

@@ -24,6 +24,9 @@ namespace RalneFen.UI {
         // <Properties>
 
         public static Version OnlineVersion { get; set; }
+
+        /// <summary>The setups container: Config\Web SetupsURL where the installer set one, else the blob environment's.</summary>
+        private static string SetupsUrl => InfoHelper.ReadSetupsURL(string.Format(@"https://{0}.blob.core.windows.net/setups/", _blobEnvironment));
         // </Properties>
 
         // <Methods>
@@ -39,7 +42,7 @@ namespace RalneFen.UI {
 
             SetBlobEnvironment();
 
-            string sourceFile = string.Format(@"https://{2}.blob.core.windows.net/setups/{0}/{1}", typeForUrl, sourceVersionFile, _blobEnvironment);
+            string sourceFile = string.Format(@"{2}{0}/{1}", typeForUrl, sourceVersionFile, SetupsUrl);
 
             string versionAsString = "";
             string assemblyVersion = InfoHelper.GetAssemblyVersion();
@@ -248,7 +251,7 @@ namespace RalneFen.UI {
             if (!string.IsNullOrEmpty(value6)) {
                 stringBuilder.AppendFormat(" {0}=\"{1}\"", "TEMPPATH", value6);
             }
-            string text = string.Format(@"https://{3}.blob.core.windows.net/setups/{0}/{1}{2}.msi", blobType, type, manu, _blobEnvironment);
+            string text = string.Format(@"{3}{0}/{1}{2}.msi", blobType, type, manu, SetupsUrl);
             string text2 = Global.tempPath;
             if (!text2.EndsWith("\\")) {
                 text2 += "\\";
@@ -279,7 +282,7 @@ namespace RalneFen.UI {
             if (type.Equals("ContentLAB")) {
                 type = "ContentLab";
             }
-            string url = string.Format(@"https://{3}.blob.core.windows.net/setups/{0}/ReleaseNotes/{1}{2}.pdf", type, manu, version, _blobEnvironment);
+            string url = string.Format(@"{3}{0}/ReleaseNotes/{1}{2}.pdf", type, manu, version, SetupsUrl);
             try {
                 Process.Start(url);
             }

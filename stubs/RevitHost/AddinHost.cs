@@ -54,7 +54,7 @@ namespace RalneFen.Stubs.RevitHost
         }
 
         /// <summary>
-        /// The add-in's installer part: writes its configuration (Software\Galritra Group\RalneFen\Config\Web WebURL)
+        /// The add-in's installer part: writes its configuration (Software\Galritra Group\RalneFen\Config\Web WebURL, SetupsURL)
         /// for the current user, with the Config sections the add-in looks for.
         /// </summary>
         public static void WriteAddinConfiguration(string webUrl)
@@ -64,6 +64,7 @@ namespace RalneFen.Stubs.RevitHost
             using (RegistryKey web = Registry.CurrentUser.CreateSubKey(config + @"\Web"))
             {
                 web.SetValue("WebURL", webUrl);
+                web.SetValue("SetupsURL", webUrl + "setups/");
             }
         }
 
@@ -119,6 +120,11 @@ namespace RalneFen.Stubs.RevitHost
             {
                 LastException = ex;
                 return Result.Failed;
+            }
+            finally
+            {
+                // Revit closes its documents as it exits
+                Document.Close(false);
             }
         }
 

@@ -1,8 +1,5 @@
 using System;
 using System.IdentityModel.Tokens.Jwt;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Security.Claims;
 using Galritra.Client.Framework;
 using RalneFen.Stubs.WebService;
@@ -20,12 +17,8 @@ namespace RalneFen.Tests._002
 
         public static WebServiceServer Start(Action<string> log = null)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var server = new WebServiceServer(port, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data")) { Log = log ?? (s => { }) };
-            server.Start();
+            var server = StandIns.StartWebService();
+            server.Log = log ?? (s => { });
             GalritraBrowser.EndBrowserSession();
             return server;
         }

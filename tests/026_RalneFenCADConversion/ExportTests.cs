@@ -23,15 +23,6 @@ namespace RalneFen.Tests.R026
     [Collection("RevitLayerGlobal")]
     public class ExportTests
     {
-        private static int FreePort()
-        {
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         [Fact]
         public void ExportsPipesAndAFittingToAModelZip()
         {
@@ -68,9 +59,8 @@ namespace RalneFen.Tests.R026
             string fileName = Path.Combine(root, "building.mmex");
 
             Result result;
-            using (WebServiceServer server = new WebServiceServer(FreePort(), Path.Combine(root, "data")))
+            using (WebServiceServer server = StandIns.StartWebService(Path.Combine(root, "data")))
             {
-                server.Start();
                 Global.WebUrl = server.BaseUrl;
                 result = AnswerDialogs(fileName, () => new RalneFenExport(uiApp).Export2Techline());
             }

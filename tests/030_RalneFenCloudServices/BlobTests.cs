@@ -10,7 +10,7 @@ namespace RalneFen.Tests._030
     [Collection("RevitLayerGlobal")]
     public class BlobTests
     {
-        private static readonly string Blob = Path.Combine(CloudServer.DataFolder, "blob", "ralnefen2014", "content", "2022", "NEN", "containers", "52_Bocht_PP-HT.zip");
+        private static readonly string Blob = Path.Combine(StandIns.DataFolder, "blob", "ralnefen2014", "content", "2022", "NEN", "containers", "52_Bocht_PP-HT.zip");
 
         [Fact]
         public void DownloadsABlobAndReadsItsTimestamp()

@@ -32,7 +32,7 @@ namespace RalneFen.Tests._030
                 Assert.Equal("52_Bocht_PP-HT", container.FamilyName);
                 Assert.Equal("NEN", container.StandardName);
                 string lookupFile = Path.Combine(Global.LookUpTableLocation, "Pipe", "Elbow PP-HT.csv");
-                Assert.Equal(File.ReadAllText(Path.Combine(CloudServer.DataFolder, "family", "lookuptables", "Elbow PP-HT.csv")), File.ReadAllText(lookupFile));
+                Assert.Equal(File.ReadAllText(Path.Combine(StandIns.DataFolder, "family", "lookuptables", "Elbow PP-HT.csv")), File.ReadAllText(lookupFile));
 
                 string setting = PipeDefinitionProvider.GetPipeDefinitionSetting(new PipeDefinitionSettingParams
                 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
@@ -24,25 +23,11 @@ namespace RalneFen.Tests.R031
     [Collection("031 add-in")]
     public class CommandTests
     {
-        private static readonly string Manifest = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RalneFen.Content.addin");
-        private static readonly string DataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
-
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        private const string UserConfig = @"Software\Galritra Group\RalneFen\Config\User";
+        internal const string UserConfig = @"Software\Galritra Group\RalneFen\Config\User";
 
         // the user's settings read at start: a fresh temp and content folder, and the active modelling standard
-        private static AddinHost StartHost(WebServiceServer server, string standard = "")
+        internal static AddinHost StartHost(WebServiceServer server, string standard = "")
         {
-            server.Start();
-            AddinHost.WriteAddinConfiguration(server.BaseUrl);
             using (Microsoft.Win32.RegistryKey user = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(UserConfig))
             {
                 string folder = Path.Combine(Path.GetTempPath(), "031-" + Guid.NewGuid().ToString("N"));
@@ -50,13 +35,19 @@ namespace RalneFen.Tests.R031
                 user.SetValue("TempPath", Path.Combine(folder, "Temp") + @"\");
                 user.SetValue("ContentPath", Path.Combine(folder, "Content") + Path.DirectorySeparatorChar);
             }
-            AddinHost.PrepareRevitProfile();
-            AddinHost host = new AddinHost(Manifest);
-            Assert.Equal(Result.Succeeded, host.Startup());
+            AddinHost host = StandIns.StartAddin(server.BaseUrl);
             // a project opens on a plan view of its level
             Level level = host.Document.AddElement(new Level { Name = "Level 1" });
             host.Document.ActiveView = host.Document.AddElement(new View { Name = "Level 1", LevelId = level.Id });
             return host;
+        }
+
+        // what the served 52_Bocht_PP-HT.rfa holds once downloaded: the pipe fitting with its one type
+        internal static void ServeBends(AddinHost host)
+        {
+            Document bends = new Document("52_Bocht_PP-HT.rfa", true, host.Application) { OwnerFamily = new Family { Name = "52_Bocht_PP-HT", Category = Category.GetCategory(host.Document, BuiltInCategory.OST_PipeFitting) } };
+            bends.FamilyManager.NewType("PP-HT bocht 45°");
+            host.Application.RegisterDocument(Path.Combine(RalneFen.General.Global.tempPath, "52_Bocht_PP-HT.rfa"), bends);
         }
 
         private static string WriteModel(string json)
@@ -69,7 +60,7 @@ namespace RalneFen.Tests.R031
         [Fact]
         public void PlaceContainersForFamilyPlacesEachArticleOfTheSelectedFamily()
         {
-            using (WebServiceServer server = new WebServiceServer(FreePort(), DataFolder))
+            using (WebServiceServer server = StandIns.StartWebService())
             {
                 // the stand-in's containers are NEN ones
                 AddinHost host = StartHost(server, "NEN");
@@ -78,10 +69,7 @@ namespace RalneFen.Tests.R031
                     { ""Class"": ""FamilySymbol"", ""Name"": ""DN110"", ""Family"": ""52_Bocht_PP-HT"", ""Category"": ""OST_PipeFitting"" },
                     { ""Class"": ""FamilyInstance"", ""Name"": ""Bocht DN110"", ""Symbol"": ""DN110"", ""Location"": [10.0, 5.0, 0.0] } ]}"));
                 host.UIApplication.ActiveUIDocument.Selection.SetElementIds(new[] { model[2] });
-                // what the served 52_Bocht_PP-HT.rfa holds once downloaded: the pipe fitting with its one type
-                Document bends = new Document("52_Bocht_PP-HT.rfa", true, host.Application) { OwnerFamily = new Family { Name = "52_Bocht_PP-HT", Category = Category.GetCategory(host.Document, BuiltInCategory.OST_PipeFitting) } };
-                bends.FamilyManager.NewType("PP-HT bocht 45°");
-                host.Application.RegisterDocument(Path.Combine(RalneFen.General.Global.tempPath, "52_Bocht_PP-HT.rfa"), bends);
+                ServeBends(host);
 
                 Result result = host.RunCommand("RalneFen.Content.PlaceContainersForFamily", out string message, out IList<ElementId> added);
 
@@ -95,7 +83,7 @@ namespace RalneFen.Tests.R031
         [Fact]
         public void CreatePipeTypeCreatesTheTypeOfTheSystemChosen()
         {
-            using (WebServiceServer server = new WebServiceServer(FreePort(), DataFolder))
+            using (WebServiceServer server = StandIns.StartWebService())
             {
                 AddinHost host = StartHost(server, "NEN");
                 // the project template's pipe type and schedule, which a new type is made from
@@ -128,7 +116,7 @@ namespace RalneFen.Tests.R031
         [Fact]
         public void AFittingAddedGetsItsArticleDataFromTheUpdater()
         {
-            using (WebServiceServer server = new WebServiceServer(FreePort(), DataFolder))
+            using (WebServiceServer server = StandIns.StartWebService())
             {
                 AddinHost host = StartHost(server);
                 // the local store holds the family's served package, as the content download leaves it

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using RalneFen.Content;
 using RalneFen.General;
@@ -22,21 +20,9 @@ namespace RalneFen.Tests.R031
     public class ContentSearchTests
     {
         private const string ProductId = "4f6e2c1a-0b7d-4c1e-9a35-5d2f1e7c8b90";
-        private static readonly string DataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
-
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         private static WebServiceServer StartServer()
         {
-            WebServiceServer server = new WebServiceServer(FreePort(), DataFolder);
-            server.Start();
+            WebServiceServer server = StandIns.StartWebService();
             Global.WebUrl = server.BaseUrl;
             Global.RevitVersion = "2022";
             Global.LookUpTableLocation = Path.Combine(Path.GetTempPath(), "031-lookup-" + Guid.NewGuid().ToString("N"));

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using RalneFen.Content;
@@ -15,46 +12,29 @@ using Xunit;
 namespace RalneFen.Tests.R031
 {
     /// <summary>
-    /// The family selector (job A8): its Load all button queues the action and closes the window, and the add-in's
-    /// idling handler runs it on Revit's next idle call, loading the family's type from the stand-in's blob.
+    /// The family selector (jobs A7, A8): its buttons queue their action, and the add-in's idling handler runs it
+    /// on Revit's next idle call with the family's type from the stand-in's blob.
     /// (Nothing in the add-in opens the selector or subscribes the handler yet: the test does both with their own members.)
     /// </summary>
     [Collection("031 add-in")]
     public class FamilySelectorTests
     {
-        private const string UserConfig = @"Software\Galritra Group\RalneFen\Config\User";
-        private static readonly string Manifest = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RalneFen.Content.addin");
-        private static readonly string DataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
-
-        private static int FreePort()
+        // the add-in started with the served bends family, the selector's windows acting on the active document
+        private static AddinHost StartWithBends(WebServiceServer server)
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
+            AddinHost host = CommandTests.StartHost(server);
+            RalneFen.RevitLayer.RevitLayerGlobal.SetRevitObject(new RalneFen.RevitLayer.RevitObject(host.UIApplication));
+            CommandTests.ServeBends(host);
+            ContentGlobal.IdlingActions.Clear(); // what earlier tests' windows left queued
+            return host;
         }
 
         [Fact]
         public void LoadAllLoadsTheContainersTypesOnTheNextIdleCall()
         {
-            using (WebServiceServer server = new WebServiceServer(FreePort(), DataFolder))
+            using (WebServiceServer server = StandIns.StartWebService())
             {
-                server.Start();
-                AddinHost.WriteAddinConfiguration(server.BaseUrl);
-                AddinHost.PrepareRevitProfile();
-                using (Microsoft.Win32.RegistryKey user = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(UserConfig))
-                {
-                    user.SetValue("TempPath", Path.Combine(Path.GetTempPath(), "031-" + Guid.NewGuid().ToString("N"), "Temp") + @"\");
-                }
-                AddinHost host = new AddinHost(Manifest);
-                Assert.Equal(Result.Succeeded, host.Startup());
-                Level level = host.Document.AddElement(new Level { Name = "Level 1" });
-                host.Document.ActiveView = host.Document.AddElement(new View { Name = "Level 1", LevelId = level.Id });
-                RalneFen.RevitLayer.RevitLayerGlobal.SetRevitObject(new RalneFen.RevitLayer.RevitObject(host.UIApplication));
-                Document bends = new Document("52_Bocht_PP-HT.rfa", true, host.Application) { OwnerFamily = new Family { Name = "52_Bocht_PP-HT", Category = Category.GetCategory(host.Document, BuiltInCategory.OST_PipeFitting) } };
-                bends.FamilyManager.NewType("PP-HT bocht 45°");
-                host.Application.RegisterDocument(Path.Combine(RalneFen.General.Global.tempPath, "52_Bocht_PP-HT.rfa"), bends);
+                AddinHost host = StartWithBends(server);
                 List<FamilyContainer> containers = new[] { "110", "125" }.Select(size => new FamilyContainer
                 {
                     FamilyName = "52_Bocht_PP-HT",
@@ -65,7 +45,6 @@ namespace RalneFen.Tests.R031
                     ParameterValues = new Dictionary<string, string> { { "hoek", "45" } },
                 }).ToList();
 
-                ContentGlobal.IdlingActions.Clear(); // what earlier tests' windows left queued
                 using (FamilySelector selector = new FamilySelector(containers, new Dictionary<FamilyContainer, IList<FamilyContainer>>(), "DALRIVIK"))
                 {
                     selector.Show();
@@ -85,7 +64,44 @@ namespace RalneFen.Tests.R031
                 Assert.Empty(ContentGlobal.IdlingActions);
                 host.Shutdown();
             }
-            Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(UserConfig, false);
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
+        }
+
+        /// <summary>Job A7: the selector's Place queues the chosen container and the next idle call places it where the user clicks.</summary>
+        [Fact]
+        public void PlacePlacesTheChosenContainerAtThePointPicked()
+        {
+            using (WebServiceServer server = StandIns.StartWebService())
+            {
+                AddinHost host = StartWithBends(server);
+                FamilyContainer container = new FamilyContainer
+                {
+                    FamilyName = "52_Bocht_PP-HT",
+                    TypeName = "PP-HT bocht 45°",
+                    Description = "Bocht PP-HT 45° DN110",
+                    Path = "%contentblob%%rvtversion%/%standard%families/",
+                    StandardName = "NEN",
+                };
+
+                using (FamilySelector selector = new FamilySelector(new[] { container }, new Dictionary<FamilyContainer, IList<FamilyContainer>>(), "DALRIVIK"))
+                {
+                    selector.Show();
+                    CodersLab.Windows.Controls.TreeView tree = FormsDriver.Find<CodersLab.Windows.Controls.TreeView>(selector, "tvwItems");
+                    tree.SelectedNode = tree.Nodes.Cast<System.Windows.Forms.TreeNode>().SelectMany(node => new[] { node }.Concat(node.Nodes.Cast<System.Windows.Forms.TreeNode>())).First(node => node.Tag == container);
+                    FormsDriver.Find<System.Windows.Forms.Button>(selector, "btnOK").PerformClick();
+                    Assert.Equal(new[] { ContentIdlingActionType.PlaceFamilyContainer }, ContentGlobal.IdlingActions.Select(a => a.ContentIdlingActionType).ToArray());
+                    host.UIApplication.Idling += ContentIdlingHandler.GetIdlingHandler();
+                    host.UIApplication.ActiveUIDocument.Selection.GivePoints(new XYZ(3, 4, 0));
+                    host.UIApplication.RaiseIdling();
+                }
+
+                FamilyInstance placed = new FilteredElementCollector(host.Document).OfType<FamilyInstance>().Single();
+                Assert.Equal("PP-HT bocht 45°", placed.Symbol.Name);
+                Assert.True(new XYZ(3, 4, 0).IsAlmostEqualTo(((LocationPoint)placed.Location).Point));
+                host.UIApplication.RaiseIdling();
+                host.Shutdown();
+            }
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
         }
     }
 }

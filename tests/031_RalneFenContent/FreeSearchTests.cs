@@ -1,8 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Autodesk.Revit.UI;
 using RalneFen.Content;
 using RalneFen.Stubs.RevitHost;
@@ -15,28 +12,12 @@ namespace RalneFen.Tests.R031
     [Collection("RevitLayerGlobal")]
     public class FreeSearchTests
     {
-        private static readonly string Manifest = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RalneFen.Content.addin");
-        private static readonly string DataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
-
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         [Fact]
         public void EnterInTheSearchBoxOpensTheSearchPageWithTheQuery()
         {
-            using (WebServiceServer server = new WebServiceServer(FreePort(), DataFolder))
+            using (WebServiceServer server = StandIns.StartWebService())
             {
-                server.Start();
-                AddinHost.WriteAddinConfiguration(server.BaseUrl);
-                AddinHost.PrepareRevitProfile();
-                AddinHost host = new AddinHost(Manifest);
-                Assert.Equal(Result.Succeeded, host.Startup());
+                AddinHost host = StandIns.StartAddin(server.BaseUrl);
                 TextBox searchBox = host.UIControlledApplication.GetRibbonPanels("Galritra RalneFen").SelectMany(panel => panel.GetItems()).OfType<TextBox>().Single(item => item.Name == "tbAzFreeSearch");
 
                 Uri opened = null;

@@ -2,8 +2,6 @@ using System;
 using System.Dynamic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -23,23 +21,11 @@ namespace RalneFen.Tests.R031
     [Collection("RevitLayerGlobal")]
     public class SearchContentTests
     {
-        private static readonly string DataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
-
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         [Fact]
         public void PresetSearchHandsBackTheContainerOfTheBasketArticle()
         {
-            using (WebServiceServer server = new WebServiceServer(FreePort(), DataFolder))
+            using (WebServiceServer server = StandIns.StartWebService())
             {
-                server.Start();
                 Global.WebUrl = server.BaseUrl;
                 Global.RevitVersion = "2022";
                 Global.LookUpTableLocation = Path.Combine(Path.GetTempPath(), "031-lookup-" + Guid.NewGuid().ToString("N"));

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Autodesk.Revit.UI;
 using RalneFen.Stubs.RevitHost;
 using RalneFen.Stubs.WebService;
@@ -15,31 +13,12 @@ namespace RalneFen.Tests.R031
     /// </summary>
     public class StartupTests
     {
-        private static readonly string Manifest = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RalneFen.Content.addin");
-
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        // the web stand-in's data folder, copied beside the tests with the WebService project
-        private static readonly string DataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
-
         [Fact]
         public void StartsWithTheRibbonOfTheServedMenuAndShutsDown()
         {
-            using (WebServiceServer server = new WebServiceServer(FreePort(), DataFolder))
+            using (WebServiceServer server = StandIns.StartWebService())
             {
-                server.Start();
-                AddinHost.WriteAddinConfiguration(server.BaseUrl);
-                AddinHost.PrepareRevitProfile();
-                AddinHost host = new AddinHost(Manifest);
-
-                Assert.Equal(Result.Succeeded, host.Startup());
+                AddinHost host = StandIns.StartAddin(server.BaseUrl);
                 string ribbon = host.DescribeRibbon();
                 Assert.Contains("Tab \"Galritra RalneFen\"", ribbon);
                 Assert.Contains("-> RalneFen.Content.PlaceContainersForFamily (RalneFen.Content.dll)", ribbon);
@@ -53,11 +32,7 @@ namespace RalneFen.Tests.R031
         [Fact]
         public void WithoutTheWebServiceStartupSucceedsWithoutMenuAndLogsTheFailedCalls()
         {
-            AddinHost.WriteAddinConfiguration($"http://127.0.0.1:{FreePort()}/");
-            AddinHost.PrepareRevitProfile();
-            AddinHost host = new AddinHost(Manifest);
-
-            Assert.Equal(Result.Succeeded, host.Startup());
+            AddinHost host = StandIns.StartAddin($"http://127.0.0.1:{StandIns.FreePort()}/");
             Assert.DoesNotContain("Panel", host.DescribeRibbon());
             // the requests that failed were caught and logged, after this start's "CLAB started!" entry
             string log = File.ReadAllText(RalneFen.Logging.Log4NetWrapper.ForApp("RalneFen").LogFile);

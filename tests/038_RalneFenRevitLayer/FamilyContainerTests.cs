@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using RalneFen.Definitions;
@@ -18,15 +16,6 @@ namespace RalneFen.Tests.R038
     [Collection("RevitLayerGlobal")]
     public class FamilyContainerTests
     {
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         [Fact]
         public void LoadsACatalogueProductWithItsParametersAndLookupTable()
         {
@@ -58,9 +47,8 @@ namespace RalneFen.Tests.R038
                 ParameterValues = new Dictionary<string, string> { { "Description", "Bend 90 XPress" } },
             };
 
-            using (WebServiceServer server = new WebServiceServer(FreePort(), Path.Combine(root, "data")))
+            using (WebServiceServer server = StandIns.StartWebService(Path.Combine(root, "data")))
             {
-                server.Start();
                 Global.BlobSettings.MIDENOBlob = server.BaseUrl + "blob/ralnefen2014/uobcdc/";
                 bend.Path = Global.BlobSettings.MIDENOBlob + "%rvtversion%/";
                 FamilySymbol symbol;

@@ -1,8 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Autodesk.Revit.UI;
 using Autodesk.Windows;
 using RalneFen.Stubs.RevitHost;
@@ -21,18 +18,9 @@ namespace RalneFen.Tests.R039
         [Fact]
         public void WithoutALicenceTheServedItemsAreDisabledButStayVisible()
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-
-            using (WebServiceServer server = new WebServiceServer(port, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data")))
+            using (WebServiceServer server = StandIns.StartWebService())
             {
-                server.Start();
-                AddinHost.WriteAddinConfiguration(server.BaseUrl);
-                AddinHost.PrepareRevitProfile();
-                AddinHost host = new AddinHost(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RalneFen.Content.addin"));
-                Assert.Equal(Result.Succeeded, host.Startup());
+                AddinHost host = StandIns.StartAddin(server.BaseUrl);
 
                 RibbonHelper.SetMenu(null);
 

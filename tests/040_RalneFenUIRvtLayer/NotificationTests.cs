@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -27,11 +26,7 @@ namespace RalneFen.Tests.R040
         /// <summary>A feed server on 127.0.0.1 answering every request with the feed; returns its URL.</summary>
         private static string ServeFeed(string rss, out HttpListener listener)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string url = "http://127.0.0.1:" + port + "/";
+            string url = "http://127.0.0.1:" + StandIns.FreePort() + "/";
             HttpListener server = new HttpListener();
             server.Prefixes.Add(url);
             server.Start();

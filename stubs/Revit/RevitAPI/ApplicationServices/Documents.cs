@@ -45,6 +45,7 @@ namespace Autodesk.Revit.ApplicationServices
                 document = new Document(Path.GetFileName(modelPathName), family, this);
                 RegisterDocument(modelPathName, document);
             }
+            document.IsClosed = false;
             m_open.Insert(document);
             return document;
         }

@@ -34,7 +34,9 @@ namespace Autodesk.Revit.DB
         public bool IsWorkshared { get; set; }
         public bool IsReadOnly { get; set; }
         public bool IsModified { get; internal set; }
-        public bool IsValidObject => true;
+        public bool IsValidObject => !IsClosed;
+        /// <summary>Set by Close, cleared when the path is opened again; a closed document's elements are no longer valid.</summary>
+        internal bool IsClosed { get; set; }
         public ApplicationServices.Application Application { get; }
         public Creation.Document Create { get; }
         public Creation.FamilyItemFactory FamilyCreate { get; }
@@ -76,7 +78,7 @@ namespace Autodesk.Revit.DB
             return element;
         }
 
-        internal bool Contains(ElementId id) => id != null && m_elements.ContainsKey(id.IntegerValue);
+        internal bool Contains(ElementId id) => !IsClosed && id != null && m_elements.ContainsKey(id.IntegerValue);
         internal IEnumerable<Element> AllElements() => m_elements.Values.ToList();
 
         public Element GetElement(ElementId id) => id != null && m_elements.TryGetValue(id.IntegerValue, out Element e) ? e : null;
@@ -95,7 +97,7 @@ namespace Autodesk.Revit.DB
 
         public void Regenerate() { }
         public bool Close() => Close(false);
-        public bool Close(bool saveModified) => true;
+        public bool Close(bool saveModified) => IsClosed = true;
         public void Dispose() { }
     }
 

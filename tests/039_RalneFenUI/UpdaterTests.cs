@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using Autodesk.Revit.UI;
+using RalneFen.General;
+using RalneFen.Stubs.RevitHost;
+using RalneFen.Stubs.WebService;
+using RalneFen.UI;
+using Xunit;
+
+namespace RalneFen.Tests.R039
+{
+    /// <summary>
+    /// The update check (job R11): with a brand file the start asks the setups container (Config\Web SetupsURL,
+    /// here the web stand-in) for the brand's version; a newer one is a pending update, an unreachable one is not.
+    /// </summary>
+    public class UpdaterTests
+    {
+        [Fact]
+        public void TheStartReadsTheBrandsVersionFromTheStandIn()
+        {
+            using (WebServiceServer server = StandIns.StartWebService())
+            {
+                string brands = InfoHelper.ReadConfigPath() + @"\Brands.clb";
+                Directory.CreateDirectory(Path.GetDirectoryName(brands));
+                File.WriteAllText(brands, "Dalrivik;Dalrivik");
+                try
+                {
+                    Updater.OnlineVersion = null;
+                    AddinHost host = StandIns.StartAddin(server.BaseUrl);
+                    Assert.Equal(new Version("1.0.0.0"), Updater.OnlineVersion);
+                    Assert.False(Updater.CheckForUpdate(host.UIControlledApplication, "ContentLAB", "Dalrivik", true));
+                    host.Shutdown();
+
+                    server.Stop();
+                    Assert.True(Updater.CheckForUpdate(host.UIControlledApplication, "ContentLAB", "Dalrivik", true));
+                }
+                finally
+                {
+                    File.Delete(brands);
+                }
+            }
+        }
+    }
+}
