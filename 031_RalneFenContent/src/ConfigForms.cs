@@ -2,11 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Obsatia.Technics.Catalog;
+using RalneFen.CloudServices;
 using RalneFen.Definitions;
+using RalneFen.General;
+using RalneFen.IO.Excel;
 using Form = System.Windows.Forms.Form;
 using Connector = Autodesk.Revit.DB.Connector;
 
@@ -50,6 +54,8 @@ namespace RalneFen.Content
         protected Dictionary<string, string> GetChangedValues()
         {
             m_grid.EndEdit();
+            // the row being edited holds its value as proposed until its edit ends
+            m_grid.BindingContext[m_values].EndCurrentEdit();
             return m_values.Rows.Cast<DataRow>().Where(row => row.RowState == DataRowState.Modified)
                 .ToDictionary(row => (string)row["Name"], row => row["Value"] as string ?? string.Empty);
         }
@@ -162,8 +168,17 @@ namespace RalneFen.Content
                 LwpartChanged = true;
             }
             m_values.AcceptChanges();
-            FamilyData = new DataSet(m_familyContainer?.FamilyName ?? "FamilyData");
-            FamilyData.Tables.Add(m_values.Copy());
+            // the configuration's article data (its data file, an Excel sheet), read as the fixture filler reads it
+            string dataFile = m_familyContainer?.FamilyUIConfiguration?.DataFileURL;
+            if (DialogResult == DialogResult.OK && !string.IsNullOrEmpty(dataFile))
+            {
+                Uri dataUri = new Uri(dataFile.Replace("%rvtversion%", CloudStore.RevitVersion).Replace("%uobblob%", Global.BlobSettings.MIDENOBlob)
+                    .Replace("%contentblob%", Global.BlobSettings.ContentBlob).Replace("%culture%", Global.Language).Replace("\\", "/"));
+                using (MemoryStream stream = new CloudStore().GetStreamFromCloud(dataUri))
+                {
+                    FamilyData = stream == null ? null : new FixtureExcelHelper(stream).ConvertExcelToDataSet();
+                }
+            }
         }
     }
 

@@ -103,5 +103,54 @@ namespace RalneFen.Tests.R031
             }
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
         }
+
+        /// <summary>Job A7 with configuration: a container whose UI configuration allows input opens the family dialog on a
+        /// temporary instance; the value edited there stays on the instance, which is kept and handed on for placement.</summary>
+        [Fact]
+        public void AConfigurableContainerKeepsTheValueEditedInTheFamilyDialog()
+        {
+            using (WebServiceServer server = StandIns.StartWebService())
+            {
+                AddinHost host = StartWithBends(server);
+                // the project's 3D view type (the temporary configuration view's) and its instance parameter on
+                // pipe fittings that the configuration offers
+                host.Document.AddElement(new ViewFamilyType { Name = "3D View", ViewFamily = ViewFamily.ThreeDimensional });
+                using (Transaction bind = new Transaction(host.Document, "bind"))
+                {
+                    bind.Start();
+                    CategorySet fittings = new CategorySet();
+                    fittings.Insert(Category.GetCategory(host.Document, BuiltInCategory.OST_PipeFitting));
+                    host.Document.ParameterBindings.Insert(new InternalDefinition("hoek", SpecTypeId.String.Text), new InstanceBinding(fittings));
+                    bind.Commit();
+                }
+                FamilyContainer container = new FamilyContainer
+                {
+                    FamilyName = "52_Bocht_PP-HT",
+                    TypeName = "PP-HT bocht 45°",
+                    Path = RalneFen.General.Global.BlobSettings.ContentBlob + "%rvtversion%/%standard%families/",
+                    StandardName = "NEN",
+                    FamilyUIConfiguration = new FamilyConfigurationSettings
+                    {
+                        ParameterGroups = { new UIParameterGroup { FamilyParameters = new List<UIFamilyParameter> { new UIFamilyParameter { Name = "hoek", IsInputAllowed = true } } } },
+                    },
+                };
+                FormsDriver.WhenOpen("FamilyConfigForm", dialog =>
+                {
+                    System.Windows.Forms.DataGridView grid = dialog.Controls.OfType<System.Windows.Forms.DataGridView>().Single();
+                    grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Single(row => (string)row.Cells["Name"].Value == "hoek").Cells["Value"].Value = "30";
+                    ((System.Windows.Forms.Button)dialog.AcceptButton).PerformClick();
+                });
+
+                Placement placement = new Placement(host.UIApplication);
+                Result result = placement.PlaceFamilyContainer("FLX", string.Empty, container);
+
+                Assert.Equal(Result.Succeeded, result);
+                FamilyInstance configured = new FilteredElementCollector(host.Document).OfType<FamilyInstance>().Single();
+                Assert.Equal("30", configured.LookupParameter("hoek").AsString());
+                Assert.Equal(new[] { configured.Id }, host.UIApplication.ActiveUIDocument.Selection.GetElementIds());
+                host.Shutdown();
+            }
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
+        }
     }
 }
