@@ -33,22 +33,20 @@ namespace RalneFen.General
             }
         }
 
+        // The folder helpers are RalneFen.IO's; these hand on to them under this part's name.
         public static void CheckOrCreatePath(string fullPath)
         {
-            CheckOrCreatePath(new FileInfo(fullPath));
+            RalneFen.IO.IOHelper.CheckOrCreatePath(fullPath);
         }
 
         public static void CheckOrCreatePath(FileInfo fileInfo)
         {
-            CheckOrCreatePath(new DirectoryInfo(fileInfo.DirectoryName));
+            RalneFen.IO.IOHelper.CheckOrCreatePath(fileInfo);
         }
 
         public static void CheckOrCreatePath(DirectoryInfo dirInfo)
         {
-            if (!dirInfo.Exists)
-            {
-                dirInfo.Create();
-            }
+            RalneFen.IO.IOHelper.CheckOrCreatePath(dirInfo);
         }
     }
 }
