@@ -55,15 +55,21 @@ insert into C136_WARMTEAFGIFTECORRECTIE (C136_ID,C136_AANVOERTEMP,C136_RETOURTEM
                         string dir = Path.Combine(Path.GetTempPath(), "t006_" + Guid.NewGuid().ToString("N"));
                         Directory.CreateDirectory(dir);
                         s_catalog = CatalogDatabase.RegisterSQLite(Path.Combine(dir, "catalog.db"), Path.Combine(dir, "user.db"), Path.Combine(dir, "settings.db"));
-                        foreach (string statement in Seed.Split(';'))
-                        {
-                            if (statement.Trim().Length > 0)
-                                s_catalog.ExecuteNonQuery(statement);
-                        }
+                        Execute(s_catalog, Seed);
                     }
                     DatabaseConnections.SetDefault(CatalogDatabase.CatalogConnectionId);
                     return s_catalog;
                 }
+            }
+        }
+
+        /// <summary>Runs the statements, separated by ';', on the connection.</summary>
+        public static void Execute(IDatabaseConnection connection, string statements)
+        {
+            foreach (string statement in statements.Split(';'))
+            {
+                if (statement.Trim().Length > 0)
+                    connection.ExecuteNonQuery(statement);
             }
         }
     }

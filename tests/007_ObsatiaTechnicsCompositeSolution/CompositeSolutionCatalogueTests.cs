@@ -53,11 +53,7 @@ insert into C097_VOORKEURUITVOERINGEN (C097_ID,C026_ID,C004_ID) values (901,901,
             {
                 if (s_seeded)
                     return;
-                foreach (string statement in Seed.Split(';'))
-                {
-                    if (statement.Trim().Length > 0)
-                        catalog.ExecuteNonQuery(statement);
-                }
+                RalneFen.Tests._006.CatalogTestDatabase.Execute(catalog, Seed);
                 s_seeded = true;
             }
         }

@@ -48,11 +48,7 @@ insert into C097_VOORKEURUITVOERINGEN (C097_ID,C026_ID,C004_ID) values (801,801,
             {
                 if (s_seeded)
                     return;
-                foreach (string statement in Seed.Split(';'))
-                {
-                    if (statement.Trim().Length > 0)
-                        catalog.ExecuteNonQuery(statement);
-                }
+                RalneFen.Tests._006.CatalogTestDatabase.Execute(catalog, Seed);
                 s_seeded = true;
             }
         }

@@ -37,7 +37,9 @@ namespace RalneFen.Tests.R038
 
             DalrivikRegistry.SetRegValue(@"Forms\PathSelection", "InsertPath", folder);
             uiApp.ActiveUIDocument.Selection.GivePoints(new XYZ(10, 20, 0));
-            bool placed = AnswerFolderDialog(() => new PlacementTools(uiApp).PlaceFromFolder());
+            // OK on the folder dialog the command opens (it keeps the folder it opened on)
+            bool placed = false;
+            _002.Dialogs.Answer(DialogResult.OK, () => placed = new PlacementTools(uiApp).PlaceFromFolder());
 
             Assert.True(placed);
             var instances = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().ToList();
@@ -49,23 +51,6 @@ namespace RalneFen.Tests.R038
             Assert.Equal(dn50.X, dn63.X, 6);
             Assert.True(dn50.X > 10 && dn50.Y < 20);
             Assert.False(File.Exists(Path.Combine(folder, "ErrorInsertFamilyTypes.txt")));
-        }
-
-        /// <summary>Answers the folder dialog the command opens with OK (it keeps the folder it opened on).</summary>
-        private static T AnswerFolderDialog<T>(Func<T> action)
-        {
-            using (var timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
-                    {
-                        form.DialogResult = DialogResult.OK;
-                    }
-                };
-                timer.Start();
-                return action();
-            }
         }
     }
 }

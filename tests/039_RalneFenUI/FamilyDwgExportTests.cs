@@ -50,7 +50,9 @@ namespace RalneFen.Tests.R039
                 uiApp.ActiveUIDocument.Selection.SetElementIds(new List<ElementId> { placed.Id });
                 DalrivikRegistry.SetRegValue(@"Forms\PathSelection", "ExportFamilies", output);
 
-                Result result = AnswerDialogs(UIIOHelper.ExportFamilies);
+                // OK on each dialog the command opens: the folder prompt (which keeps the folder it opened on) and the summary
+                Result result = Result.Failed;
+                _002.Dialogs.Answer(DialogResult.OK, () => result = UIIOHelper.ExportFamilies());
 
                 Assert.Equal(Result.Succeeded, result);
             }
@@ -76,21 +78,6 @@ namespace RalneFen.Tests.R039
             instance.Geometry = new List<GeometryObject>();
             Assert.False(exporter.ExportFamilyInstance(doc.Application, instance, root, "Basin_600.dwg"));
             Assert.False(File.Exists(Path.Combine(root, "Basin_600.dwg")));
-        }
-
-        /// <summary>Answers each dialog the command opens (the folder prompt, which keeps the folder it opened on, and the summary) with OK.</summary>
-        private static T AnswerDialogs<T>(Func<T> action)
-        {
-            using (var timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
-                        form.DialogResult = DialogResult.OK;
-                };
-                timer.Start();
-                return action();
-            }
         }
     }
 }
