@@ -81,6 +81,28 @@ namespace RalneFen.Tests._020
             parameters.Add(new StatementParameter(new Field("MAT", "MAT_CODE", FieldType.String), "code", "it's"));
             Assert.Equal(1, _db.ExecuteNonQuery("insert into MAT (MAT_CODE) values (@code)", parameters));
             Assert.Equal("it's", _db.ExecuteScalar("select MAT_CODE from MAT"));
+
+            SqlQuery select = new SqlQuery(QueryType.SELECT, "MAT");
+            select.Fields.Add(new Field("MAT", "MAT_ID"));
+            select.Wheres.Add(new Where(new Field("MAT", "MAT_CODE", FieldType.String, "code"), Operator.Equal));
+            Assert.Equal(1L, _db.ExecuteScalar(_db.CreateCommand(_db.QueryBuilder.RenderSql(select, true), false, parameters)));
+        }
+
+        [Fact]
+        public void WhereOnADateWithATimeFindsItsRow()
+        {
+            _db.ExecuteNonQuery("create table LOG (LOG_ID integer primary key autoincrement, LOG_AT datetime)");
+            foreach (string at in new[] { "2024-03-01", "2024-03-01 13:45" })
+            {
+                SqlQuery insert = new SqlQuery(QueryType.INSERT, "LOG");
+                insert.Fields.Add(new Field("LOG", "LOG_AT", FieldType.Datetime, at));
+                Insert(insert);
+            }
+
+            SqlQuery select = new SqlQuery(QueryType.SELECT, "LOG");
+            select.Fields.Add(new Field("LOG", "LOG_ID"));
+            select.Wheres.Add(new Where(new Field("LOG", "LOG_AT", FieldType.Datetime, "2024-03-01 13:45"), Operator.Equal));
+            Assert.Equal(2L, _db.ExecuteScalar(_db.QueryBuilder.RenderSql(select)));
         }
 
         [Fact]

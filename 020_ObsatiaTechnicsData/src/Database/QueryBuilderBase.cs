@@ -213,7 +213,10 @@ namespace Obsatia.Technics.Data.Database
                 case FieldType.Text:
                 case FieldType.Time:
                 case FieldType.Memo:
-                    RenderText(sql, value);
+                    if (_useParameters)
+                        RenderDefaultValue(sql, value);
+                    else
+                        RenderText(sql, value);
                     break;
                 case FieldType.Numeric:
                 case FieldType.Money:

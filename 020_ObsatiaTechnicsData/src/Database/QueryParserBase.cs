@@ -47,7 +47,7 @@ namespace Obsatia.Technics.Data.Database
                 {
                     string has2Travel = ParseDateTimeFunction(keyWord);
                     statement = statement.Replace(keyWord, has2Travel);
-                    
+                    closeSign = openSign + has2Travel.Length - 1;
                 }
                 openSign = statement.IndexOf('%', closeSign + 1);
             }
