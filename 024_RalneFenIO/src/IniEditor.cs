@@ -107,7 +107,7 @@ namespace RalneFen.IO
             [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
             internal static extern bool WritePrivateProfileSection(
                 [MarshalAs(UnmanagedType.LPTStr)] string lpAppName,
-                [MarshalAs(UnmanagedType.LPTStr)] string lpString,
+                [MarshalAs(UnmanagedType.LPWStr)] string lpString,
                 [MarshalAs(UnmanagedType.LPTStr)] string lpFileName);
         }
 

@@ -235,15 +235,15 @@ int WritePrivateProfileStringW(const wchar *app, const wchar *key, const wchar *
     return ok;
 }
 
-/* text is a list of null-terminated UTF-8 "key=value" strings, ended by an empty one. */
-static int write_section(const char *a, const char *text, const char *fn)
+/* text is a list of null-terminated UTF-16 "key=value" strings, ended by an empty one. */
+static int write_section(const char *a, const wchar *text, const char *fn)
 {
     char **keys = NULL, **values = NULL, *entry, *eq;
     size_t count = 0, i;
     int ok;
     while (text && *text) {
-        entry = strdup(text);
-        text += strlen(text) + 1;
+        entry = to_utf8(text);
+        while (*text++);
         if (!(eq = strchr(entry, '='))) { free(entry); continue; }
         *eq = 0;
         keys = realloc(keys, (count + 1) * sizeof *keys);
@@ -258,11 +258,12 @@ static int write_section(const char *a, const char *text, const char *fn)
     return ok;
 }
 
-/* Mono passes the strings the Section declarations mark LPTStr as UTF-8, the others as UTF-16. It
- * binds the W forms first; the names as declared are there for lookups that try them first. */
+/* Mono passes the strings the Section declarations mark LPTStr as UTF-8, the others (the section's
+ * entries among them: LPWStr keeps the NULs between them) as UTF-16. It binds the W forms first; the
+ * names as declared are there for lookups that try them first. */
 uint32_t GetPrivateProfileSectionW(const char *a, wchar *b, uint32_t s, const char *f) { return get_section(a, b, s, f); }
-int WritePrivateProfileSectionW(const char *a, const char *t, const char *f) { return write_section(a, t, f); }
+int WritePrivateProfileSectionW(const char *a, const wchar *t, const char *f) { return write_section(a, t, f); }
 uint32_t GetPrivateProfileString(const wchar *a, const wchar *k, const wchar *d, wchar *b, uint32_t s, const wchar *f) { return GetPrivateProfileStringW(a, k, d, b, s, f); }
 uint32_t GetPrivateProfileSection(const char *a, wchar *b, uint32_t s, const char *f) { return get_section(a, b, s, f); }
 int WritePrivateProfileString(const wchar *a, const wchar *k, const wchar *v, const wchar *f) { return WritePrivateProfileStringW(a, k, v, f); }
-int WritePrivateProfileSection(const char *a, const char *t, const char *f) { return write_section(a, t, f); }
+int WritePrivateProfileSection(const char *a, const wchar *t, const char *f) { return write_section(a, t, f); }

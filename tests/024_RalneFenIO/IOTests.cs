@@ -22,6 +22,7 @@ namespace RalneFen.Tests.IO024
             string ini = Path.Combine(NewFolder(), "settings.ini");
             File.WriteAllText(ini, "; settings\r\n[General]\r\nName = Pump A \r\nSize=\"40\"\r\n\r\n[Paths]\r\nContent=C:\\Content\r\n");
             var editor = new IniEditor(ini);
+            Assert.True(editor.WriteSection("Sizes", new[] { "DN15=15", "DN200=200" })); // first INI call: "kernel32.dll" found on its own
 
             Assert.Equal("Pump A", editor.GetValue("general", "NAME", "none"));
             Assert.Equal("40", editor.GetValue("General", "Size", "none"));
@@ -30,6 +31,8 @@ namespace RalneFen.Tests.IO024
             Assert.True(editor.GetSection("General", out section));
             Assert.Equal(new[] { "Name = Pump A", "Size=\"40\"" }, section);
             Assert.False(editor.GetSection("Missing", out section));
+            Assert.True(editor.GetSection("Sizes", out section));
+            Assert.Equal(new[] { "DN15=15", "DN200=200" }, section);
 
             Assert.True(editor.WriteValue("General", "Size", "50"));
             Assert.True(editor.WriteValue("New", "Key", "v"));
