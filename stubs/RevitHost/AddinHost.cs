@@ -63,6 +63,7 @@ namespace RalneFen.Stubs.RevitHost
             Registry.CurrentUser.CreateSubKey(config + @"\Messages").Dispose();
             using (RegistryKey web = Registry.CurrentUser.CreateSubKey(config + @"\Web"))
             {
+                web.SetValue("AppURL", webUrl); // the portal the add-in signs in at, which the web stand-in serves
                 web.SetValue("WebURL", webUrl);
                 web.SetValue("SetupsURL", webUrl + "setups/");
             }

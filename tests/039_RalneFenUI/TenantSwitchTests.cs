@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Galritra.Client.Framework;
 using RalneFen.General;
+using RalneFen.Stubs.RevitHost;
 using RalneFen.Tests._002;
 using RalneFen.UI;
 using Xunit;
@@ -8,8 +9,9 @@ using Xunit;
 namespace RalneFen.Tests.R039
 {
     /// <summary>
-    /// Tenant switch (job R11) against the web stand-in: RibbonHelper.SetDatabase releases the licence, saves the
-    /// user's new tenant at the portal, reloads the user context and checks a licence out again (refused).
+    /// Tenant switch (job R11) against the web stand-in, after the add-in started with the host's --web-url configuration:
+    /// RibbonHelper.SetDatabase releases the licence, saves the user's new tenant at the portal, reloads the user context
+    /// and checks a licence out again (refused).
     /// </summary>
     [Collection("WinForms")]
     public class TenantSwitchTests
@@ -22,9 +24,7 @@ namespace RalneFen.Tests.R039
             var requests = new List<string>();
             using (var server = WebStandIn.Start(s => { lock (requests) requests.Add(s); }))
             {
-                Global.WebUrl = server.BaseUrl;
-                Global.AppUrl = server.BaseUrl;
-                Global.SetGalritraClientFrameWork();
+                AddinHost host = StandIns.StartAddin(server.BaseUrl);
                 Globals.SetUserInfo(ClientApplication.RalneFen, null);
                 WebStandIn.StoreCredential(ClientApplication.RalneFen);
                 Assert.True(GalritraAuthentication.IsUserLoggedIn());
@@ -41,6 +41,7 @@ namespace RalneFen.Tests.R039
                 Assert.Contains(requests, r => r.StartsWith("GET /api/licensing/releaselicense"));
                 Assert.Contains("PUT /api/user -> 200", requests);
                 Assert.Empty(Global.LicensingResult);
+                host.Shutdown();
             }
         }
     }
