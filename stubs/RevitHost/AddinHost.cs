@@ -83,7 +83,7 @@ namespace RalneFen.Stubs.RevitHost
             if (!File.Exists(ini))
             {
                 string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Autodesk", "RVT " + versionNumber);
-                File.WriteAllText(ini, "[Directories]\r\nLookupTableLocation=" + Path.Combine(data, "Lookup Tables") + "\r\nIESLocation=" + Path.Combine(data, "IES") + "\r\n");
+                File.WriteAllText(ini, "[Directories]\r\nLookupTableLocation=" + Path.Combine(data, "Lookup Tables") + "\r\nIESFileLocation=" + Path.Combine(data, "IES") + "\r\n");
             }
         }
 
