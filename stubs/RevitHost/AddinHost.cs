@@ -51,6 +51,12 @@ namespace RalneFen.Stubs.RevitHost
             UIApplication = new UIApplication(Application);
             Document = new Document("Project1", false, Application);
             UIApplication.ActiveUIDocument = new UIDocument(Document);
+            // Revit's main window, which the add-in's windows are shown over; there is one only where there is a display
+            if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
+            {
+                System.Windows.Forms.Form mainWindow = new System.Windows.Forms.Form { Text = Application.VersionName };
+                UIControlledApplication.MainWindowHandle = UIApplication.MainWindowHandle = mainWindow.Handle;
+            }
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using RevitApplication = Autodesk.Revit.ApplicationServices.Application;
 using ControlledApplication = Autodesk.Revit.ApplicationServices.ControlledApplication;
 using Autodesk.Revit.UI;
 using RalneFen.Revit20xx;
+using RalneFen.Stubs.RevitHost;
 using RalneFen.UIRvtLayer;
 using RalneFen.WinRegistry;
 using Xunit;
@@ -58,8 +59,7 @@ namespace RalneFen.Tests.R040
             RvtVersion.SetRevitVersion("2022");
             DalrivikRegistry.SetRegValue("Settings", "LastNotification", string.Empty);
             // The host's main window owns the news window.
-            Form revitWindow = new Form();
-            UIControlledApplication host = new UIControlledApplication(new ControlledApplication(new RevitApplication())) { MainWindowHandle = revitWindow.Handle };
+            UIControlledApplication host = new AddinHost(StandIns.Manifest).UIControlledApplication;
             string url = ServeFeed(Rss(DateTime.Now.AddDays(-1)), out HttpListener server);
             try
             {
@@ -67,6 +67,7 @@ namespace RalneFen.Tests.R040
 
                 Notifications shown = Application.OpenForms.OfType<Notifications>().Single();
                 Assert.Equal("RalneFen news", shown.Text);
+                Assert.Equal(host.MainWindowHandle, shown.Owner.Handle);
                 Assert.Equal(new[] { "New pipe systems", "Older release" }, shown.Items.Select(i => i.Title));
                 Assert.Equal(DateTime.Now.Date.ToString(), DalrivikRegistry.GetRegValue("Settings", "LastNotification", string.Empty));
                 shown.Close();
@@ -78,7 +79,6 @@ namespace RalneFen.Tests.R040
             finally
             {
                 server.Stop();
-                revitWindow.Dispose();
             }
         }
 
