@@ -377,7 +377,8 @@ namespace RalneFen.Stubs.WebService
         // (family/lookuptables/<name>.csv), its file name and date.
         private Response GetFamilyContainerForProduct(Request request, bool withLookup)
         {
-            string productId = request.Get("PID") ?? string.Empty;
+            // a product of a brand other than DALRIVIK and FLX comes as <brand>~~<id> (the client's "brand|id", its bar replaced)
+            string productId = (request.Get("PID") ?? string.Empty).Split(new[] { "~~" }, StringSplitOptions.None).Last();
             string text = productId.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 ? ReadData(Path.Combine("family", "products", productId + ".json")) : null;
             JObject product = text == null ? null : JObject.Parse(text);
             if (product == null || !product["Brands"].Any(b => ((string)b).Equals(request.Get("BRD"), StringComparison.OrdinalIgnoreCase)))
