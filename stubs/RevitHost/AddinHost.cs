@@ -51,6 +51,12 @@ namespace RalneFen.Stubs.RevitHost
             UIApplication = new UIApplication(Application);
             Document = new Document("Project1", false, Application);
             UIApplication.ActiveUIDocument = new UIDocument(Document);
+            // Revit's main window, which the add-in's windows are shown over; there is one only where there is a display
+            if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
+            {
+                System.Windows.Forms.Form mainWindow = new System.Windows.Forms.Form { Text = Application.VersionName };
+                UIControlledApplication.MainWindowHandle = UIApplication.MainWindowHandle = mainWindow.Handle;
+            }
         }
 
         /// <summary>
@@ -63,6 +69,7 @@ namespace RalneFen.Stubs.RevitHost
             Registry.CurrentUser.CreateSubKey(config + @"\Messages").Dispose();
             using (RegistryKey web = Registry.CurrentUser.CreateSubKey(config + @"\Web"))
             {
+                web.SetValue("AppURL", webUrl); // the portal the add-in signs in at, which the web stand-in serves
                 web.SetValue("WebURL", webUrl);
                 web.SetValue("SetupsURL", webUrl + "setups/");
             }
@@ -82,7 +89,7 @@ namespace RalneFen.Stubs.RevitHost
             if (!File.Exists(ini))
             {
                 string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Autodesk", "RVT " + versionNumber);
-                File.WriteAllText(ini, "[Directories]\r\nLookupTableLocation=" + Path.Combine(data, "Lookup Tables") + "\r\nIESLocation=" + Path.Combine(data, "IES") + "\r\n");
+                File.WriteAllText(ini, "[Directories]\r\nLookupTableLocation=" + Path.Combine(data, "Lookup Tables") + "\r\nIESFileLocation=" + Path.Combine(data, "IES") + "\r\n");
             }
         }
 
