@@ -23,6 +23,9 @@ namespace RalneFen.Tests.R038
             string blob = Path.Combine(root, "data", "blob", "ralnefen2014", "uobcdc", "2022");
             Directory.CreateDirectory(blob);
             File.WriteAllText(Path.Combine(blob, "Bend.rfa"), "family");
+            // the configuration's Main folder, where the add-in keeps its shared parameter file
+            Global.ConfigPath = root;
+            Directory.CreateDirectory(Path.Combine(root, "Main"));
             RalneFen.Revit20xx.RvtVersion.SetRevitVersion("2022");
             Global.tempPath = Path.Combine(root, "temp");
             Global.LookUpTableLocation = Path.Combine(root, "lookups");

@@ -55,6 +55,9 @@ namespace RalneFen.Tests.R038
             Document doc = new Document("Building");
             doc.ActiveView = doc.AddElement(new View { Name = "Level 1" });
             doc.Application.SharedParametersFilename = Path.Combine(Path.GetTempPath(), "r10_" + Guid.NewGuid().ToString("N") + ".txt");
+            // the configuration's Main folder, where the add-in keeps its shared parameter file
+            RalneFen.General.Global.ConfigPath = Path.Combine(Path.GetTempPath(), "r10_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(RalneFen.General.Global.ConfigPath, "Main"));
             RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
             Material white = doc.AddElement(new Material { Name = "Wit glans" });
             FamilyInstance switchPart, cover;
