@@ -104,6 +104,32 @@ namespace RalneFen.Tests.R031
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
         }
 
+        /// <summary>Job A7 when the blob lacks the family: nothing is placed and the error dialog names the file that failed.</summary>
+        [Fact]
+        public void AFamilyTheBlobLacksShowsTheDownloadErrorWithTheFileName()
+        {
+            using (WebServiceServer server = StandIns.StartWebService())
+            {
+                AddinHost host = StartWithBends(server);
+                FamilyContainer container = new FamilyContainer
+                {
+                    FamilyName = "52_Bocht_PVC",
+                    TypeName = "PVC bocht 45°",
+                    Path = "%contentblob%%rvtversion%/%standard%families/",
+                    StandardName = "NEN",
+                };
+                TaskDialog.Shown.Clear();
+
+                Result result = new Placement(host.UIApplication).PlaceFamilyContainer("FLX", string.Empty, container);
+
+                Assert.Equal(Result.Failed, result);
+                Assert.Empty(new FilteredElementCollector(host.Document).OfType<FamilyInstance>());
+                Assert.Equal("Error: Error downloading file 52_Bocht_PVC.rfa", Assert.Single(TaskDialog.Shown));
+                host.Shutdown();
+            }
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
+        }
+
         /// <summary>Job A7 with configuration: a container whose UI configuration allows input opens the family dialog on a
         /// temporary instance; the value edited there stays on the instance, which is kept and handed on for placement.</summary>
         [Fact]
