@@ -31,7 +31,7 @@ namespace RalneFen.Content
 
         public static void ReadTempPath()
         {
-            Global.tempPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"Galritra Group\Temp\");
+            Global.tempPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Galritra Group", "Temp") + Path.DirectorySeparatorChar;
 
             Dictionary<string, string> settings = RegistryHelper.GetSettings();
 
@@ -48,19 +48,19 @@ namespace RalneFen.Content
             // variables.
             Global.tempPath = WinRegistry.DalrivikRegistry.GetExpandedPath(Global.tempPath);
 
-            // Appends the host version with exactly one separator, e.g. "D:\Tmp" or "D:\Tmp\" both
-            // give "D:\Tmp\2024\".
-            if (Global.tempPath.EndsWith(@"\"))
+            // Appends the host version with exactly one separator (the platform's), e.g. "D:\Tmp" or
+            // "D:\Tmp\" both give "D:\Tmp\2024\".
+            if (Global.tempPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                Global.tempPath = Global.tempPath + Global.RevitVersion + @"\";
+                Global.tempPath = Global.tempPath + Global.RevitVersion + Path.DirectorySeparatorChar;
             }
             else
             {
-                Global.tempPath = Global.tempPath + @"\" + Global.RevitVersion + @"\";
+                Global.tempPath = Global.tempPath + Path.DirectorySeparatorChar + Global.RevitVersion + Path.DirectorySeparatorChar;
             }
 
             // Each host version gets its own folder, created on first use; the path always ends
-            // with a backslash.
+            // with a separator.
             if (!Directory.Exists(Global.tempPath))
             {
                 Directory.CreateDirectory(Global.tempPath);

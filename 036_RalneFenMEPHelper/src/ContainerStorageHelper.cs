@@ -876,19 +876,19 @@ namespace RalneFen.MEPHelper
 
         /// <summary>
         /// nl and en cultures and the ralnefen and galritra standards use the root store; any other
-        /// value adds a subfolder, for example "de-DE\\".
+        /// value adds a subfolder, for example "de-DE\\" (with the platform's separator).
         /// </summary>
         private string GetPathPrefix(string culture, string standardName)
         {
             var prefix = string.Empty;
             if (!string.IsNullOrEmpty(culture) && !culture.StartsWith("nl") && !culture.StartsWith("en"))
             {
-                prefix += culture + "\\";
+                prefix += culture + Path.DirectorySeparatorChar;
             }
 
             if (!string.IsNullOrEmpty(standardName) && !standardName.StartsWith("ralnefen") && !standardName.StartsWith("galritra"))
             {
-                prefix += standardName + "\\";
+                prefix += standardName + Path.DirectorySeparatorChar;
             }
 
             return prefix;

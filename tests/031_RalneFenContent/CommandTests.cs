@@ -25,14 +25,14 @@ namespace RalneFen.Tests.R031
     {
         internal const string UserConfig = @"Software\Galritra Group\RalneFen\Config\User";
 
-        // the user's settings read at start: a fresh temp and content folder, and the active modelling standard
+        // the user's settings read at start: a fresh content folder and the active modelling standard (the temp
+        // folder is the default one, which each shutdown empties)
         internal static AddinHost StartHost(WebServiceServer server, string standard = "")
         {
             using (Microsoft.Win32.RegistryKey user = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(UserConfig))
             {
                 string folder = Path.Combine(Path.GetTempPath(), "031-" + Guid.NewGuid().ToString("N"));
                 user.SetValue("ActiveStandard", standard);
-                user.SetValue("TempPath", Path.Combine(folder, "Temp") + @"\");
                 user.SetValue("ContentPath", Path.Combine(folder, "Content") + Path.DirectorySeparatorChar);
             }
             AddinHost host = StandIns.StartAddin(server.BaseUrl);
@@ -58,7 +58,7 @@ namespace RalneFen.Tests.R031
         }
 
         [Fact]
-        public void PlaceContainersForFamilyPlacesEachArticleOfTheSelectedFamily()
+        public void PlaceContainersForFamilyPlacesEachArticleOfTheSelectedFamilyEachTimeItRuns()
         {
             using (WebServiceServer server = StandIns.StartWebService())
             {
@@ -71,11 +71,15 @@ namespace RalneFen.Tests.R031
                 host.UIApplication.ActiveUIDocument.Selection.SetElementIds(new[] { model[2] });
                 ServeBends(host);
 
-                Result result = host.RunCommand("RalneFen.Content.PlaceContainersForFamily", out string message, out IList<ElementId> added);
+                // run twice in the session: the second run finds the first one's store (and its index) in the temp folder
+                foreach (int run in new[] { 1, 2 })
+                {
+                    Result result = host.RunCommand("RalneFen.Content.PlaceContainersForFamily", out string message, out IList<ElementId> added);
 
-                Assert.Equal(Result.Succeeded, result);
-                // both articles of the served package, each an instance of the family's type loaded from the blob
-                Assert.Equal(new[] { "52_Bocht_PP-HT", "52_Bocht_PP-HT" }, added.Select(host.Document.GetElement).OfType<FamilyInstance>().Select(f => f.Symbol.Family.Name));
+                    Assert.Equal(Result.Succeeded, result);
+                    // both articles of the served package, each an instance of the family's type loaded from the blob
+                    Assert.Equal(new[] { "52_Bocht_PP-HT", "52_Bocht_PP-HT" }, added.Select(host.Document.GetElement).OfType<FamilyInstance>().Select(f => f.Symbol.Family.Name));
+                }
                 host.Shutdown();
             }
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(UserConfig, false);
@@ -118,15 +122,22 @@ namespace RalneFen.Tests.R031
         {
             using (WebServiceServer server = StandIns.StartWebService())
             {
-                AddinHost host = StartHost(server);
-                // the local store holds the family's served package, as the content download leaves it
+                // with the standard NEN active, whose containers the store keeps in their own folder and index
+                AddinHost host = StartHost(server, "NEN");
+                // the local store holds the containers of the family's served package, as placing its articles leaves them
                 string package = Path.Combine(RalneFen.General.Global.tempPath, "52_Bocht_PP-HT.zip");
                 using (WebClient client = new WebClient())
                 {
                     client.DownloadFile(server.BaseUrl + "blob/ralnefen2014/content/2022/NEN/containers/52_Bocht_PP-HT.zip", package);
                 }
-                string store = RalneFen.General.Global.GetContentFolder();
-                Assert.True(new RalneFen.MEPHelper.ContainerStorageHelper(store, false, RalneFen.General.Global.Language, RalneFen.General.Global.StandardName).AddZippedStoreToLocal(package));
+                var store = new RalneFen.MEPHelper.ContainerStorageHelper(RalneFen.General.Global.GetContentFolder(), false, RalneFen.General.Global.Language, RalneFen.General.Global.StandardName);
+                using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(package))
+                {
+                    foreach (Ionic.Zip.ZipEntry entry in zip.Entries.Where(e => e.FileName.EndsWith(".json")))
+                    {
+                        Assert.True(store.AddToStore(Newtonsoft.Json.JsonConvert.DeserializeObject<FamilyContainer>(new StreamReader(entry.OpenReader()).ReadToEnd())));
+                    }
+                }
 
                 IList<ElementId> model = host.LoadModel(WriteModel(@"{""Elements"": [
                     { ""Class"": ""Family"", ""Name"": ""52_Bocht_PP-HT"", ""Category"": ""OST_PipeFitting"" },
