@@ -92,7 +92,7 @@ namespace RalneFen.Content
                                 // The typecatalog has just one type, so we treat it as a singlepart family
                                 FamilyLoader2.LoadFamily(RevitLayerGlobal.RevObj.Document, file, out family);
 
-                                room = RevitHelper.GetFamilySymbolByName(file.Substring(file.LastIndexOf('\\') + 1).Replace(".rfa", ""));
+                                room = RevitHelper.GetFamilySymbolByName(Path.GetFileNameWithoutExtension(file));
 
                                 if (room != null)
                                 {
@@ -109,7 +109,7 @@ namespace RalneFen.Content
                             // It's a single part family
                             FamilyLoader2.LoadFamily(RevitLayerGlobal.RevObj.Document, file, out family);
 
-                            room = RevitHelper.GetFamilySymbolByName(file.Substring(file.LastIndexOf('\\') + 1).Replace(".rfa", ""));
+                            room = RevitHelper.GetFamilySymbolByName(Path.GetFileNameWithoutExtension(file));
                             if (room != null)
                             {
                                 typeNames.Add(room.Name);
@@ -619,7 +619,7 @@ namespace RalneFen.Content
                             family = fc.SelectedFamily; 
                         }
 
-                        symbol = RevitHelper.GetFamilySymbolByName(file.Substring(file.LastIndexOf('\\') + 1).Replace(".rfa", ""));
+                        symbol = RevitHelper.GetFamilySymbolByName(Path.GetFileNameWithoutExtension(file));
                         CreatedSymbols.Add(symbol);
 
                         Category rvtCategory = family.GetFamilyCategory();
