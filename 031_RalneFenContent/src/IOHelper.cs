@@ -17,9 +17,9 @@ namespace RalneFen.Content
             // rather than null.
             string brandData = string.Empty;
 
-            if (File.Exists(Global.ConfigPath + @"\Brands.clb"))
+            if (File.Exists(Path.Combine(Global.ConfigPath, "Brands.clb")))
             {
-                using (TextReader tw = new StreamReader(Global.ConfigPath + @"\Brands.clb"))
+                using (TextReader tw = new StreamReader(Path.Combine(Global.ConfigPath, "Brands.clb")))
                 {
                     brandData = tw.ReadToEnd();
                 }

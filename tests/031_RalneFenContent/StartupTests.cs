@@ -39,5 +39,27 @@ namespace RalneFen.Tests.R031
             Assert.Contains("Error getting blobsettings", log.Substring(log.LastIndexOf("CLAB started!", StringComparison.Ordinal)));
             Assert.Equal(Result.Succeeded, host.Shutdown());
         }
+
+        [Fact]
+        public void ABrandFileInTheConfigurationFolderAddsTheBrandsPanel()
+        {
+            string brands = Path.Combine(RalneFen.General.InfoHelper.ReadConfigPath(), "Brands.clb");
+            Directory.CreateDirectory(Path.GetDirectoryName(brands));
+            File.WriteAllText(brands, "Dalrivik;Dalrivik");
+            try
+            {
+                using (WebServiceServer server = StandIns.StartWebService())
+                {
+                    AddinHost host = StandIns.StartAddin(server.BaseUrl);
+                    // the served menu of the brand, beside ContentLAB's own
+                    Assert.Contains("  Panel \"Dalrivik\"\n    PushButton BTN_DalrivikPipeTypes", host.DescribeRibbon().Replace("\r\n", "\n"));
+                    Assert.Equal(Result.Succeeded, host.Shutdown());
+                }
+            }
+            finally
+            {
+                File.Delete(brands);
+            }
+        }
     }
 }

@@ -20,7 +20,7 @@ namespace RalneFen.Tests.R039
         {
             using (WebServiceServer server = StandIns.StartWebService())
             {
-                string brands = InfoHelper.ReadConfigPath() + @"\Brands.clb";
+                string brands = Path.Combine(InfoHelper.ReadConfigPath(), "Brands.clb");
                 Directory.CreateDirectory(Path.GetDirectoryName(brands));
                 File.WriteAllText(brands, "Dalrivik;Dalrivik");
                 try
