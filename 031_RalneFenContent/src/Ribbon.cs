@@ -140,6 +140,9 @@ namespace RalneFen.Content
                 // check for old config system
                 RalneFen.General.IOHelper.CheckConfigPath();
 
+                //Load the search favourites saved in an earlier session
+                ContentGlobal.SearchFavorites = FavoritesHelper.LoadFavorites();
+
                 //Set the WebUrl with Licensing info for Licensing Settings improvement.
                 //ComponentBrowser will use this to go directly to the web url provided, instead of defaulting to INDEX
                 ContentGlobal.CLABWebURL = Global.WebUrl;

@@ -6,6 +6,8 @@ using RalneFen.Content;
 using RalneFen.Content.Forms;
 using RalneFen.Definitions;
 using RalneFen.General;
+using RalneFen.Stubs.RevitHost;
+using RalneFen.Stubs.WebService;
 using Xunit;
 
 namespace RalneFen.Tests.R031
@@ -77,6 +79,53 @@ namespace RalneFen.Tests.R031
             FormsDriver.WhenOpen("CBNLBrowser", browser => browser.Close());
             Assert.Equal(string.Empty, search.GetEtimClass());
             Assert.Equal(string.Empty, search.CBNLClass);
+        }
+
+        [Fact]
+        public void FavouritesSavedInOneSessionAreListedInTheNext()
+        {
+            using (Microsoft.Win32.RegistryKey user = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(CommandTests.UserConfig))
+            {
+                user.SetValue("ConfigPath", Global.ConfigPath);
+            }
+            using (WebServiceServer server = StandIns.StartWebService())
+            {
+                AddinHost session = StandIns.StartAddin(server.BaseUrl);
+                // the search browser's "add to favourites": its filter named, in a new group, saved and kept with OK
+                using (ManageSearchFavorites dialog = new ManageSearchFavorites { NewAzureSearchFilter = new AzureSearchFilter { FreeQuery = "bocht" }, SearchFavorites = ContentGlobal.SearchFavorites })
+                {
+                    dialog.Shown += (sender, e) =>
+                    {
+                        FormsDriver.WhenOpen("InputBox", box =>
+                        {
+                            box.Controls.OfType<TextBox>().Single().Text = "Fittings";
+                            box.AcceptButton.PerformClick();
+                        });
+                        FormsDriver.Find<Button>(dialog, "btnAddGroup").PerformClick();
+                        FormsDriver.Find<Button>(dialog, "btnSave").PerformClick();
+                        FormsDriver.Find<Button>(dialog, "btnOK").PerformClick();
+                    };
+                    Assert.Equal(DialogResult.OK, dialog.ShowDialog());
+                }
+                session.Shutdown();
+
+                // the next session is a new Revit process: nothing of the last one is in memory
+                ContentGlobal.SearchFavorites = null;
+                session = StandIns.StartAddin(server.BaseUrl);
+                using (ManageSearchFavorites dialog = new ManageSearchFavorites { SearchFavorites = ContentGlobal.SearchFavorites })
+                {
+                    string[] listed = null;
+                    dialog.Shown += (sender, e) =>
+                    {
+                        listed = FormsDriver.Find<ListView>(dialog, "lvFavorites").Items.Cast<ListViewItem>().Select(item => item.Group.Header + "/" + item.Text).ToArray();
+                        FormsDriver.Find<Button>(dialog, "btnCancel").PerformClick();
+                    };
+                    dialog.ShowDialog();
+                    Assert.Equal(new[] { "Fittings/bocht" }, listed);
+                }
+                session.Shutdown();
+            }
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
         }
     }
 }
