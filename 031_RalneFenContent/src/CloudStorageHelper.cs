@@ -8,7 +8,8 @@ namespace RalneFen.Content
     /// <summary>
     /// Fetches family packages from the content store into the temp folder: the .rfa (with its .txt type
     /// catalog when there is one) or only the type catalog. A package is a blob path under the content
-    /// blob, or a full URL; its placeholders (%rvtversion%, %culture%, %standard%) are filled by CloudStore.
+    /// blob, or a full URL; its placeholders (%rvtversion%, %culture%, %standard%) are filled here, as
+    /// CloudStore.GetFileFromCloud(string, string, string) fills them.
     /// </summary>
     internal static class CloudStorageHelper
     {
@@ -26,7 +27,8 @@ namespace RalneFen.Content
 
         private static string Download(string packageFile)
         {
-            string url = packageFile.StartsWith("http", StringComparison.InvariantCultureIgnoreCase) ? packageFile : Global.BlobSettings.ContentBlob + packageFile.TrimStart('/');
+            string url = (packageFile.StartsWith("http", StringComparison.InvariantCultureIgnoreCase) ? packageFile : Global.BlobSettings.ContentBlob + packageFile.TrimStart('/'))
+                .Replace("%rvtversion%", CloudStore.RevitVersion).Replace("%culture%", Global.Language).Replace("%standard%", string.IsNullOrEmpty(Global.StandardName) ? "" : Global.StandardName + "/");
             string fileName = url.Substring(url.Replace('\\', '/').LastIndexOf('/') + 1);
             if (new CloudStore().GetFileFromCloud(new Uri(url), fileName, Global.tempPath))
             {

@@ -1,11 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using RalneFen.Content;
+using RalneFen.Stubs.RevitHost;
+using RalneFen.Stubs.WebService;
 using Xunit;
 
 namespace RalneFen.Tests.R031
 {
-    /// <summary>Job A13: where the family helpers find Revit's lookup tables and IES files (Revit.ini of that version).</summary>
+    /// <summary>
+    /// Job A13: where the family helpers find Revit's lookup tables and IES files (Revit.ini of that version) and the
+    /// types of a family's type catalogue in the store.
+    /// </summary>
     [Collection("031 add-in")]
     public class SearchHelperTests
     {
@@ -33,6 +40,33 @@ namespace RalneFen.Tests.R031
             Assert.Equal(Path.Combine(common, @"AutoDesk\RVT 2015\IES"), SearchHelper.GetIESLocation("2098"));
             Assert.Throws<Exception>(() => SearchHelper.GetLookupTableLocation("2013"));
             Assert.Throws<Exception>(() => SearchHelper.GetIESLocation("2013"));
+        }
+
+        [Fact]
+        public void TheTypePickerListsTheTypesOfTheServedTypeCatalogue()
+        {
+            using (WebServiceServer server = StandIns.StartWebService())
+            {
+                AddinHost host = CommandTests.StartHost(server, "NEN");
+                // as the add-in's commands do before they load content
+                RalneFen.RevitLayer.RevitLayerGlobal.SetRevitObject(new RalneFen.RevitLayer.RevitObject(host.UIApplication));
+                List<string> listed = null;
+                FormsDriver.WhenOpen("frmTypeList", picker =>
+                {
+                    System.Windows.Forms.ListBox types = picker.Controls.OfType<System.Windows.Forms.ListBox>().Single();
+                    listed = types.Items.Cast<object>().Select(item => item.ToString()).ToList();
+                    types.SetSelected(1, true);
+                    picker.AcceptButton.PerformClick();
+                });
+
+                IList<string> chosen = SearchHelper.SelectFamiliesUsingTypeCatalog("52_Bocht_PP-HT", "families/52_Bocht_PP-HT", false);
+
+                // the catalogue of the version, culture and standard in use (content/2022/en/NEN/families)
+                Assert.Equal(new[] { "PP-HT bocht 45 DN110", "PP-HT bocht 45 DN125", "PP-HT bocht 45 DN160" }, listed);
+                Assert.Equal(new[] { "families/52_Bocht_PP-HT|PP-HT bocht 45 DN125" }, chosen);
+                host.Shutdown();
+            }
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
         }
     }
 }
