@@ -33,7 +33,7 @@ namespace RalneFen.Content
     public static class SearchHelper
     {
 
-        static string lookupUrl = @"http://contentstore.example/lookuptables/";
+        static string lookupUrl => InfoHelper.ReadLookupTablesURL(@"http://contentstore.example/lookuptables/");
         public static string fileName = "";
 
         public static IList<FamilySymbol> CreatedSymbols { get; set; }

@@ -45,6 +45,14 @@ namespace RalneFen.General
             return ReadSetting("SetupsURL", defaultUrl);
         }
 
+        /// <summary>
+        /// The base URL of the lookup tables families download (Config\Web LookupTablesURL), else the given one.
+        /// </summary>
+        public static string ReadLookupTablesURL(string defaultUrl)
+        {
+            return ReadSetting("LookupTablesURL", defaultUrl);
+        }
+
         public static string ReadLanguage()
         {
             return ReadSetting("Language", Global.DefaultLanguage);

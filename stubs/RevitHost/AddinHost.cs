@@ -54,7 +54,7 @@ namespace RalneFen.Stubs.RevitHost
         }
 
         /// <summary>
-        /// The add-in's installer part: writes its configuration (Software\Galritra Group\RalneFen\Config\Web WebURL, SetupsURL)
+        /// The add-in's installer part: writes its configuration (Software\Galritra Group\RalneFen\Config\Web WebURL, SetupsURL, LookupTablesURL)
         /// for the current user, with the Config sections the add-in looks for.
         /// </summary>
         public static void WriteAddinConfiguration(string webUrl)
@@ -65,6 +65,7 @@ namespace RalneFen.Stubs.RevitHost
             {
                 web.SetValue("WebURL", webUrl);
                 web.SetValue("SetupsURL", webUrl + "setups/");
+                web.SetValue("LookupTablesURL", webUrl + "lookuptables/");
             }
         }
 

@@ -40,6 +40,7 @@ namespace RalneFen.Stubs.WebService
             m_routes["api/family/getacceptedculturesubpaths"] = GetAcceptedCultureSubPaths;
             m_routes["setups"] = r => DataFile(Path.Combine("setups", r.Rest));
             m_routes["blob"] = r => DataFile(Path.Combine("blob", r.Rest));
+            m_routes["lookuptables"] = r => DataFile(Path.Combine("family", "lookuptables", r.Rest));
             RegisterPortalRoutes();
             RegisterCloudRoutes();
         }

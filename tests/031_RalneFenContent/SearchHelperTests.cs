@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using RalneFen.Content;
+using RalneFen.Definitions;
 using RalneFen.Stubs.RevitHost;
 using RalneFen.Stubs.WebService;
 using Xunit;
@@ -10,8 +11,8 @@ using Xunit;
 namespace RalneFen.Tests.R031
 {
     /// <summary>
-    /// Job A13: where the family helpers find Revit's lookup tables and IES files (Revit.ini of that version) and the
-    /// types of a family's type catalogue in the store.
+    /// Job A13: where the family helpers find Revit's lookup tables and IES files (Revit.ini of that version), the
+    /// types of a family's type catalogue in the store, and the lookup tables a container asks for.
     /// </summary>
     [Collection("031 add-in")]
     public class SearchHelperTests
@@ -67,6 +68,33 @@ namespace RalneFen.Tests.R031
                 host.Shutdown();
             }
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
+        }
+
+        [Fact]
+        public void TheLookupTablesAContainerAsksForAreSavedInRevitsLookupFolder()
+        {
+            string ini = Path.Combine(Profiles, "Autodesk Revit 2022") + @"\Revit.ini";
+            using (WebServiceServer server = StandIns.StartWebService())
+            {
+                AddinHost host = StandIns.StartAddin(server.BaseUrl);
+                string kept = File.ReadAllText(ini);
+                // Revit's lookup table folder, as its Revit.ini names it
+                string lookupFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "031-lookup-" + Guid.NewGuid().ToString("N"))).FullName;
+                File.WriteAllText(ini, "[Directories]\r\nLookupTableLocation=" + lookupFolder + "\r\n");
+                try
+                {
+                    FamilyContainer container = new FamilyContainer { FamilyName = "52_Bocht_PP-HT", ParameterValues = new Dictionary<string, string> { ["LookupTables2Download"] = "Elbow PP-HT.csv" } };
+                    SearchHelper.GetLookupTables(container);
+
+                    Assert.StartsWith("Size,ND##length##millimeters", File.ReadAllText(Path.Combine(lookupFolder, "Elbow PP-HT.csv")));
+                    Assert.False(container.ParameterValues.ContainsKey("LookupTables2Download"));
+                }
+                finally
+                {
+                    File.WriteAllText(ini, kept);
+                }
+                host.Shutdown();
+            }
         }
     }
 }
