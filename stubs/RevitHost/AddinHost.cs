@@ -60,7 +60,7 @@ namespace RalneFen.Stubs.RevitHost
         }
 
         /// <summary>
-        /// The add-in's installer part: writes its configuration (Software\Galritra Group\RalneFen\Config\Web WebURL, SetupsURL)
+        /// The add-in's installer part: writes its configuration (Software\Galritra Group\RalneFen\Config\Web WebURL, SetupsURL, LookupTablesURL)
         /// for the current user, with the Config sections the add-in looks for.
         /// </summary>
         public static void WriteAddinConfiguration(string webUrl)
@@ -72,6 +72,7 @@ namespace RalneFen.Stubs.RevitHost
                 web.SetValue("AppURL", webUrl); // the portal the add-in signs in at, which the web stand-in serves
                 web.SetValue("WebURL", webUrl);
                 web.SetValue("SetupsURL", webUrl + "setups/");
+                web.SetValue("LookupTablesURL", webUrl + "lookuptables/");
             }
         }
 
