@@ -30,9 +30,9 @@ namespace RalneFen.Tests._019
             File.WriteAllText(Path.Combine(m_folder, "Metric Mechanical EquipmentTM"), "");
             Document project = new Document("Project");
             project.Application.FamilyTemplatePath = m_folder;
-            m_uiDocument = new UIDocument(project);
-            m_uiDocument.Application = new UIApplication(project.Application) { ActiveUIDocument = m_uiDocument };
-            RevitLayerGlobal.SetRevitObject(new RevitObject(m_uiDocument.Application));
+            UIApplication uiApplication = new UIApplication(project.Application) { ActiveUIDocument = new UIDocument(project) };
+            m_uiDocument = uiApplication.ActiveUIDocument;
+            RevitLayerGlobal.SetRevitObject(new RevitObject(uiApplication));
         }
 
         /// <summary>A valve drawn from one dwg block; the block path carries a drive colon, as the catalogue gives it.</summary>

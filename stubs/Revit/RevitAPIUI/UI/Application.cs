@@ -20,7 +20,9 @@ namespace Autodesk.Revit.UI
         public UIApplication(Application application) { Application = application; }
 
         public Application Application { get; }
-        public UIDocument ActiveUIDocument { get; set; }
+        private UIDocument m_activeUIDocument;
+        /// <summary>The document active in the UI; it belongs to this application.</summary>
+        public UIDocument ActiveUIDocument { get => m_activeUIDocument; set { m_activeUIDocument = value; if (value != null) value.Application = this; } }
 
         /// <summary>The handle the host was started with; IntPtr.Zero when it has no window.</summary>
         public IntPtr MainWindowHandle { get; set; } = IntPtr.Zero;

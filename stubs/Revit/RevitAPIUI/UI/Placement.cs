@@ -6,7 +6,8 @@ namespace Autodesk.Revit.UI
 {
     public partial class UIDocument
     {
-        public UIApplication Application { get; set; }
+        /// <summary>The UI application whose active document this is.</summary>
+        public UIApplication Application { get; internal set; }
 
         public void PromptForFamilyInstancePlacement(FamilySymbol familySymbol)
         {
