@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
 using RalneFen.Definitions;
@@ -9,7 +10,7 @@ using Xunit;
 
 namespace RalneFen.Tests.R038
 {
-    /// <summary>R9: a pipe type created from a catalogue definition, and exported back to a definition.</summary>
+    /// <summary>R9: pipe and duct types created from catalogue definitions and exported back; system types.</summary>
     [Collection("RevitLayerGlobal")]
     public class PipeSettingsTests
     {
@@ -69,6 +70,64 @@ namespace RalneFen.Tests.R038
                 t.Commit();
             }
             Assert.Equal(2, new FilteredElementCollector(doc).OfClass(typeof(PipeType)).Count());
+        }
+
+        [Fact]
+        public void CreatesADuctTypeOfItsShapeAndExportsItWithShapeAndSizes()
+        {
+            Document doc = new Document("Building");
+            RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
+            // the template's duct types, one per shape
+            doc.AddElement(new DuctType { Name = "Default", Shape = ConnectorProfileType.Round });
+            DuctType rectangular = doc.AddElement(new DuctType { Name = "Radiused Elbows", Shape = ConnectorProfileType.Rectangular });
+            PipeSettingsHelper helper = new PipeSettingsHelper(doc);
+            PipeSettingsDefinition definition = new PipeSettingsDefinition
+            {
+                PipeTypeName = "Kanaal rechthoekig", IsDuct = true, Shape = (int)ConnectorProfileType.Rectangular, RoutingRules = new List<RoutingRuleDefinition>(),
+                DuctSizeDefinitions = new List<DuctSizeDefinition> { new DuctSizeDefinition(200, 1), new DuctSizeDefinition(300, 1), new DuctSizeDefinition(400, 1) },
+            };
+
+            MEPCurveType ductType;
+            using (Transaction t = new Transaction(doc, "Create DuctType"))
+            {
+                t.Start();
+                ductType = helper.GetOrCreateDuctType(definition);
+                t.Commit();
+            }
+
+            // made from the template's rectangular type
+            Assert.Equal("Kanaal rechthoekig", ductType.Name);
+            Assert.Equal(ConnectorProfileType.Rectangular, ductType.Shape);
+            PipeSettingsDefinition exported = helper.GetPipeSettingsDefinition(ductType, false);
+            Assert.True(exported.IsDuct);
+            Assert.Equal((int)ConnectorProfileType.Rectangular, exported.Shape);
+            Assert.Equal(new double[] { 200, 300, 400 }, exported.DuctSizeDefinitions.Select(s => s.Size));
+            Assert.Same(rectangular, helper.GetDuctType("Radiused Elbows", (int)ConnectorProfileType.Rectangular));
+        }
+
+        [Fact]
+        public void CreatesPipingAndMechanicalSystemTypesWithTheirDescriptions()
+        {
+            Document doc = new Document("Building");
+            MepSystemController controller = new MepSystemController(doc);
+            PipingSystemType heating;
+            MechanicalSystemType supply;
+            using (Transaction t = new Transaction(doc, "System types"))
+            {
+                t.Start();
+                heating = controller.GetOrCreatePipingSystemType("CV aanvoer", "CVA", "Verwarming aanvoer", (int)MEPSystemClassification.SupplyHydronic);
+                supply = controller.GetOrCreateMechanicalSystemType("Toevoer", "TOE", "", (int)MEPSystemClassification.SupplyAir);
+                Assert.Same(heating, controller.GetOrCreatePipingSystemType("cv aanvoer", "CVA", "", 0));
+                t.Commit();
+            }
+
+            // the name goes into the type's description, the description (else the name) into its abbreviation
+            Assert.Equal("CV aanvoer", ParameterHelper.GetParameterValue(heating, RevitBuiltInParameter.ALL_MODEL_TYPE_DESCRIPTION));
+            Assert.Equal("Verwarming aanvoer", heating.Abbreviation);
+            Assert.Equal(MEPSystemClassification.SupplyHydronic, heating.SystemClassification);
+            Assert.Equal("Toevoer", ParameterHelper.GetParameterValue(supply, RevitBuiltInParameter.ALL_MODEL_TYPE_DESCRIPTION));
+            Assert.Equal("Toevoer", supply.Abbreviation);
+            Assert.Equal(MEPSystemClassification.SupplyAir, supply.SystemClassification);
         }
     }
 }

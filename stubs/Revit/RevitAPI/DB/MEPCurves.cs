@@ -129,7 +129,19 @@ namespace Autodesk.Revit.DB
 
     public partial class MEPCurveType : ElementType
     {
-        public ConnectorProfileType Shape { get; set; } = ConnectorProfileType.Round;
+        private ConnectorProfileType m_shape = ConnectorProfileType.Round;
+
+        /// <summary>A duct type shows its shape also in DUCT_SHAPE_PARAM, by the name of its system family.</summary>
+        public ConnectorProfileType Shape
+        {
+            get => m_shape;
+            set { m_shape = value; get_Parameter(BuiltInParameter.DUCT_SHAPE_PARAM)?.CopyValueFrom(ShapeName()); }
+        }
+
+        internal virtual string ShapeName() => null;
+
+        protected void AddShapeParameter() =>
+            AddParameter(new Parameter(new InternalDefinition("Shape", SpecTypeId.String.Text, BuiltInParameter.DUCT_SHAPE_PARAM)) { IsReadOnly = true }).CopyValueFrom(ShapeName());
     }
 
     public partial class MEPSystemType : ElementType
@@ -225,6 +237,8 @@ namespace Autodesk.Revit.DB.Mechanical
 
     public partial class DuctType : MEPCurveType
     {
+        public DuctType() { AddShapeParameter(); }
+        internal override string ShapeName() => Shape + " Duct";
     }
 
     public partial class FlexDuct : MEPCurve
@@ -233,6 +247,8 @@ namespace Autodesk.Revit.DB.Mechanical
 
     public partial class FlexDuctType : MEPCurveType
     {
+        public FlexDuctType() { AddShapeParameter(); }
+        internal override string ShapeName() => "Flex Duct " + Shape;
     }
 
     public partial class MechanicalSystem : MEPSystem

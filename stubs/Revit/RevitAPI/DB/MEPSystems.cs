@@ -100,6 +100,17 @@ namespace Autodesk.Revit.DB
         }
     }
 
+    public partial class MEPSystemType
+    {
+        /// <summary>A new system type in the document, with the type parameters the host's system types carry.</summary>
+        internal static T Add<T>(Document document, T type) where T : MEPSystemType
+        {
+            document.EnsureModifiable();
+            document.AddElement(type).AddParameter(new Parameter(new InternalDefinition("Type Description", SpecTypeId.String.Text, BuiltInParameter.ALL_MODEL_TYPE_DESCRIPTION)));
+            return type;
+        }
+    }
+
     public partial class MEPCurve
     {
         public double Diameter { get; set; }
@@ -238,8 +249,7 @@ namespace Autodesk.Revit.DB.Plumbing
     {
         public static PipingSystemType Create(Document document, MEPSystemClassification systemClassification, string name)
         {
-            document.EnsureModifiable();
-            return document.AddElement(new PipingSystemType { Name = name, SystemClassification = systemClassification });
+            return Add(document, new PipingSystemType { Name = name, SystemClassification = systemClassification });
         }
 
         public string Abbreviation { get; set; } = string.Empty;
@@ -284,8 +294,7 @@ namespace Autodesk.Revit.DB.Mechanical
     {
         public static MechanicalSystemType Create(Document document, MEPSystemClassification systemClassification, string name)
         {
-            document.EnsureModifiable();
-            return document.AddElement(new MechanicalSystemType { Name = name, SystemClassification = systemClassification });
+            return Add(document, new MechanicalSystemType { Name = name, SystemClassification = systemClassification });
         }
 
         public string Abbreviation { get; set; } = string.Empty;
