@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
@@ -8,6 +9,7 @@ using RalneFen.Drawing;
 using RalneFen.RevitLayer;
 using Xunit;
 using View = Autodesk.Revit.DB.View;
+using Form = System.Windows.Forms.Form;
 using U = RalneFen.Util.Util;
 
 namespace RalneFen.Tests.R033
@@ -40,6 +42,36 @@ namespace RalneFen.Tests.R033
 
         private static Connector End(Pipe pipe, double x) =>
             pipe.ConnectorManager.Connectors.Cast<Connector>().Single(c => Math.Abs(U.F2m(c.Origin.X) - x) < 5);
+
+        private static Pipe Draw(Document doc, PipeType type, PipingSystemType system, XYZ start, XYZ end)
+        {
+            using (Transaction t = new Transaction(doc, "draw"))
+            {
+                t.Start();
+                Pipe pipe = Pipe.Create(doc, system.Id, type.Id, ElementId.InvalidElementId, start * U.m2F(1), end * U.m2F(1));
+                t.Commit();
+                return pipe;
+            }
+        }
+
+        // a pipe's ends (mm) and its connectors' origins (mm), which lie on them
+        private static XYZ[] Ends(Pipe pipe) => new[] { ((LocationCurve)pipe.Location).Curve.GetEndPoint(0), ((LocationCurve)pipe.Location).Curve.GetEndPoint(1) }.Select(p => p / U.m2F(1)).ToArray();
+        private static XYZ[] ConnectorOrigins(Pipe pipe) => pipe.ConnectorManager.Connectors.Cast<Connector>().Select(c => c.Origin / U.m2F(1)).ToArray();
+
+        // answers the rotation dialog each time it shows, with the next answer
+        private static void AnswerRotation(params DialogResult[] answers)
+        {
+            Queue<DialogResult> queue = new Queue<DialogResult>(answers);
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                RotationAsker asker = Application.OpenForms.OfType<RotationAsker>().FirstOrDefault(f => f.Visible);
+                if (asker == null) return;
+                asker.DialogResult = queue.Dequeue();
+                if (queue.Count == 0) { timer.Stop(); timer.Dispose(); }
+            };
+            timer.Start();
+        }
 
         [Fact]
         public void ConnectsTwoPipesAtTheirNearestConnectors()
@@ -100,6 +132,47 @@ namespace RalneFen.Tests.R033
             // The same element picked twice is one working-set item.
             Assert.Single(manager.WorkingSet);
             Assert.Same(pipe, manager.SelectedElement);
+        }
+
+        [Fact]
+        public void MovesAPipeOntoAConnectorWithItsConnectors()
+        {
+            UIDocument uiDoc = Building(out PipeType type, out PipingSystemType system);
+            Pipe main = Draw(uiDoc.Document, type, system, 0, 1000);
+            Pipe branch = Draw(uiDoc.Document, type, system, new XYZ(0, 3000, 0), new XYZ(0, 4000, 0));
+            // the branch's start is moved onto the main pipe's end
+            uiDoc.Selection.GivePickAt(branch.Id, new XYZ(0, U.m2F(3000), 0));
+            uiDoc.Selection.GivePickAt(main.Id, new XYZ(U.m2F(1000), 0, 0));
+
+            Result result = new ModelingHelper(uiDoc).MoveToConnector(new List<ElementId> { branch.Id }, false);
+
+            Assert.Equal(Result.Succeeded, result);
+            // turned and moved to continue the main pipe, its connectors on its ends
+            Assert.Equal(new[] { 1000.0, 0, 0, 2000, 0, 0 }, Ends(branch).SelectMany(p => new[] { p.X, p.Y, p.Z }).Select(v => Math.Round(v, 6)));
+            Assert.Equal(Ends(branch).Select(p => p.ToString()), ConnectorOrigins(branch).Select(p => p.ToString()));
+            Assert.True(End(branch, 1000).IsConnectedTo(End(main, 1000)));
+        }
+
+        [Fact]
+        public void CopiesAPipeOntoAConnectorWithConnectorsOfItsOwn()
+        {
+            UIDocument uiDoc = Building(out PipeType type, out PipingSystemType system);
+            Pipe main = Draw(uiDoc.Document, type, system, 0, 1000);
+            Pipe branch = Draw(uiDoc.Document, type, system, new XYZ(0, 3000, 0), new XYZ(0, 4000, 0));
+            uiDoc.Selection.GivePickAt(branch.Id, new XYZ(0, U.m2F(3000), 0));
+            uiDoc.Selection.GivePickAt(main.Id, new XYZ(U.m2F(1000), 0, 0));
+            AnswerRotation(DialogResult.Cancel);
+
+            Result result = new ModelingHelper(uiDoc).CopyRotateConnector(new List<ElementId> { branch.Id });
+
+            Assert.Equal(Result.Succeeded, result);
+            // the copy continues the main pipe; the branch and its connectors stay where they were
+            Pipe copy = new FilteredElementCollector(uiDoc.Document).OfClass(typeof(Pipe)).Cast<Pipe>().Single(p => p.Id != main.Id && p.Id != branch.Id);
+            Assert.Equal(new[] { 1000.0, 0, 0, 2000, 0, 0 }, Ends(copy).SelectMany(p => new[] { p.X, p.Y, p.Z }).Select(v => Math.Round(v, 6)));
+            Assert.Equal(Ends(copy).Select(p => p.ToString()), ConnectorOrigins(copy).Select(p => p.ToString()));
+            Assert.True(End(copy, 1000).IsConnectedTo(End(main, 1000)));
+            Assert.Equal(Ends(branch).Select(p => p.ToString()), ConnectorOrigins(branch).Select(p => p.ToString()));
+            Assert.All(branch.ConnectorManager.Connectors.Cast<Connector>(), c => Assert.False(c.IsConnected));
         }
     }
 }

@@ -56,7 +56,9 @@ namespace Autodesk.Revit.DB
         public bool IsValidObject => Document != null && Document.Contains(Id);
         public virtual string Name { get => m_name; set => m_name = value ?? string.Empty; }
         public Category Category { get; set; }
-        public virtual Location Location { get; set; }
+        private Location m_location;
+        /// <summary>Where the element is; the location moves the element's connectors with it.</summary>
+        public virtual Location Location { get => m_location; set { m_location = value; if (value != null) value.Owner = this; } }
         public ElementId OwnerViewId { get; set; } = ElementId.InvalidElementId;
         public ElementId LevelId { get; set; } = ElementId.InvalidElementId;
         public ElementId GroupId { get; set; } = ElementId.InvalidElementId;
@@ -229,8 +231,12 @@ namespace Autodesk.Revit.DB
 
     public abstract partial class Location
     {
+        internal Element Owner { get; set; }
         public virtual bool Move(XYZ translation) => false;
         public virtual bool Rotate(Line axis, double angle) => false;
+
+        /// <summary>The owner's connectors move as its location moved.</summary>
+        protected bool Carry(Transform transform) => Owner?.CarryConnectors(transform) ?? true;
     }
 
     public partial class LocationPoint : Location
@@ -239,13 +245,14 @@ namespace Autodesk.Revit.DB
         public XYZ Point { get; set; }
         public double Rotation { get; set; }
 
-        public override bool Move(XYZ translation) { Point = Point + translation; return true; }
+        public override bool Move(XYZ translation) { Point = Point + translation; return Carry(Transform.CreateTranslation(translation)); }
 
         public override bool Rotate(Line axis, double angle)
         {
-            Point = Transform.CreateRotationAtPoint(axis.Direction, angle, axis.Origin).OfPoint(Point);
+            Transform rotation = Transform.CreateRotationAtPoint(axis.Direction, angle, axis.Origin);
+            Point = rotation.OfPoint(Point);
             Rotation += angle;
-            return true;
+            return Carry(rotation);
         }
     }
 
@@ -254,12 +261,13 @@ namespace Autodesk.Revit.DB
         public LocationCurve(Curve curve) { Curve = curve; }
         public Curve Curve { get; set; }
 
-        public override bool Move(XYZ translation) { Curve = Curve.CreateTransformed(Transform.CreateTranslation(translation)); return true; }
+        public override bool Move(XYZ translation) => Moved(Transform.CreateTranslation(translation));
+        public override bool Rotate(Line axis, double angle) => Moved(Transform.CreateRotationAtPoint(axis.Direction, angle, axis.Origin));
 
-        public override bool Rotate(Line axis, double angle)
+        private bool Moved(Transform transform)
         {
-            Curve = Curve.CreateTransformed(Transform.CreateRotationAtPoint(axis.Direction, angle, axis.Origin));
-            return true;
+            Curve = Curve.CreateTransformed(transform);
+            return Carry(transform);
         }
     }
 

@@ -85,13 +85,41 @@ namespace Autodesk.Revit.DB
             m_connectors.Add(connector);
             return connector;
         }
+
+        /// <summary>The connectors of a copy of the owner: its own, where these are, connected to nothing.</summary>
+        internal ConnectorManager CopyFor(Element copy)
+        {
+            ConnectorManager manager = new ConnectorManager(copy);
+            foreach (Connector c in m_connectors)
+            {
+                manager.m_connectors.Add(new Connector(copy, c.Domain, Transform.Identity.Multiply(c.CoordinateSystem))
+                {
+                    Id = c.Id, Description = c.Description, ConnectorType = c.ConnectorType, Shape = c.Shape, Radius = c.Radius, Width = c.Width, Height = c.Height,
+                    PipeSystemType = c.PipeSystemType, DuctSystemType = c.DuctSystemType, ElectricalSystemType = c.ElectricalSystemType,
+                });
+            }
+            return manager;
+        }
+    }
+
+    public partial class Element
+    {
+        /// <summary>The connectors an MEP curve or an MEP family instance has; null for other elements.</summary>
+        internal ConnectorManager OwnConnectorManager => (this as MEPCurve)?.ConnectorManager ?? (this as FamilyInstance)?.MEPModel?.ConnectorManager;
+
+        /// <summary>Moves the element's connectors by the transform its location moved by, so they stay where they are on it.</summary>
+        internal bool CarryConnectors(Transform transform)
+        {
+            foreach (Connector c in OwnConnectorManager?.Connectors ?? new ConnectorSet()) c.CoordinateSystem = transform.Multiply(c.CoordinateSystem);
+            return true;
+        }
     }
 
     public partial class Connector
     {
         private readonly List<Connector> m_connected = new List<Connector>();
 
-        public ConnectorManager ConnectorManager => (Owner as MEPCurve)?.ConnectorManager ?? (Owner as FamilyInstance)?.MEPModel?.ConnectorManager;
+        public ConnectorManager ConnectorManager => Owner?.OwnConnectorManager;
         public bool IsConnected => m_connected.Count > 0;
         public ConnectorSet AllRefs => new ConnectorSet(m_connected);
         public bool IsConnectedTo(Connector connector) => m_connected.Contains(connector);
@@ -121,7 +149,7 @@ namespace Autodesk.Revit.DB
     {
         public MEPCurve() { ConnectorManager = new ConnectorManager(this); }
 
-        public ConnectorManager ConnectorManager { get; }
+        public ConnectorManager ConnectorManager { get; internal set; }
         public MEPCurveType MEPType => Document?.GetElement(TypeId) as MEPCurveType;
         public MEPSystem MEPSystem { get; set; }
         public Level ReferenceLevel { get; set; }

@@ -180,6 +180,7 @@ namespace Autodesk.Revit.DB
                 Element source = document.GetElement(id);
                 Element target = mirrorCopies ? document.AddElement(source.MemberwiseCloneElement()) : source;
                 target.Location = Transformed(source.Location, reflect);
+                target.CarryConnectors(reflect);
                 if (target is FamilyInstance fi) fi.Mirrored = !fi.Mirrored;
                 result.Add(target.Id);
             }
@@ -197,6 +198,7 @@ namespace Autodesk.Revit.DB
                 if (source == null) continue;
                 Element copy = source.MemberwiseCloneElement();
                 copy.Location = Transformed(source.Location, transform ?? Transform.Identity);
+                copy.CarryConnectors(transform ?? Transform.Identity);
                 result.Add(destinationDocument.AddElement(copy).Id);
             }
             return result;
