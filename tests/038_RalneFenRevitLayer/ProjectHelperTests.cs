@@ -1,13 +1,15 @@
 using System;
 using System.IO;
+using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
 using RalneFen.RevitLayer;
 using Xunit;
 
 namespace RalneFen.Tests.R038
 {
-    /// <summary>R6: the project's families saved to a folder beside the project, one per category.</summary>
+    /// <summary>R6: the project's families saved to a folder beside the project, one per category; a group saved and loaded back.</summary>
     [Collection("RevitLayerGlobal")]
     public class ProjectHelperTests
     {
@@ -30,6 +32,43 @@ namespace RalneFen.Tests.R038
             Assert.True(File.Exists(Path.Combine(families, basin.Category.Name, "Basin.rfa")));
             Assert.False(File.Exists(Path.Combine(families, basin.Category.Name, "System.rfa")));
             Assert.Contains("Saved Succesfully: Families Saved", TaskDialog.Shown);
+        }
+
+        [Fact]
+        public void SavesAGroupToAProjectFileAndLoadsItBackAsItsType()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "r6_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            Document doc = new Document("Plant");
+            doc.ActiveView = doc.AddElement(new View { Name = "Level 1" });
+            RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
+            PipeType steel = doc.AddElement(new PipeType { Name = "Steel" });
+            Group riser;
+            using (Transaction t = new Transaction(doc, "group"))
+            {
+                t.Start();
+                Pipe run = Pipe.Create(doc, ElementId.InvalidElementId, steel.Id, ElementId.InvalidElementId, new XYZ(10, 4, 0), new XYZ(14, 4, 0));
+                Pipe rise = Pipe.Create(doc, ElementId.InvalidElementId, steel.Id, ElementId.InvalidElementId, new XYZ(14, 4, 0), new XYZ(14, 8, 0));
+                riser = doc.Create.NewGroup(new[] { run.Id, rise.Id });
+                t.Commit();
+            }
+            string path = Path.Combine(folder, "Riser.rvt");
+
+            Assert.True(GroupHelper.SaveGroup(riser, path, true));
+
+            Assert.True(File.Exists(path));
+            Assert.True(File.Exists(Path.Combine(folder, "Riser.png")));
+            // the file holds the group with its pipes, its origin (the middle of the pipes) at the project's
+            Document saved = doc.Application.OpenDocumentFile(path);
+            Group copy = new FilteredElementCollector(saved).OfClass(typeof(Group)).Cast<Group>().Single();
+            Assert.True(new XYZ(-2, -2, 0).IsAlmostEqualTo(((LocationCurve)saved.GetElement(copy.GetMemberIds()[0]).Location).Curve.GetEndPoint(0)));
+            saved.Close(false);
+
+            Document building = new Document("Building", false, doc.Application);
+            GroupType loaded = GroupHelper.LoadProjectAsGroup(building, path, riser.Name, true);
+
+            Assert.Equal(riser.GroupType.Name, loaded.Name);
+            Assert.Same(building, loaded.Document);
         }
     }
 }

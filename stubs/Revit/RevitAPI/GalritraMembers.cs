@@ -164,7 +164,7 @@ namespace Autodesk.Revit.DB
 
     public partial class Group : Element
     {
-        private readonly List<ElementId> m_memberIds = new List<ElementId>();
+        private List<ElementId> m_memberIds = new List<ElementId>();
         public IList<ElementId> GetMemberIds() => m_memberIds.ToList();
 
         /// <summary>Stand-in host: adds a member to the group.</summary>

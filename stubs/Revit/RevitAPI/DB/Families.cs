@@ -216,7 +216,7 @@ namespace Autodesk.Revit.Creation
             return instance;
         }
 
-        /// <summary>A group of the elements, each of which must be in the document and in no other group.</summary>
+        /// <summary>A group of the elements, each of which must be in the document and in no other group; its origin is at the middle of their extents, at their bottom.</summary>
         public Group NewGroup(ICollection<ElementId> elementIds)
         {
             Document.EnsureModifiable();
@@ -228,6 +228,8 @@ namespace Autodesk.Revit.Creation
                 Element member = Document.GetElement(id) ?? throw new Autodesk.Revit.Exceptions.ArgumentException("No element " + id + " in the document.");
                 group.AddMember(member);
             }
+            BoundingBoxXYZ box = group.get_BoundingBox(null);
+            group.Location = new LocationPoint(box == null ? XYZ.Zero : new XYZ((box.Min.X + box.Max.X) / 2, (box.Min.Y + box.Max.Y) / 2, box.Min.Z));
             return group;
         }
 

@@ -187,7 +187,7 @@ namespace Autodesk.Revit.DB
             return result;
         }
 
-        /// <summary>Copies of the elements into the target document, moved by the transform.</summary>
+        /// <summary>Copies of the elements into the target document, moved by the transform; a group's copy has copies of its members.</summary>
         public static ICollection<ElementId> CopyElements(Document sourceDocument, ICollection<ElementId> elementsToCopy, Document destinationDocument, Transform transform, CopyPasteOptions options)
         {
             destinationDocument.EnsureModifiable();
@@ -200,6 +200,7 @@ namespace Autodesk.Revit.DB
                 copy.Location = Transformed(source.Location, transform ?? Transform.Identity);
                 copy.CarryConnectors(transform ?? Transform.Identity);
                 result.Add(destinationDocument.AddElement(copy).Id);
+                if (source is Group group) ((Group)copy).CopyMembersOf(group, transform);
             }
             return result;
         }
@@ -218,6 +219,25 @@ namespace Autodesk.Revit.DB
     public partial class Group
     {
         public GroupType GroupType => Document?.GetElement(TypeId) as GroupType;
+
+        /// <summary>Fills this copy of the source group with copies of its members, moved by the transform; in another document it gets a copy of the type.</summary>
+        internal void CopyMembersOf(Group source, Transform transform)
+        {
+            m_memberIds = new List<ElementId>();
+            foreach (ElementId id in ElementTransformUtils.CopyElements(source.Document, source.GetMemberIds(), Document, transform, null)) AddMember(Document.GetElement(id));
+            if (source.Document != Document) TypeId = ElementTransformUtils.CopyElements(source.Document, new List<ElementId> { source.TypeId }, Document, null, null).Single();
+        }
+
+        /// <summary>The members' extents.</summary>
+        public override BoundingBoxXYZ get_BoundingBox(View view)
+        {
+            var points = GetMemberIds().Select(Document.GetElement).Where(e => e != null).SelectMany(e =>
+                e.get_BoundingBox(view) is BoundingBoxXYZ box ? new[] { box.Min, box.Max }
+                : e.Location is LocationPoint p ? new[] { p.Point }
+                : e.Location is LocationCurve c ? new[] { c.Curve.GetEndPoint(0), c.Curve.GetEndPoint(1) } : new XYZ[0]).ToList();
+            if (points.Count == 0) return null;
+            return new BoundingBoxXYZ { Min = new XYZ(points.Min(p => p.X), points.Min(p => p.Y), points.Min(p => p.Z)), Max = new XYZ(points.Max(p => p.X), points.Max(p => p.Y), points.Max(p => p.Z)) };
+        }
     }
 
     public partial class FamilyInstance
