@@ -174,5 +174,31 @@ namespace RalneFen.Tests.R033
             Assert.Equal(Ends(branch).Select(p => p.ToString()), ConnectorOrigins(branch).Select(p => p.ToString()));
             Assert.All(branch.ConnectorManager.Connectors.Cast<Connector>(), c => Assert.False(c.IsConnected));
         }
+
+        [Fact]
+        public void RotatesPipesAroundAConnectorAndUndoTakesTheRotationBack()
+        {
+            UIDocument uiDoc = Building(out PipeType type, out PipingSystemType system);
+            Draw(uiDoc.Document, type, system, 0, 1000);
+            Pipe run = Draw(uiDoc.Document, type, system, 1000, 2000);
+            Pipe rise = Draw(uiDoc.Document, type, system, new XYZ(2000, 0, 0), new XYZ(2000, 1000, 0));
+            ModelingHelper helper = new ModelingHelper(uiDoc);
+
+            // a quarter turn about the run's start connector (facing -X) is kept: the rise now points up
+            uiDoc.Selection.SetElementIds(new List<ElementId> { run.Id, rise.Id });
+            uiDoc.Selection.GivePickAt(run.Id, new XYZ(U.m2F(1000), 0, 0));
+            AnswerRotation(DialogResult.OK, DialogResult.Cancel);
+            Assert.Equal(Result.Succeeded, helper.RotateAroundConnector());
+            Assert.True(new XYZ(2000, 0, 1000).IsAlmostEqualTo(Ends(rise)[1]));
+            Assert.True(new XYZ(2000, 0, 1000).IsAlmostEqualTo(ConnectorOrigins(rise)[1]));
+
+            // one more quarter turn, undone: the rise stays up
+            uiDoc.Selection.SetElementIds(new List<ElementId> { run.Id, rise.Id });
+            uiDoc.Selection.GivePickAt(run.Id, new XYZ(U.m2F(1000), 0, 0));
+            AnswerRotation(DialogResult.OK, DialogResult.Abort);
+            Assert.Equal(Result.Failed, helper.RotateAroundConnector());
+            Assert.True(new XYZ(2000, 0, 1000).IsAlmostEqualTo(Ends(rise)[1]));
+            Assert.True(new XYZ(2000, 0, 1000).IsAlmostEqualTo(ConnectorOrigins(rise)[1]));
+        }
     }
 }

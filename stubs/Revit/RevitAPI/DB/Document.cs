@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace Autodesk.Revit.DB
 {
@@ -94,6 +95,51 @@ namespace Autodesk.Revit.DB
         }
 
         public ICollection<ElementId> Delete(ICollection<ElementId> elementIds) => elementIds.SelectMany(Delete).ToList();
+
+        /// <summary>
+        /// The document as it is now, for a roll-back to put back: the elements it holds and the fields of each, of its
+        /// location, parameters and connectors (of lists and dictionaries, their contents).
+        /// </summary>
+        internal Action KeepState()
+        {
+            var restore = new List<Action>();
+            KeepContents(m_elements, restore);
+            foreach (Element e in m_elements.Values)
+            {
+                ConnectorManager connectors = e.OwnConnectorManager;
+                foreach (object part in new object[] { e, e.Location, connectors }.Concat(e.GetOrderedParameters()).Concat(connectors?.Connectors.Cast<object>() ?? new object[0]))
+                    KeepFields(part, restore);
+            }
+            return () => restore.ForEach(undo => undo());
+        }
+
+        private static void KeepFields(object owner, List<Action> restore)
+        {
+            for (Type type = owner?.GetType(); type != null && type != typeof(object); type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    object value = field.GetValue(owner);
+                    KeepContents(value, restore);
+                    if (!field.IsInitOnly) restore.Add(() => field.SetValue(owner, value));
+                }
+            }
+        }
+
+        private static void KeepContents(object value, List<Action> restore)
+        {
+            if (value is IList list && !list.IsFixedSize && !list.IsReadOnly)
+            {
+                var items = list.Cast<object>().ToList();
+                restore.Add(() => { list.Clear(); items.ForEach(item => list.Add(item)); });
+            }
+            else if (value is IDictionary map && !map.IsFixedSize && !map.IsReadOnly)
+            {
+                var entries = new List<DictionaryEntry>();
+                foreach (DictionaryEntry entry in map) entries.Add(entry);
+                restore.Add(() => { map.Clear(); entries.ForEach(entry => map[entry.Key] = entry.Value); });
+            }
+        }
 
         public void Regenerate() { }
         public bool Close() => Close(false);
@@ -282,13 +328,14 @@ namespace Autodesk.Revit.DB
 
     /// <summary>
     /// A named change to a document. One may be open per document at a time; starting a second throws, as
-    /// the host does. The stand-in tracks status only (a roll-back does not undo changes).
+    /// the host does. A roll-back puts the document back as it was at the start.
     /// </summary>
     public partial class Transaction : IDisposable
     {
         private readonly Document m_document;
         private string m_name;
         private TransactionStatus m_status = TransactionStatus.Uninitialized;
+        private Action m_undo;
 
         public Transaction(Document document) : this(document, null) { }
         public Transaction(Document document, string name)
@@ -312,6 +359,7 @@ namespace Autodesk.Revit.DB
             if (m_status == TransactionStatus.Started) throw new InvalidOperationException("The transaction has already started.");
             if (m_document.OpenTransaction != null) throw new InvalidOperationException("Starting a new transaction is not permitted while another is open in the document.");
             if (m_document.IsReadOnly) throw new InvalidOperationException("The document is read-only.");
+            m_undo = m_document.KeepState();
             m_document.OpenTransaction = this;
             m_status = TransactionStatus.Started;
             return m_status;
@@ -327,6 +375,7 @@ namespace Autodesk.Revit.DB
         public TransactionStatus RollBack()
         {
             End();
+            m_undo();
             return m_status = TransactionStatus.RolledBack;
         }
 
@@ -348,6 +397,7 @@ namespace Autodesk.Revit.DB
         private static readonly Dictionary<Document, int> s_open = new Dictionary<Document, int>();
         private readonly Document m_document;
         private TransactionStatus m_status = TransactionStatus.Uninitialized;
+        private Action m_undo;
 
         public SubTransaction(Document document) { m_document = document; }
 
@@ -361,11 +411,12 @@ namespace Autodesk.Revit.DB
         {
             if (!m_document.IsModifiable) throw new InvalidOperationException("A sub-transaction needs an open transaction.");
             lock (s_open) s_open[m_document] = (s_open.TryGetValue(m_document, out int n) ? n : 0) + 1;
+            m_undo = m_document.KeepState();
             return m_status = TransactionStatus.Started;
         }
 
         public TransactionStatus Commit() { End(); return m_status = TransactionStatus.Committed; }
-        public TransactionStatus RollBack() { End(); return m_status = TransactionStatus.RolledBack; }
+        public TransactionStatus RollBack() { End(); m_undo(); return m_status = TransactionStatus.RolledBack; }
 
         private void End()
         {
@@ -376,9 +427,11 @@ namespace Autodesk.Revit.DB
         public void Dispose() { if (m_status == TransactionStatus.Started) RollBack(); }
     }
 
+    /// <summary>Transactions made one; a roll-back puts the document back as it was at the group's start.</summary>
     public partial class TransactionGroup : IDisposable
     {
         private TransactionStatus m_status = TransactionStatus.Uninitialized;
+        private Action m_undo;
 
         public TransactionGroup(Document document) : this(document, null) { }
         public TransactionGroup(Document document, string name) { Document = document; Name = name; }
@@ -390,7 +443,7 @@ namespace Autodesk.Revit.DB
         public bool HasStarted() => m_status != TransactionStatus.Uninitialized;
         public bool HasEnded() => m_status == TransactionStatus.Committed || m_status == TransactionStatus.RolledBack;
 
-        public TransactionStatus Start() => m_status = TransactionStatus.Started;
+        public TransactionStatus Start() { m_undo = Document.KeepState(); return m_status = TransactionStatus.Started; }
         public TransactionStatus Start(string name) { Name = name; return Start(); }
         public TransactionStatus Commit() => Close(TransactionStatus.Committed);
         public TransactionStatus Assimilate() => Close(TransactionStatus.Committed);
@@ -400,9 +453,10 @@ namespace Autodesk.Revit.DB
         {
             if (m_status != TransactionStatus.Started) throw new InvalidOperationException("The transaction group has not started.");
             if (Document.IsModifiable) throw new InvalidOperationException("A transaction in the group is still open.");
+            if (status == TransactionStatus.RolledBack) m_undo();
             return m_status = status;
         }
 
-        public void Dispose() { if (m_status == TransactionStatus.Started) m_status = TransactionStatus.RolledBack; }
+        public void Dispose() { if (m_status == TransactionStatus.Started) { m_undo(); m_status = TransactionStatus.RolledBack; } }
     }
 }
