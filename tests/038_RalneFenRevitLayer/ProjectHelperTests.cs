@@ -69,6 +69,8 @@ namespace RalneFen.Tests.R038
 
             Assert.Equal(riser.GroupType.Name, loaded.Name);
             Assert.Same(building, loaded.Document);
+            // the group placed to bring the type in is gone, with its pipes
+            Assert.Empty(new FilteredElementCollector(building).WhereElementIsNotElementType());
         }
     }
 }

@@ -86,10 +86,12 @@ namespace Autodesk.Revit.DB
         public Element GetElement(string uniqueId) => m_elements.Values.FirstOrDefault(e => e.UniqueId == uniqueId);
         public Element GetElement(Reference reference) => reference == null ? null : GetElement(reference.ElementId);
 
+        /// <summary>Deletes the element; a group takes its members with it.</summary>
         public ICollection<ElementId> Delete(ElementId elementId)
         {
             var deleted = new List<ElementId>();
-            if (m_elements.Remove(elementId.IntegerValue)) deleted.Add(elementId);
+            if (m_elements.TryGetValue(elementId.IntegerValue, out Element element) && m_elements.Remove(elementId.IntegerValue)) deleted.Add(elementId);
+            if (element is Group group) foreach (ElementId member in group.GetMemberIds().Where(id => GetElement(id)?.GroupId == group.Id)) deleted.AddRange(Delete(member));
             IsModified |= deleted.Count > 0;
             return deleted;
         }
