@@ -60,12 +60,14 @@ namespace RalneFen.Stubs.RevitHost
         }
 
         /// <summary>
-        /// The add-in's installer part: writes its configuration (Software\Galritra Group\RalneFen\Config\Web WebURL, SetupsURL, LookupTablesURL)
-        /// for the current user, with the Config sections the add-in looks for.
+        /// The add-in's installer part: writes its configuration (Software\Galritra Group\RalneFen\Config\Web AppURL, WebURL, SetupsURL, LookupTablesURL)
+        /// for the current user, with the Config sections the add-in looks for, and the configuration folder's Main
+        /// folder, where the add-in keeps its shared parameter file.
         /// </summary>
         public static void WriteAddinConfiguration(string webUrl)
         {
             const string config = @"Software\Galritra Group\RalneFen\Config";
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Galritra Group", "RalneFen", "Config", "Main"));
             Registry.CurrentUser.CreateSubKey(config + @"\Messages").Dispose();
             using (RegistryKey web = Registry.CurrentUser.CreateSubKey(config + @"\Web"))
             {
