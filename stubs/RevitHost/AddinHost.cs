@@ -50,6 +50,9 @@ namespace RalneFen.Stubs.RevitHost
             UIControlledApplication = new UIControlledApplication(new ControlledApplication(Application)) { ActiveAddInId = AddInId };
             UIApplication = new UIApplication(Application);
             Document = new Document("Project1", false, Application);
+            // a new project opens on the plan view of its level
+            Level level = Document.AddElement(new Level { Name = "Level 1" });
+            Document.ActiveView = Document.AddElement(new View { Name = "Level 1", LevelId = level.Id });
             UIApplication.ActiveUIDocument = new UIDocument(Document);
             // Revit's main window, which the add-in's windows are shown over; there is one only where there is a display
             if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
@@ -200,8 +203,8 @@ namespace RalneFen.Stubs.RevitHost
         /// <summary>
         /// Adds the elements of a JSON model to the document: {"Title": "...", "Elements": [{"Class": "Family" |
         /// "FamilySymbol" | "FamilyInstance" | "Element", "Name", "Category" (BuiltInCategory name), "Family" and
-        /// "Symbol" (names given earlier), "Location": [x, y, z] (feet), "Parameters": {name: string | number}}]}.
-        /// Returns the ids added, after the registered updaters ran for them.
+        /// "Symbol" (names given earlier), "Location": [x, y, z] (feet), "Parameters": {name: string | number},
+        /// "Selected": true (the user selected it)}]}. Returns the ids added.
         /// </summary>
         public IList<ElementId> LoadModel(string modelPath)
         {
@@ -220,6 +223,7 @@ namespace RalneFen.Stubs.RevitHost
                 byName[element.Name] = element;
                 added.Add(element.Id);
             }
+            UIApplication.ActiveUIDocument.Selection.SetElementIds(model["Elements"]?.Where(item => (bool?)item["Selected"] == true).Select(item => byName[(string)item["Name"] ?? string.Empty].Id).ToList() ?? new List<ElementId>());
             return added;
         }
 

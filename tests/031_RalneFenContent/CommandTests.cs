@@ -35,11 +35,7 @@ namespace RalneFen.Tests.R031
                 user.SetValue("ActiveStandard", standard);
                 user.SetValue("ContentPath", Path.Combine(folder, "Content") + Path.DirectorySeparatorChar);
             }
-            AddinHost host = StandIns.StartAddin(server.BaseUrl);
-            // a project opens on a plan view of its level
-            Level level = host.Document.AddElement(new Level { Name = "Level 1" });
-            host.Document.ActiveView = host.Document.AddElement(new View { Name = "Level 1", LevelId = level.Id });
-            return host;
+            return StandIns.StartAddin(server.BaseUrl);
         }
 
         // what the served 52_Bocht_PP-HT.rfa holds once downloaded: the pipe fitting with its one type
