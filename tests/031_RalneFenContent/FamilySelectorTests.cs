@@ -20,7 +20,7 @@ namespace RalneFen.Tests.R031
     public class FamilySelectorTests
     {
         // the add-in started with the served bends family, the selector's windows acting on the active document
-        private static AddinHost StartWithBends(WebServiceServer server)
+        internal static AddinHost StartWithBends(WebServiceServer server)
         {
             AddinHost host = CommandTests.StartHost(server);
             RalneFen.RevitLayer.RevitLayerGlobal.SetRevitObject(new RalneFen.RevitLayer.RevitObject(host.UIApplication));
@@ -174,6 +174,39 @@ namespace RalneFen.Tests.R031
                 FamilyInstance configured = new FilteredElementCollector(host.Document).OfType<FamilyInstance>().Single();
                 Assert.Equal("30", configured.LookupParameter("hoek").AsString());
                 Assert.Equal(new[] { configured.Id }, host.UIApplication.ActiveUIDocument.Selection.GetElementIds());
+                host.Shutdown();
+            }
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
+        }
+
+        /// <summary>Job A7 with configuration, cancelled in the family dialog: everything the placement did before the dialog
+        /// (the family loaded, its type, the configuration view and the temporary instance) is rolled back with its
+        /// transaction group, and the model is as it was.</summary>
+        [Fact]
+        public void CancelInTheFamilyDialogLeavesTheModelAsItWas()
+        {
+            using (WebServiceServer server = StandIns.StartWebService())
+            {
+                AddinHost host = StartWithBends(server);
+                host.Document.AddElement(new ViewFamilyType { Name = "3D View", ViewFamily = ViewFamily.ThreeDimensional });
+                ICollection<ElementId> before = new FilteredElementCollector(host.Document).ToElementIds();
+                FamilyContainer container = new FamilyContainer
+                {
+                    FamilyName = "52_Bocht_PP-HT",
+                    TypeName = "PP-HT bocht 45°",
+                    Path = RalneFen.General.Global.BlobSettings.ContentBlob + "%rvtversion%/%standard%families/",
+                    StandardName = "NEN",
+                    FamilyUIConfiguration = new FamilyConfigurationSettings
+                    {
+                        ParameterGroups = { new UIParameterGroup { FamilyParameters = new List<UIFamilyParameter> { new UIFamilyParameter { Name = "hoek", IsInputAllowed = true } } } },
+                    },
+                };
+                FormsDriver.WhenOpen("FamilyConfigForm", dialog => ((System.Windows.Forms.Button)dialog.CancelButton).PerformClick());
+
+                Result result = new Placement(host.UIApplication).PlaceFamilyContainer("FLX", string.Empty, container);
+
+                Assert.Equal(Result.Failed, result);
+                Assert.Equal(before, new FilteredElementCollector(host.Document).ToElementIds());
                 host.Shutdown();
             }
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);

@@ -22,9 +22,7 @@ namespace RalneFen.Tests.R031
         {
             using (WebServiceServer server = StandIns.StartWebService())
             {
-                AddinHost host = CommandTests.StartHost(server);
-                RalneFen.RevitLayer.RevitLayerGlobal.SetRevitObject(new RalneFen.RevitLayer.RevitObject(host.UIApplication));
-                CommandTests.ServeBends(host);
+                AddinHost host = FamilySelectorTests.StartWithBends(server);
                 FormsDriver.WhenOpen("BrowserContainer", browser =>
                     ((ComponentBrowser.BrowserFunctions)browser.Controls.OfType<WebBrowser>().Single().ObjectForScripting).SetProduct("IDX|4f6e2c1a-0b7d-4c1e-9a35-5d2f1e7c8b90", "EC010101", "DN=110"));
 
