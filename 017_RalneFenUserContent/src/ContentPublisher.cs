@@ -89,10 +89,10 @@ namespace RalneFen.UserContent
       public ContentPublisher(UIDocument uiDocument)
       {
          m_uiDocument = uiDocument;
-         // The library path is normalised to end in a backslash. Later code strips m_basePath from
+         // The library path is normalised to end in a directory separator. Later code strips m_basePath from
          // full paths to store relative paths, which relies on this form.
-         if (!Global.UserContentPath.EndsWith("\\"))
-            Global.UserContentPath += "\\";
+         if (!Global.UserContentPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+            Global.UserContentPath += Path.DirectorySeparatorChar;
 
          m_basePath = Global.UserContentPath;
          m_contentStore = new ContentStore(m_basePath);

@@ -67,6 +67,8 @@ namespace RalneFen.Tests.R017
             IList<ContentItem> items = publisher.CreateContentItems("Project A", "brass");
             Assert.Equal(1, publisher.AddContentToStore(items));
 
+            // A new session searches the library folder its settings give, before anything is published in it.
+            Global.UserContentPath = library;
             UserContentSearcher searcher = new UserContentSearcher(Global.UserContentPath);
             ContentItem found = Assert.Single(searcher.SearchItems("brass", "", "", "", RalneFenContentType.None));
             Assert.Equal("Ball valve", found.Name);
