@@ -103,6 +103,14 @@ namespace RalneFen.Tests._020
             select.Fields.Add(new Field("LOG", "LOG_ID"));
             select.Wheres.Add(new Where(new Field("LOG", "LOG_AT", FieldType.Datetime, "2024-03-01 13:45"), Operator.Equal));
             Assert.Equal(2L, _db.ExecuteScalar(_db.QueryBuilder.RenderSql(select)));
+
+            // With parameters the date is a parameter too.
+            StatementParameters parameters = new StatementParameters();
+            parameters.Add(new StatementParameter(new Field("LOG", "LOG_AT", FieldType.Datetime), "at", "2024-03-01 13:45"));
+            select = new SqlQuery(QueryType.SELECT, "LOG");
+            select.Fields.Add(new Field("LOG", "LOG_ID"));
+            select.Wheres.Add(new Where(new Field("LOG", "LOG_AT", FieldType.Datetime, "at"), Operator.Equal));
+            Assert.Equal(2L, _db.ExecuteScalar(_db.CreateCommand(_db.QueryBuilder.RenderSql(select, true), false, parameters)));
         }
 
         [Fact]

@@ -208,7 +208,11 @@ namespace Obsatia.Technics.Data.Database
             switch (field.Type)
             {
                 case FieldType.Datetime:
-                    RenderDateValue(sql, field, timeFunction); break;
+                    if (_useParameters)
+                        RenderDefaultValue(sql, value);
+                    else
+                        RenderDateValue(sql, field, timeFunction);
+                    break;
                 case FieldType.Unknown:
                 case FieldType.Text:
                 case FieldType.Time:
