@@ -6,8 +6,8 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using RalneFen.Drawing;
 using RalneFen.RevitLayer;
+using RalneFen.Stubs.RevitHost;
 using Xunit;
-using View = Autodesk.Revit.DB.View;
 
 namespace RalneFen.Tests.R033
 {
@@ -18,11 +18,9 @@ namespace RalneFen.Tests.R033
         [Fact]
         public void CopiesTheInstanceToEverySlotInTheRoom()
         {
-            Document doc = new Document("Building");
-            // A floor plan: looking down, right along X.
-            doc.ActiveView = doc.AddElement(new View { Name = "Level 1", ViewDirection = XYZ.BasisZ, RightDirection = XYZ.BasisX });
-            Form mainWindow = new Form();
-            UIApplication uiApp = new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc), MainWindowHandle = mainWindow.Handle };
+            // The host's new project, on the plan view of its level.
+            UIApplication uiApp = new AddinHost(StandIns.Manifest).UIApplication;
+            Document doc = uiApp.ActiveUIDocument.Document;
             RevitLayerGlobal.SetRevitObject(new RevitObject(uiApp));
             Room room = doc.AddElement(new Room { Name = "Office", Number = "1.01", BoundingBox = new BoundingBoxXYZ { Min = new XYZ(0, 0, 0), Max = new XYZ(20, 20, 10) }, Location = new LocationPoint(new XYZ(10, 10, 0)) });
             FamilyInstance lamp, pattern;

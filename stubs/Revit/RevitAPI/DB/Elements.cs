@@ -397,7 +397,7 @@ namespace Autodesk.Revit.DB
         public bool IsTemplate { get; set; }
         public int Scale { get; set; } = 100;
         public string ViewName { get => Name; set => Name = value; }
-        public XYZ ViewDirection { get; set; } = XYZ.BasisZ.Negate();
+        public XYZ ViewDirection { get; set; } = XYZ.BasisZ;
         public XYZ UpDirection { get; set; } = XYZ.BasisY;
         public XYZ RightDirection { get; set; } = XYZ.BasisX;
         public XYZ Origin { get; set; } = XYZ.Zero;
