@@ -85,6 +85,8 @@ namespace RalneFen.Tests.R033
 
             Assert.True(connected);
             Assert.True(End(first, 1000).IsConnectedTo(End(second, 1003)));
+            // The pipe stretched onto the other's connector ends with its connector on its end.
+            Assert.All(new[] { first, second }, pipe => Assert.Equal(Ends(pipe).Select(p => p.ToString()), ConnectorOrigins(pipe).Select(p => p.ToString())));
             // The ends facing away from each other, and the pipe beyond the maximum distance, stay open.
             Assert.False(End(first, 0).IsConnected);
             Assert.False(End(second, 2000).IsConnected);

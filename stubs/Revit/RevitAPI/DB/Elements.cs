@@ -258,15 +258,19 @@ namespace Autodesk.Revit.DB
 
     public partial class LocationCurve : Location
     {
-        public LocationCurve(Curve curve) { Curve = curve; }
-        public Curve Curve { get; set; }
+        private Curve m_curve;
+
+        public LocationCurve(Curve curve) { m_curve = curve; }
+
+        /// <summary>A new curve takes an MEP curve's end connectors to its ends, as in Revit.</summary>
+        public Curve Curve { get => m_curve; set { m_curve = value; (Owner as MEPCurve)?.PutEndConnectorsOn(value); } }
 
         public override bool Move(XYZ translation) => Moved(Transform.CreateTranslation(translation));
         public override bool Rotate(Line axis, double angle) => Moved(Transform.CreateRotationAtPoint(axis.Direction, angle, axis.Origin));
 
         private bool Moved(Transform transform)
         {
-            Curve = Curve.CreateTransformed(transform);
+            m_curve = m_curve.CreateTransformed(transform);
             return Carry(transform);
         }
     }

@@ -149,6 +149,17 @@ namespace Autodesk.Revit.DB
     {
         public MEPCurve() { ConnectorManager = new ConnectorManager(this); }
 
+        /// <summary>Puts the end connectors (0 at the start, 1 at the end) on the curve's ends, facing outwards along it.</summary>
+        internal void PutEndConnectorsOn(Curve curve)
+        {
+            for (int end = 0; end < 2; end++)
+            {
+                Connector connector = ConnectorManager.Lookup(end);
+                XYZ tangent = curve.ComputeDerivatives(end, true).BasisX.Normalize();
+                if (connector != null) connector.CoordinateSystem = Frame(curve.GetEndPoint(end), end == 0 ? tangent.Negate() : tangent);
+            }
+        }
+
         public ConnectorManager ConnectorManager { get; internal set; }
         public MEPCurveType MEPType => Document?.GetElement(TypeId) as MEPCurveType;
         public MEPSystem MEPSystem { get; set; }
