@@ -54,10 +54,11 @@ namespace RalneFen.Stubs.RevitHost
             Level level = Document.AddElement(new Level { Name = "Level 1" });
             Document.ActiveView = Document.AddElement(new View { Name = "Level 1", LevelId = level.Id });
             UIApplication.ActiveUIDocument = new UIDocument(Document);
-            // Revit's main window, which the add-in's windows are shown over; there is one only where there is a display
+            // Revit's main window, shown over the whole screen, which the add-in's windows are shown over; there is one only where there is a display
             if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
             {
-                System.Windows.Forms.Form mainWindow = new System.Windows.Forms.Form { Text = Application.VersionName };
+                System.Windows.Forms.Form mainWindow = new System.Windows.Forms.Form { Text = Application.VersionName, StartPosition = System.Windows.Forms.FormStartPosition.Manual, Bounds = System.Windows.Forms.Screen.PrimaryScreen.Bounds };
+                mainWindow.Show();
                 UIControlledApplication.MainWindowHandle = UIApplication.MainWindowHandle = mainWindow.Handle;
             }
         }

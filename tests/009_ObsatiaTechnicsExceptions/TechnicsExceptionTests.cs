@@ -13,12 +13,14 @@ namespace RalneFen.Tests.E009
         static List<string> ShowAndClose(Action show)
         {
             var seen = new List<string>();
+            var openBefore = new ArrayList(Application.OpenForms); // such as the host's main window
             using (var timer = new Timer { Interval = 200 })
             {
                 timer.Tick += (s, e) =>
                 {
                     foreach (Form form in new ArrayList(Application.OpenForms))
                     {
+                        if (openBefore.Contains(form)) continue;
                         seen.Add(form.Text);
                         foreach (Control control in form.Controls)
                             seen.Add(control.Text);

@@ -68,6 +68,8 @@ namespace RalneFen.Tests.R040
                 Notifications shown = Application.OpenForms.OfType<Notifications>().Single();
                 Assert.Equal("RalneFen news", shown.Text);
                 Assert.Equal(host.MainWindowHandle, shown.Owner.Handle);
+                // centred on the host window, on the screen
+                Assert.True(Screen.PrimaryScreen.Bounds.Contains(shown.Bounds), shown.Bounds.ToString());
                 Assert.Equal(new[] { "New pipe systems", "Older release" }, shown.Items.Select(i => i.Title));
                 Assert.Equal(DateTime.Now.Date.ToString(), DalrivikRegistry.GetRegValue("Settings", "LastNotification", string.Empty));
                 shown.Close();
