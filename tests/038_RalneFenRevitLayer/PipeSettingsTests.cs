@@ -14,20 +14,20 @@ namespace RalneFen.Tests.R038
     [Collection("RevitLayerGlobal")]
     public class PipeSettingsTests
     {
-        private static PipeSettingsDefinition Definition() => new PipeSettingsDefinition
+        private static PipeSettingsDefinition Definition(string name = "XPress RVS", string material = "RVS", string schedule = "XPress") => new PipeSettingsDefinition
         {
-            PipeTypeName = "XPress RVS",
+            PipeTypeName = name,
             Manufacturer = "Obnenia",
             PreferredJunctionType = TMJunctionType.Tap,
             PipeSegmentDefinition = new PipeSegmentDefinition
             {
-                MaterialName = "RVS",
-                PipeScheduleTypeName = "XPress",
+                MaterialName = material,
+                PipeScheduleTypeName = schedule,
                 RoughNess = 0.05,
                 MepSizeDefinitions = new List<MepSizeDefinition> { new MepSizeDefinition(15, 15, 13), new MepSizeDefinition(22, 22, 19.6), new MepSizeDefinition(28, 28, 25.6) },
             },
-            MaterialDefinition = new MaterialDefinition { MaterialName = "RVS", RGBColor = "82,82,81", Shininess = 128, Smoothness = 90 },
-            RoutingRules = new List<RoutingRuleDefinition> { new RoutingRuleDefinition(TMRoutingPreferenceRuleGroupType.Segments, "RVS", "XPress", 15, 28) },
+            MaterialDefinition = new MaterialDefinition { MaterialName = material, RGBColor = "82,82,81", Shininess = 128, Smoothness = 90 },
+            RoutingRules = new List<RoutingRuleDefinition> { new RoutingRuleDefinition(TMRoutingPreferenceRuleGroupType.Segments, material, schedule, 15, 28) },
         };
 
         [Fact]
@@ -46,11 +46,13 @@ namespace RalneFen.Tests.R038
             {
                 t.Start();
                 pipeType = helper.GetOrCreatePipeType(Definition());
+                // a second type duplicated from the same template, with rules of its own
+                helper.GetOrCreatePipeType(Definition("Sanpress", "Koper", "Sanpress"));
                 t.Commit();
             }
 
             Assert.Equal("XPress RVS", pipeType.Name);
-            Assert.Equal(2, new FilteredElementCollector(doc).OfClass(typeof(PipeType)).Count());
+            Assert.Equal(3, new FilteredElementCollector(doc).OfClass(typeof(PipeType)).Count());
             PipeSettingsDefinition exported = helper.GetPipeSettingsDefinition(pipeType, false);
             Assert.Equal("XPress RVS", exported.PipeTypeName);
             Assert.Equal("Obnenia", exported.Manufacturer);
@@ -69,7 +71,7 @@ namespace RalneFen.Tests.R038
                 Assert.Same(pipeType, helper.GetOrCreatePipeType(Definition()));
                 t.Commit();
             }
-            Assert.Equal(2, new FilteredElementCollector(doc).OfClass(typeof(PipeType)).Count());
+            Assert.Equal(3, new FilteredElementCollector(doc).OfClass(typeof(PipeType)).Count());
         }
 
         [Fact]

@@ -58,7 +58,7 @@ namespace Autodesk.Revit.DB
 
     public partial class Element
     {
-        /// <summary>A new element of the same class with the same category, type and copies of the parameters and connectors, not yet in a document.</summary>
+        /// <summary>A new element of the same class with the same category, type and copies of the parameters, connectors and routing rules, not yet in a document.</summary>
         internal Element MemberwiseCloneElement()
         {
             Element copy = (Element)MemberwiseClone();
@@ -73,6 +73,7 @@ namespace Autodesk.Revit.DB
                 q.IsReadOnly = p.IsReadOnly;
             }
             if (copy is MEPCurve curve) curve.ConnectorManager = curve.ConnectorManager.CopyFor(curve);
+            if (copy is MEPCurveType type) type.RoutingPreferenceManager = type.RoutingPreferenceManager.Copy();
             if (copy is FamilyInstance instance && instance.MEPModel != null) instance.MEPModel = new MEPModel { ConnectorManager = instance.MEPModel.ConnectorManager?.CopyFor(instance) };
             return copy;
         }

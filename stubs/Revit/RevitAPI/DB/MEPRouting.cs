@@ -27,6 +27,7 @@ namespace Autodesk.Revit.DB
     public abstract partial class FittingCriterion : IDisposable
     {
         public void Dispose() { }
+        internal FittingCriterion Copy() => (FittingCriterion)MemberwiseClone();
     }
 
     /// <summary>A fitting or segment applies to primary sizes from MinimumSize to MaximumSize.</summary>
@@ -46,6 +47,13 @@ namespace Autodesk.Revit.DB
         public void AddCriterion(FittingCriterion criterion) => m_criteria.Add(criterion);
         public FittingCriterion GetCriterion(int index) => m_criteria[index];
         public void RemoveCriteria(int index) => m_criteria.RemoveAt(index);
+
+        internal RoutingPreferenceRule Copy()
+        {
+            RoutingPreferenceRule copy = new RoutingPreferenceRule(MEPPartId, Description);
+            copy.m_criteria.AddRange(m_criteria.Select(criterion => criterion.Copy()));
+            return copy;
+        }
     }
 
     public partial class MEPCurveType

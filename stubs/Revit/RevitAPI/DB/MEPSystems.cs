@@ -143,7 +143,7 @@ namespace Autodesk.Revit.DB
 
     public partial class MEPCurveType
     {
-        public RoutingPreferenceManager RoutingPreferenceManager { get; } = new RoutingPreferenceManager();
+        public RoutingPreferenceManager RoutingPreferenceManager { get; internal set; } = new RoutingPreferenceManager();
     }
 
     /// <summary>The routing rules of a curve type: per group, an ordered list of fittings or segments.</summary>
@@ -161,6 +161,14 @@ namespace Autodesk.Revit.DB
         public void AddRule(RoutingPreferenceRuleGroupType groupType, RoutingPreferenceRule rule) => Group(groupType).Add(rule);
         public void AddRule(RoutingPreferenceRuleGroupType groupType, RoutingPreferenceRule rule, int index) => Group(groupType).Insert(Math.Min(index, Group(groupType).Count), rule);
         public void RemoveRule(RoutingPreferenceRuleGroupType groupType, int index) => Group(groupType).RemoveAt(index);
+
+        /// <summary>A copy with rules of its own, for a duplicated type.</summary>
+        internal RoutingPreferenceManager Copy()
+        {
+            RoutingPreferenceManager copy = new RoutingPreferenceManager { PreferredJunctionType = PreferredJunctionType };
+            foreach (var group in m_rules) copy.m_rules[group.Key] = group.Value.Select(rule => rule.Copy()).ToList();
+            return copy;
+        }
     }
 
     public partial class RoutingPreferenceRule
