@@ -36,8 +36,7 @@ namespace RalneFen.Tests.R038
             Document doc = new Document("Building");
             doc.ActiveView = doc.AddElement(new View { Name = "Level 1" });
             RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
-            PipeType standard = doc.AddElement(new PipeType { Name = "Default" });
-            standard.AddParameter(new Parameter(new InternalDefinition("Assembly Description", SpecTypeId.String.Text, BuiltInParameter.UNIFORMAT_DESCRIPTION)));
+            doc.AddElement(new PipeType { Name = "Default" });
             doc.AddElement(new PipeScheduleType { Name = "Standard" });
             PipeSettingsHelper helper = new PipeSettingsHelper(doc);
 

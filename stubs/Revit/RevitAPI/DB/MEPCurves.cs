@@ -159,6 +159,9 @@ namespace Autodesk.Revit.DB
     {
         private ConnectorProfileType m_shape = ConnectorProfileType.Round;
 
+        /// <summary>A curve type carries Assembly Description, as Revit's types do.</summary>
+        public MEPCurveType() { AddParameter(new Parameter(new InternalDefinition("Assembly Description", SpecTypeId.String.Text, BuiltInParameter.UNIFORMAT_DESCRIPTION))); }
+
         /// <summary>A duct type shows its shape also in DUCT_SHAPE_PARAM, by the name of its system family.</summary>
         public ConnectorProfileType Shape
         {
