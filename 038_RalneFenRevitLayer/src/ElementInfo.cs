@@ -17,7 +17,7 @@ namespace RalneFen.RevitLayer
                 return ShapeDimension.Null;
             }
 
-            Parameter diameter = mepCurve.get_Parameter(BuiltInParameter.RBS_CURVE_DIAMETER_PARAM);
+            Parameter diameter = mepCurve.get_Parameter(mepCurve is Autodesk.Revit.DB.Plumbing.Pipe || mepCurve is Autodesk.Revit.DB.Plumbing.FlexPipe ? BuiltInParameter.RBS_PIPE_DIAMETER_PARAM : BuiltInParameter.RBS_CURVE_DIAMETER_PARAM);
             if (diameter != null && diameter.HasValue && diameter.AsDouble() > 0)
             {
                 return new ShapeDimension(RalneFen.Util.Util.F2m(diameter.AsDouble()), 0, 0, 0);

@@ -17,13 +17,6 @@ namespace RalneFen.Tests.R033
     [Collection("RevitLayerGlobal")]
     public class SlopeTests
     {
-        private static Pipe Draw(Document doc, PipeType type, PipingSystemType system, XYZ start, XYZ end, double slope)
-        {
-            Pipe pipe = Pipe.Create(doc, system.Id, type.Id, ElementId.InvalidElementId, start, end);
-            pipe.AddParameter(new Parameter(new InternalDefinition("Slope", SpecTypeId.Slope, BuiltInParameter.RBS_PIPE_SLOPE))).Set(slope);
-            return pipe;
-        }
-
         private static NodeObject Node(int nodeId, Pipe pipe)
         {
             ElementNode node = new ElementNode { NodeId = nodeId, ElementId = pipe.Id.IntegerValue };
@@ -50,8 +43,8 @@ namespace RalneFen.Tests.R033
             using (Transaction t = new Transaction(doc, "draw"))
             {
                 t.Start();
-                first = Draw(doc, type, system, a, b, 0.01);
-                second = Draw(doc, type, system, b, c, 0.01);
+                first = Pipe.Create(doc, system.Id, type.Id, ElementId.InvalidElementId, a, b);
+                second = Pipe.Create(doc, system.Id, type.Id, ElementId.InvalidElementId, b, c);
                 t.Commit();
             }
             NodeObjectCollection nodeMap = new NodeObjectCollection { Node(7, first), Node(8, second) };
@@ -102,7 +95,7 @@ namespace RalneFen.Tests.R033
             using (Transaction t = new Transaction(doc, "draw"))
             {
                 t.Start();
-                pipe = Draw(doc, type, system, XYZ.Zero, new XYZ(1, 0, 0), 0);
+                pipe = Pipe.Create(doc, system.Id, type.Id, ElementId.InvalidElementId, XYZ.Zero, new XYZ(1, 0, 0));
                 t.Commit();
             }
 

@@ -53,8 +53,7 @@ namespace RalneFen.Tests.R038
             {
                 t.Start();
                 pipe = Pipe.Create(doc, coldWater.Id, xpress.Id, ElementId.InvalidElementId, XYZ.Zero, new XYZ(RalneFen.Util.Util.m2F(1000), 0, 0));
-                pipe.AddParameter(new Parameter(new InternalDefinition("Diameter", SpecTypeId.PipeSize, BuiltInParameter.RBS_CURVE_DIAMETER_PARAM))).Set(RalneFen.Util.Util.m2F(54));
-                pipe.AddParameter(new Parameter(new InternalDefinition("System Type", new ForgeTypeId("revit.spec.reference:ElementId"), BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM))).Set(coldWater.Id);
+                pipe.Diameter = RalneFen.Util.Util.m2F(54);
                 t.Commit();
             }
 

@@ -107,6 +107,9 @@ namespace Autodesk.Revit.DB
         /// <summary>The connectors an MEP curve or an MEP family instance has; null for other elements.</summary>
         internal ConnectorManager OwnConnectorManager => (this as MEPCurve)?.ConnectorManager ?? (this as FamilyInstance)?.MEPModel?.ConnectorManager;
 
+        /// <summary>Called when one of the element's parameters is set, for a value the element holds in step with it.</summary>
+        internal virtual void ParameterSet(Parameter parameter) { }
+
         /// <summary>Moves the element's connectors by the transform its location moved by, so they stay where they are on it.</summary>
         internal bool CarryConnectors(Transform transform)
         {

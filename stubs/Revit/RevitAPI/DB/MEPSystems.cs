@@ -113,7 +113,33 @@ namespace Autodesk.Revit.DB
 
     public partial class MEPCurve
     {
-        public double Diameter { get; set; }
+        private double m_diameter;
+
+        /// <summary>The diameter (feet); one value with the curve's diameter parameter, which a pipe's outer diameter follows, as in Revit.</summary>
+        public double Diameter
+        {
+            get => m_diameter;
+            set
+            {
+                m_diameter = value;
+                (get_Parameter(BuiltInParameter.RBS_PIPE_DIAMETER_PARAM) ?? get_Parameter(BuiltInParameter.RBS_CURVE_DIAMETER_PARAM))?.CopyValueFrom(value);
+                if (this is Pipe pipe) get_Parameter(BuiltInParameter.RBS_PIPE_OUTER_DIAMETER)?.CopyValueFrom(pipe.OuterDiameter);
+            }
+        }
+
+        internal override void ParameterSet(Parameter parameter)
+        {
+            BuiltInParameter id = (parameter.Definition as InternalDefinition)?.BuiltInParameter ?? BuiltInParameter.INVALID;
+            if (id == BuiltInParameter.RBS_PIPE_DIAMETER_PARAM || id == BuiltInParameter.RBS_CURVE_DIAMETER_PARAM) Diameter = parameter.AsDouble();
+        }
+
+        /// <summary>Adds a built-in parameter Revit gives a new curve, holding the value.</summary>
+        internal Parameter AddBuiltInParameter(string name, ForgeTypeId spec, BuiltInParameter id, object value)
+        {
+            Parameter parameter = AddParameter(new Parameter(new InternalDefinition(name, spec, id)));
+            parameter.CopyValueFrom(value);
+            return parameter;
+        }
 
         /// <summary>A curve of the given type between two points, with a connector at each end facing outwards.</summary>
         internal static T Create<T>(Document document, ElementId typeId, ElementId levelId, XYZ start, XYZ end, Domain domain, Func<T> make) where T : MEPCurve
@@ -229,13 +255,28 @@ namespace Autodesk.Revit.DB.Plumbing
     public partial class Pipe
     {
         public static Pipe Create(Document document, ElementId systemTypeId, ElementId pipeTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint) =>
-            Create(document, pipeTypeId, levelId, startPoint, endPoint, Domain.DomainPiping, () => new Pipe { Category = Categories.Get(BuiltInCategory.OST_PipeCurves), SystemTypeId = systemTypeId });
+            Create(document, pipeTypeId, levelId, startPoint, endPoint, Domain.DomainPiping, () => new Pipe { Category = Categories.Get(BuiltInCategory.OST_PipeCurves) }).WithParameters(systemTypeId);
 
         public static Pipe CreatePlaceholder(Document document, ElementId systemTypeId, ElementId pipeTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint) =>
-            Create(document, pipeTypeId, levelId, startPoint, endPoint, Domain.DomainPiping, () => new Pipe { Category = Categories.Get(BuiltInCategory.OST_PlaceHolderPipes), SystemTypeId = systemTypeId, IsPlaceholder = true });
+            Create(document, pipeTypeId, levelId, startPoint, endPoint, Domain.DomainPiping, () => new Pipe { Category = Categories.Get(BuiltInCategory.OST_PlaceHolderPipes), IsPlaceholder = true }).WithParameters(systemTypeId);
 
-        public ElementId SystemTypeId { get; set; } = ElementId.InvalidElementId;
         public bool IsPlaceholder { get; private set; }
+
+        /// <summary>The outer diameter of its segment's size for the diameter; the diameter where the segment has none.</summary>
+        internal double OuterDiameter => PipeSegment?.GetSizes().FirstOrDefault(s => Math.Abs(s.NominalDiameter - Diameter) < 1e-9)?.OuterDiameter ?? Diameter;
+
+        /// <summary>The built-in parameters Revit gives a new pipe: diameter, outer diameter, system type and slope (rise over run).</summary>
+        private Pipe WithParameters(ElementId systemTypeId)
+        {
+            AddBuiltInParameter("Diameter", SpecTypeId.PipeSize, BuiltInParameter.RBS_PIPE_DIAMETER_PARAM, Diameter);
+            AddBuiltInParameter("Outside Diameter", SpecTypeId.PipeSize, BuiltInParameter.RBS_PIPE_OUTER_DIAMETER, OuterDiameter).IsReadOnly = true;
+            AddBuiltInParameter("System Type", new ForgeTypeId("revit.spec.reference:ElementId"), BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM, systemTypeId);
+            Curve curve = ((LocationCurve)Location).Curve;
+            XYZ run = curve.GetEndPoint(1) - curve.GetEndPoint(0);
+            double horizontal = Math.Sqrt(run.X * run.X + run.Y * run.Y);
+            AddBuiltInParameter("Slope", SpecTypeId.PipingSlope, BuiltInParameter.RBS_PIPE_SLOPE, horizontal > 0 ? Math.Abs(run.Z) / horizontal : 0.0);
+            return this;
+        }
     }
 
     public partial class FlexPipe
@@ -275,12 +316,23 @@ namespace Autodesk.Revit.DB.Mechanical
     public partial class Duct
     {
         public static Duct Create(Document document, ElementId systemTypeId, ElementId ductTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint) =>
-            Create(document, ductTypeId, levelId, startPoint, endPoint, Domain.DomainHvac, () => new Duct { Category = Categories.Get(BuiltInCategory.OST_DuctCurves), SystemTypeId = systemTypeId });
+            Create(document, ductTypeId, levelId, startPoint, endPoint, Domain.DomainHvac, () => new Duct { Category = Categories.Get(BuiltInCategory.OST_DuctCurves) }).WithParameters(systemTypeId);
 
         public static Duct CreatePlaceholder(Document document, ElementId systemTypeId, ElementId ductTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint) =>
-            Create(document, ductTypeId, levelId, startPoint, endPoint, Domain.DomainHvac, () => new Duct { Category = Categories.Get(BuiltInCategory.OST_PlaceHolderDucts), SystemTypeId = systemTypeId });
+            Create(document, ductTypeId, levelId, startPoint, endPoint, Domain.DomainHvac, () => new Duct { Category = Categories.Get(BuiltInCategory.OST_PlaceHolderDucts) }).WithParameters(systemTypeId);
 
-        public ElementId SystemTypeId { get; set; } = ElementId.InvalidElementId;
+        /// <summary>The built-in parameters Revit gives a new duct: its diameter, or width and height, by its type's shape, and its system type.</summary>
+        private Duct WithParameters(ElementId systemTypeId)
+        {
+            if (DuctType?.Shape == ConnectorProfileType.Round) AddBuiltInParameter("Diameter", SpecTypeId.DuctSize, BuiltInParameter.RBS_CURVE_DIAMETER_PARAM, Diameter);
+            else
+            {
+                AddBuiltInParameter("Width", SpecTypeId.DuctSize, BuiltInParameter.RBS_CURVE_WIDTH_PARAM, Width);
+                AddBuiltInParameter("Height", SpecTypeId.DuctSize, BuiltInParameter.RBS_CURVE_HEIGHT_PARAM, Height);
+            }
+            AddBuiltInParameter("System Type", new ForgeTypeId("revit.spec.reference:ElementId"), BuiltInParameter.RBS_DUCT_SYSTEM_TYPE_PARAM, systemTypeId);
+            return this;
+        }
     }
 
     public partial class FlexDuct

@@ -134,6 +134,7 @@ namespace Autodesk.Revit.DB
             if (IsReadOnly) throw new InvalidOperationException("The parameter is read-only.");
             if (type != StorageType) throw new InvalidOperationException("The parameter holds " + StorageType + ", not " + type + ".");
             m_value = value;
+            Element?.ParameterSet(this);
             return true;
         }
 
