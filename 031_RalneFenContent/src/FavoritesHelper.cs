@@ -53,6 +53,7 @@ namespace RalneFen.Content
             foreach (SearchFavorite searchFavorite in searchFavorites)
             {
                 File.Delete(Path.Combine(FavoritesFolder, searchFavorite.FavoriteGuid + ".json"));
+                ContentGlobal.SearchFavorites.Favorites.Remove(searchFavorite);
             }
         }
 

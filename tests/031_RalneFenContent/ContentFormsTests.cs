@@ -82,7 +82,7 @@ namespace RalneFen.Tests.R031
         }
 
         [Fact]
-        public void FavouritesSavedInOneSessionAreListedInTheNext()
+        public void FavouritesSavedInOneSessionAreListedInTheNextAndOnesDeletedAreGoneInTheOneAfter()
         {
             using (Microsoft.Win32.RegistryKey user = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(CommandTests.UserConfig))
             {
@@ -117,12 +117,22 @@ namespace RalneFen.Tests.R031
                     string[] listed = null;
                     dialog.Shown += (sender, e) =>
                     {
-                        listed = FormsDriver.Find<ListView>(dialog, "lvFavorites").Items.Cast<ListViewItem>().Select(item => item.Group.Header + "/" + item.Text).ToArray();
-                        FormsDriver.Find<Button>(dialog, "btnCancel").PerformClick();
+                        ListView list = FormsDriver.Find<ListView>(dialog, "lvFavorites");
+                        listed = list.Items.Cast<ListViewItem>().Select(item => item.Group.Header + "/" + item.Text).ToArray();
+                        // then deleted, and kept with OK
+                        list.Items[0].Selected = true;
+                        FormsDriver.Find<Button>(dialog, "btnDelete").PerformClick();
+                        FormsDriver.Find<Button>(dialog, "btnOK").PerformClick();
                     };
                     dialog.ShowDialog();
                     Assert.Equal(new[] { "Fittings/bocht" }, listed);
                 }
+                session.Shutdown();
+
+                // the session after that no longer has it
+                ContentGlobal.SearchFavorites = null;
+                session = StandIns.StartAddin(server.BaseUrl);
+                Assert.Empty(ContentGlobal.SearchFavorites.Favorites);
                 session.Shutdown();
             }
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
