@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Autodesk.Revit.UI;
+using RalneFen.Definitions;
 using RalneFen.RevitLayer;
 
 namespace RalneFen.Content
@@ -8,7 +9,7 @@ namespace RalneFen.Content
     /// <summary>
     /// What the ribbon's search box runs: a search of the content store in the component browser, opened
     /// on the search page with the category and criteria given ("QRY$eq$text$T"), whose chosen
-    /// element is loaded and placed in the active document.
+    /// element is loaded and placed in the active document (of a family with a type catalogue, the types the user picks).
     /// </summary>
     internal static class CommandFunctions
     {
@@ -23,7 +24,7 @@ namespace RalneFen.Content
                 return Result.Cancelled;
             }
 
-            List<string> loadedTypes = SearchHelper.GetComponent(search.Result);
+            IList<string> loadedTypes = SearchHelper.LoadFamiliesUsingTypeCatalog(new FamilyContainer { FamilyName = System.IO.Path.GetFileNameWithoutExtension(search.Result), Path = search.Result });
             return loadedTypes.Count > 0 ? Result.Succeeded : Result.Failed;
         }
     }

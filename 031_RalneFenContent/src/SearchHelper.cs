@@ -780,12 +780,9 @@ namespace RalneFen.Content
                         string[] parts = url.Split('|');
                         string fileName = "";
 
-                        // The file can have been downloaded temporarily or the file has been in the directory before
+                        // The file GetComponent downloaded into the temp folder
 
-                        if (parts[0].StartsWith("https://"))
-                            fileName = Global.tempPath + parts[0].Substring(parts[0].LastIndexOf(@"/", StringComparison.OrdinalIgnoreCase) + 1).Replace(".xml", ".rfa").Replace("%20", " ");
-                        else
-                            fileName = parts[0].Replace(".xml", ".rfa").Replace("%20", " ");
+                        fileName = Global.tempPath + parts[0].Substring(parts[0].LastIndexOf(@"/", StringComparison.OrdinalIgnoreCase) + 1).Replace(".xml", ".rfa").Replace("%20", " ");
 
                         if (parts.Count() > 1) // Only load if it has a typename
                         {

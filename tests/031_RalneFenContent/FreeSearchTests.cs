@@ -11,7 +11,8 @@ namespace RalneFen.Tests.R031
 {
     /// <summary>
     /// Jobs A2/A12: the ribbon's free-search box opens the component browser on the search page with the typed
-    /// query, and the family the page picks is loaded from the blob and placed.
+    /// query, and the family the page picks (of one with a type catalogue, the types the user chooses) is loaded from
+    /// the blob and placed.
     /// </summary>
     [Collection("RevitLayerGlobal")]
     public class FreeSearchTests
@@ -55,6 +56,40 @@ namespace RalneFen.Tests.R031
 
                 FamilyInstance placed = new FilteredElementCollector(host.Document).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().Single();
                 Assert.Equal("52_Bocht_PP-HT", placed.Symbol.Family.Name);
+                Assert.True(((LocationPoint)placed.Location).Point.IsAlmostEqualTo(new XYZ(10, 5, 0)));
+                Assert.Equal(Result.Succeeded, host.Shutdown());
+            }
+        }
+
+        [Fact]
+        public void TheTypesChosenFromTheTypeCatalogueOfTheFamilyPickedAreLoadedAndPlaced()
+        {
+            using (WebServiceServer server = StandIns.StartWebService())
+            {
+                AddinHost host = StandIns.StartAddin(server.BaseUrl);
+                TextBox searchBox = host.UIControlledApplication.GetRibbonPanels("Galritra RalneFen").SelectMany(panel => panel.GetItems()).OfType<TextBox>().Single(item => item.Name == "tbAzFreeSearch");
+                // the page picks the family with the served type catalogue beside it
+                FormsDriver.WhenOpen("ComponentBrowser", browser =>
+                    ((ComponentBrowser.BrowserFunctions)browser.Controls.OfType<System.Windows.Forms.WebBrowser>().Single().ObjectForScripting).SetElementUrls("2022/en/NEN/families/52_Bocht_PP-HT.rfa"));
+                string[] offered = null;
+                FormsDriver.WhenOpen("FamilyTypes2Add", picker =>
+                {
+                    System.Windows.Forms.CheckedListBox types = ((RalneFen.RevitLayer.FamilyTypes2Add)picker).ucFamilyTypes.Controls.OfType<System.Windows.Forms.CheckedListBox>().Single();
+                    offered = types.Items.Cast<string>().ToArray();
+                    types.SetItemChecked(0, true);
+                    types.SetItemChecked(2, true);
+                    picker.AcceptButton.PerformClick();
+                });
+                host.UIApplication.ActiveUIDocument.Selection.GivePoints(new XYZ(10, 5, 0));
+
+                searchBox.PressEnter(host.UIApplication, "bocht");
+
+                Assert.Equal(new[] { "PP-HT bocht 45 DN110", "PP-HT bocht 45 DN125", "PP-HT bocht 45 DN160" }, offered);
+                // of the types offered, the two chosen are in the document
+                Assert.Equal(new[] { "PP-HT bocht 45 DN110", "PP-HT bocht 45 DN160" }, offered.Intersect(new FilteredElementCollector(host.Document).OfClass(typeof(FamilySymbol)).Select(type => type.Name)));
+                // the last type chosen is placed where the user clicks
+                FamilyInstance placed = new FilteredElementCollector(host.Document).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().Single();
+                Assert.Equal("PP-HT bocht 45 DN160", placed.Symbol.Name);
                 Assert.True(((LocationPoint)placed.Location).Point.IsAlmostEqualTo(new XYZ(10, 5, 0)));
                 Assert.Equal(Result.Succeeded, host.Shutdown());
             }

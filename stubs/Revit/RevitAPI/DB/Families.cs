@@ -1,6 +1,7 @@
 // Stand-in for the Revit API (RevitAPI.dll): loading, editing and placing families, duplicating types, lookup
 // tables, written from the calls the parts make. A family file is loaded by its name; when the host registered a
-// family document for the path (Application.OpenDocumentFile / RegisterDocument), its types become the symbols.
+// family document for the path (Application.OpenDocumentFile / RegisterDocument), its types become the symbols; a type
+// of the family's type catalogue (the .txt beside the file) is loaded by LoadFamilySymbol.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -139,6 +140,10 @@ namespace Autodesk.Revit.DB
                 if (family == null) return false;
             }
             symbol = family.GetFamilySymbolIds().Select(GetElement).OfType<FamilySymbol>().FirstOrDefault(s => s.Name == symbolName);
+            // a type of the family's type catalogue: the .txt beside the file, a header line and then a type a line, its name first
+            string catalogue = Path.ChangeExtension(filename, ".txt");
+            if (symbol == null && File.Exists(catalogue) && File.ReadLines(catalogue).Skip(1).Any(line => line.Split(',')[0].Trim('"') == symbolName))
+                symbol = AddSymbol(family, symbolName);
             return symbol != null;
         }
 
