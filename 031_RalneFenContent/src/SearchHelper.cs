@@ -778,11 +778,8 @@ namespace RalneFen.Content
                     foreach (string url in urls)
                     {
                         string[] parts = url.Split('|');
-                        string fileName = "";
-
                         // The file GetComponent downloaded into the temp folder
-
-                        fileName = Global.tempPath + parts[0].Substring(parts[0].LastIndexOf(@"/", StringComparison.OrdinalIgnoreCase) + 1).Replace(".xml", ".rfa").Replace("%20", " ");
+                        string fileName = Global.tempPath + parts[0].Substring(parts[0].LastIndexOf(@"/", StringComparison.OrdinalIgnoreCase) + 1).Replace(".xml", ".rfa").Replace("%20", " ");
 
                         if (parts.Count() > 1) // Only load if it has a typename
                         {
