@@ -17,13 +17,20 @@ namespace RalneFen.Tests.R031
     [Collection("RevitLayerGlobal")]
     public class FreeSearchTests
     {
+        private static TextBox SearchBox(AddinHost host) =>
+            host.UIControlledApplication.GetRibbonPanels("Galritra RalneFen").SelectMany(panel => panel.GetItems()).OfType<TextBox>().Single(item => item.Name == "tbAzFreeSearch");
+
+        /// <summary>The search page, when the component browser opens, picks the element at the blob path.</summary>
+        private static void PickOnSearchPage(string path) => FormsDriver.WhenOpen("ComponentBrowser", browser =>
+            ((ComponentBrowser.BrowserFunctions)browser.Controls.OfType<System.Windows.Forms.WebBrowser>().Single().ObjectForScripting).SetElementUrls(path));
+
         [Fact]
         public void EnterInTheSearchBoxOpensTheSearchPageWithTheQuery()
         {
             using (WebServiceServer server = StandIns.StartWebService())
             {
                 AddinHost host = StandIns.StartAddin(server.BaseUrl);
-                TextBox searchBox = host.UIControlledApplication.GetRibbonPanels("Galritra RalneFen").SelectMany(panel => panel.GetItems()).OfType<TextBox>().Single(item => item.Name == "tbAzFreeSearch");
+                TextBox searchBox = SearchBox(host);
 
                 Uri opened = null;
                 FormsDriver.WhenOpen("ComponentBrowser", browser =>
@@ -46,9 +53,8 @@ namespace RalneFen.Tests.R031
             using (WebServiceServer server = StandIns.StartWebService())
             {
                 AddinHost host = StandIns.StartAddin(server.BaseUrl);
-                TextBox searchBox = host.UIControlledApplication.GetRibbonPanels("Galritra RalneFen").SelectMany(panel => panel.GetItems()).OfType<TextBox>().Single(item => item.Name == "tbAzFreeSearch");
-                FormsDriver.WhenOpen("ComponentBrowser", browser =>
-                    ((ComponentBrowser.BrowserFunctions)browser.Controls.OfType<System.Windows.Forms.WebBrowser>().Single().ObjectForScripting).SetElementUrls("2022/NEN/families/52_Bocht_PP-HT.rfa"));
+                TextBox searchBox = SearchBox(host);
+                PickOnSearchPage("2022/NEN/families/52_Bocht_PP-HT.rfa");
                 // the user clicks where the instance goes
                 host.UIApplication.ActiveUIDocument.Selection.GivePoints(new XYZ(10, 5, 0));
 
@@ -67,10 +73,9 @@ namespace RalneFen.Tests.R031
             using (WebServiceServer server = StandIns.StartWebService())
             {
                 AddinHost host = StandIns.StartAddin(server.BaseUrl);
-                TextBox searchBox = host.UIControlledApplication.GetRibbonPanels("Galritra RalneFen").SelectMany(panel => panel.GetItems()).OfType<TextBox>().Single(item => item.Name == "tbAzFreeSearch");
+                TextBox searchBox = SearchBox(host);
                 // the page picks the family with the served type catalogue beside it
-                FormsDriver.WhenOpen("ComponentBrowser", browser =>
-                    ((ComponentBrowser.BrowserFunctions)browser.Controls.OfType<System.Windows.Forms.WebBrowser>().Single().ObjectForScripting).SetElementUrls("2022/en/NEN/families/52_Bocht_PP-HT.rfa"));
+                PickOnSearchPage("2022/en/NEN/families/52_Bocht_PP-HT.rfa");
                 string[] offered = null;
                 FormsDriver.WhenOpen("FamilyTypes2Add", picker =>
                 {
