@@ -38,9 +38,9 @@ namespace Obsatia.Technics.Formula.Double
             }
             else
             {
-                // Atan spans only -90 to 90, so CX1 -1 with CY1 -1 gives 45, not 225; rounded to
+                // Atan spans only -90 to 90, so 180 is added when CX1 is negative; rounded to
                 // one decimal place.
-                retval = Math.Round(180d * (Math.Atan((CY1/CX1)) / Math.PI),1);
+                retval = Math.Round(180d * (Math.Atan((CY1/CX1)) / Math.PI) + (CX1 < 0 ? 180d : 0d),1);
             }
 
             return retval;

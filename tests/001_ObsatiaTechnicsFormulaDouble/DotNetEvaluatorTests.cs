@@ -55,5 +55,14 @@ namespace RalneFen.Tests.F001
             evaluator.ClearItems();
             Assert.Equal(0, evaluator.EvaluateDouble("D_FIRST"));
         }
+
+        [Fact]
+        public void AngleOfAPointLeftOfTheYAxisCoversTheFullCircle()
+        {
+            var evaluator = new DotNetEvaluator();
+            evaluator.AddDoubleItem("CX1", -1);
+            evaluator.AddDoubleItem("CY1", -1);
+            Assert.Equal(225, evaluator.EvaluateDouble("C1ANGXY"));
+        }
     }
 }
