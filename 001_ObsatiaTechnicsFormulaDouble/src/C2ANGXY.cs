@@ -39,9 +39,9 @@ namespace Obsatia.Technics.Formula.Double
             }
             else
             {
-                // Atan only covers -90 to 90, so CX2 -1 and CY2 1 gives -45 rather than 135;
+                // Atan only covers -90 to 90, so 180 is added when CX2 is negative (CX2 -1 and CY2 1 gives 135);
                 // rounded to one decimal.
-                retval = Math.Round(180d * (Math.Atan((CY2 / CX2)) / Math.PI), 1);
+                retval = Math.Round(180d * (Math.Atan((CY2 / CX2)) / Math.PI) + (CX2 < 0 ? 180d : 0d), 1);
             }
 
             return retval;
