@@ -39,9 +39,9 @@ namespace Obsatia.Technics.Formula.Double
             }
             else
             {
-                // Atan only covers -90 to 90, so CX3 -2 and CY3 -2 gives 45; rounded to one
-                // decimal.
-                retval = Math.Round(180d * (Math.Atan((CY3 / CX3)) / Math.PI), 1);
+                // Atan only covers -90 to 90, so 180 is added when CX3 is negative (CX3 -2 and
+                // CY3 -2 gives 225); rounded to one decimal.
+                retval = Math.Round(180d * (Math.Atan((CY3 / CX3)) / Math.PI) + (CX3 < 0 ? 180d : 0d), 1);
             }
 
             return retval;
