@@ -36,6 +36,7 @@ namespace Obsatia.Technics.Formula.Double
                     // EAL is raised by a quarter and capped by BXH; EAL = 40, BXH = 45 gives 45.
                     return System.Math.Min(eal * 1.25, bxh);
                 }
+                return eal * 1.25;
             }
             else if (bdw > 0.0)
             {
