@@ -30,7 +30,7 @@ namespace Obsatia.Technics.Formula.Double
                 double wallThickness1 = arguments.Contains("AD") ? (double)arguments["AD"] * 0.5 : 0;
                 double legLength = Math.Min(t1, t2);
                 //Just in case they are equal or zero
-                if (legLength.Equals(0)) legLength = Math.Max(legLength, t2);
+                if (legLength.Equals(0)) legLength = Math.Max(t1, t2);
                 double tangentCenter = 0;
                 
                 //We also need a legLength to complete the calculator
