@@ -846,10 +846,10 @@ namespace Obsatia.Technics.Formula.Double
                 double d = 0;
                 tmpvalue1 = (double)arguments["LE1"];
                 tmpvalue2 = (double)arguments["LE4"];
-                // The margin d is a fifth of the gap when the gap is under 10, and a flat 10
-                // otherwise. Example: LE4 = 30 and LE1 = 40 give a gap of 10, so d = 10 and the
-                // result is 0, which lets the L/HBLM stage run next.
-                if (tmpvalue2 - tmpvalue1 / 2 < 10)
+                // The margin d is a fifth of the gap when the gap is under 50, and a flat 10
+                // otherwise. Example: LE4 = 30 and LE1 = 40 give a gap of 10, so d = 2 and the
+                // result is 8.
+                if (tmpvalue2 - tmpvalue1 / 2 < 50)
                 {
                     // Example of a small gap: LE4 = 25 and LE1 = 40 give a gap of 5, so d = 1 and
                     // the result is 4.

@@ -51,8 +51,8 @@ namespace Obsatia.Technics.Formula.Double
                 LE4 = (double)arguments["LE4"];
 
                 // The margin BSLP is a fifth of the gap, capped at 10. Example: LE4 60, LE1 100
-                // gives a gap of 10, so BSLP is 10 and LP3 is 0.
-                if (LE4 - LE1 / 2 < 10)
+                // gives a gap of 10, so BSLP is 2 and LP3 is 8.
+                if (LE4 - LE1 / 2 < 50)
                 {
                     BSLP = (LE4 - LE1 / 2) / 5 ;
                 }

@@ -41,9 +41,9 @@ namespace Obsatia.Technics.Formula.Double
                 LE1 = (double)arguments["LE1"];
                 LE4 = (double)arguments["LE4"];
 
-                // The allowance is a fifth of the gap when the gap is under 10, else a flat 10; a
+                // The allowance is a fifth of the gap when the gap is under 50, else a flat 10; a
                 // gap of 8 gives 8 - 1.6 = 6.4.
-                if (LE4 - LE1 / 2.0 < 10.0)
+                if (LE4 - LE1 / 2.0 < 50.0)
                 {
                     AFSP = (LE4 - LE1 / 2.0) / 5.0;
                 }
