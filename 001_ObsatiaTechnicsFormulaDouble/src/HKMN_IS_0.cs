@@ -13,7 +13,7 @@ namespace Obsatia.Technics.Formula.Double
             {
                 result = 1;
             }
-            result = -1;
+            else result = -1;
             return result;
         }
     }
