@@ -11,14 +11,14 @@ namespace Obsatia.Technics.Formula.Double
             if (arguments.Contains("L1A"))
                 L1A = (double)arguments["L1A"];
 
-            // Without D the half term is 10 / 2 = 5; with D it is D * 0.6 / 2, so D = 50 adds 15.
+            // Without D the half term is 10 / 2 = 5; with D it is D * 0.6 / 2, so D = 50 subtracts 15.
             double D = 10.0;
             if (arguments.Contains("D"))
             {
                 D = (double)arguments["D"] * 0.6;
             }
 
-            return L1A + D / 2.0;
+            return L1A - D / 2.0;
         }
     }
 }

@@ -64,5 +64,14 @@ namespace RalneFen.Tests.F001
             evaluator.AddDoubleItem("CY1", -1);
             Assert.Equal(225, evaluator.EvaluateDouble("C1ANGXY"));
         }
+
+        [Fact]
+        public void HalfOfSixTenthsOfDIsSubtractedFromL1A()
+        {
+            var evaluator = new DotNetEvaluator();
+            evaluator.AddDoubleItem("L1A", 100);
+            evaluator.AddDoubleItem("D", 50);
+            Assert.Equal(85, evaluator.EvaluateDouble("L1A_MIN_HALF_Dx06"));
+        }
     }
 }
