@@ -16,7 +16,7 @@ namespace Obsatia.Technics.Formula.Double
             up1 = FormuleSubroutines.Calh1(bu1);
 
             // BU1 enters twice: directly and through Calh1.
-            valueReturn = bu1 * 0.4 * (up1 * 0.87);
+            valueReturn = bu1 * 0.4 + (up1 * 0.87);
 
             return valueReturn;
         }
