@@ -19,8 +19,7 @@ namespace Obsatia.Technics.Formula.Double
     internal class PLEN_VA : IDoubleFormula
     {
         /// <summary>
-        /// When ADH is missing or zero, INDP is never read, so the result is only PBH, or 0 when
-        /// PBTYP is zero.
+        /// When ADH is missing or zero, the result is INDP, or 0 when INDP is missing.
         /// </summary>
         public double Evaluate(ArgumentCollection arguments)
         {
@@ -35,6 +34,12 @@ namespace Obsatia.Technics.Formula.Double
             {
                 if (arguments.Contains("INDP"))
                     INDP = (double) arguments["INDP"];
+            }
+            else
+            {
+                if (arguments.Contains("INDP"))
+                    INDP = (double) arguments["INDP"];
+                return INDP;
             }
 
             if (arguments.Contains("PBH"))
