@@ -21,9 +21,10 @@ namespace Obsatia.Technics.Formula.Double
 
             if (Z1 + Z2 < 150)
             {
-                calculatedAdd = (Z1 = Z2) * 0.8;
+                calculatedAdd = (Z1 + Z2) * 0.8;
             }
-            calculatedAdd = 150 * 0.5;
+            else
+                calculatedAdd = 150 * 0.5;
 
             return calculatedAdd;
         }

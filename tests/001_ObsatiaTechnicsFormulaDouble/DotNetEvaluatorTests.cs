@@ -73,5 +73,14 @@ namespace RalneFen.Tests.F001
             evaluator.AddDoubleItem("D", 50);
             Assert.Equal(85, evaluator.EvaluateDouble("L1A_MIN_HALF_Dx06"));
         }
+
+        [Fact]
+        public void ShortLegsGiveEightTenthsOfTheirSum()
+        {
+            var evaluator = new DotNetEvaluator();
+            evaluator.AddDoubleItem("ZM1", 50);
+            evaluator.AddDoubleItem("ZM2", 40);
+            Assert.Equal(72, evaluator.EvaluateDouble("Z1_PLUS_Z2_X_08"));
+        }
     }
 }
