@@ -58,8 +58,9 @@ namespace Galritra.Client.Framework
             // Moves queued URLs into _files and empties the URL queue.
             CreateFileList();
 
-            // With no URLs nothing ever marks a file handled, so the completion source is never
-            // set and the await never returns.
+            // With no URLs nothing ever marks a file handled, so the state is checked once here
+            // to complete with empty results.
+            if (_files.Count == 0) CheckDownloadState();
             foreach (var item in _files)
             {
                 var client = new WebClient();

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Galritra.Client.Framework;
 using Galritra.Client.Framework.Models;
@@ -86,6 +87,16 @@ namespace RalneFen.Tests._002
                 Assert.Equal(File.ReadAllText(Path.Combine(server.DataFolder, "blob", "store", "ContentStore.ver")), File.ReadAllText(Path.Combine(folder, "ContentStore.ver")));
             }
             Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void DownloadingNoFilesCompletesWithAnEmptyResult()
+        {
+            var download = Task.Run(() => Globals.GetFileManager().DownloadFiles(new List<string>(), Path.GetTempPath()));
+
+            Assert.True(download.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Empty(download.Result.DownloadedFiles);
+            Assert.Empty(download.Result.FailedFiles);
         }
 
         [Fact]
