@@ -191,9 +191,9 @@ namespace Galritra.Client.Framework.Managers
                 catch (Exception ex)
                 {
                     _loggingManager.AddinException(block, ex == null ? "ERROR" : ex.Message, ex);
-                    // An exception here returns early, skipping the cookie, user info and
+                    // An exception here still falls through to the cookie, user info and
                     // credential cleanup below.
-                    return false;
+                    logout = false;
                 }
             }
 
