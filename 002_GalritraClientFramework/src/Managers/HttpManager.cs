@@ -84,7 +84,7 @@ namespace Galritra.Client.Framework.Managers
                         apiResult = new GalritraRestApiDataResult() { Data = galritraRestApiResult.ApiResultData.ToString() };
                     }
 
-                    if (apiResult == null)
+                    if (apiResult == null || apiResult.Data == null)
                     {
                         return default(T);
                     }
