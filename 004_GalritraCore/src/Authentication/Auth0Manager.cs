@@ -103,6 +103,8 @@ namespace Galritra.Core.Authentication
                     Password = password
                 };
 
+                if (!IsEmailClientConfigured(false))
+                    return false;
                 User user = await managementClient.Users.UpdateAsync(info.UserId, request);
                 if (IsEmailClientConfigured(false))
                 {
@@ -214,8 +216,8 @@ namespace Galritra.Core.Authentication
                     VerifyEmail = false
                 });
 
-                // Load the information of the new user so we have the user id to return.
-                var user = await GetUserByEmailAddressAsync(emailAddress);
+                // Build the information of the new user so we have the user id to return.
+                var user = result != null ? new Auth0UserInfo(result) : await GetUserByEmailAddressAsync(emailAddress);
                 return user;
             }
             catch (ApiException ex)
