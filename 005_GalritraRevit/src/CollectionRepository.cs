@@ -386,7 +386,7 @@ namespace Galritra.Revit
 
                 elements.Add(GetPartElement(part).Id);
 
-                Part divisionpart = (Part)m_document.GetElement(GetPartElement(part).Id);
+                Part divisionpart = m_document.GetElement(GetPartElement(part).Id) as Part;
 
                 if (divisionpart == null)
                 {
