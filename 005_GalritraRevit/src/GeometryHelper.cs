@@ -93,6 +93,10 @@ namespace Galritra.Revit
         static List<GeometryObject> GetGeometryObjects(GeometryElement geometryElement)
         {
             List<GeometryObject> geomelemts = new List<GeometryObject>();
+            if (null == geometryElement)
+            {
+                return geomelemts;
+            }
             // This reads objects until Current becomes null. The do-while always adds the first
             // Current, so an empty GeometryElement yields a list holding one null. The callers'
             // as-casts then ignore it.
@@ -163,7 +167,7 @@ namespace Galritra.Revit
                                                 if (null != edge.Reference && null != intersectionLine)
                                                 {
                                                     //vertical lines
-                                                    if (Math.Abs(Math.Round(intersectionLine.Direction.X, ROUNDS)) == Math.Abs(Math.Round(FacingOrientation.X, ROUNDS)) && Math.Abs(Math.Round(intersectionLine.Direction.Y, ROUNDS)) == Math.Abs(Math.Round(FacingOrientation.Y, ROUNDS)) && Math.Abs(Math.Round(intersectionLine.Direction.Z, ROUNDS)) == Math.Abs(Math.Round(FacingOrientation.Z, ROUNDS)))
+                                                    if (Math.Abs(Math.Round(intersectionLine.Direction.X, ROUNDS)) == Math.Abs(Math.Round(FacingOrientation.X, ROUNDS)) && Math.Abs(Math.Round(intersectionLine.Direction.Y, ROUNDS)) == Math.Abs(Math.Round(FacingOrientation.Y, ROUNDS)) && Math.Abs(Math.Round(intersectionLine.Direction.Z, ROUNDS)) == Math.Abs(Math.Round(FacingOrientation.Z, ROUNDS)) && Math.Round(intersectionLine.Direction.CrossProduct(FacingOrientation).GetLength(), ROUNDS) == 0)
                                                     {
                                                         // The first matching edge in a loop seeds both
                                                         // picks. Later edges replace the front pick when
@@ -277,7 +281,7 @@ namespace Galritra.Revit
                                                 // perpendicular to the facing. For example, with
                                                 // facing (1, 0), origins (2, 5) and (2, 9) count as
                                                 // one position.
-                                                if ((Math.Round(FacingOrientation.X, ROUNDS) == 0 && ycoord == lyxcoord) || (Math.Round(FacingOrientation.Y, ROUNDS) == 0 && xcoord == lxxcoord) || Math.Abs((xcoord - lxxcoord) / (ycoord - lyxcoord)) == Math.Abs(Math.Round(FacingOrientation.Y, 12) / Math.Round(FacingOrientation.X, 12)))
+                                                if ((xcoord == lxxcoord && ycoord == lyxcoord) || (Math.Round(FacingOrientation.X, ROUNDS) == 0 && ycoord == lyxcoord) || (Math.Round(FacingOrientation.Y, ROUNDS) == 0 && xcoord == lxxcoord) || Math.Abs((xcoord - lxxcoord) / (ycoord - lyxcoord)) == Math.Abs(Math.Round(FacingOrientation.Y, 12) / Math.Round(FacingOrientation.X, 12)))
                                                 {
                                                     findxyCoord = true;
                                                     break;
@@ -295,7 +299,7 @@ namespace Galritra.Revit
                                             {
                                                 var lxxcoord = Math.Round(l.Origin.X, 12);
                                                 var lyxcoord = Math.Round(l.Origin.Y, 12);
-                                                if ((Math.Round(FacingOrientation.X, ROUNDS) == 0 && ycoord == lyxcoord) || (Math.Round(FacingOrientation.Y, ROUNDS) == 0 && xcoord == lxxcoord) || Math.Abs((xcoord - lxxcoord) / (ycoord - lyxcoord)) == Math.Abs(Math.Round(FacingOrientation.Y, 12) / Math.Round(FacingOrientation.X, 12)))
+                                                if ((xcoord == lxxcoord && ycoord == lyxcoord) || (Math.Round(FacingOrientation.X, ROUNDS) == 0 && ycoord == lyxcoord) || (Math.Round(FacingOrientation.Y, ROUNDS) == 0 && xcoord == lxxcoord) || Math.Abs((xcoord - lxxcoord) / (ycoord - lyxcoord)) == Math.Abs(Math.Round(FacingOrientation.Y, 12) / Math.Round(FacingOrientation.X, 12)))
                                                 {
                                                     findxyCoord = true;
                                                     break;
