@@ -126,16 +126,14 @@ namespace Galritra.Revit
                         l = collector.Where(e => e.Name.Equals(rvtReference.Name)).ToList();
                     }
 
-                    // If the type-and-name search finds nothing, the method returns here and the
-                    // Id and UniqueId searches never run.
-                    if (l == null || l.Count() == 0)
-                        return r;
+                    // If the type-and-name search finds nothing, element stays null and the
+                    // Id and UniqueId searches below are tried.
 
                     // Set the curren element to the first found.
-                    element = l.First();
+                    element = l?.FirstOrDefault();
 
                     // Try to find the element with the same ID as the reference id.
-                    if (l.Count() > 1)
+                    if (l != null && l.Count() > 1)
                     {
                         // When several elements share the name, the live object's Id is preferred
                         // over the stored Id, because it reflects the current model.
@@ -778,7 +776,7 @@ namespace Galritra.Revit
         /// </summary>
         public static XYZ ClosestPointTo(XYZ point, XYZ planeOrigin, XYZ planeNormal)
         {
-            double signedDistance = SignedDistanceTo(point, planeOrigin, planeNormal);
+            double signedDistance = SignedDistanceTo(point, planeOrigin, planeNormal.Normalize());
 
             return (point - (planeNormal.Normalize()).Multiply(signedDistance));
         }

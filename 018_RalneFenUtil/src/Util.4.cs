@@ -100,13 +100,13 @@ public static partial class Util
 
     public static XYZ ClosestPointTo(XYZ point, XYZ planeOrigin, XYZ planeNormal)
     {
-        double distance = SignedDistanceTo(point, planeOrigin, planeNormal);
+        double distance = SignedDistanceTo(point, planeOrigin, planeNormal.Normalize());
         return point - planeNormal.Normalize().Multiply(distance);
     }
 
     public static mXYZ ClosestPointTo(mXYZ point, mXYZ planeOrigin, mXYZ planeNormal)
     {
-        double distance = SignedDistanceTo(point, planeOrigin, planeNormal);
+        double distance = SignedDistanceTo(point, planeOrigin, planeNormal.Normalize());
         return point - planeNormal.Normalize().Multiply(distance);
     }
 
