@@ -701,7 +701,7 @@ namespace Galritra.Revit
             break;
 
           case BindCategory.OnlyProjectInformation:
-            category = document.Settings.Categories[BuiltInCategory.OST_Sheets];
+            category = document.Settings.Categories[BuiltInCategory.OST_ProjectInformation];
             categories.Insert(category);
             break;
         }
@@ -855,7 +855,7 @@ namespace Galritra.Revit
 
         return definition;
       }
-      catch (InvalidOperationException)
+      catch (Exception exc) when (exc is InvalidOperationException || exc is ArgumentException)
       {
         RestoreSharedParameterFile(document.Application);
 
@@ -936,7 +936,7 @@ namespace Galritra.Revit
               break;
 
             case BindCategory.OnlyProjectInformation:
-              category = document.Settings.Categories[BuiltInCategory.OST_Sheets];
+              category = document.Settings.Categories[BuiltInCategory.OST_ProjectInformation];
               categories.Insert(category);
               break;
           }
@@ -982,6 +982,10 @@ namespace Galritra.Revit
         catch (InvalidOperationException exc)
         {
           parameterErrors.Add(new ParameterError { ParameterName = parameter.ParameterName, ErrorCode = EnumParameterError.InvalidOperation, MissingValue = exc.ToString() });
+        }
+        catch (ArgumentException)
+        {
+          parameterErrors.Add(new ParameterError { ParameterName = parameter.ParameterName, ErrorCode = EnumParameterError.ParameterGroup, MissingValue = parameter.RevitParameterGroup });
         }
       }
 
@@ -1053,7 +1057,7 @@ namespace Galritra.Revit
             break;
 
           case BindCategory.OnlyProjectInformation:
-            category = document.Settings.Categories[BuiltInCategory.OST_Sheets];
+            category = document.Settings.Categories[BuiltInCategory.OST_ProjectInformation];
             categories.Insert(category);
             break;
         }
@@ -1096,7 +1100,7 @@ namespace Galritra.Revit
         RestoreSharedParameterFile(document.Application);
         return definition;
       }
-      catch (InvalidOperationException)
+      catch (Exception exc) when (exc is InvalidOperationException || exc is ArgumentException)
       {
         RestoreSharedParameterFile(document.Application);
         return null;

@@ -42,6 +42,32 @@ namespace RalneFen.Tests.G005
         }
 
         [Fact]
+        public void AProjectInformationParameterIsBoundToProjectInformationNotSheets()
+        {
+            var document = new Document();
+            var file = Path.Combine(Path.GetTempPath(), "galritra-shared-" + Path.GetRandomFileName() + ".txt");
+            File.WriteAllText(file, "");
+            document.Application.SharedParametersFilename = file;
+            var group = document.Application.OpenSharedParameterFile().Groups.Create("Galritra");
+            ParameterRepository.CreateSharedParamDefinition(group.Definitions, "Zone", "the zone", RevitParameterType.Text, true, true);
+
+            Element sheet;
+            using (var transaction = new Transaction(document, "bind"))
+            {
+                transaction.Start();
+                sheet = document.AddElement(new ViewSheet { Category = Category.GetCategory(document, BuiltInCategory.OST_Sheets) });
+                ParameterRepository.AddExternalSharedFamilyParameter(document,
+                    new SharedParameterData { ParameterName = "Zone", ParameterGroup = "Galritra", RevitParameterGroup = "PG_DATA", IsInst = true },
+                    BindCategory.OnlyProjectInformation, file);
+                transaction.Commit();
+            }
+
+            Assert.NotNull(document.ProjectInformation.LookupParameter("Zone"));
+            Assert.Null(sheet.LookupParameter("Zone"));
+            File.Delete(file);
+        }
+
+        [Fact]
         public void ParametersAreFoundByNameAndSetThroughTheirStorageType()
         {
             var document = new Document();
