@@ -27,8 +27,7 @@ namespace Galritra.Revit
 
         /// <summary>
         /// Widths are millimetres separated by ';', applied in order to visible fields only. Any
-        /// failure rolls back and returns null, or a schedule that no longer exists once rolled
-        /// back.
+        /// failure rolls back and returns null.
         /// </summary>
         public View CreateSchedulesFromTemplate(View scheduleTemplate, string scheduleName, string columnWidths)
         {
@@ -80,6 +79,7 @@ namespace Galritra.Revit
                     catch (Exception)
                     {
                         transaction.RollBack();
+                        duplicatedSchedule = null;
                     }
                 }
 

@@ -33,6 +33,21 @@ namespace RalneFen.Tests.G005
         }
 
         [Fact]
+        public void AScheduleWithAWidthThatDoesNotParseIsNotReturned()
+        {
+            var document = new Document();
+            using (var transaction = new Transaction(document, "schedule"))
+            {
+                transaction.Start();
+                var template = document.AddElement(new ViewSchedule { Name = "Pipe template" });
+                template.Definition.AddField("Mark");
+
+                Assert.Null(new ScheduleRepository(document).CreateSchedulesFromTemplate(template, "Pipes", "20 mm"));
+                transaction.Commit();
+            }
+        }
+
+        [Fact]
         public void ScheduleFiltersReplaceTheSameTestOnTheField()
         {
             var document = new Document();
