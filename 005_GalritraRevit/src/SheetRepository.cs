@@ -1165,13 +1165,13 @@ namespace Galritra.Revit
 
                             // Both branches move the viewport the same way. They differ only in
                             // which view gets its visibility restored.
-                            if (viewPrimaryId.IntegerValue == -1)
+                            if (viewport != null && viewPrimaryId.IntegerValue == -1)
                             {
                                 ElementTransformUtils.MoveElement(m_document, viewport.Id,
                                     new XYZ(viewForSheet.X + sX, viewForSheet.Y - sY, 0));
                                 vr.SetVisibility(view, dict, "");
                             }
-                            else
+                            else if (viewport != null)
                             {
                                 ElementTransformUtils.MoveElement(m_document, viewport.Id,
                                     new XYZ(viewForSheet.X + sX, viewForSheet.Y - sY, 0));
