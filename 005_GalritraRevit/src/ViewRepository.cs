@@ -603,7 +603,8 @@ namespace Galritra.Revit
                                 }
                                 // Applies the template settings once without linking. Linking is
                                 // decided at line 511.
-                                newView.ApplyViewTemplateParameters(templateview);
+                                if (templateview != null)
+                                    newView.ApplyViewTemplateParameters(templateview);
 
                                 //Set Parameters
                                 //Check of new view name doesn't exist yet in the database to avoid double created views when copy/pasting
@@ -671,7 +672,7 @@ namespace Galritra.Revit
                                                 newView = view;
 
                                                 // One item that gets changed
-                                                if (existingStatus.Equals("Up to Date"))
+                                                if (existingStatus.Equals("Up to date", StringComparison.OrdinalIgnoreCase))
                                                 {
                                                     ParameterRepository.SetParamValue(newView, "DALRIVIK_Document Bounding Box", boundingBoxText);
                                                 }
@@ -2621,6 +2622,7 @@ namespace Galritra.Revit
                         if (schedule.Name.StartsWith(string.Format("{0}.{1}.", definition.Schedule.Name, templateViewId)))
                         {
                             retry = true;
+                            newView = schedule;
                             status = SheetItemStatus.UpToDateElsewhere;
                         }
                     }
@@ -2662,7 +2664,8 @@ namespace Galritra.Revit
                         Exception = ex
                     });
 
-                    st.RollBack();
+                    if (st.GetStatus() == TransactionStatus.Started)
+                        st.RollBack();
                 }
             }
             // The entry is added even if an error left it empty, with UpToDate as its status.
@@ -3076,7 +3079,7 @@ namespace Galritra.Revit
                     var subCategory = allSubCategories.Where(c => c.Name.ToUpperInvariant() == item.ToUpperInvariant()).FirstOrDefault();
                     if (subCategory != null)
                     {
-                        var elements = col.OfCategoryId(subCategory.Id).ToElements();
+                        var elements = new FilteredElementCollector(element.Document).OfCategoryId(subCategory.Id).ToElements();
                         foreach (var el in elements)
                         {
                             if (elementinstances.Where(ee => ee.IntegerValue == el.Id.IntegerValue).FirstOrDefault() == null)
