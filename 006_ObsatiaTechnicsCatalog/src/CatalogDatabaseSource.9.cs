@@ -559,7 +559,9 @@ namespace Obsatia.Technics.Catalog
                     {
                         //Get id of already stored radiator
                         query = new SqlQuery(QueryType.Select, "C064_COMPONENTEN");
-                        query.Fields.Add(new Field("C064_COMPONENTEN", "C010_ID", FieldType.Integer, radiator.PartId));
+                        query.Fields.Add(new Field("C064_COMPONENTEN", "C064_ID", FieldType.Integer, string.Empty));
+                        var whereField = new Field("C064_COMPONENTEN", "C010_ID", FieldType.Integer, radiator.PartId);
+                        query.Wheres.Add(new Where(whereField, Operator.Equals, true));
                         sql = m_queryBuilder.RenderSql(query);
                         command = m_database.CreateCommand(sql);
                         command.Transaction = m_dbta;
