@@ -51,7 +51,10 @@ namespace Obsatia.Technics.Catalog
 				if (stream != null)
 				{
 					// Create resource based on stream
-					bmp = Image.FromStream(stream, true);
+					MemoryStream memStream = new MemoryStream();
+					stream.CopyTo(memStream);
+					memStream.Position = 0;
+					bmp = Image.FromStream(memStream, true);
 					// Clean objects
 					stream.Close();
 					stream.Dispose();
