@@ -302,11 +302,11 @@ namespace Obsatia.Technics.Catalog
                     if (classification.ParentID != dataClassification.ParentID)
                         query.Fields.Add(new Obsatia.Technics.Data.Database.Query.Field(tableName, "U003_VALTONDER_ID", FieldType.NUMBER, classification.ParentID.ToString()));
 
-                    if (classification.SubType != dataClassification.SubType)
+                    if (classification.SubType != null && classification.SubType != dataClassification.SubType)
                         query.Fields.Add(new Obsatia.Technics.Data.Database.Query.Field(tableName, "C022_CODE", FieldType.STRING, classification.SubType.Code));
-                    if (classification.NodeImplementation != dataClassification.NodeImplementation)
+                    if (classification.NodeImplementation != null && classification.NodeImplementation != dataClassification.NodeImplementation)
                         query.Fields.Add(new Obsatia.Technics.Data.Database.Query.Field(tableName, "C004_CODE", FieldType.STRING, classification.NodeImplementation.Code));
-                    if (classification.NLSFB != dataClassification.NLSFB)
+                    if (classification.NLSFB != null && classification.NLSFB != dataClassification.NLSFB)
                         query.Fields.Add(new Obsatia.Technics.Data.Database.Query.Field(tableName, "C024_CODE", FieldType.STRING, classification.NLSFB.NlSfbCode));
 
                     if (classification.ApplicationCode != dataClassification.ApplicationCode)
