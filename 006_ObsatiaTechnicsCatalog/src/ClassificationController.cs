@@ -356,7 +356,7 @@ namespace Obsatia.Technics.Catalog
                 m_classificationCache.Flush();
             }
             catch (Exception ex) { ex.ToString(); }
-            finally { trans.Dispose(); }
+            finally { if (trans != null) trans.Dispose(); }
             return result;
         }
 

@@ -464,7 +464,7 @@ namespace Obsatia.Technics.Catalog
 				Where methodWhere = null;
 				// Keys are port numbers; ordering by port makes the rendered SQL, and so the cache
 				// key, the same for equal dictionaries whatever their insertion order.
-				foreach (KeyValuePair<int, ConnectionMethod> connectionMethod in connectionMethodDict.OrderBy(item => item.Key))
+				foreach (KeyValuePair<int, ConnectionMethod> connectionMethod in (connectionMethodDict ?? new Dictionary<int, ConnectionMethod>()).OrderBy(item => item.Key))
 				{
 					Where tmpWhere = null;
 					// The first method becomes the outer condition; every later method is nested
@@ -946,6 +946,10 @@ namespace Obsatia.Technics.Catalog
 					sql = m_queryBuilder.RenderSql(sqlQuery);
 
 					DbCommand updateCommand = m_database.CreateCommand(sql);
+					if (transaction != null)
+					{
+						updateCommand.Transaction = transaction;
+					}
 					nC105_ID_BITMAP = m_database.ExecuteInsert(updateCommand);
 					// When the insert does not return a new id, the record is looked up again by
 					// its code.
@@ -988,7 +992,10 @@ namespace Obsatia.Technics.Catalog
 			}
 			finally
 			{
-				transaction.Dispose();
+				if (transaction != null)
+				{
+					transaction.Dispose();
+				}
 			}
 
 			return isSaved;
