@@ -1045,7 +1045,7 @@ namespace Obsatia.Technics.Catalog
                 SqlQuery sqlQuery = ConnectionMethodComponentQuery;
                 
                 sqlQuery.Wheres.Add(new Where(new Field("C005_ONDERDELEN",
-                                                        "C005_ID", FieldType.Int, componentPart.ToString()),
+                                                        "C005_ID", FieldType.Int, componentPart.Id.ToString()),
                                               Operator.Equal, true));
 
                 sqlQuery.Wheres.Add(new Where(new Field("C008_AANSLUITINGENPERONDERDELEN",
@@ -1098,7 +1098,7 @@ namespace Obsatia.Technics.Catalog
                 SqlQuery sqlQuery = ConnectionMethodComponentQuery;
 
                 sqlQuery.Wheres.Add(new Where(new Field("C005_ONDERDELEN",
-                                                        "C005_ID", FieldType.Int, componentPart.ToString()),
+                                                        "C005_ID", FieldType.Int, componentPart.Id.ToString()),
                                               Operator.Equal, true));
 
                 sqlQuery.Distinct = false;
