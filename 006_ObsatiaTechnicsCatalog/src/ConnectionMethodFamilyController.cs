@@ -186,7 +186,6 @@ namespace Obsatia.Technics.Catalog
                         while (dataReader.Read() && !looping)
                         {
                             connectionMethodFamily = CreateConnectionMethodFamily(dataReader, connector);
-                            AddDefaultConnectionMethodParamLinks(connectionMethodFamily, connector);
                         }
                     }
 
@@ -196,10 +195,9 @@ namespace Obsatia.Technics.Catalog
                     // each call.
                     if (connectionMethodFamily != null)
                     {
-                        // The object cached here is the same instance that gets the per-connector
-                        // port and type name below, so the cached copy carries this first
-                        // connector's values until they are overwritten on a clone.
-                        m_cache.Set("ConnectionMethodFamilyCollection:" + sql, connectionMethodFamily);
+                        // A copy is cached, so the per-connector port, type name and default links
+                        // set below never reach the cached object.
+                        m_cache.Set("ConnectionMethodFamilyCollection:" + sql, connectionMethodFamily.CloneValues());
                     }
                 }
 
@@ -208,6 +206,7 @@ namespace Obsatia.Technics.Catalog
                     connectionMethodFamily.Port = connector.Port;
                     connectionMethodFamily.TypeName = connector.ConnectionMethod.Description;
                     connectionMethodFamily.TypeNameLI = connectionMethodFamily.TypeName;
+                    AddDefaultConnectionMethodParamLinks(connectionMethodFamily, connector);
                 }
             }
             catch (Exception ex)
@@ -230,6 +229,7 @@ namespace Obsatia.Technics.Catalog
             {
                 connectionMethodFamily.ParameterLinkCollection = new ParameterLinkCollection();
             }
+            connectionMethodFamily.ParameterLinkCollection = CopyParameterLinks(connectionMethodFamily.ParameterLinkCollection);
 
             int port = connector.Port;
             // The format string has no placeholder, so the prefix is "ASM_" for every port. For
@@ -252,6 +252,16 @@ namespace Obsatia.Technics.Catalog
 
             ParameterLink link = new ParameterLink(code, name, formula, parameterType);
             linkCollection.Add(link);
+        }
+
+        private ParameterLinkCollection CopyParameterLinks(ParameterLinkCollection source)
+        {
+            ParameterLinkCollection copy = new ParameterLinkCollection();
+            foreach (ParameterLink link in source)
+            {
+                copy.Add(link);
+            }
+            return copy;
         }
 
         /// <summary>
