@@ -813,7 +813,7 @@ namespace Obsatia.Technics.Catalog
         #region Methods
             /// <summary>
             /// Memberwise copy followed by copies of arrays, display parameters, parent and defined
-            /// schematic position; m_schematicPosition, m_pivotPoint, m_asymDirection and
+            /// schematic position and pivot point; m_schematicPosition, m_asymDirection and
             /// m_originalConnectorLocation stay shared with the source.
             /// </summary>
             public virtual Connector CloneValues()
@@ -834,6 +834,8 @@ namespace Obsatia.Technics.Catalog
 
                 newConnector.m_widthDirection = new double[this.m_widthDirection.Length];
                 this.m_widthDirection.CopyTo(newConnector.m_widthDirection, 0);
+
+                newConnector.m_pivotPoint = (double[])this.m_pivotPoint.Clone();
 
                 newConnector.m_DisplayParameterCollection = this.m_DisplayParameterCollection.CloneValues();
                 
