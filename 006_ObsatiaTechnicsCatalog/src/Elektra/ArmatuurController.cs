@@ -266,8 +266,8 @@ namespace Obsatia.Technics.Catalog.Elektra
 					DbDataReaderHelper dataReader = m_database.ExecuteReader(command);
 					command.Dispose();
 					
-					// When there are no rows the reader is never closed in this path and nothing
-					// is cached, so an empty result always goes back to the database.
+					// When there are no rows nothing is cached, so an empty result always goes
+					// back to the database.
 					if (dataReader.HasRows)
                     {
 						while (dataReader.Read())
@@ -288,6 +288,10 @@ namespace Obsatia.Technics.Catalog.Elektra
                         {
 							Cache.Set("ArmatuurCollection:" + sql, items, CacheType.Medium);
 						}
+					}
+					else
+                    {
+						dataReader.Close();
 					}
 				}
 			}
