@@ -126,9 +126,12 @@ namespace Obsatia.Technics.Catalog.Etim
                         {
                             EtAansluitMethode methode = CreateAansluitMethode(reader);
 
-                            // The collection is keyed by Aansluiting, so two rows with the same
-                            // value make Add throw, and that surfaces as a TechnicsException.
-                            collection.Add(methode);
+                            // The collection is keyed by Aansluiting, so only the first row with
+                            // a given value is kept.
+                            if (methode.Aansluiting == null || !collection.Contains(methode.Aansluiting))
+                            {
+                                collection.Add(methode);
+                            }
                         }
                     }
 
