@@ -100,11 +100,11 @@ namespace Obsatia.Technics.Catalog.Etim
 
                     if (evCode != null)
                     {
-                        Field m_fieldEvCode = new Field("ETIM_Value", "EVCODE", FieldType.Int, evCode);
+                        Field m_fieldEvCode = new Field("ETIM_Value", "EVCODE", FieldType.String, evCode);
                         query.Wheres.Add(new Where(m_fieldEvCode, Operator.EqualTo, true));
                     }
 
-                    Field m_fieldLanguage = new Field("ETIM_Value", "EVLanguage", FieldType.Int, language);
+                    Field m_fieldLanguage = new Field("ETIM_Value", "EVLanguage", FieldType.String, language);
                     query.Wheres.Add(new Where(m_fieldLanguage, Operator.EqualTo, true));
 
                     // The rendered SQL, which contains both filter values, serves as the cache
