@@ -202,9 +202,9 @@ namespace Obsatia.Technics.Catalog.Etim
 
 				string strSql = m_queryBuilder.RenderSql(klasseCodeQuery);
 				// The cache key is the full SQL text, so the key changes whenever any filter value
-				// or order changes. Every method in this class shares the "KlasseCodeCollection:"
+				// or order changes. Most methods in this class share the "KlasseCodeCollection:"
 				// prefix, and the cast below assumes each SQL text is only ever cached with one
-				// result type.
+				// result type under that prefix.
 				if (m_klasseCodeCache.Contains("KlasseCodeCollection:" + strSql))
 				{
 					klasseCodeList = (List<EtKlasseCode>)m_klasseCodeCache["KlasseCodeCollection:" + strSql];
@@ -307,7 +307,7 @@ namespace Obsatia.Technics.Catalog.Etim
 							if (kenmerk.Eccode.Equals(filterKenmerk.Eccode))
 							{
 								//Controle "classificatieklasse" -> grenswaardecode
-								if (kenmerk.GrenswaardeCode.Equals(filterKenmerk.GrenswaardeCode))
+								if (string.Equals(kenmerk.GrenswaardeCode, filterKenmerk.GrenswaardeCode))
 								{
 									//Karakteristieknr gevonden -> filter toestaan
 									filterFound = true;
@@ -666,9 +666,9 @@ namespace Obsatia.Technics.Catalog.Etim
 				}
 
 				string strSql = m_queryBuilder.RenderSql(klasseCodeQuery);
-				if (m_klasseCodeCache.Contains("KlasseCodeCollection:" + strSql))
+				if (m_klasseCodeCache.Contains("EtimFilterCollection:" + strSql))
 				{
-					etimfilterList = (IList<EtimObject>)m_klasseCodeCache["KlasseCodeCollection:" + strSql];
+					etimfilterList = (IList<EtimObject>)m_klasseCodeCache["EtimFilterCollection:" + strSql];
 				}
 
 				if (etimfilterList == null)
@@ -702,7 +702,7 @@ namespace Obsatia.Technics.Catalog.Etim
 					// Unlike the other lookups, an empty list is cached here too.
 					if (etimfilterList != null)
 					{
-						m_klasseCodeCache.Set("KlasseCodeCollection:" + strSql, etimfilterList, CacheType.Read);
+						m_klasseCodeCache.Set("EtimFilterCollection:" + strSql, etimfilterList, CacheType.Read);
 					}
 				}
 			}
