@@ -1,11 +1,12 @@
 using Obsatia.Technics.Catalog;
 using Obsatia.Technics.Catalog.Etim;
+using RalneFen.Definitions;
 using Xunit;
 
 namespace RalneFen.Tests._006
 {
     /// <summary>
-    /// Lookups by component part and ETIM value.
+    /// Lookups by component part and ETIM value, and ETIM ranges.
     /// </summary>
     [Collection("006 catalogue")]
     public class CatalogLookupTests
@@ -26,6 +27,18 @@ namespace RalneFen.Tests._006
             CatalogTestDatabase.Execute(CatalogTestDatabase.Catalog, "insert into ETIM_Value values ('EV000080','Wit','nl-NL'),('EV000080','White','en-GB')");
 
             Assert.Equal("Wit", new EtEtimValueController().GetEtimValueDescription("EV000080", "nl-NL"));
+        }
+
+        [Fact]
+        public void EtimRangeBelowZeroKeepsItsSign()
+        {
+            Product product = new Product();
+            product.Features.Add(new ProductFeature { ID = "EF000001", Type = "R", Value = "-10-20" });
+
+            EtimKenmerk range = EtimProductConverter.GetEtimObjectFromProduct(product).Kenmerken[0];
+
+            Assert.Equal(-10, range.LowValue);
+            Assert.Equal(20, range.HighValue);
         }
     }
 }

@@ -181,8 +181,8 @@ namespace Obsatia.Technics.Catalog.Etim
                         break;
                     case EtimKenmerk.ValueType_L:
                         // Any value not in this list counts as false, including "0", "nee" and
-                        // "no". Only "1" is compared case-sensitively, and a null value throws.
-                        kenmerk.BoolValue = characteristic.Value.Equals("1") ||
+                        // "no". Only "1" is compared case-sensitively, and a null value counts as false.
+                        kenmerk.BoolValue = characteristic.Value != null && (characteristic.Value.Equals("1") ||
                             characteristic.Value.Equals("ja", StringComparison.InvariantCultureIgnoreCase) ||
                             characteristic.Value.Equals("yes", StringComparison.InvariantCultureIgnoreCase) ||
                             characteristic.Value.Equals("true", StringComparison.InvariantCultureIgnoreCase) ||
@@ -192,17 +192,22 @@ namespace Obsatia.Technics.Catalog.Etim
                             characteristic.Value.Equals("sí", StringComparison.InvariantCultureIgnoreCase) ||
                             characteristic.Value.Equals("tak", StringComparison.InvariantCultureIgnoreCase) ||
                             characteristic.Value.Equals("sim", StringComparison.InvariantCultureIgnoreCase) ||
-                            characteristic.Value.Equals("ano", StringComparison.InvariantCultureIgnoreCase);
+                            characteristic.Value.Equals("ano", StringComparison.InvariantCultureIgnoreCase));
                         break;
                     case EtimKenmerk.ValueType_R:
                         // A range is split on "|" when one is present, otherwise on "-". For
                         // example, "10|20" gives 10 and 20, and "5-8" gives 5 and 8. A leading
-                        // minus sign would be taken as the separator in the "-" form.
+                        // minus sign is kept as part of the low value in the "-" form.
                         string[] rangeString;
                         if (characteristic.Value.Contains("|"))
                             rangeString = characteristic.Value.Split('|');
                         else
-                            rangeString = characteristic.Value.Split('-');
+                        {
+                            int separator = characteristic.Value.IndexOf('-', Math.Min(1, characteristic.Value.Length));
+                            rangeString = separator < 0
+                                ? new[] { characteristic.Value }
+                                : new[] { characteristic.Value.Substring(0, separator), characteristic.Value.Substring(separator + 1) };
+                        }
                         kenmerk.LowValue = Convert.ToDouble(rangeString[0].Replace(".", ","), _numberProvider);
                         // With a single part, only LowValue is set and HighValue keeps its
                         // default.
