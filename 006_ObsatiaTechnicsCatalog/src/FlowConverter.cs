@@ -56,9 +56,9 @@ namespace Obsatia.Technics.Catalog
                     break;
                 case FlowUnits.SE:
                     {
-                        // Fourth root: 16 SE gives 0.417 * 2 = 0.834 l/s. This uses the 0.417
-                        // factor and fourth root that the header lists for DWE.
-                        returnValue = 0.417 * Math.Pow(value, (1.0 / 4));
+                        // Square root: 16 SE gives 0.811 * 4 = 3.244 l/s, as the header lists
+                        // for SE.
+                        returnValue = 0.811 * Math.Sqrt(value);
                     }
                     break;
             }
@@ -93,9 +93,9 @@ namespace Obsatia.Technics.Catalog
                     break;
                 case FlowUnits.SE:
                     {
-                        // Inverse of the SE formula in ToBase: 0.834 l/s gives (0.834 / 0.417)^4 =
+                        // Inverse of the SE formula in ToBase: 3.244 l/s gives (3.244 / 0.811)^2 =
                         // 16.
-                        returnValue = Math.Pow(value / 0.417, 4);
+                        returnValue = Math.Pow(value / 0.811, 2);
                     }
                     break;
             }
