@@ -15,7 +15,7 @@ namespace Obsatia.Technics.Catalog
     public class HairCollector : Tank
     {
         private Manufacturer m_manufacturer;
-        [XmlAttribute(DataType = "Manufacturer")]
+        [XmlElement]
         public Manufacturer Manufacturer
         {
             get { return m_manufacturer; }
@@ -63,7 +63,7 @@ namespace Obsatia.Technics.Catalog
         }
 
         private NodeImplementation m_nodeImplementation;
-        [XmlElement(DataType = "NodeImplementation")]
+        [XmlElement]
         public NodeImplementation NodeImplementation 
         {
             get { return m_nodeImplementation; }

@@ -21,7 +21,7 @@ namespace Obsatia.Technics.Catalog
 		private Manufacturer m_manufacturer;
 		NodeImplementation m_nodeImplementation;
 		
-		[XmlAttribute(DataType="Manufacturer")]
+		[XmlElement]
 		public Manufacturer Manufacturer
 		{
 			get { return m_manufacturer; }
@@ -35,7 +35,7 @@ namespace Obsatia.Technics.Catalog
 			set { m_articleNr = value; }
 		}
 
-		[XmlElement(DataType="NodeImplementation")]
+		[XmlElement]
 		public NodeImplementation NodeImplementation
 		{
 			get { return m_nodeImplementation; }

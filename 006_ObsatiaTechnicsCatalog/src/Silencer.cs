@@ -12,7 +12,7 @@ namespace Obsatia.Technics.Catalog
         /// <summary>
         /// 
         /// </summary>
-        [XmlAttribute(DataType = "ShapeDimension")]
+        [XmlElement]
         public ShapeDimension Dimension
         {
             // Returns a copy. Changing members of the returned value does not affect this
@@ -56,7 +56,7 @@ namespace Obsatia.Technics.Catalog
         /// <summary>
         /// 
         /// </summary>
-        [XmlAttribute(DataType = "Shape")]
+        [XmlElement]
         public Shape Shape
         {
             // Each read returns a new Shape. Setting stores only its Value, and a null shape
@@ -82,7 +82,7 @@ namespace Obsatia.Technics.Catalog
         // Manufacturer
         private Manufacturer m_manufacturer;
         
-        [XmlAttribute(DataType = "Manufacturer")]
+        [XmlElement]
         public Manufacturer Manufacturer
         {
             get { return m_manufacturer; }
