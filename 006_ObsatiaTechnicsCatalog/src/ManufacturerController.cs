@@ -236,12 +236,12 @@ namespace Obsatia.Technics.Catalog
 
                 string query = m_queryBuilder.RenderSql(manufacturerQuery);
 
-                // The cache key is the rendered SQL itself, so each mix of discipline, part type
-                // and subtype filters gets its own entry, and a change in the filter values always
-                // produces a different key.
-                if (m_manufacturerCache.Contains("ManufacturerCollection:" + query))
+                // The cache key is the rendered SQL plus the "all" option marker, so each mix of
+                // discipline, part type and subtype filters gets its own entry, and a change in the
+                // filter values always produces a different key.
+                if (m_manufacturerCache.Contains("ManufacturerCollection:" + (m_addAllOption ? "All:" : "") + query))
                 {
-                    manufacturerCollection = (ManufacturerCollection)m_manufacturerCache["ManufacturerCollection:" + query];
+                    manufacturerCollection = (ManufacturerCollection)m_manufacturerCache["ManufacturerCollection:" + (m_addAllOption ? "All:" : "") + query];
                 }
                 if (manufacturerCollection == null)
                 {
@@ -280,9 +280,9 @@ namespace Obsatia.Technics.Catalog
                     {
                         // Only non-empty results are cached, so an empty lookup hits the database
                         // again on the next call. The cached collection includes the "all" entry
-                        // when AddAllOption was set at fill time. Callers that read the same query
-                        // with and without that option get whichever version was stored first.
-                        m_manufacturerCache.Set("ManufacturerCollection:" + query, manufacturerCollection,
+                        // when AddAllOption was set at fill time. Each setting of that option is
+                        // stored under its own key.
+                        m_manufacturerCache.Set("ManufacturerCollection:" + (m_addAllOption ? "All:" : "") + query, manufacturerCollection,
                                                 CacheType.Application);
                     }
                 }
@@ -333,6 +333,8 @@ namespace Obsatia.Technics.Catalog
 
                 // The family join and its " is not null" condition keep only manufacturers that
                 // have at least one R140_FAMILIES row.
+                m_manufacturerQuery = null;
+                m_manufacturerPartTypeQuery = null;
                 manufacturerQuery.Joins.Add(new Join(new Field("R140_FAMILIES", "C012_ID"), 
                                                      new Field("C012_FABRIKANTEN_LEVERANCIERS", "C012_ID")));
                 manufacturerQuery.Wheres.Add(new Where(new Field("R140_FAMILIES", "R140_ID", FieldType.Static, " is not null"),
@@ -346,9 +348,9 @@ namespace Obsatia.Technics.Catalog
 
                 string query = m_queryBuilder.RenderSql(manufacturerQuery);
 
-                if (m_manufacturerCache.Contains("ManufacturerCollection:" + query))
+                if (m_manufacturerCache.Contains("ManufacturerCollection:" + (m_addAllOption ? "All:" : "") + query))
                 {
-                    manufacturerCollection = (ManufacturerCollection)m_manufacturerCache["ManufacturerCollection:" + query];
+                    manufacturerCollection = (ManufacturerCollection)m_manufacturerCache["ManufacturerCollection:" + (m_addAllOption ? "All:" : "") + query];
                 }
                 if (manufacturerCollection == null)
                 {
@@ -380,7 +382,7 @@ namespace Obsatia.Technics.Catalog
                     // SQL text.
                     if (manufacturerCollection != null && manufacturerCollection.Count > 0)
                     {
-                        m_manufacturerCache.Set("ManufacturerCollection:" + query, manufacturerCollection,
+                        m_manufacturerCache.Set("ManufacturerCollection:" + (m_addAllOption ? "All:" : "") + query, manufacturerCollection,
                                                 CacheType.Application);
                     }
                 }
@@ -714,7 +716,10 @@ namespace Obsatia.Technics.Catalog
             finally
             {
                 // The transaction is disposed in every path, including when the save throws.
-                databaseTransaction.Dispose();
+                if (databaseTransaction != null)
+                {
+                    databaseTransaction.Dispose();
+                }
             }
             return saved;
         }
