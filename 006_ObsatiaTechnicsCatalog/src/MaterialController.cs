@@ -299,6 +299,8 @@ namespace Obsatia.Technics.Catalog
                     {
                         material = CatalogDatabaseSource.CreatePipeMaterial(dataReader);
                     }
+                    else
+                        material = null;
 
                     dataReader.Close();
                     // The result is cached for a day under the rendered SQL, so later calls with
@@ -440,6 +442,8 @@ namespace Obsatia.Technics.Catalog
                     {
                         material = CatalogDatabaseSource.CreateHSMaterial(dataReader);
                     }
+                    else
+                        material = null;
 
                     dataReader.Close();
                     if (material != null)
@@ -483,6 +487,8 @@ namespace Obsatia.Technics.Catalog
                     {
                         material = CatalogDatabaseSource.CreateHSMaterial(dataReader);
                     }
+                    else
+                        material = null;
 
                     dataReader.Close();
                     if (material != null)
@@ -562,8 +568,9 @@ namespace Obsatia.Technics.Catalog
             try
             {
                 SqlQuery sqlQuery = this.MaterialForConnectionMethodQuery;
-                // Ordered by connection method code; no filter on the given connection method is
-                // added here.
+                // Filtered on the given connection method code and ordered by connection method
+                // code.
+                sqlQuery.Wheres.Add(new Where(new Field("C007_AANSLUITINGSMETHODES", "C007_CODE", FieldType.String, connectionMethod.Code), Operator.Equals, true));
                 sqlQuery.OrderByFields.Add(new OrderByField(true, 0, new Field("C007_AANSLUITINGSMETHODES", "C007_CODE")));
                 string query = this.m_queryBuilder.RenderSql(sqlQuery);
 
@@ -639,6 +646,8 @@ namespace Obsatia.Technics.Catalog
                     {
                         cADMaterial = CatalogDatabaseSource.CreateCADMaterial(dataReader);
                     }
+                    else
+                        cADMaterial = null;
 
                     dataReader.Close();
                     if (cADMaterial != null)
@@ -689,6 +698,8 @@ namespace Obsatia.Technics.Catalog
                     {
                         cADMaterial = CatalogDatabaseSource.CreateCADMaterial(dataReader);
                     }
+                    else
+                        cADMaterial = null;
 
                     dataReader.Close();
                     if (cADMaterial != null)
