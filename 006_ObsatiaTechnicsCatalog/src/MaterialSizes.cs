@@ -94,6 +94,7 @@ namespace Obsatia.Technics.Catalog
 		{
 			if (dimension.IsRound())
 			{
+				if (m_diameterCollection == null) return false;
 				foreach (Diameter diameter in this.m_diameterCollection)
 				{
 					if (diameter.Value == dimension.Diameter) return true;
