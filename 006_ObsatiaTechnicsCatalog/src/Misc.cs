@@ -415,8 +415,8 @@ namespace Obsatia.Technics.Catalog
 		}
 
 		/// <summary>
-		/// The order follows pressure, not the order of the cases. PN7.5 gets 125 and sorts between
-		/// PN16 (120) and PN20 (130). PN32 gets 145 and sorts between PN25 (140) and PN40 (150).
+		/// The order follows pressure, not the order of the cases. PN7.5 gets 25 and sorts between
+		/// PN7 (20) and PN8 (30). PN32 gets 145 and sorts between PN25 (140) and PN40 (150).
 		/// </summary>
 		private void FillSequence()
 		{
@@ -474,7 +474,7 @@ namespace Obsatia.Technics.Catalog
 					m_sequence = 160;
 					break;
 				case "PN7.5":
-					m_sequence = 125;
+					m_sequence = 25;
 					break;
 			}
 		}

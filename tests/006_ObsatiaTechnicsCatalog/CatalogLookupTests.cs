@@ -1,3 +1,4 @@
+using DecisionModel.Selectie;
 using Obsatia.Technics.Catalog;
 using Obsatia.Technics.Catalog.Etim;
 using RalneFen.Definitions;
@@ -6,7 +7,7 @@ using Xunit;
 namespace RalneFen.Tests._006
 {
     /// <summary>
-    /// Lookups by component part and ETIM value, and ETIM ranges.
+    /// Lookups by component part and ETIM value, ETIM ranges and pressure classes.
     /// </summary>
     [Collection("006 catalogue")]
     public class CatalogLookupTests
@@ -39,6 +40,15 @@ namespace RalneFen.Tests._006
 
             Assert.Equal(-10, range.LowValue);
             Assert.Equal(20, range.HighValue);
+        }
+
+        [Fact]
+        public void PressureClassSevenAndAHalfSitsBetweenSevenAndEight()
+        {
+            PressureIncrementSpecification pn75 = new PressureIncrementSpecification(new PressureIncrement { Code = "PN7.5" });
+
+            Assert.True(pn75.AppliesTo(new Part { PressureIncrement = new PressureIncrement { Code = "PN10" } }));
+            Assert.False(pn75.AppliesTo(new Part { PressureIncrement = new PressureIncrement { Code = "PN7" } }));
         }
     }
 }
