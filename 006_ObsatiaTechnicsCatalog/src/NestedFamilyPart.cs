@@ -152,9 +152,11 @@ namespace Obsatia.Technics.Catalog
     /// <returns></returns>
     public NestedFamilyPart CloneValues()
     {
-      // MemberwiseClone leaves Position as the same array in both objects. Changing an element in
-      // the copy's Position also changes the original's.
+      // MemberwiseClone leaves Position as the same array in both objects, so the copy gets
+      // its own array below.
       var nestedFamilyPart = this.MemberwiseClone() as NestedFamilyPart;
+      if (this.m_position != null)
+        nestedFamilyPart.m_position = (double[]) this.m_position.Clone();
       if (this.ConnectionMethodFamilies != null)
         nestedFamilyPart.ConnectionMethodFamilies = this.ConnectionMethodFamilies.CloneValues();
       if (this.ParameterLinkCollection != null)
