@@ -56,7 +56,8 @@ namespace Obsatia.Technics.Catalog
         {
             get
             {
-                // The same SqlQuery instance is reused by every lookup. Each read clears its
+                // The same SqlQuery instance is reused by the lookups until a family lookup takes
+                // it for its extra join and Distinct, after which a fresh one is built. Each read clears its
                 // filters and ordering, so callers must add their own filters after fetching it,
                 // never before.
                 if (m_nlSfbQuery != null) {
@@ -354,6 +355,7 @@ namespace Obsatia.Technics.Catalog
             {
 
                 SqlQuery query = this.NlSfbQuery;
+                m_nlSfbQuery = null;
                 string sql;
 
                 Field f = null;
@@ -427,6 +429,7 @@ namespace Obsatia.Technics.Catalog
             {
 
                 SqlQuery query = this.NlSfbQuery;
+                m_nlSfbQuery = null;
                 string sql;
 
                 if (vakgebied != null && !string.IsNullOrEmpty(vakgebied.Code))
