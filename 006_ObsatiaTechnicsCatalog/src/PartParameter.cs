@@ -177,16 +177,16 @@ namespace Obsatia.Technics.Catalog
         /// <param name="value">for the given Type in the part parameter</param>
         public void SetValue(object value)
         {
-            // if numeric accept double and string (parsed)
+            // if numeric accept double; other values are parsed from their string form
             if (this.m_type == ParameterType.Numerical)
             {
                 if (value is double)
                 {
                     this.m_doubleValue = (double)value;
                 }
-                else if (value is string)
+                else if (value != null)
                 {
-                    double.TryParse((string)value, out this.m_doubleValue);
+                    double.TryParse(value.ToString(), out this.m_doubleValue);
                 }
 
             }
@@ -266,8 +266,8 @@ namespace Obsatia.Technics.Catalog
         /// <returns></returns>
         public override string ToString()
         {
-            // Throws NullReferenceException when GetValue returns null.
-            return this.GetValue().ToString();
+            // Returns an empty string when GetValue returns null.
+            return Convert.ToString(this.GetValue());
         }
 
         /// <summary>
