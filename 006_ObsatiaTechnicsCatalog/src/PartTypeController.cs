@@ -337,13 +337,13 @@ namespace Obsatia.Technics.Catalog
             {
 
                 SqlQuery query = PartTypeQuery;
+                m_partTypeQuery = null;
                 if (domain != null && !string.IsNullOrEmpty(domain.Code))
                 {
                     query.Wheres.Add(new Where(new Field("C001_DOMEINEN", "C001_CODE", FieldType.String, domain.Code), Operator.Equals, true));
                 }
-                // These joins are added to the shared query object and the property getter does
-                // not clear them. After this method has run once, later calls to the other
-                // PartTypeQuery methods render with these joins too.
+                // The shared query object is detached above, so these joins stay on this query
+                // only and the next PartTypeQuery access builds a fresh query without them.
                 query.Joins.Add(new Join(new Field("C022_SUBTYPE", "C003_ID"), new Field("C003_TYPE", "C003_ID")));
                 query.Joins.Add(new Join(new Field("R140_FAMILIES", "C022_ID"), new Field("C022_SUBTYPE", "C022_ID")));
                 // The value is passed as raw SQL text, so the where clause renders as an "is not

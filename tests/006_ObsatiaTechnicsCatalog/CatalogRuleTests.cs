@@ -96,6 +96,17 @@ namespace RalneFen.Tests._006
         }
 
         [Fact]
+        public void FamilyPartTypesCanBeListedTwice()
+        {
+            PartTypeController controller = new PartTypeController(CatalogTestDatabase.Catalog);
+            Domain fittings = new Domain { Code = "H" };
+
+            Assert.Empty(controller.getFamilyPartTypeCollection(fittings));
+            Assert.Empty(controller.getFamilyPartTypeCollection(fittings));
+            Assert.Equal(new[] { "B", "T" }, controller.getPartTypeCollection(fittings).Select(t => t.Code).OrderBy(c => c).ToArray());
+        }
+
+        [Fact]
         public void HeatExchangerWrittenAsXmlIsReadBack()
         {
             HeatExchanger exchanger = new HeatExchanger
