@@ -226,12 +226,13 @@ namespace Obsatia.Technics.Catalog.Preferences
 			try
 			{
 				SqlQuery query = DisciplineQuery;
+				m_disciplineQuery = null;
 				if(!String.IsNullOrEmpty(vakGebied))
 				{
 					query.Wheres.Add(new Where(new Field("C106_VAKGEBIEDEN", "C106_CODE", FieldType.String, vakGebied), Operator.Equal));
 				}
-				// This join is added to the shared query and is not cleared on the next read, so
-				// later calls keep it.
+				// This query is detached from the shared field, so the join does not reach
+				// later calls.
 				query.Joins.Add(new Join(new Field("R140_FAMILIES", "C105_ID"), new Field("C105_DISCIPLINES", "C105_ID")));
 				// The value " is not null" is passed as text with the IsNot operator, so the query
 				// builder has to render it as a null test.
@@ -358,8 +359,9 @@ namespace Obsatia.Technics.Catalog.Preferences
 			{
 				
 				SqlQuery query = DisciplineQuery;
-				// This join stays on the shared query for later calls as well, since only wheres
-				// and order-by are cleared.
+				m_disciplineQuery = null;
+				// This query is detached from the shared field, so the join does not reach
+				// later calls.
 				query.Joins.Add(new Join(new Field("C024_NLSFBCODES", "C105_ID"), new Field("C105_DISCIPLINES", "C105_ID")));
 								
 				if(nlsfb_id != 0)
