@@ -39,6 +39,10 @@ namespace Obsatia.Technics.Catalog.Preferences.MaterialTransition
 
 			GetMaterialSizesFrom();
 			GetMaterialSizesTo();
+			if (m_materialSizesTo == null)
+			{
+				return false;
+			}
 			GetMaterialFrom();
 			GetMaterialTo();
 			
@@ -88,8 +92,8 @@ namespace Obsatia.Technics.Catalog.Preferences.MaterialTransition
 
 		private void GetMaterialSizesTo()
 		{
-			// With no target system the target sizes stay null, and GetMaterialTo then throws when
-			// it reads them.
+			// With no target system the target sizes stay null, and GetMap then returns false
+			// without building a map.
 			if(m_pipeSystemTo != null)
 			{
 				MaterialRecipeCollection recipes = m_materialRecipeController.GetRecipes(
