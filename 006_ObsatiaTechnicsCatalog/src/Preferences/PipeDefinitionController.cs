@@ -175,10 +175,10 @@ namespace Obsatia.Technics.Catalog.Preferences
 				string sqlString = m_queryBuilder.RenderSql(sqlQuery);
 
 				// The rendered SQL is the cache key, so each filter combination is cached
-				// separately. The controller's Flexible flag is not part of this key.
-				if (pipeCache.Contains("PipeCollection:" + sqlString))
+				// separately. The controller's Flexible flag is part of this key.
+				if (pipeCache.Contains("PipeCollection:" + sqlString + ";flexible=" + m_flexible.ToString()))
                 {
-					pipeCollection = (PipeDefinitionCollection)pipeCache["PipeCollection:" + sqlString];
+					pipeCollection = (PipeDefinitionCollection)pipeCache["PipeCollection:" + sqlString + ";flexible=" + m_flexible.ToString()];
 				}
             
 				if (pipeCollection == null)
@@ -199,7 +199,7 @@ namespace Obsatia.Technics.Catalog.Preferences
 					// Empty results are never cached, so the next call queries the database again.
 					if (pipeCollection != null && pipeCollection.Count > 0)
 					{
-						pipeCache.Set ("PipeCollection:" + sqlString, pipeCollection, Obsatia.Technics.Data.Cache.CacheType.ForFirstRequest);
+						pipeCache.Set ("PipeCollection:" + sqlString + ";flexible=" + m_flexible.ToString(), pipeCollection, Obsatia.Technics.Data.Cache.CacheType.ForFirstRequest);
 					}
 				}
 			}
