@@ -350,10 +350,10 @@ namespace Obsatia.Technics.Catalog.Preferences
                 sqlQuery.Distinct = true;
                 string sql = this.m_queryBuilder.RenderSql(sqlQuery);
 
-                // This key shares its prefix and format with the pipe definition overload. A
-                // discipline code equal to a pipe definition code therefore reads the other
-                // method's cached entry.
-                string cacheKey = "PipeSystemCollection:pipeDefinitionCode=" + disciplineCode + (checkForRevit ? ":revit" : "");
+                // This key has its own prefix, so it stays apart from the entries of the pipe
+                // definition overload even when a discipline code equals a pipe definition
+                // code.
+                string cacheKey = "PipeSystemCollection:disciplineCode=" + disciplineCode + (checkForRevit ? ":revit" : "");
                 if (this.pipeSystemCache.Contains(cacheKey))
                 {
                     pipeSystemCollection = (PipeSystemCollection)this.pipeSystemCache[cacheKey];
@@ -505,10 +505,13 @@ namespace Obsatia.Technics.Catalog.Preferences
                 sqlQuery.Wheres.Add(new Where(new Field("C039_UITVOERINGSREGELS", "C026_ID", FieldType.String, " is not null"), Operator.In, true));
 
                 string sql = this.m_queryBuilder.RenderSql(sqlQuery);
+                string cacheKey = "PipeSystemCollection:" + sql
+                    + ":pipeDefinitionCode=" + (this.m_pipeDefinition != null ? this.m_pipeDefinition.Code : "")
+                    + ":nlsfb=" + (this.m_nlsfb != null ? this.m_nlsfb.Code : "");
 
-                if (this.pipeSystemCache.Contains("PipeSystemCollection:" + sql))
+                if (this.pipeSystemCache.Contains(cacheKey))
                 {
-                    pipeSystemCollection = (PipeSystemCollection)this.pipeSystemCache["PipeSystemCollection:" + sql];
+                    pipeSystemCollection = (PipeSystemCollection)this.pipeSystemCache[cacheKey];
                 }
                 if (pipeSystemCollection == null)
                 {
@@ -537,12 +540,12 @@ namespace Obsatia.Technics.Catalog.Preferences
                         // The id lookup uses the PipeDefinition property set on this controller,
                         // and NlSfb when that is set. The same connection method and part type can
                         // therefore give different results depending on that state. The cache key
-                        // is the id query's SQL, so it does not reflect that state.
+                        // combines the id query's SQL with that state.
                         pipeSystemCollection = this.getPipeSystemCollection(idList.ToArray(), this.m_pipeDefinition);
                     }
                     if (pipeSystemCollection != null)
                     {
-                        this.pipeSystemCache.Set("PipeSystemCollection:" + sql, pipeSystemCollection, CacheType.Medium);
+                        this.pipeSystemCache.Set(cacheKey, pipeSystemCollection, CacheType.Medium);
                     }
                 }
             }
