@@ -66,17 +66,19 @@ namespace Obsatia.Technics.Catalog.Preferences
 			string sql = m_queryBuilder.RenderSql(query);
 			DbCommand command = m_database.CreateCommand(sql);
 			DbDataReaderHelper dataReader = m_database.ExecuteReader(command);
+			command.Dispose();
 			// Only the first returned row is used; no row yields null and nothing is cached, so a
 			// missing type is queried again on every call.
+			PipeType pipeType = null;
 			if(dataReader.Read())
 			{
-				PipeType pipeType = new PipeType();
+				pipeType = new PipeType();
 				pipeType.Id = dataReader.GetInt("C116_ID");
 				pipeType.Code = dataReader.GetString("C116_CODE");
 				this.Cache.Set(a_Key, pipeType, CacheType.CatalogFile);
-				return pipeType;
 			}
-			return null;
+			dataReader.Close();
+			return pipeType;
 		}
         
 		#endregion
