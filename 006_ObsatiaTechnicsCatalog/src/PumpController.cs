@@ -11,8 +11,8 @@ namespace Obsatia.Technics.Catalog
                                           PressureIncrement pressure,
                                           ConnectionMethod connectionMethod, double diameter)
         {
-            // The key is built from manufacturer, subtype, pressure and diameter, e.g.
-            // "Pumps:M;S;PN10;50"; a null value and diameter 0 both leave their slot empty.
+            // The key is built from manufacturer, subtype, pressure, connection method and diameter, e.g.
+            // "Pumps:M;S;PN10;C;50"; a null value and diameter 0 both leave their slot empty.
             var cacheKey = new System.Text.StringBuilder("Pumps:");
             if (manufacturer != null)
             {
@@ -29,8 +29,13 @@ namespace Obsatia.Technics.Catalog
                 cacheKey.Append(pressure.Code);
             }
             cacheKey.Append(";");
-            // The connection method is not in the key, so calls that differ only in connection
-            // method share one cached result.
+            // The connection method is in the key, so calls that differ only in connection
+            // method get separate cached results.
+            if (connectionMethod != null)
+            {
+                cacheKey.Append(connectionMethod.Code);
+            }
+            cacheKey.Append(";");
             if (diameter != 0)
             {
                 cacheKey.Append(diameter.ToString());
