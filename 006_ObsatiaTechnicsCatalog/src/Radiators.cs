@@ -83,7 +83,7 @@ namespace Obsatia.Technics.Catalog
 		public double Capacity
 		{
 			get{return m_capacity;}
-			set{m_capacity = value;}
+			set{m_capacity = value; m_actualCapacity = 0;}
 		}
 		/// <summary>
 		/// The radiators actual capacity
@@ -134,7 +134,7 @@ namespace Obsatia.Technics.Catalog
         public string Environment
         {
             get {return m_environment;}
-            set{m_environment = value;}
+            set{m_environment = value; m_actualCapacity = 0;}
         }
 		#endregion
 
@@ -175,7 +175,9 @@ namespace Obsatia.Technics.Catalog
 				return ret;
 			// Only the dimensions and the subtype code are compared. Capacity, model and
 			// environment do not affect equality.
-			if(!radiator.SubType.Code.Equals(this.SubType.Code))
+			if((radiator.SubType == null) != (this.SubType == null))
+				return ret;
+			if(radiator.SubType != null && !radiator.SubType.Code.Equals(this.SubType.Code))
 				return ret;
 
 			return true;

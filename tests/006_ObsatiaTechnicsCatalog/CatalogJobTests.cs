@@ -96,6 +96,20 @@ namespace RalneFen.Tests._006
         }
 
         [Fact]
+        public void RadiatorOutputFollowsANewCapacityOrTemperatures()
+        {
+            Assert.NotNull(CatalogTestDatabase.Catalog);
+            Radiator radiator = new Radiator { Capacity = 1000, Environment = "75|65|20" };
+            Assert.Equal(1000, radiator.ActualCapacity);
+
+            radiator.Capacity = 1500;
+            Assert.Equal(1500, radiator.ActualCapacity);
+
+            radiator.Environment = "70|50|20";
+            Assert.Equal(2010, radiator.ActualCapacity);
+        }
+
+        [Fact]
         public void SegmentBendTakesItsRadiusFromTheCatalogueBendingDimensions()
         {
             Assert.NotNull(CatalogTestDatabase.Catalog);
