@@ -1025,6 +1025,7 @@ namespace Obsatia.Technics.Catalog
                     dbta.Commit();
                 }
                 result = true;
+                this.m_familyCache.Flush();
             }
             catch (Exception e)
             {
@@ -1082,6 +1083,7 @@ namespace Obsatia.Technics.Catalog
                 if (result && dbta != null)
                 {
                     dbta.Commit();
+                    this.m_familyCache.Flush();
                 }
             }
             catch (Exception ex)

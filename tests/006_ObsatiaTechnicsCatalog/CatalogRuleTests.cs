@@ -107,6 +107,22 @@ namespace RalneFen.Tests._006
         }
 
         [Fact]
+        public void FamilySavedAgainAfterItsDeleteIsStoredAndListed()
+        {
+            Assert.NotNull(CatalogTestDatabase.Catalog);
+            RvtFamilyController controller = new RvtFamilyController();
+            VakGebied trade = new VakGebied { Code = "W" };
+            Assert.True(controller.SaveOrUpdateFamily(new RvtFamily { Code = "FAM-1", Description = "First" }, trade, null, null, null));
+            Assert.True(controller.DeleteFamily(controller.getFamily(0, "FAM-1")));
+            Assert.DoesNotContain(controller.getFamilyCollection(), f => f.Code == "FAM-1");
+
+            Assert.True(controller.SaveOrUpdateFamily(new RvtFamily { Code = "FAM-1", Description = "Again" }, trade, null, null, null));
+
+            Assert.Equal("Again", controller.getFamily(0, "FAM-1").Description);
+            Assert.Contains(controller.getFamilyCollection(), f => f.Code == "FAM-1");
+        }
+
+        [Fact]
         public void HeatExchangerWrittenAsXmlIsReadBack()
         {
             HeatExchanger exchanger = new HeatExchanger
