@@ -101,6 +101,8 @@ namespace Obsatia.Technics.Catalog
 					DbCommand command = m_database.CreateCommand(key);
 					DbDataReaderHelper helper = m_database.ExecuteReader(command);
 					command.Dispose();
+					try
+					{
 					if (helper.HasRows)
 					{
 						while (helper.Read())
@@ -111,7 +113,11 @@ namespace Obsatia.Technics.Catalog
 							materialCollection.Add(newMaterial);
 						}
 					}
-					helper.Close();
+					}
+					finally
+					{
+						helper.Close();
+					}
 					// An empty result is cached too, so the database is not queried again while
 					// the entry lives.
 					m_materialCache.Set("MaterialCollection:" + key, materialCollection, CacheType.Sliding);
