@@ -98,6 +98,8 @@ namespace Obsatia.Technics.Catalog
           DbDataReaderHelper reader = m_database.ExecuteReader(cmd);
           // Disposing the command early leaves the reader open; it is closed after the loop.
           cmd.Dispose();
+          try
+          {
           if (reader.HasRows)
           {
             while (reader.Read())
@@ -107,7 +109,11 @@ namespace Obsatia.Technics.Catalog
               viewTemplateCollection.Add(viewTemplate);
             }
           }
-          reader.Close();
+          }
+          finally
+          {
+            reader.Close();
+          }
           // Zet de collectie in de cache
           m_viewTemplateCache.Set("ViewTemplateCollection:" + sql, viewTemplateCollection, CacheType.Fixed);
         }
