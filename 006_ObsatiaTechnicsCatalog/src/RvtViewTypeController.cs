@@ -95,6 +95,8 @@ namespace Obsatia.Technics.Catalog
           viewTypeCollection = new RvtViewTypeCollection();
           DbCommand cmd = m_database.CreateCommand(sql);
           DbDataReaderHelper reader = m_database.ExecuteReader(cmd);
+          try
+          {
           // The command is disposed while the reader remains open until the Close below.
           cmd.Dispose();
           if (reader.HasRows)
@@ -106,7 +108,11 @@ namespace Obsatia.Technics.Catalog
               viewTypeCollection.Add(viewType);
             }
           }
-          reader.Close();
+          }
+          finally
+          {
+            reader.Close();
+          }
           // Zet de collectie in de cache
           m_viewTypeCache.Set("ViewTypeCollection:" + sql, viewTypeCollection, CacheType.Fixed);
         }
