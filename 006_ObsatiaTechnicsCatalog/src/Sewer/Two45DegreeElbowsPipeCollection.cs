@@ -18,9 +18,9 @@ namespace Obsatia.Technics.Catalog.Sewer
                 {
                     if (diameter < pipe.MaxDiameter)
                     {
-                        if (diameter > diff)
+                        if (diff < 0 || pipe.MaxDiameter - diameter < diff)
                         {
-                            diff = diameter;
+                            diff = pipe.MaxDiameter - diameter;
                             noRetVal = pipe;
                         }
                     }
