@@ -67,10 +67,9 @@ namespace Obsatia.Technics.Catalog
 				this.m_fromVerticalDown = (vector.Z < 0.0);
 				return;
 			}
-			// The angle is asin(z / xy length) in degrees, and z/xy can be above 1, which makes
-			// Asin return NaN. Then every flag becomes false. For example, z=0.5 with xy≈0.866
-			// gives 35°, which is oblique up.
-			double num = System.Math.Asin(vector.Z / length) * 180.0 / 3.1415926535897931;
+			// The angle is atan2(z, xy length) in degrees, the slope of the direction above the
+			// horizontal plane. For example, z=0.5 with xy≈0.866 gives 30°, which is oblique up.
+			double num = System.Math.Atan2(vector.Z, length) * 180.0 / 3.1415926535897931;
 			this.m_fromVerticalUp = (num > 45.0);
 			this.m_fromObliqueUp = (num <= 45.0 && num >= 30.0);
 			this.m_fromHorizontal = (num < 30.0 && num > -30.0);
@@ -113,8 +112,8 @@ namespace Obsatia.Technics.Catalog
 				this.m_toVerticalDown = (vector.Z < 0.0);
 				return;
 			}
-			// Same classification as SetFromDirection, with the same NaN case.
-			double num = System.Math.Asin(vector.Z / length) * 180.0 / 3.1415926535897931;
+			// Same classification as SetFromDirection.
+			double num = System.Math.Atan2(vector.Z, length) * 180.0 / 3.1415926535897931;
 			this.m_toVerticalUp = (num > 45.0);
 			this.m_toObliqueUp = (num <= 45.0 && num >= 30.0);
 			this.m_toHorizontal = (num < 30.0 && num > -30.0);

@@ -123,6 +123,23 @@ namespace RalneFen.Tests._006
         }
 
         [Fact]
+        public void SewerTurnClassesSteepAndGentleSlopesByTheirAngle()
+        {
+            SewerTurn turn = new SewerTurn();
+            turn.SetFromCollectionPipe(true);
+            turn.SetToCollectionPipe(true);
+            turn.SetFromDirection(1, 0, 0);
+
+            // 63 degrees up counts as vertical
+            turn.SetToDirection(1, 0, 2);
+            Assert.True(turn.Angle90IsTwo45ElbowsAndPipe());
+
+            // 27 degrees up is still horizontal
+            turn.SetToDirection(2, 0, 1);
+            Assert.True(turn.FromHorizontalToHorizontal());
+        }
+
+        [Fact]
         public void HeatExchangerWrittenAsXmlIsReadBack()
         {
             HeatExchanger exchanger = new HeatExchanger
