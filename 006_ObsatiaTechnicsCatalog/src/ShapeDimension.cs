@@ -438,9 +438,9 @@ namespace Obsatia.Technics.Catalog
             if (this.ShapeValue == Shape.RectangularValue)
                 return 2.0 * Math.Sqrt(Height * Width / Math.PI);
 
-            // Height 200 and width 400 give 2·sqrt(80000) ≈ 565.7.
+            // Height 200 and width 400 give 2·sqrt(80000/π) ≈ 319.2.
             if (this.ShapeValue == Shape.OvalValue)
-                return 2.0 * Math.Sqrt(Height * Width);
+                return 2.0 * Math.Sqrt(Height * Width / Math.PI);
 
             // U-shaped and unknown shapes yield 0, and the comparison operators inherit that.
             return 0.0;
