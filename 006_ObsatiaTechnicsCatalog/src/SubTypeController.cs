@@ -416,7 +416,7 @@ namespace Obsatia.Technics.Catalog
 			
 			try 
 			{
-				SqlQuery sqlQuery = SubTypeTableQuery;
+				SqlQuery sqlQuery = GetNewSubTypeTableQuery();
 				
 				if (domain != null && domain.Code.Length > 0) 
 				{
@@ -428,8 +428,8 @@ namespace Obsatia.Technics.Catalog
 					sqlQuery.Wheres.Add(new Where(new Field("C003_TYPE", "C003_CODE", FieldType.Text, partType.Code.ToString()), Obsatia.Technics.Data.Database.Query.Operator.Like));
 				}
 				
-				// This join is added to the shared table query, and clearing the query does not
-				// remove it.
+				// This join is added to a separate table query, so the shared table query does
+				// not receive it.
 				sqlQuery.Joins.Add(new Join(new Field ("R140_FAMILIES", "C022_ID"), new Field ("C022_SUBTYPE", "C022_ID")));
                                 
                 sqlQuery.Distinct = true;
