@@ -64,7 +64,7 @@ namespace Obsatia.Technics.Catalog
     /// <summary>
     /// Oriëntatie
     /// </summary>
-    [XmlElement(DataType = "TankOrientation")]
+    [XmlElement]
     public TankOrientation Orientation
     {
       get { return m_Orientation; }
