@@ -475,6 +475,8 @@ namespace Obsatia.Technics.Catalog
 			{
 				string strQuery = m_queryBuilder.RenderSql(query);
 				DbCommand cmd = this.m_database.CreateCommand(strQuery);
+				if (dbta != null)
+					cmd.Transaction = dbta;
 				int newID = m_database.ExecuteInsert(cmd);
 				// A returned id of zero is taken as a failed insert, so no connectors are written
 				// for it; compositions never store connectors of their own.
@@ -557,6 +559,7 @@ namespace Obsatia.Technics.Catalog
 
 			// reload the old component
 			getUserPart(userPart.Id, null, 0);
+			ConnectorCollection oldConnectors = getUserConnectorCollection(userPart.Id);
 
 			DbTransaction dbta = null;
 			if (m_database.Type != DatabaseType.SQLITE)
@@ -581,13 +584,27 @@ namespace Obsatia.Technics.Catalog
 					{
 						// Connector rows are matched by parent id and port number, not by
 						// connector id, so renumbering a port writes a new row and leaves the old
-						// one to the surplus delete.
+						// one to be deleted below.
 						UpdateUserConnector(dbta, connector, userPart.Id);
 						// ontthoud het hoogste portnummer
 						maxPort = Math.Max(connector.Port, maxPort);
 					}
 					// delete connectoren die niet meer gebruikt worden
 					DeleteSurplusConnectors(dbta, maxPort, userPart.Id);
+					if (oldConnectors != null)
+					{
+						foreach (Connector oldConnector in oldConnectors)
+						{
+							bool portUsed = false;
+							foreach (Connector connector in userPart.GetConnectors())
+							{
+								if (connector.Port == oldConnector.Port)
+									portUsed = true;
+							}
+							if (!portUsed && oldConnector.Port <= maxPort)
+								DeleteUserConnector(dbta, oldConnector, userPart.Id);
+						}
+					}
 				}
 
 				if (dbta != null)
