@@ -133,6 +133,7 @@ namespace Obsatia.Technics.CompositeSolution.Decision
             // than 0.01.
             if (! SetRotation(port, gnode)) return toWidthDirection;
 
+            gnode.Value.SetWidthDirection(port, toWidthDirection);
             toWidthDirection = GetRotatedWidthDirection(port, gnode);
             return toWidthDirection;
         }
