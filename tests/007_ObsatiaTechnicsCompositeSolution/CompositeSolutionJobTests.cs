@@ -115,6 +115,26 @@ namespace RalneFen.Tests._007
         }
 
         [Fact]
+        public void LevelChangeFromOnePipeToItselfSlopesThatPipe()
+        {
+            Solution network = new Solution();
+            GraphPartNode a = network.Insert(Place(Pipe(110, "PVC", Method("SPIE", "PVC")), 0, 1000, 1));
+            network.Insert(Place(Pipe(110, "PVC", Method("SPIE", "PVC")), 1000, 3000, 2));
+            network.StartNode = a;
+            network.EndNode = a;
+            network.StartPort = 1;
+            network.EndPort = 2;
+
+            LevelChanger changer = new LevelChanger(network);
+            Assert.True(changer.PathFound);
+            Assert.Equal(1000, changer.Distance, 6);
+            changer.ChangeLevels(0, -10);
+
+            Assert.Equal(-0.01, changer.Slope, 9);
+            Assert.Equal(-10, a.Value.GetPosition(2).Z, 2);
+        }
+
+        [Fact]
         public void ChangeMaterialMakesTheDeciderPutAReducerBeforeTheValve()
         {
             ConnectionMethod glue = Method("LM", "PVC");

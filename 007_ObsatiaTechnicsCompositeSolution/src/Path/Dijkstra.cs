@@ -141,7 +141,7 @@ namespace Obsatia.Technics.CompositeSolution.Path
                 return false;
             }
 
-            return (m_predecessor[end] != NoPredecessor);
+            return (end == m_start || m_predecessor[end] != NoPredecessor);
         }
 
         /// <summary>
