@@ -101,7 +101,7 @@ namespace Obsatia.Technics.CompositeSolution.Path
         /// </summary>
         private void MoveNode()
         {
-            if (direction.IsHorizontal())
+            if (new Direction(Node, RotationPort).IsHorizontal())
             {
                 Geo.Point pos = Node.Value.GetPosition(RotationPort);
                 pos.Z = Value;
