@@ -148,7 +148,7 @@ namespace Obsatia.Technics.CompositeSolution
 
 		private bool CheckCoincidence(double maximalConnectorDistance, GraphPartNode newNode, Connector newConnector, GraphPartNode nearNode) {
 			int nearConnector;
-			if (nearNode != newNode) {
+			if (nearNode != newNode && Contains(nearNode)) {
 				if (nearNode.Value.ConnectorsCoincide(newNode.Value, newConnector, maximalConnectorDistance, out nearConnector)) {
 					int newPort = newConnector.Port;
 					AddUndirectedEdge(nearNode, newNode, nearConnector, newPort);
@@ -200,7 +200,7 @@ namespace Obsatia.Technics.CompositeSolution
 			}
 			distances.SetmaximalConnectorDistance(partSpace.Extent);
 			foreach (GraphPartNode nearNode in distances.GetNearNodes(partSpaceDistance)) {
-				if (nearNode != segmentNode) {
+				if (nearNode != segmentNode && Contains(nearNode)) {
 					CheckBranchingConnection(segmentNode, partSpace, nearNode, supporting);
 				}
 			}
@@ -413,7 +413,9 @@ namespace Obsatia.Technics.CompositeSolution
 		private bool ChangeConnections(PartNode partNode, double maximalConnectorDistance, int port1, int port2, Point position) {
 			double centerDistance = (position - m_distancePoint).Length;
 			foreach (GraphPartNode nearNode in m_distances.GetNearNodes(centerDistance)) {
-
+				if (!Contains(nearNode)) {
+					continue;
+				}
 				for (int i = 0; i < nearNode.PortsCount; ++i) {
 					int nearPort = nearNode.Ports(i);
 					// Port 0 is a body connection, not a connector position, so it is skipped.
