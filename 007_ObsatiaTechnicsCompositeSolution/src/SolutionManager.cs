@@ -93,10 +93,10 @@ namespace Obsatia.Technics.CompositeSolution
 			{
 				if (m_type.IsPartType && m_type.PartType.Code == PartType.Tee.Code || m_type.IsPart && m_type.Part.Type.Code == PartType.Tee.Code)
 				{
-					if (m_type.GenerateElbowPathOptions)
+					if (m_type.GenerateElbowPathOptions && m_inputSolution is Solutions.TeeSolutions.TeeSegmentSolution)
 					{
-							// Path options assume the input is a tee segment solution; the cast
-							// throws otherwise.
+							// Path options assume the input is a tee segment solution; other
+							// inputs use the sewer tee solver.
 							m_teePathSolver.Init((Solutions.TeeSolutions.TeeSegmentSolution)m_inputSolution, m_type, m_singleSolver);
 							// Errors are those of the chosen solver, read here before it runs.
 							m_compositionErrors = m_teePathSolver.CompositionErrors;
