@@ -43,6 +43,19 @@ namespace RalneFen.Tests._007
             Assert.Equal(2005, b.Value.GetPosition(2).X, 6);
         }
 
+        [Fact]
+        public void InputSolutionJoinsAnEndWhoseSearchStartsOnAnotherEnd()
+        {
+            ConnectionMethod weld = Method("LAS", "ST");
+            Solution input = new Solution();
+            // the far pipe's end lies 990 from the origin: the lower edge of the search around 1000
+            input.Insert(Place(Pipe(110, "ST", weld), -1990, -990, 1), 10);
+            GraphPartNode c = input.Insert(Place(Pipe(110, "ST", weld), 1005, 2005, 3), 10);
+            GraphPartNode b = input.Insert(Place(Pipe(110, "ST", weld), 0, 1000, 2), 10);
+
+            Assert.True(b.NeighborsContains(c));
+        }
+
         /// <summary>A glued sleeve: its sockets take the pipe's spigot ends, so it is always placed.</summary>
         private static Part Sleeve(double diameter, double length)
         {

@@ -103,13 +103,13 @@ namespace Obsatia.Technics.CompositeSolution.Solutions
                 }
             }
 
-            // A bisection on the sorted keys that keeps Keys[start] below the lower bound. It
-            // stops when start and end are adjacent, with index on end, the first key at or above
+            // A bisection on the sorted keys that keeps Keys[start] at or below the lower bound. It
+            // stops when start and end are adjacent, with index on end, the first key above
             // the lower bound.
             while (start + 1 < end)
             {
                 currentKey = m_sortedList.Keys[index];
-                if (currentKey >= startLookUpValue)
+                if (currentKey > startLookUpValue)
                 {
                     end = index;
                 }
@@ -125,9 +125,8 @@ namespace Obsatia.Technics.CompositeSolution.Solutions
                 index = start + gap / 2 + gap % 2;
             }
 
-            // A key exactly equal to either bound is excluded here. The loop stops at keys equal
-            // to the lower bound, so such a key yields -1 even when a larger key inside the window
-            // follows it.
+            // A key exactly equal to either bound is excluded here. The loop passes keys equal
+            // to the lower bound, so a larger key inside the window that follows is still found.
             currentKey = m_sortedList.Keys[index];
             if (currentKey > startLookUpValue && currentKey < endLookUpValue)
             {
