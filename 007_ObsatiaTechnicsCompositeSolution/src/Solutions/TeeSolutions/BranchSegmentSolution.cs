@@ -134,8 +134,8 @@ namespace Obsatia.Technics.CompositeSolution.Solutions.TeeSolutions
 
             m_dimension = StartNode.Value.Part.GetConnector(StartPort).Dimension;
             m_outputDimension = EndNode.Value.Part.GetConnector(EndPort).Dimension;
-            // This reads the branch part's connector at StartPort, not at the branch port.
-            m_branchDimension = m_branchNode.Value.Part.GetConnector(StartPort).Dimension;
+            // This reads the branch part's connector at the branch port.
+            m_branchDimension = m_branchNode.Value.Part.GetConnector(m_branchPort).Dimension;
         }
         #endregion
         #region compute
