@@ -54,9 +54,9 @@ namespace Obsatia.Technics.CompositeSolution.Solver.Planner
 
             int index = (sub - 2) % BranchAngles.Count;
             double angle = BranchAngles[index].angle;
-            // Example with 2 branch angles: size is 6, options 2..5 use the positive angles and
-            // 8..11 the negated ones.
-            if (option / size == 1)
+            // Example with 2 branch angles: size is 6, options 2..3 use the positive angles and
+            // 4..5 the negated ones.
+            if ((sub - 2) / BranchAngles.Count == 1)
             {
                 angle = -angle;
             }
