@@ -70,9 +70,11 @@ namespace Obsatia.Technics.CompositeSolution.Solver.Planner
 		{
 			foreach (AngleZaagInsteekMaat zaagInsteek in this)
 			{
-				// Only the first stored angle is compared, because the loop returns on its first
-				// pass.
-				return zaagInsteek.angle >= Math.Abs(angle) - m_angleTolerance;
+				// Every stored angle is compared until one is big enough.
+				if (zaagInsteek.angle >= Math.Abs(angle) - m_angleTolerance)
+				{
+					return true;
+				}
 			}
 			return false;
 		}
