@@ -108,12 +108,12 @@ namespace Obsatia.Technics.CompositeSolution.Solver.SewerSolvers
             m_secondtoFirstPort = m_parts.OutputPartInputPort(m_mainEndPort);
             m_secondEndPort = m_parts.OutputPartOutputPort(m_mainEndPort);
 
-            // Positions and directions are read from ports 1 and 2 of the combined part before the
-            // node's part is overwritten, since the overwrite changes what these ports mean.
-            m_inputPosition = m_partNode.GetPosition(1);
-            m_outputPosition = m_partNode.GetPosition(2);
-            m_inputDirection = m_partNode.GetDirection(1);
-            m_outputDirection = m_partNode.GetDirection(2);
+            // Positions and directions are read from the chosen begin and end ports of the combined
+            // part before the node's part is overwritten, since the overwrite changes what these ports mean.
+            m_inputPosition = m_partNode.GetPosition(m_mainBeginPort);
+            m_outputPosition = m_partNode.GetPosition(m_mainEndPort);
+            m_inputDirection = m_partNode.GetDirection(m_mainBeginPort);
+            m_outputDirection = m_partNode.GetDirection(m_mainEndPort);
         }
 
         void SetFirstNodeBack()
