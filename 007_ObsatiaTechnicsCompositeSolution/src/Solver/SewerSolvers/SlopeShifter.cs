@@ -83,11 +83,12 @@ namespace Obsatia.Technics.CompositeSolution.Solver.SewerSolvers
         }
 
         /// <summary>
-        /// m_shift is only set for two-elbow parts; for other parts TranslateNode reads the value
-        /// left by an earlier call, or null on the first call.
+        /// m_shift is only computed for two-elbow parts; for other parts it is a zero shift, so
+        /// TranslateNode leaves the node in place.
         /// </summary>
         void ComputeShift()
         {
+            m_shift = m_direction.MultiplyBy(0.0);
             var part = m_gnode.Value.Part;
             var e = part as Catalog.Two45DegreeElbows;
             if (e != null)
