@@ -59,7 +59,8 @@ namespace DecisionModel.AppendageKoppeling
                 {
                     Connector conn = part.GetConnector(port);
 
-                    if (conn != null && conn.ConnectionMethod.Fits(ToConnectionMethod))
+                    if (conn != null && conn.ConnectionMethod != null
+                        && conn.ConnectionMethod.Fits(ToConnectionMethod))
                     {
                         SetDimensions(port, part);
                         break;
