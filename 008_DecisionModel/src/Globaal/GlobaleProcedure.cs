@@ -199,6 +199,7 @@ namespace DecisionModel.Globaal
             }
 
             // AppendageKoppelingProcedure
+            InitAppendageKoppelingProcedure();
             RunAppendageKoppelingProcedure(true);
 
             //DirekteAansluitingProcedure
