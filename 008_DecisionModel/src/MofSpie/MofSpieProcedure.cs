@@ -35,7 +35,9 @@ namespace DecisionModel.MofSpie
                 return;
             }
             // Only one side is adjusted; the first connector is checked first.
-            if (m_connector1.InsteekMaat < m_connector2.OverschuifMaat)
+            if (m_connector1.InsteekMaat != 0d && m_connector1.ConnectionMethod != null &&
+                m_connector1.ConnectionMethod.Extendable &&
+                m_connector1.InsteekMaat < m_connector2.OverschuifMaat)
             {
                 AdaptPosition1();
             }
