@@ -40,6 +40,7 @@ namespace DecisionModel.RechteBuisOpBuisVerbinding
 			// Only a transport part of material MAT2 whose open end has size DIA2 and no explicit
 			// connection method AANSL2 qualifies; otherwise nothing is added and no error is
 			// shown.
+			Parts = null;
 			if (!Applies())
 				return;
 
@@ -223,9 +224,9 @@ namespace DecisionModel.RechteBuisOpBuisVerbinding
 
         public bool Gevonden()
 		{
-			// Throws if called before Run has reached GetCouplings, because Parts is still null
+			// Returns false if the last Run did not reach GetCouplings, because Parts is still null
 			// then.
-			return (Parts.Count != 0);
+			return (Parts != null && Parts.Count != 0);
 		}
 
 		#region ShowError
