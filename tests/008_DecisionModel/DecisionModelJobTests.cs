@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
+using DecisionModel.ErrorEvent;
 using DecisionModel.Globaal;
+using DecisionModel.Resultaat;
+using DecisionModel.Verloop;
 using Obsatia.Technics.Catalog;
 using Obsatia.Technics.Catalog.Preferences;
 using Obsatia.Technics.Data.Database;
@@ -125,6 +128,35 @@ insert into C097_VOORKEURUITVOERINGEN (C097_ID,C026_ID,C004_ID) values (801,801,
             Assert.Same(named, asking.LS2);
             Assert.Equal(new[] { "a", "b" }, asking.DefaultMechanismes.Select(m => m.Code).Take(2));
             Assert.Single(errors);
+        }
+
+        [Fact]
+        public void VerloopOfTheSameSizeToAnotherMethodWithoutContrasReportsThatNoCouplingJoinsThem()
+        {
+            Catalogue();
+            List<string> errors = new List<string>();
+            Part pipe = Pipe(63);
+            ConnectionMethod glue = new ConnectionMethod { Code = "LM63", FitsOnSegment = true, FitsOnSelf = true };
+            glue.AddPipeMaterial(new Material { Code = "PVC" });
+            pipe.GetConnector(2).ConnectionMethod = glue;
+            VerloopProcedure procedure = new VerloopProcedure
+            {
+                PART1 = pipe,
+                RESCONN = pipe.GetConnector(2),
+                RESLIST = new ResultaatLijst(),
+                LS2 = new PipeSystem { Code = "PVC-63" },
+                DIA2 = new ShapeDimension(63, 0, 0, Shape.Round),
+                MAT2 = new PipeMaterial { Code = "PVC" },
+                AANSL2 = new ConnectionMethod { Code = "ES63" },
+                ErrorAsker = new ErrorAsker(),
+            };
+            procedure.ErrorAsker.ErrorMessageEvent += (sender, e) => errors.Add(e.Message);
+
+            procedure.Run();
+
+            Assert.Single(errors);
+            Assert.Empty(procedure.RESLIST);
+            Assert.Same(pipe.GetConnector(2), procedure.RESCONN);
         }
     }
 }

@@ -99,7 +99,7 @@ namespace DecisionModel.Verloop
                      AANSL2 != null && !RESCONN.ConnectionMethod.Fits(AANSL2) &&
                      RESCONN.ConnectionMethod.HasContraMethod() == AANSL2.HasContraMethod()
                      &&
-                     RESCONN.ConnectionMethod.ContraMethod.Code == AANSL2.ContraMethod.Code
+                     (!RESCONN.ConnectionMethod.HasContraMethod() || RESCONN.ConnectionMethod.ContraMethod.Code == AANSL2.ContraMethod.Code)
                 )
             {
                 KoppelingGeenContra kpgc = new KoppelingGeenContra(this);
@@ -226,11 +226,10 @@ namespace DecisionModel.Verloop
                     return true;
                 if (VerloopContraMetTweeKoppelingenGevonden())
                     return true;
-                // When this last layout succeeds, the method still returns false. Unlike the
-                // earlier layouts, it returns true only in its error-free form. No error message
-                // is shown in either case.
+                // When this last layout succeeds, the method returns true, like the earlier
+                // layouts. No error message is shown in that case.
                 if (VerloopContraMetKoppelingNaVerloopGevonden())
-                    return false;
+                    return true;
                 if (m_appendageKoppeling) ShowError();
                 return false;
             }
