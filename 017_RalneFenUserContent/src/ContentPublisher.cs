@@ -449,9 +449,9 @@ namespace RalneFen.UserContent
 
                      if (dtContentItemLookup != null)
                      {
-                        // The type name is placed straight inside a quoted DataTable filter. A
-                        // name that contains an apostrophe breaks the expression.
-                        if (dtContentItemLookup.Select(string.Format("Type = '{0}'",existingContentItem.TypeName)).FirstOrDefault() == null)
+                        // The type name is placed inside a quoted DataTable filter, with any
+                        // apostrophe doubled so the expression stays valid.
+                        if (dtContentItemLookup.Select(string.Format("Type = '{0}'",existingContentItem.TypeName.Replace("'", "''"))).FirstOrDefault() == null)
                         {
                            missingTypes.Add(existingContentItem.TypeName);
                         }
@@ -474,10 +474,10 @@ namespace RalneFen.UserContent
                if (m_missingTypesOverwrite == ExistingItemOverwriteOption.Ask)
                {
                   tdr = AskMissingTypesReplacement(kvpFamilySymbol.Key, missingTypes);
-                  // Cancel here only stops the scan of further families. The method still returns
-                  // Succeeded, and the families already handled keep their deletions.
+                  // Cancel here stops the scan and returns Cancelled. The families already handled
+                  // keep their deletions.
                   if (tdr == TaskDialogResult.Cancel)
-                     break;
+                     return Result.Cancelled;
 
                   if (tdr == TaskDialogResult.CommandLink1)
                      keepTypesInDatabase = true;
