@@ -208,7 +208,9 @@ namespace RalneFen.UserContent
             if (query.Clauses.Count > 0) { filters.Add(query, Occur.MUST); }
 
             //Apply query on directory and store the items in a list
-            Searcher searcher = new IndexSearcher(IndexReader.Open(m_storeDirectory, true));
+            using (IndexReader indexReader = IndexReader.Open(m_storeDirectory, true))
+            using (Searcher searcher = new IndexSearcher(indexReader))
+            {
             QueryWrapperFilter queriesFilter = new QueryWrapperFilter(filters);
 
             // Create sorting field if we use a dedicated sorting property
@@ -252,6 +254,8 @@ namespace RalneFen.UserContent
                     ContentItem contentItem = LoadItemFromFile(id, searchBasePath);
                     if (contentItem != null) { foundItems.Add(contentItem); }
                 }
+            }
+
             }
 
             return foundItems;
@@ -307,7 +311,9 @@ namespace RalneFen.UserContent
             Dictionary<string, string> foundItems = new Dictionary<string, string>();
 
             //Apply query on directory and store the items in a list
-            Searcher searcher = new IndexSearcher(IndexReader.Open(m_storeDirectory, true));
+            using (IndexReader indexReader = IndexReader.Open(m_storeDirectory, true))
+            using (Searcher searcher = new IndexSearcher(indexReader))
+            {
             QueryWrapperFilter queriesFilter = new QueryWrapperFilter(searchQuery);
 
             // Create sorting field if we use a dedicated sorting property
@@ -356,6 +362,8 @@ namespace RalneFen.UserContent
                         ErrorHandling.ShowDefaultError("Duplicate key in search documents");
                     }
                 }
+            }
+
             }
 
             return foundItems;
@@ -667,18 +675,24 @@ namespace RalneFen.UserContent
             // field changes.
             IndexReader indexReader = IndexReader.Open(m_storeDirectory, true);
             TermEnum terms = indexReader.Terms(new Term(fieldName));
-            do
+            try
             {
-                Term term = terms.Term;
-                if (term.Field != fieldName)
+                do
                 {
-                    yield break;
-                }
-                yield return term.Text;
+                    Term term = terms.Term;
+                    if (term.Field != fieldName)
+                    {
+                        yield break;
+                    }
+                    yield return term.Text;
 
-            } while (terms.Next());
-
-            indexReader.Dispose();
+                } while (terms.Next());
+            }
+            finally
+            {
+                terms.Dispose();
+                indexReader.Dispose();
+            }
         }
 
         public void SaveItemsToDisk(IList<ContentItem> contentItems)
