@@ -185,10 +185,10 @@ namespace RalneFen.UserContent.Controls
         {
             StringBuilder sb = new StringBuilder();
             sb.Append("<body>");
-            sb.Append("<div style='width:400px>");
+            sb.Append("<div style='width:400px'>");
             sb.Append("<b>Family info</b><hr/>");
-            sb.Append("<div style='width:100%>");
-            string row = "<div style='width:100%><span style='width:100px;font-weight:bold'>{0}:</span><span>{1}</span></div><br/>";
+            sb.Append("<div style='width:100%'>");
+            string row = "<div style='width:100%'><span style='width:100px;font-weight:bold'>{0}:</span><span>{1}</span></div><br/>";
             sb.Append($"{String.Format(row, RalneFenResourceManager.GetResourceString("LabelStandard"), m_contentItem.StandardName)}");
             sb.Append($"{String.Format(row, RalneFenResourceManager.GetResourceString("Category"), m_contentItem.RevitCategory)}");
             sb.Append($"{String.Format(row, RalneFenResourceManager.GetResourceString("LabelFamily"), m_contentItem.Name)}");
