@@ -264,7 +264,7 @@ namespace RalneFen.UserContent
             //Create transaction
             var doc = RevitLayerGlobal.RevObj.Document;
             // All groups load in one transaction; any exception rolls back every group loaded so
-            // far and returns the partial list.
+            // far and returns an empty list.
             using (Transaction transaction = new Transaction(doc, "Load groups"))
             {
                 transaction.Start();
@@ -296,6 +296,7 @@ namespace RalneFen.UserContent
                 {
                     Logging.ForApp("RalneFen").LogException(ex);
                     transaction.RollBack();
+                    retval.Clear();
                 }
             }
             return retval;
@@ -356,7 +357,14 @@ namespace RalneFen.UserContent
             //Deserialize json
             result = Newtonsoft.Json.JsonConvert.DeserializeObject<FamilyContainer>(json);
             //Point all familypaths to the rght place
-            SetFamilyPath(result, contentItem);
+            try
+            {
+                SetFamilyPath(result, contentItem);
+            }
+            catch (ArgumentNullException)
+            {
+                return null;
+            }
 
             var typeCatalog = contentItem.LinkedFiles.Where(item => item.EndsWith(contentItem.Name + ".txt", StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
 
