@@ -316,7 +316,7 @@ namespace RalneFen.UserContent
         private void DisplayResult(IList<ContentItem> contentItems)
         {
             // by disposing the controls in a background process, the result pane will feel a bit faster
-            var existingControls = flpResult.Controls;
+            var existingControls = flpResult.Controls.Cast<Control>().ToArray();
             flpResult.Controls.Clear();
             BackgroundWorker bgDisposer = new BackgroundWorker();
             bgDisposer.DoWork += (o, args) => { foreach (Control ctrl in existingControls) { ctrl.Dispose(); } };
@@ -526,9 +526,10 @@ namespace RalneFen.UserContent
             // 0 is the "all" entry with the empty key.
             cmbProject.SelectedIndex = 0;
             cmbRevitCategory.SelectedIndex = 0;
-            // The version goes back to the running Revit version, not to "all". The lookup matches
-            // display text, which for versions equals the key.
-            cmbRevitVersion.SelectedIndex = cmbRevitVersion.FindStringExact(RvtVersion.RevitVersionNumber);
+            // The version goes back to the running Revit version, or to "all" when that version is
+            // not in the list. The lookup matches display text, which for versions equals the key.
+            int versionIndex = cmbRevitVersion.FindStringExact(RvtVersion.RevitVersionNumber);
+            cmbRevitVersion.SelectedIndex = versionIndex < 0 ? 0 : versionIndex;
         }
 
         /// <summary>
