@@ -346,7 +346,7 @@ public static partial class Util
         }
         else
         {
-            result = GetIntersection2(new mXYZ(start1), new mXYZ(end1), new mXYZ(start2), new mXYZ(end2)).ToXYZ();
+            result = GetIntersection2(new mXYZ(start1), new mXYZ(end1), new mXYZ(start2), new mXYZ(end2))?.ToXYZ();
         }
 
         return result;
@@ -372,7 +372,7 @@ public static partial class Util
             }
             else
             {
-                result = GetIntersection2(new mXYZ(start1), new mXYZ(end1), new mXYZ(start2), new mXYZ(end2)).ToXYZ();
+                result = GetIntersection2(new mXYZ(start1), new mXYZ(end1), new mXYZ(start2), new mXYZ(end2))?.ToXYZ();
             }
 
             return result;
@@ -398,7 +398,7 @@ public static partial class Util
         double k2 = 0.0;
         if (Math.Round(ab2, 5) == 0 && Math.Round(cd2, 5) == 0)
         {
-            if (!Math.Truncate(ab).Equals(0))
+            if (!IsZero(ab))
             {
                 k1 = (end1.Y - start1.Y) / ab;
             }
@@ -407,7 +407,7 @@ public static partial class Util
                 k1 = 10000;
             }
 
-            if (!Math.Truncate(cd).Equals(0))
+            if (!IsZero(cd))
             {
                 k2 = (end2.Y - start2.Y) / cd;
             }
