@@ -169,7 +169,7 @@ namespace RalneFen.Util
 
         public double CrossProduct(mUV source)
         {
-            return RalneFen.Util.Util.F2m(ToUV().CrossProduct(source.ToUV()));
+            return X * source.Y - Y * source.X;
         }
 
         public double DistanceTo(mUV source)
