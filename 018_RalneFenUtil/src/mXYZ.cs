@@ -186,7 +186,8 @@ namespace RalneFen.Util
 
         public mXYZ CrossProduct(mXYZ source)
         {
-            return new mXYZ(ToXYZ().CrossProduct(source.ToXYZ()));
+            XYZ cross = m_xyz.CrossProduct(source.m_xyz);
+            return new mXYZ(cross.X, cross.Y, cross.Z);
         }
 
         public mXYZ CrossProductNormalised(mXYZ source)
@@ -271,7 +272,7 @@ namespace RalneFen.Util
 
         public double TripleProduct(mXYZ middle, mXYZ right)
         {
-            return RalneFen.Util.Util.F2m(ToXYZ().TripleProduct(middle.ToXYZ(), right.ToXYZ()));
+            return m_xyz.TripleProduct(middle.m_xyz, right.m_xyz);
         }
 
         public bool IsParallelTo(mXYZ vector)

@@ -47,6 +47,15 @@ namespace RalneFen.Tests.R018
         }
 
         [Fact]
+        public void MetricVectorsCrossAndTripleInMetres()
+        {
+            mXYZ x = new mXYZ(2, 0, 0), y = new mXYZ(0, 3, 0);
+
+            Assert.True(x.CrossProduct(y).ToXYZVector().IsAlmostEqualTo(new XYZ(0, 0, 6)));
+            Assert.Equal(24.0, x.TripleProduct(y, new mXYZ(0, 0, 4)), 9);
+        }
+
+        [Fact]
         public void ConvertsPowerAndFlowToHostUnits()
         {
             Assert.Equal(1 / 0.09290304, Util.Util.Watt2rvt(1.0), 9);
