@@ -986,8 +986,8 @@ namespace RalneFen.Visualisation
         {
             if (radius >= Util.Util.EqualPoint)
             {
-                // Half circle in the XY plane closed by its diameter along X. Revolving it π about
-                // X gives the full sphere.
+                // Half circle in the XY plane closed by its diameter along X. Revolving it a full
+                // turn about X gives the full sphere.
                 Arc arc = RvtCreation.CreateArc(centerPoint.ToXYZ(), Util.Util.m2F(radius), 0, Math.PI, XYZ.BasisX, XYZ.BasisY);
                 CurveArray curveArray = new CurveArray();
                 curveArray.Append(arc);
@@ -996,7 +996,7 @@ namespace RalneFen.Visualisation
                 CurveArrArray curveArrArray = new CurveArrArray();
                 curveArrArray.Append(curveArray);
 
-                AddRevolvedElement(curveArrArray, centerPoint, mXYZ.BasisX, Math.PI, solidMergeOperationType);
+                AddRevolvedElement(curveArrArray, centerPoint, mXYZ.BasisX, 2 * Math.PI, solidMergeOperationType);
 
             }
             // The sphere is added inside AddRevolvedElement, so null is returned and the caller
@@ -1397,7 +1397,7 @@ namespace RalneFen.Visualisation
                     Transform tRotate = TransformBuilder.GetRotationTransform(XYZ.BasisZ, (centerPointTop - centerPointBase).ToXYZ().Normalize());
                     Transform tMove = Transform.CreateTranslation(centerPointBase.ToXYZ());
                     // Rotation from Z to the axis combined with the move to the base point.
-                    TransformGenericForm(newSolid, tRotate.Multiply(tMove));
+                    TransformGenericForm(newSolid, tMove.Multiply(tRotate));
                     AddEntity(newSolid, solidMergeOperationType);
                 }
             }
@@ -1687,7 +1687,7 @@ namespace RalneFen.Visualisation
                 Transform tRotate = TransformBuilder.GetRotationTransform(XYZ.BasisZ, (centerPointTop - centerPointBase).ToXYZ().Normalize());
 
                 Transform tMove = Transform.CreateTranslation(centerPointBase.ToXYZ());
-                TransformGenericForm(newSolid, tRotate.Multiply(tMove));
+                TransformGenericForm(newSolid, tMove.Multiply(tRotate));
                 AddEntity(newSolid, solidMergeOperationType);
             }
         }
@@ -2441,9 +2441,10 @@ namespace RalneFen.Visualisation
                         // Drilled, cut-out and taken-out connectors are pushed outward along their
                         // direction by half their size: the diameter for round shapes, the width
                         // otherwise.
-                        if (con.ConnectionMethod.Drilled ||
+                        if (con.ConnectionMethod != null &&
+                            (con.ConnectionMethod.Drilled ||
                             con.ConnectionMethod.CutOut ||
-                            con.ConnectionMethod.TakenOut)
+                            con.ConnectionMethod.TakenOut))
                         {
                             mXYZ dir = Util.Util.Double2mXYZ(con.Direction).Normalize();
                             double vertShift = con.Diameter * 0.5;
@@ -2480,7 +2481,7 @@ namespace RalneFen.Visualisation
                         // or …RH gives Duct, PLT… gives CableTray, anything else stays Pipe.
                         if (nlSfb == null || string.IsNullOrEmpty(nlSfb.NlSfbCode))
                         {
-                            if (string.IsNullOrEmpty(con.ConnectionMethod.Code))
+                            if (con.ConnectionMethod == null || string.IsNullOrEmpty(con.ConnectionMethod.Code))
                             {
                                 Debug.WriteLine("No NLSFB for connector, defaults to pipe " + "ConnectorType");
                             }
