@@ -225,8 +225,7 @@ namespace RalneFen.Visualisation
 			//Create our family controller and family document
 			m_familyController = new FamilyController(m_uiDocument);
 
-            // A family document passed in is used as is, and no Creation helper is built here, so
-            // RvtCreation stays unset on this path.
+            // A family document passed in is used as is.
             if (familyDocument != null)
             {
                 m_familyDocument = familyDocument;
@@ -243,6 +242,7 @@ namespace RalneFen.Visualisation
                 }
             }
 			m_familyController.FamilyDocument = m_familyDocument;
+			RvtCreation = new Creation(m_familyDocument);
 		}
 		// finalizer calls the virtual cleanup
 		~BlockComposerBase()
@@ -262,7 +262,10 @@ namespace RalneFen.Visualisation
 			if (!m_disposed)
 			{
 				//Call the cleanup that we can overide
-				DisposeDocument();
+				if (disposing)
+				{
+					DisposeDocument();
+				}
 				m_disposed = true;
 			}
 		}
@@ -421,19 +424,19 @@ namespace RalneFen.Visualisation
 					Category parentCategory = baseLess.GetFamilyCategory(family);
 					AddSubCategory(parentCategory);
 				}
-				if (element is GenericForm)
+				if (m_subCategory != null && element is GenericForm)
 				{
 					((GenericForm) element).Subcategory = m_subCategory;
 				}
-				else if (element is ModelText)
+				else if (m_subCategory != null && element is ModelText)
 				{
 					((ModelText)element).Subcategory = m_subCategory;
 				}
-				else if (element is SymbolicCurve)
+				else if (m_subCategory != null && element is SymbolicCurve)
 				{
 					((SymbolicCurve)element).Subcategory = m_subCategory.GetGraphicsStyle(GraphicsStyleType.Projection);
 				}
-				else if (element is ModelCurve)
+				else if (m_subCategory != null && element is ModelCurve)
 				{
 					((ModelCurve)element).Subcategory = m_subCategory.GetGraphicsStyle(GraphicsStyleType.Projection);
 				}
@@ -1044,7 +1047,7 @@ namespace RalneFen.Visualisation
 						
 			instance.Location.Rotate(RvtCreation.CreateLineUnBound(XYZ.Zero, XYZ.BasisZ), vector.AngleTo(XYZ.BasisX));
 						
-			instance.Location.Rotate(RvtCreation.CreateLineUnBound(XYZ.Zero, XYZ.BasisY), vector.AngleTo(XYZ.BasisZ));
+			instance.Location.Rotate(RvtCreation.CreateLineUnBound(XYZ.Zero, XYZ.BasisY), vector.AngleTo(XYZ.BasisZ) - Math.PI / 2);
 			
 			instance.Location.Move(transform.Origin);
 			return instance;
