@@ -144,7 +144,7 @@ namespace RalneFen.Visualisation
             {
                 // Disposing only empties the profile list. Elements created in the document are
                 // not affected.
-                if (m_createdProfile != null) { m_createdProfile.Clear(); }
+                if (disposing && m_createdProfile != null) { m_createdProfile.Clear(); }
 
                 disposed = true;
             }
@@ -488,13 +488,12 @@ namespace RalneFen.Visualisation
             if (radius > height / 2.0 || radius > width / 2.0) //Illegal values for radius can destroy the revit creation process
             {
                 radius = Math.Min(height / 2.0, width / 2.0);
-                return;
             }
 
             // A zero radius falls back to a plain rectangle.
             if (radius.Equals(0.0))
             {
-                SetRectangleProfile(width, height);
+                SetRectangleProfile(width, height, addProfile);
                 return;
             }
 
@@ -502,7 +501,7 @@ namespace RalneFen.Visualisation
             // with no straight edges.
             if (height.Equals(width) && height.Equals(radius * 2.0))
             {
-                SetCircleProfile(radius);
+                SetCircleProfile(radius, addProfile);
                 return;
             }
 
