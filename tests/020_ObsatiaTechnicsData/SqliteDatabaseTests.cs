@@ -89,6 +89,15 @@ namespace RalneFen.Tests._020
         }
 
         [Fact]
+        public void AParameterWithoutAFieldTakesItsValueAsGiven()
+        {
+            StatementParameters parameters = new StatementParameters();
+            parameters.Add(new StatementParameter(null, "code", "PVC"));
+            Assert.Equal(1, _db.ExecuteNonQuery("insert into MAT (MAT_CODE) values (@code)", parameters));
+            Assert.Equal("PVC", _db.ExecuteScalar("select MAT_CODE from MAT"));
+        }
+
+        [Fact]
         public void WhereOnADateWithATimeFindsItsRow()
         {
             _db.ExecuteNonQuery("create table LOG (LOG_ID integer primary key autoincrement, LOG_AT datetime)");

@@ -239,8 +239,11 @@ namespace Obsatia.Technics.Data.Database
 			DbParameter oleParameter = cmd.CreateParameter();
 			// The "@" prefix is added here, so parameter names are given without it.
 			oleParameter.ParameterName	= "@" + parameter.Name;
-			// Assumes Field is set; a parameter without a Field reaches this line and fails.
-			oleParameter.DbType			= Utils.ConvertFieldType(parameter.Field.Type);
+			// The type is taken from Field when set; otherwise the provider infers it from the value.
+			if (parameter.Field != null)
+			{
+				oleParameter.DbType			= Utils.ConvertFieldType(parameter.Field.Type);
+			}
 			oleParameter.Value			= parameter.Value;
 			oleParameter.Direction		= ParameterDirection.Input;
 
