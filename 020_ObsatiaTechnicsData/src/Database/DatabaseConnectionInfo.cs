@@ -144,9 +144,9 @@ namespace Obsatia.Technics.Data.Database
 
 			foreach (string property in properties)
 			{
-				// Splitting on "=" with empty entries removed means a value containing "=" is cut
-				// at its first "=", e.g. "Password=a=b" yields "a".
-				string[] parts = property.Trim().Split(new string[]{"="}, StringSplitOptions.RemoveEmptyEntries);
+				// Splitting on the first "=" only keeps a value containing "=" whole, e.g.
+				// "Password=a=b" yields "a=b".
+				string[] parts = property.Trim().Split(new string[]{"="}, 2, StringSplitOptions.RemoveEmptyEntries);
 				if (parts != null && parts.Length > 1 && parts[0].ToLower() == propertyName.ToLower())
 					return parts[1];
 			}
@@ -163,7 +163,7 @@ namespace Obsatia.Technics.Data.Database
 
 			foreach (string property in properties)
 			{
-				string[] parts = property.Trim().Split(new string[] { "=" }, StringSplitOptions.RemoveEmptyEntries);
+				string[] parts = property.Trim().Split(new string[] { "=" }, 2, StringSplitOptions.RemoveEmptyEntries);
 				// Keys are compared trimmed and lower-cased; for a repeated key the last
 				// occurrence wins.
 				if (parts != null && parts.Length > 1 )
