@@ -312,8 +312,8 @@ namespace Obsatia.Technics.Data.Database
 
 				try
 				{
-					// The stream is closed in finally while the image is still referenced, so the
-					// returned image may fail when drawn or saved later.
+					// The stream stays open for the returned image, which needs it when drawn or
+					// saved later; it is closed only when no image was created.
 					image = Image.FromStream(memoryStream, true, true);
 					if (image != null)
 					{
@@ -326,7 +326,10 @@ namespace Obsatia.Technics.Data.Database
 				}
 				finally
 				{
-					memoryStream.Close();
+					if (image == null)
+					{
+						memoryStream.Close();
+					}
 				}
 			}
 
