@@ -202,7 +202,7 @@ namespace Obsatia.Technics.Data.Database.Query
 			{
 				// Both name and table must match; a field with the same name on another table is
 				// not returned.
-				if (order.Field.Name == name && order.Field.TableName == tableName)
+				if (order.Field != null && order.Field.Name == name && order.Field.TableName == tableName)
 				{
 					return order;
 				}
