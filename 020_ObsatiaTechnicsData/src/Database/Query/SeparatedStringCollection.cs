@@ -50,12 +50,12 @@ namespace Obsatia.Technics.Data.Database.Query
 				// Only one trailing separator is removed, so "a;b;" gives "a" and "b", with no
 				// empty last item.
 				_value = (_value.EndsWith(_separator.ToString()))?_value.Remove(_value.Length - 1):_value;
-				// The parts are not trimmed, so "a; b" keeps a leading space on " b".
+				// The parts are trimmed, so "a; b" gives "a" and "b".
 				String[] args = _value.Split(_separator);
 
 				for(int i = 0; i < args.Length; ++i)
 				{
-					this.Add(args[i]);
+					this.Add(args[i].Trim());
 				}
 			}
 		}
