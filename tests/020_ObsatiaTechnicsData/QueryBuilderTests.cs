@@ -25,6 +25,17 @@ namespace RalneFen.Tests._020
         }
 
         [Fact]
+        public void FiltersAddedToAClonedQueryLeaveTheOriginalAlone()
+        {
+            SqlQuery select = new SqlQuery(QueryType.SELECT, "T");
+            select.Wheres.Add(new Where(new Field("T", "ID", FieldType.Integer, 7), Operator.Eq));
+            SqlQuery clone = select.CloneValues(QueryType.SELECT, true);
+            clone.Wheres.Add(new Where(new Field("T", "NAME", FieldType.String, "X"), Operator.Eq));
+            Assert.Equal(1, select.Wheres.Count);
+            Assert.Equal("select  *  from dbo.T where  ( dbo.T.ID =  7  ) ", Render(select));
+        }
+
+        [Fact]
         public void NestedWheresJoinWithTheirOwnMustFlag()
         {
             SqlQuery select = new SqlQuery(QueryType.SELECT, "T");

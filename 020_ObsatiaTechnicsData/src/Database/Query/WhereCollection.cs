@@ -96,9 +96,12 @@ namespace Obsatia.Technics.Data.Database.Query
 		/// <returns></returns>
 		public WhereCollection CloneValues()
 		{
-			// The clone shares the inner list with this collection but gets its own copy of the
+			// The clone gets its own inner list holding the same filters, and its own copy of the
 			// key string.
-			return this.MemberwiseClone() as WhereCollection;
+			WhereCollection clone = new WhereCollection();
+			clone.InnerList.AddRange(this.InnerList);
+			clone.m_key = m_key;
+			return clone;
 		}
 	}
 }
