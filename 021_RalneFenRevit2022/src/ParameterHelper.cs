@@ -121,12 +121,12 @@ namespace RalneFen.Revit2022
                 forgeTypeId = ParameterTypeId.AllModelTypeImage;
                 return forgeTypeId;
             }
-            // ALL_MODEL_TYPE_MARK maps to ElemFamilyAndTypeParam, the same identifier that
-            // ELEM_FAMILY_AND_TYPE_PARAM returns further down. Two inputs therefore give one
-            // output, and the mapping cannot be inverted for this pair.
+            // ALL_MODEL_TYPE_MARK maps to AllModelTypeMark, which differs from the identifier
+            // that ELEM_FAMILY_AND_TYPE_PARAM returns further down. Each of the two inputs
+            // therefore gives its own output.
             if (builtInParameter == RalneFen.Definitions.RevitBuiltInParameter.ALL_MODEL_TYPE_MARK)
             {
-                forgeTypeId = ParameterTypeId.ElemFamilyAndTypeParam;
+                forgeTypeId = ParameterTypeId.AllModelTypeMark;
                 return forgeTypeId;
             }
             if (builtInParameter == RalneFen.Definitions.RevitBuiltInParameter.ALL_MODEL_URL)
@@ -2914,7 +2914,7 @@ namespace RalneFen.Revit2022
                 forgeTypeId = ParameterTypeId.ElemDeletableInFamily;
                 return forgeTypeId;
             }
-            // This identifier is also returned for ALL_MODEL_TYPE_MARK above.
+            // This identifier is returned only for ELEM_FAMILY_AND_TYPE_PARAM.
             if (builtInParameter == RalneFen.Definitions.RevitBuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM)
             {
                 forgeTypeId = ParameterTypeId.ElemFamilyAndTypeParam;
