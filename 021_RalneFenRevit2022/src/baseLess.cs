@@ -426,10 +426,11 @@ namespace RalneFen.Revit2022
         /// <returns>true/ false</returns>
         public static bool IsDefinitionOfBuiltInParameter(Definition definition, Definitions.RevitBuiltInParameter builtInParameter)
         {
-            // Compares the definition's data type with the parameter id of the built-in parameter.
+            // Compares the definition's parameter id with the parameter id of the built-in parameter.
             // For INVALID, or a value the platform rejects, the comparison is made against an
-            // empty id.
-            return (definition.GetDataType() == GetForgeTypeId(builtInParameter));
+            // empty id. Only internal definitions carry a parameter id.
+            InternalDefinition internalDefinition = definition as InternalDefinition;
+            return (internalDefinition != null && internalDefinition.GetParameterTypeId() == GetForgeTypeId(builtInParameter));
         }
         #endregion //End Method IsDefinitionOfBuiltInParameter()
         #region GetParameterGroupForForge()

@@ -204,6 +204,7 @@ namespace Autodesk.Revit.DB
         }
 
         public BuiltInParameter BuiltInParameter { get; }
+        public ForgeTypeId GetParameterTypeId() => BuiltInParameter != BuiltInParameter.INVALID ? ParameterUtils.GetParameterTypeId(BuiltInParameter) : new ForgeTypeId();
         public new ElementId Id => BuiltInParameter != BuiltInParameter.INVALID ? new ElementId(BuiltInParameter) : base.Id;
         public bool VariesAcrossGroups { get; set; }
     }
