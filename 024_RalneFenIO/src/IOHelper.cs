@@ -329,7 +329,8 @@ namespace RalneFen.IO
 
                 if (ISt != null)
                 {
-                    image = Image.FromStream(ISt, true);
+                    using (var loadedImage = Image.FromStream(ISt, true))
+                        image = new Bitmap(loadedImage);
                     ISt.Close();
                     ISt.Dispose();
                 }
@@ -370,7 +371,7 @@ namespace RalneFen.IO
                 do
                 {
                     imageColor = sourceBitmap.GetPixel(x, y);
-                    if ((imageColor.R != sampleColor.R) && (imageColor.G != sampleColor.G) && (imageColor.B != sampleColor.B))
+                    if ((imageColor.R != sampleColor.R) || (imageColor.G != sampleColor.G) || (imageColor.B != sampleColor.B))
                     {
                         if (R > x)
                             R = x;
@@ -395,7 +396,7 @@ namespace RalneFen.IO
                 do
                 {
                     imageColor = sourceBitmap.GetPixel(x, y);
-                    if ((imageColor.R != sampleColor.R) && (imageColor.G != sampleColor.G) && (imageColor.B != sampleColor.B))
+                    if ((imageColor.R != sampleColor.R) || (imageColor.G != sampleColor.G) || (imageColor.B != sampleColor.B))
                     {
                         if (R > x)
                             R = x;
@@ -419,7 +420,7 @@ namespace RalneFen.IO
                 do
                 {
                     imageColor = sourceBitmap.GetPixel(x, y);
-                    if ((imageColor.R != sampleColor.R) && (imageColor.G != sampleColor.G) && (imageColor.B != sampleColor.B))
+                    if ((imageColor.R != sampleColor.R) || (imageColor.G != sampleColor.G) || (imageColor.B != sampleColor.B))
                     {
                         if (R > x)
                             R = x;
@@ -432,6 +433,11 @@ namespace RalneFen.IO
                 } while (x < iWidth);
                 y += 2;
             } while (y < L);
+
+            if (D < 0)
+                return sourceBitmap.Clone(new Rectangle(0, 0, iWidth, iHeight), sourceBitmap.PixelFormat);
+            if (L < U)
+                L = U;
 
             int nBorder = 4;
             R = Math.Max(0, R - nBorder);
@@ -762,6 +768,7 @@ namespace RalneFen.IO
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

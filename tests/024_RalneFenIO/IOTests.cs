@@ -111,5 +111,20 @@ namespace RalneFen.Tests.IO024
             }
             Assert.Null(IOHelper.ImageFromFileName(folder, ""));
         }
+
+        [Fact]
+        public void ARedObjectOnWhiteIsCroppedToItsObject()
+        {
+            using (var drawn = new Bitmap(100, 50))
+            {
+                using (Graphics g = Graphics.FromImage(drawn))
+                {
+                    g.Clear(Color.White);
+                    g.FillRectangle(Brushes.Red, 40, 20, 20, 10);
+                }
+                using (Bitmap cropped = IOHelper.CropImage(drawn))
+                    Assert.Equal(new Size(27, 17), cropped.Size);
+            }
+        }
     }
 }
