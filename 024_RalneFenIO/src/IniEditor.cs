@@ -71,7 +71,7 @@ namespace RalneFen.IO
             if (value == null || value.Length == 0)
                 return false;
 
-            return WriteSection(appName, string.Join("\0", value));
+            return WriteSection(appName, string.Join("\0", value) + "\0");
         }
 
 
