@@ -567,8 +567,8 @@ namespace RalneFen.CADConversion
                 {
                     if (nv.StringValue.ToLower().Contains(pipingSystemName.ToLower()))
                     {
-                        nvPipeDef = nv;
-                        m_pipeTypeController.UpdateMepSystemTypeInFile(pipingSystemName, nvPipeDef.StringValue);
+                        nvPipeDef = new NameValue(pipingSystemName.ToLower(), nv.Name);
+                        m_pipeTypeController.UpdateMepSystemTypeInFile(pipingSystemName, nv.Name);
                         break; // take the first match only !!
                     }
                 }
@@ -732,6 +732,7 @@ namespace RalneFen.CADConversion
 
         private void dgMaterials_CellClick(object sender, DataGridViewCellEventArgs e)
         {
+            if (e.RowIndex < 0) return;
             DataGridViewCell cell = dgMaterials.Rows[e.RowIndex].Cells[e.ColumnIndex];
             if (cell == null) return;
             DataGridViewColumn column = cell.OwningColumn;
