@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 
 using RalneFen.General;
@@ -37,7 +38,7 @@ namespace RalneFen.CADConversion
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-        public double WorkplaneOffset { get { return double.Parse(txtOffsetZ.Text); } set { txtOffsetZ.Text = value.ToString(); } }
+        public double WorkplaneOffset { get { return double.Parse(txtOffsetZ.Text, CultureInfo.InvariantCulture); } set { txtOffsetZ.Text = value.ToString(CultureInfo.InvariantCulture); } }
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -140,9 +141,9 @@ namespace RalneFen.CADConversion
             // values are shown rounded to one decimal, e.g. 12.345 becomes 12.3.
             if (m_importOffsetIsSet && m_importOffset != null)
             {
-                txtOffsetX.Text = Math.Round(m_importOffset.X, 1).ToString();
-                txtOffsetY.Text = Math.Round(m_importOffset.Y, 1).ToString();
-                txtOffsetZ.Text = Math.Round(m_importOffset.Z, 1).ToString();
+                txtOffsetX.Text = Math.Round(m_importOffset.X, 1).ToString(CultureInfo.InvariantCulture);
+                txtOffsetY.Text = Math.Round(m_importOffset.Y, 1).ToString(CultureInfo.InvariantCulture);
+                txtOffsetZ.Text = Math.Round(m_importOffset.Z, 1).ToString(CultureInfo.InvariantCulture);
             }
             else
             {
@@ -350,9 +351,9 @@ namespace RalneFen.CADConversion
             double offsetZ = 0.0;
             // Text that does not parse leaves the offset at 0.0, e.g. "-" or "." alone counts as
             // no offset on that axis.
-            double.TryParse(txtOffsetX.Text, out offsetX);
-            double.TryParse(txtOffsetY.Text, out offsetY);
-            double.TryParse(txtOffsetZ.Text, out offsetZ);
+            double.TryParse(txtOffsetX.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offsetX);
+            double.TryParse(txtOffsetY.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offsetY);
+            double.TryParse(txtOffsetZ.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out offsetZ);
 
             // No matrix is built when all three offsets are zero, so DisplaceMatrix keeps whatever
             // value the caller set (possibly null) unless a real offset is entered.
