@@ -38,10 +38,10 @@ internal class TechlineImporter
     string m_drawingName = string.Empty;
 
     /// <summary>
-    /// Culture-specific decimal separator; point and vector readers swap commas for it before
-    /// parsing.
+    /// Invariant number format; point and vector readers swap commas for its decimal separator
+    /// and parse with it.
     /// </summary>
-    private NumberFormatInfo _numberFormat = CultureInfo.CurrentCulture.NumberFormat;
+    private NumberFormatInfo _numberFormat = CultureInfo.InvariantCulture.NumberFormat;
 
     /// -----------------------------------------------------------------------------------------
     public TechlineImporter(string containerName)
@@ -294,9 +294,9 @@ internal class TechlineImporter
                 {
                     fc = m_localFamilyContainerConverter.GetFamilyContainer(part, false, Global.Language, "");
                     // Long actuator names keep the first 11 characters, then "UN", then the rest
-                    // from the first "_" at index 12 or later. IndexOf returns -1 when there is
-                    // none, and Substring then throws. The path is renamed to match.
-                    if (part.Type.Code == PartType.Actuator.Code && fc.FamilyName.Length > 12)
+                    // from the first "_" at index 12 or later. Names with no such "_" are kept
+                    // as they are. The path is renamed to match.
+                    if (part.Type.Code == PartType.Actuator.Code && fc.FamilyName.Length > 12 && fc.FamilyName.IndexOf("_", 12) >= 0)
                     {
                         string oldFM = fc.FamilyName;
                         fc.FamilyName = fc.FamilyName.Substring(0, 11) + "UN" + fc.FamilyName.Substring(fc.FamilyName.IndexOf("_", 12));
@@ -532,11 +532,11 @@ internal class TechlineImporter
             return result;
         }
 
-        // A comma is replaced by the current culture's separator, so "1,5" and "1.5" both read as
-        // 1.5 only in cultures whose separator is "." or ",", matching the replacement.
-        double dX = double.Parse(vectorNode.Attributes["X"].Value.Replace(",", this._numberFormat.NumberDecimalSeparator));
-        double dY = double.Parse(vectorNode.Attributes["Y"].Value.Replace(",", this._numberFormat.NumberDecimalSeparator));
-        double dZ = double.Parse(vectorNode.Attributes["Z"].Value.Replace(",", this._numberFormat.NumberDecimalSeparator));
+        // A comma is replaced by the invariant decimal separator, so "1,5" and "1.5" both read as
+        // 1.5 in every culture.
+        double dX = double.Parse(vectorNode.Attributes["X"].Value.Replace(",", this._numberFormat.NumberDecimalSeparator), this._numberFormat);
+        double dY = double.Parse(vectorNode.Attributes["Y"].Value.Replace(",", this._numberFormat.NumberDecimalSeparator), this._numberFormat);
+        double dZ = double.Parse(vectorNode.Attributes["Z"].Value.Replace(",", this._numberFormat.NumberDecimalSeparator), this._numberFormat);
 
         result.X = dX;
         result.Y = dY;
@@ -553,9 +553,9 @@ internal class TechlineImporter
             return result;
         }
 
-        double dX = double.Parse(pointNode.Attributes["X"].Value.Replace(",", this._numberFormat.NumberDecimalSeparator));
-        double dY = double.Parse(pointNode.Attributes["Y"].Value.Replace(",", this._numberFormat.NumberDecimalSeparator));
-        double dZ = double.Parse(pointNode.Attributes["Z"].Value.Replace(",", this._numberFormat.NumberDecimalSeparator));
+        double dX = double.Parse(pointNode.Attributes["X"].Value.Replace(",", this._numberFormat.NumberDecimalSeparator), this._numberFormat);
+        double dY = double.Parse(pointNode.Attributes["Y"].Value.Replace(",", this._numberFormat.NumberDecimalSeparator), this._numberFormat);
+        double dZ = double.Parse(pointNode.Attributes["Z"].Value.Replace(",", this._numberFormat.NumberDecimalSeparator), this._numberFormat);
 
         // Rounded to 6 decimals, e.g. 1.23456789 becomes 1.234568, to trim export noise in
         // coordinates.
