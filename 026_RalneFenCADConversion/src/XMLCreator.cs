@@ -589,14 +589,11 @@ namespace RalneFen.CADConversion
                 if (m_minPoint != null)
                 {
                     // The extents have gathered every point passed to CreatePointXML, including
-                    // matrix origins that were already displaced. Here they are displaced once
-                    // more.
-                    m_minPoint.TransformBy(safetyMatrix);
+                    // matrix origins that were already displaced, so they are written as they are.
                     propElement.AppendChild(CreatePointXML(m_minPoint, "MinPoint"));
                 }
                 if (m_maxPoint != null)
                 {
-                    m_maxPoint.TransformBy(safetyMatrix);
                     propElement.AppendChild(CreatePointXML(m_maxPoint, "MaxPoint"));
                 }
                 xmlElement.AppendChild(propElement);
@@ -1268,7 +1265,7 @@ namespace RalneFen.CADConversion
 
             ConnectorSet cs = RvtInterface.GetConnectors(baseElement);
             // Only the first three connectors are read into the fixed arrays. Three are the
-            // minimum; a set with more than three would overrun the arrays.
+            // minimum; any further connectors are ignored.
             if (cs == null || cs.Size < 3) return retVal;
 
             XYZ[] connectorDirections = new XYZ[3];
@@ -1276,6 +1273,7 @@ namespace RalneFen.CADConversion
             int index = 0;
             foreach (Connector c in cs)
             {
+                if (index >= 3) break;
                 connectorDirections[index] = c.CoordinateSystem.BasisZ;
                 connectors[index] = c;
                 index++;
