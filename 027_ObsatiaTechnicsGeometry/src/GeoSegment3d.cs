@@ -323,7 +323,7 @@ namespace Obsatia.Technics.Geometry {
             double j = -(a * f - c * d);
             double k = a * e - b * d;
             
-            return System.Math.Sqrt((i*i)+(j*j)+(k*k)) < .5  ; 
+            return System.Math.Sqrt((i*i)+(j*j)+(k*k)) <= .5 * System.Math.Sqrt((a*a)+(b*b)+(c*c))  ; 
 
         }
         /// <summary>

@@ -26,6 +26,13 @@ namespace RalneFen.Tests.G027
         }
 
         [Fact]
+        public void APointALittleBesideALongSegmentLiesOnIt()
+        {
+            var segment = new GeoSegment3d(0, 0, 0, 5000, 0, 0, "");
+            Assert.True(segment.Bevat(2500, 0.1, 0));
+        }
+
+        [Fact]
         public void RectangularSegmentIsHitOnlyOnItsSideFacesWithinItsLength()
         {
             var box = new RectangularSegment(new Point(0, 0, 0), new Point(1000, 0, 0), new Vector(0, 1, 0), 100, 50);
