@@ -147,7 +147,7 @@ internal class HalfEdgeCollection : Collection<HalfEdge>
     {
     }
     internal HalfEdgeCollection(HalfEdgeCollection collection) :
-    base(collection)
+    base(new List<HalfEdge>(collection))
     {
     }
     /// <summary>
