@@ -16,7 +16,7 @@ public class InfiniteCone
     public Vector Axis
     {
         get{ return m_axis;}	
-        set{ m_axis = value;}	
+        set{ m_axis = value.GetNormal();}	
     }	
 
     public double Angle
