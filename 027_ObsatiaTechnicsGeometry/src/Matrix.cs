@@ -67,12 +67,12 @@ namespace Obsatia.Technics.Geometry
 				}
 				else
 				{
-					// Atan alone only covers (-π/2, π/2); shifting by π for negative dX puts the
+					// Atan alone only covers (-π/2, π/2); shifting by π for negative dZ puts the
 					// result in the correct quadrant.
 					angle = Math.Atan(dX/dZ);
-					if(dX<0)
+					if(dZ<0)
 					{
-						if(dZ<0)
+						if(dX<0)
 							angle -= Math.PI;
 						else
 							angle += Math.PI;
@@ -1022,7 +1022,7 @@ namespace Obsatia.Technics.Geometry
 				}
 				
 				Matrix rotateZ = new Matrix();
-				rotateZ.RotateAroundZ(-rotZ);
+				rotateZ.RotateAroundZ(rotZ);
 
 				mat.PreMultiPly(rotateZ);
 
