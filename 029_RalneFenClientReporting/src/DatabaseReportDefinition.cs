@@ -204,8 +204,7 @@ namespace RalneFen.ClientReporting
 							try
 							{
 								// Throws ArgumentException if the name is missing from the row,
-								// which the outer catch logs, leaving the table filled only up to
-								// that row.
+								// which the outer catch logs and rethrows.
 								array[col] = row[GetExpandedPropertyName( reportCol.PropertyName )  ];
 							}
 							catch(NullReferenceException)
@@ -248,8 +247,9 @@ namespace RalneFen.ClientReporting
 			}
 			catch(Exception ex)
 			{
-				// Any failure is logged and the partially filled table is still returned.
+				// Any failure is logged and rethrown to the caller.
 				Logging.ForApp("RalneFen").LogException(ex);
+				throw;
 			}
 
 			return dt;
