@@ -87,10 +87,9 @@ namespace RalneFen.CloudServices
                 {
                     fi.Directory.Create();
                 }
-                // FileMode.OpenOrCreate does not truncate. If an older, longer file is already at
-                // savePath, its trailing bytes remain after this write. The other save paths
-                // delete the file first to avoid this.
-                using (var blobDestination = new FileStream(savePath, FileMode.OpenOrCreate))
+                // FileMode.Create truncates an existing file, so no stale trailing bytes remain
+                // after this write.
+                using (var blobDestination = new FileStream(savePath, FileMode.Create))
                 {
                     blobDestination.Write(bytes, 0, bytes.Length);
                     success = true;
@@ -414,9 +413,9 @@ namespace RalneFen.CloudServices
 
             if (data != null)
             {
-                // This reassigns only the local parameter, so the caller's stream is left
-                // unchanged. Only the bool return reports the outcome.
-                stream = new MemoryStream(data);
+                // The downloaded bytes are written into the caller's stream, which is then
+                // rewound to the start.
+                stream.Write(data, 0, data.Length);
                 if (stream.Length != 0)
                 {
                     stream.Seek(0, System.IO.SeekOrigin.Begin);
