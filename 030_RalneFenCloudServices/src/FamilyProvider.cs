@@ -1027,11 +1027,17 @@ namespace RalneFen.CloudServices
 			Stream streamIm = cs.GetImageFromCloud(name, path);
 			if (streamIm != null)
 			{
-				// The stream is only released after the image is decoded here; an exception while
-				// decoding skips the close.
-				returnValue = System.Drawing.Image.FromStream(streamIm, true);
-				streamIm.Close();
-				streamIm.Dispose();
+				// The cloud stream is copied into memory and released; the memory copy stays open
+				// for the lifetime of the returned image, as the image requires.
+				using (streamIm)
+				{
+					MemoryStream imageData = new MemoryStream();
+					// A blob read leaves the stream at its end, so it is copied from the start.
+					streamIm.Position = 0;
+					streamIm.CopyTo(imageData);
+					imageData.Position = 0;
+					returnValue = System.Drawing.Image.FromStream(imageData, true);
+				}
 			}
 
 			return returnValue;
