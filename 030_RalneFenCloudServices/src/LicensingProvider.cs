@@ -204,9 +204,9 @@ namespace RalneFen.CloudServices
             if (Global.BlobSettings == null) 
             {
                 Log4NetWrapper.ForApp("RalneFen").LogText(LogEntryType.Error, "Error getting blobsettings", "Blobsettings is null");
-                // When Global.BlobSettings is null, the method returns before any default or slash
-                // is applied. Callers still see null.
-                return;
+                // When Global.BlobSettings is null, a new instance is created so the defaults
+                // and slashes below are applied to it.
+                Global.BlobSettings = new BlobSettings();
                
             }
             if (string.IsNullOrEmpty(Global.BlobSettings.BlobConnection)) 
