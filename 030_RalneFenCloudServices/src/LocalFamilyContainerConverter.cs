@@ -81,7 +81,9 @@ namespace RalneFen.CloudServices
             string stringToRemove = "%culture%/";
             // The placeholder is removed and the culture sub path is appended on every call.
             m_baseURL = m_baseURL.Replace(stringToRemove, "");
-            m_baseURL += General.Global.GetCultureSubPath();
+            string cultureSubPath = General.Global.GetCultureSubPath();
+            if (!string.IsNullOrEmpty(cultureSubPath) && !m_baseURL.EndsWith(cultureSubPath))
+                m_baseURL += cultureSubPath;
         }
 
 
@@ -131,7 +133,8 @@ namespace RalneFen.CloudServices
                 // the ones the service returns for this part.
                 var componentFamily = part.ComponentPartFamily.CloneValues();
                 var compFam = m_restComponentPartFamilyController.GetFamilyForComponentPart(part);
-                componentFamily.ParameterLinkCollection = compFam.ParameterLinkCollection;
+                if (compFam != null)
+                    componentFamily.ParameterLinkCollection = compFam.ParameterLinkCollection;
 
                 part.ComponentPartFamily = componentFamily;
             }
@@ -446,8 +449,8 @@ namespace RalneFen.CloudServices
                         // this call's culture. The recursive call also resets ErrorMessage and
                         // this instance's cached state.
                         FamilyContainer nestedFamilyContainer = GetFamilyContainer(netsedFamilyPart.PartSample, true, General.Global.Language);
-                        netsedFamily.TypeName = nestedFamilyContainer.TypeName;
-                        netsedFamily.ParameterValues = nestedFamilyContainer.ParameterValues;
+                        netsedFamily.TypeName = nestedFamilyContainer != null ? nestedFamilyContainer.TypeName : netsedFamilyPart.GetTypeName();
+                        netsedFamily.ParameterValues = nestedFamilyContainer != null ? nestedFamilyContainer.ParameterValues : CreateNestedFamilyParameterDict(netsedFamilyPart);
                     }
                     else
                     {
@@ -533,21 +536,20 @@ namespace RalneFen.CloudServices
             if (manufacturerDesc.Length > 0)
             {
                 materialDesc = materialDesc.Replace(manufacturerDesc, "").Trim();
-                // The manufacturer description is used as a regular expression pattern, so regex
-                // metacharacters in it take effect.
-                nodeImplementation = System.Text.RegularExpressions.Regex.Replace(nodeImplementation, manufacturerDesc, "", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Trim();
+                // The manufacturer description is matched as literal text, ignoring case.
+                nodeImplementation = System.Text.RegularExpressions.Regex.Replace(nodeImplementation, System.Text.RegularExpressions.Regex.Escape(manufacturerDesc), "", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Trim();
             }
 
             // Material text is removed only when it occurs after the start of the implementation
             // text (index > 0). Series text is removed wherever it occurs (index >= 0).
             if (materialDesc.Length > 0 && nodeImplementation.IndexOf(materialDesc, StringComparison.InvariantCultureIgnoreCase) > 0)
             {
-                nodeImplementation = System.Text.RegularExpressions.Regex.Replace(nodeImplementation, materialDesc, "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                nodeImplementation = System.Text.RegularExpressions.Regex.Replace(nodeImplementation, System.Text.RegularExpressions.Regex.Escape(materialDesc), "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             }
 
             if (productSeries.Length > 0 && nodeImplementation.IndexOf(productSeries, StringComparison.InvariantCultureIgnoreCase) >= 0)
             {
-                nodeImplementation = System.Text.RegularExpressions.Regex.Replace(nodeImplementation, productSeries, "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                nodeImplementation = System.Text.RegularExpressions.Regex.Replace(nodeImplementation, System.Text.RegularExpressions.Regex.Escape(productSeries), "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             }
 
             nodeImplementation = nodeImplementation.Replace("  ", " ").Trim();
@@ -1078,11 +1080,10 @@ namespace RalneFen.CloudServices
             if (familyName.Contains("_"))
             {
                 var splitted = familyName.Split('_');
-                if (splitted.Length > 1)
+                if (splitted.Length > 1 && splitted[1].Length >= 2)
                 {
                     // The first two characters of the second '_'-separated segment of the family
-                    // name are stored. "Bend_45abc" gives "45". The segment needs at least two
-                    // characters.
+                    // name are stored. "Bend_45abc" gives "45". A shorter segment stores nothing.
                     string lengthGroupCode = splitted[1].Substring(0, 2);
                     Add2Dictionary(returnValue, "-1002500", lengthGroupCode);
                 }
