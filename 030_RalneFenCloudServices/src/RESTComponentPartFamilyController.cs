@@ -645,14 +645,13 @@ namespace RalneFen.CloudServices
                 AddParameterLink(componentPartFamily.ParameterLinkCollection, "HOEK", "hoek", "HK", RvtParameterType.Label);
             }
 
-            // part.Type is used here without a null check, although the checks further down test
-            // it for null.
-            if (part.Type.Code.Equals("B"))
+            // part.Type may be null; the type-based links are skipped then.
+            if (part.Type != null && part.Type.Code.Equals("B"))
             {
                 AddParameterLink(componentPartFamily.ParameterLinkCollection, "ELBOW_RADIUS", "hulpstuk pipe_radius", "ELBOW_RADIUS", RvtParameterType.Label);
             }
 
-            if (part is Radiator || part.Type.Code == PartType.Radiator.Code)
+            if (part is Radiator || (part.Type != null && part.Type.Code == PartType.Radiator.Code))
             {
                 return;
             }
@@ -1006,12 +1005,20 @@ namespace RalneFen.CloudServices
             def.CutPatternColor = (row["R137_CUTPATTERN_RGB"])?.ToString() ?? "";
             def.Description = (row["R137_OMSCHRIJVING"])?.ToString() ?? "";
             def.MaterialName = def.Description;
-            // Convert.ToInt32 throws on DBNull, so a material row with an empty shininess,
-            // smoothness or transparency makes this method throw; there is no catch here.
-            def.Shininess = Convert.ToInt32(row["R137_SHININESS"]);
-            def.Smoothness = Convert.ToInt32(row["R137_SMOOTHNESS"]);
+            // An empty shininess, smoothness or transparency is skipped and keeps its default.
+            if (!(row["R137_SHININESS"] is DBNull))
+            {
+                def.Shininess = Convert.ToInt32(row["R137_SHININESS"]);
+            }
+            if (!(row["R137_SMOOTHNESS"] is DBNull))
+            {
+                def.Smoothness = Convert.ToInt32(row["R137_SMOOTHNESS"]);
+            }
             def.SurfaceColor = (row["R137_SURFACE_RGB"])?.ToString() ?? "";
-            def.Transparency = Convert.ToInt32(row["R137_TRANSPARANTIE"]);
+            if (!(row["R137_TRANSPARANTIE"] is DBNull))
+            {
+                def.Transparency = Convert.ToInt32(row["R137_TRANSPARANTIE"]);
+            }
             def.RGBColor = (row["R137_RGB"])?.ToString() ?? "";
 
             return def;
