@@ -154,6 +154,11 @@ namespace RalneFen.Content
 
                                         if (!familyContainer.IsMIDENO)
                                         {
+                                            if (!elementIdDictionary.ContainsKey(familyContainer))
+                                            {
+                                                elementIdDictionary.Add(familyContainer, familySymbol.Id);
+                                                loadedTypes.Add(string.Format(@"family {0}, type {1}", familySymbol.Family.Name, familySymbol.Name));
+                                            }
                                             familySymbols.Add(familySymbol);
                                         }
                                         else if (loadedTypeSymbols != null && loadedTypeSymbols.Count > 0)
