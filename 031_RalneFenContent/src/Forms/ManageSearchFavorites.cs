@@ -221,12 +221,16 @@ namespace RalneFen.Content.Forms
                     if (favExists == null)
                     {
                         SearchFavorites.Favorites.Add(newFavorite);
+                        ListViewItem newItem = new ListViewItem(newFavorite.Name, _groupDict[groupname]);
+                        newItem.BackColor = System.Drawing.Color.White;
+                        newItem.Name = newFavorite.Name;
+                        newItem.Tag = newFavorite.FavoriteGuid;
+                        lvFavorites.Items.Add(newItem);
                     }
                     // Clearing the pending filter switches later Save clicks to renaming the
                     // selected item. It also lets the group combo move items again.
                     NewAzureSearchFilter = null;
                     tbFavoriteName.Text = string.Empty;
-                    FillListBox();
                 }
             }
             else if (_selectedItem != null)
@@ -326,7 +330,7 @@ namespace RalneFen.Content.Forms
             int index = activeItem.Index;
             var lvGroup = activeItem.Group;
             index++;
-            if (index >= lvGroup.Items.Count)
+            if (index >= lvFavorites.Items.Count)
             { return; }
             lvFavorites.BeginUpdate();
             lvFavorites.Items.Remove(activeItem);
@@ -547,17 +551,21 @@ namespace RalneFen.Content.Forms
 
             // We will collect all the Groups which have been used to check which group names can be removed from the Dictionary
             IList<string> usedGroupNames = new List<string>();
+            Dictionary<string, int> groupCounters = new Dictionary<string, int>();
 
-            // Order numbers restart at 1 whenever the group changes while walking the list top to
-            // bottom, then step by 10. For example, three items in one group get 1, 11 and 21.
+            // Order numbers start at 1 for each group while walking the list top to bottom, then
+            // step by 10. For example, three items in one group get 1, 11 and 21.
             for (int i = 0; i < lvFavorites.Items.Count; i++)
             {
                 string actualGroup = lvFavorites.Items[i].Group.Name;
                 if (actualGroup != lastGroup)
                 {
-                    counter = 1;
+                    if (!groupCounters.TryGetValue(actualGroup, out counter))
+                    {
+                        counter = 1;
+                        usedGroupNames.Add(actualGroup);
+                    }
                     lastGroup = actualGroup;
-                    usedGroupNames.Add(actualGroup);
                 }
                 SearchFavorite searchFavorite = GetFavoriteForViewItem(lvFavorites.Items[i]);
                 if (searchFavorite != null)
@@ -565,6 +573,7 @@ namespace RalneFen.Content.Forms
                     searchFavorite.OrderNumber = counter;
                 }
                 counter = counter + 10;
+                groupCounters[actualGroup] = counter;
             }
 
             // Remove unused GroupNames in GroupDictionary
