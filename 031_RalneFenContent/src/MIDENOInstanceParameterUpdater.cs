@@ -105,11 +105,11 @@ namespace RalneFen.Content
                                 else
                                 {
                                     p = fi.GetParameter("con_WN Duct");
-                                    if (p != null && p.HasValue)
+                                    if (p != null && p.HasValue && container.FamilyConnections != null)
                                     {
                                         double pValue = (double)p.GetParameterValue();
-                                        // Unlike the round branch, FamilyConnections is not
-                                        // checked for null here.
+                                        // As in the round branch, FamilyConnections is
+                                        // checked for null above.
                                         foreach (FamilyConnection fc in container.FamilyConnections)
                                         {
                                             if (string.Equals(fc.FamilyName, familyName, StringComparison.OrdinalIgnoreCase) &&
