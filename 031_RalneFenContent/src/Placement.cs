@@ -1404,6 +1404,8 @@ namespace RalneFen.Content
                 existingView = null;
             }
 
+            view = existingView;
+
             if (existingView == null)
             {
                 bool viewIsDuplicate = false;
