@@ -620,12 +620,12 @@ namespace RalneFen.Content
                         }
 
                         symbol = RevitHelper.GetFamilySymbolByName(Path.GetFileNameWithoutExtension(file));
-                        CreatedSymbols.Add(symbol);
+                        if (symbol != null) CreatedSymbols.Add(symbol);
 
                         Category rvtCategory = family.GetFamilyCategory();
                         BuiltInCategory rvtBuiltInCategory = (BuiltInCategory)rvtCategory.Id.IntegerValue;
 
-                        bool isOnCurveBased = symbol.Family.FamilyPlacementType == FamilyPlacementType.ViewBased;
+                        bool isOnCurveBased = family.FamilyPlacementType == FamilyPlacementType.ViewBased;
                         bool isLoadedOnly = false;
 
                         if (
@@ -646,7 +646,7 @@ namespace RalneFen.Content
                                     string.Format(RalneFenResourceManager.GetResourceString("ItemIsLoadedOnly"), rvtCategory.Name)
                                     );
 
-                                if (!typeNames.Contains(symbol.Name))
+                                if (symbol != null && !typeNames.Contains(symbol.Name))
                                 {
                                     typeNames.Add(symbol.Name);
                                 }
@@ -657,7 +657,7 @@ namespace RalneFen.Content
                         {
                             doPlaceFamily = false;
                             MessageBox.Show(string.Format(RalneFenResourceManager.GetResourceString("ItemIsLoadedOnly"), rvtCategory.Name), "RalneFen");
-                            if (!typeNames.Contains(symbol.Name))
+                            if (symbol != null && !typeNames.Contains(symbol.Name))
                             {
                                 typeNames.Add(symbol.Name);
                             }
