@@ -57,7 +57,8 @@ namespace RalneFen.Content
         {
             if (ContentGlobal.componentBrowseruc != null)
             {
-                if (ContentGlobal.componentBrowseruc.IsDisposed) { ContentGlobal.componentBrowseruc = new ComponentBrowser(types); }
+                if (!ContentGlobal.componentBrowseruc.IsDisposed) { ContentGlobal.componentBrowseruc.Dispose(); }
+                ContentGlobal.componentBrowseruc = new ComponentBrowser(types);
             }
             else { ContentGlobal.componentBrowseruc = new ComponentBrowser(types); }
             ContentGlobal.componentBrowseruc.fileName = fileName;
