@@ -133,10 +133,14 @@ namespace RalneFen.Definitions
             Rooms = (Collection<BaselineRoom>)info.GetValue("Rooms", typeof(Collection<BaselineRoom>));
             Materials = (Collection<BaselineMaterial>)info.GetValue("Materials", typeof(Collection<BaselineMaterial>));
             Parts = (Collection<BaselinePartInformation>)info.GetValue("Parts", typeof(Collection<BaselinePartInformation>));
-            // Files with exactly 8 members lack Shapes, so Shapes stays null.
+            // Files with exactly 8 members lack Shapes, so Shapes starts empty.
             if (info.MemberCount > 8)
             {
                 Shapes = (Collection<Rebarshape>)info.GetValue("Shapes", typeof(Collection<Rebarshape>));
+            }
+            else
+            {
+                Shapes = new Collection<Rebarshape>();
             }
         }
         [SecurityPermission(SecurityAction.LinkDemand, Flags = SecurityPermissionFlag.SerializationFormatter)]
