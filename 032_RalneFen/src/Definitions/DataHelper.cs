@@ -12,13 +12,11 @@ namespace RalneFen.Definitions
         //Convert to Gif image
         public static Image ByteArrayToImage(byte[] byteArrayIn)
         {
-            using (MemoryStream ms = new MemoryStream(byteArrayIn))
-            {
-                // Image.FromStream needs its stream kept open while the image lives, but the using
-                // block disposes it on return, so later saves or redraws of the image may fail.
-                Image returnImage = Image.FromStream(ms);
-                return returnImage;
-            }
+            MemoryStream ms = new MemoryStream(byteArrayIn);
+            // Image.FromStream needs its stream kept open while the image lives, so the stream
+            // is not disposed here and stays open for the returned image.
+            Image returnImage = Image.FromStream(ms);
+            return returnImage;
         }
 
         public static byte[] ImageToByteArray(System.Drawing.Image imageIn)
