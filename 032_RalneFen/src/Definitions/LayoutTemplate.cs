@@ -143,7 +143,7 @@ namespace RalneFen.Definitions
 
         /// <summary>
         /// This reads the always-present members first. It then reads the later ones only when
-        /// info.MemberCount shows the stream holds them. Any field that is skipped keeps its type
+        /// info.MemberCount, or for ViewPhase the key itself, shows the stream holds them. Any field that is skipped keeps its type
         /// default, because the parameterless constructor is not run.
         /// </summary>
         protected LayoutTemplate(SerializationInfo info, StreamingContext context)
@@ -180,7 +180,7 @@ namespace RalneFen.Definitions
             if (info.MemberCount > 23)
                 this.ViewPrefix = (string)info.GetValue("ViewPrefix", typeof(string));
 
-            if (info.MemberCount > 22)
+            if (HasMember(info, "ViewPhase"))
                 this.ViewPhase = (int)info.GetValue("ViewPhase", typeof(int));
             if (info.MemberCount > 21)
             {
@@ -203,6 +203,16 @@ namespace RalneFen.Definitions
                 this.Viewname1= (string)info.GetValue("Viewname1", typeof(string));
                 this.Viewname2= (string)info.GetValue("Viewname2", typeof(string));
             }
+        }
+
+        private static bool HasMember(SerializationInfo info, string name)
+        {
+            foreach (SerializationEntry entry in info)
+            {
+                if (entry.Name == name)
+                    return true;
+            }
+            return false;
         }
 
         /// <summary>
