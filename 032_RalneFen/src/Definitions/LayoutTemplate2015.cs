@@ -264,8 +264,8 @@ namespace RalneFen.Definitions
                 ViewPrefix = (string)info.GetValue("ViewPrefix", typeof(string));
             if (info.MemberCount > 22)
                 ViewPhase = (int)info.GetValue("ViewPhase", typeof(int));
-            // Stores with more than 21 members hold all twelve row settings together.
-            if (info.MemberCount > 21)
+            // Stores with more than 39 members hold all twelve row settings together.
+            if (info.MemberCount > 39)
             {
                 RowmarginTop1 = (double)info.GetValue("RowmarginTop1", typeof(double));
                 RowmarginTop2 = (double)info.GetValue("RowmarginTop2", typeof(double));
@@ -297,7 +297,7 @@ namespace RalneFen.Definitions
         public static LayoutTemplate2015 LoadFromFile(string templatePath)
         {
             XmlSerializer x = new XmlSerializer(typeof(LayoutTemplate2015));
-            using (FileStream fs = new FileStream(templatePath, FileMode.Open))
+            using (FileStream fs = new FileStream(templatePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 return (LayoutTemplate2015)x.Deserialize(fs);
             }
