@@ -92,7 +92,7 @@ namespace RalneFen.Definitions
         private string m_surfaceColor = "";
 
         /// <summary>
-        /// An empty or null value is turned into "0,0,0" and stored the first time it is read.
+        /// An empty or null value is read as "0,0,0"; the field itself stays unset.
         /// </summary>
         public string SurfaceColor
         {
@@ -100,7 +100,7 @@ namespace RalneFen.Definitions
             {
                 if (string.IsNullOrEmpty(m_surfaceColor))
                 {
-                    m_surfaceColor = "0,0,0";
+                    return "0,0,0";
                 }
                 return m_surfaceColor;
             }
@@ -128,7 +128,7 @@ namespace RalneFen.Definitions
             {
                 if (string.IsNullOrEmpty(m_cutPatternColor))
                 {
-                    m_cutPatternColor = "0,0,0";
+                    return "0,0,0";
                 }
                 return m_cutPatternColor;
             }
