@@ -55,6 +55,7 @@ namespace RalneFen.Definitions
         /// with fewer entries still loads; the first ten are always expected.
         /// </summary>
         protected ViewSettings(SerializationInfo info, StreamingContext context)
+            : this()
         {
             if (info == null)
                 return;

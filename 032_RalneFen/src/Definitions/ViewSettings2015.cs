@@ -87,6 +87,7 @@ namespace RalneFen.Definitions
         }
 
         protected ViewSettings2015(SerializationInfo info, StreamingContext context)
+            : this()
         {
             if (info == null)
             {
@@ -109,9 +110,9 @@ namespace RalneFen.Definitions
             // from the newest field to the oldest, which has no effect, because each read goes by
             // name.
             if (info.MemberCount > 28)
-                this.VIEW_UNDERLAY_TOP_ID = (int)info.GetValue("VIEW_UNDERLAY_TOP_ID", typeof(int));
-            if (info.MemberCount > 27)
                 this.LookingDirectionEnum = (string)info.GetValue("LookingDirectionEnum", typeof(string));
+            if (info.MemberCount > 27)
+                this.VIEW_UNDERLAY_TOP_ID = (int)info.GetValue("VIEW_UNDERLAY_TOP_ID", typeof(int));
             if (info.MemberCount > 26)
                 this.VIEW_UNDERLAY_ID = (int)info.GetValue("VIEW_UNDERLAY_ID", typeof(int));
             if (info.MemberCount > 25)
@@ -136,11 +137,11 @@ namespace RalneFen.Definitions
                 this.ViewPhase = (int)info.GetValue("ViewPhase", typeof(int));
             if (info.MemberCount > 15)
                 this.ColumnWidths = (string)info.GetValue("ColumnWidths", typeof(string));
-            // No read is guarded by a count above 14. Y is read without a check, so data that has
-            // X but not Y fails to load.
+            // Y is the 15th member and is read only when the count is above 14.
+            if (info.MemberCount > 14)
+                this.Y = (double)info.GetValue("Y", typeof(double));
             if (info.MemberCount > 13)
                 this.X = (double)info.GetValue("X", typeof(double));
-            this.Y = (double)info.GetValue("Y", typeof(double));
             if (info.MemberCount > 12)
                 this.FarClip = (double)info.GetValue("FarClip", typeof(double));
             if (info.MemberCount > 11)
@@ -195,9 +196,8 @@ namespace RalneFen.Definitions
 
         public override int GetHashCode()
         {
-            // base.GetHashCode is per instance, so equal settings objects usually get different
-            // hashes, and it also throws if ViewType is null.
-            return (base.GetHashCode() + this.ViewType.GetHashCode() + this.ViewTemplate.GetHashCode());
+            // Uses only fields compared in Equals, so equal settings objects get equal hashes.
+            return ((this.ViewType == null ? 0 : this.ViewType.GetHashCode()) + this.ViewTemplate.GetHashCode());
         }
         /// <summary>
         /// Leaves out Dimensions-independent fields such as CropBox, AnnotationCrop and
