@@ -1381,7 +1381,7 @@ public class ModelingHelper
         {
             // Connector 1 must be the smaller or rectangular side, which is the order the
             // fitting's parameters expect; rectangles are ranked by width only.
-            if (closestConnector2.Width > closestConnector1.Width)
+            if (closestConnector1.Width > closestConnector2.Width)
             {
                 swapNeeded = true; // need smallest connector 1, big connector 2
             }
