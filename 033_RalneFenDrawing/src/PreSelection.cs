@@ -157,9 +157,11 @@ namespace RalneFen.Drawing
         /// <returns></returns>
         public ObjectFilter GetWorkingSet(bool checkXData)
         {
-            // CheckXData is not set here, so checkXData has no effect and the manager's default is
-            // used.
-            DrawingManager dm = new DrawingManager(UiDocument);
+            // CheckXData is set before SetPreSelected so it applies when the working set is built.
+            DrawingManager dm = new DrawingManager(UiDocument)
+            {
+                CheckXData = checkXData
+            };
 
             dm.SetPreSelected();
 
