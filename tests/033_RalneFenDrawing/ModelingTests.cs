@@ -112,6 +112,19 @@ namespace RalneFen.Tests.R033
         }
 
         [Fact]
+        public void TwoPipesAt120DegreesMakeA60DegreeAngle()
+        {
+            UIDocument uiDoc = Building(out PipeType type, out PipingSystemType system);
+            Pipe first = Draw(uiDoc.Document, type, system, new XYZ(0, 0, 0), new XYZ(1000, 0, 0));
+            Pipe second = Draw(uiDoc.Document, type, system, new XYZ(0, 0, 0), new XYZ(-500, 500 * Math.Sqrt(3), 0));
+            uiDoc.Selection.SetElementIds(new List<ElementId> { first.Id, second.Id });
+
+            double angle = new RalneFen.Drawing.Segments.SegmentToSegmentAngle().GetAngle(new PreSelection(uiDoc).GetWorkingSet(false));
+
+            Assert.Equal(60, angle, 1);
+        }
+
+        [Fact]
         public void AnEmptyPreSelectionGivesAnEmptyWorkingSet()
         {
             UIDocument uiDoc = Building(out _, out _);

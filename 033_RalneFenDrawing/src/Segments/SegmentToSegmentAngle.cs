@@ -121,7 +121,7 @@ namespace RalneFen.Drawing.Segments
             // becomes 45.
             if (m_degrees > 90)
             {
-                m_degrees %= 90;
+                m_degrees = 180 - m_degrees;
             }
             // Angles under one degree are snapped to 0, which switches InPlane to its collinear
             // test.
