@@ -341,10 +341,10 @@ namespace RalneFen.Drawing.Sloping
                 case ConnectorProfileType.Rectangular:
                 case ConnectorProfileType.Oval:
                     {
-                        // For rectangular and oval profiles, width and height are weighted by how
+                        // For rectangular and oval profiles, half width and half height are weighted by how
                         // far their axes tilt toward Z and then combined.
-                        double a = rvtConnector.CoordinateSystem.BasisX.Z * Util.Util.F2m(rvtConnector.Width);
-                        double b = rvtConnector.CoordinateSystem.BasisY.Z * Util.Util.F2m(rvtConnector.Height);
+                        double a = rvtConnector.CoordinateSystem.BasisX.Z * Util.Util.F2m(rvtConnector.Width) / 2;
+                        double b = rvtConnector.CoordinateSystem.BasisY.Z * Util.Util.F2m(rvtConnector.Height) / 2;
                         return Math.Sqrt(a * a + b * b);
                     }
                 default:
