@@ -419,7 +419,17 @@ namespace RalneFen.General
                 bool returnValue = false;
                 var content = new StringContent(JsonConvert.SerializeObject(Global.ClientContextViewModel.User), Encoding.UTF8, _mediatype);
                 string endPoint = "";
-                HttpResponseMessage response = await client.PutAsync(Global.AppUrl + "api/user" + endPoint, content);
+                HttpResponseMessage response;
+                try
+                {
+                    response = await client.PutAsync(Global.AppUrl + "api/user" + endPoint, content);
+                }
+                catch (Exception ex)
+                {
+                    ErrorMessage = ex.Message;
+                    Logging.Logging.ForApp("RalneFen").LogException(ex);
+                    return returnValue;
+                }
                 if (response.StatusCode != System.Net.HttpStatusCode.OK)
                 {
                     ErrorMessage = response.ReasonPhrase;
@@ -530,7 +540,7 @@ namespace RalneFen.General
                 {
                     if (TokenValidator(login))
                     {
-                        returnValue.Headers.Add("Bearer", Globals.GetUserInfo(ClientApplication.RalneFen).AccessToken);
+                        returnValue.Headers[HttpRequestHeader.Authorization] = "Bearer " + Globals.GetUserInfo(ClientApplication.RalneFen).AccessToken;
                     }
                 }
             }

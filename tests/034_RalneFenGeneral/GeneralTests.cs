@@ -102,6 +102,21 @@ namespace RalneFen.Tests._034
         }
 
         [Fact]
+        public void WebClientSendsTheUsersTokenAsBearerAuthorization()
+        {
+            using (var server = Start())
+            {
+                Globals.SetUserInfo(App, new UserInfo { AccessToken = WebStandIn.Jwt(DateTime.UtcNow.AddHours(1)) });
+
+                using (var client = GalritraAuthentication.GetWebClient())
+                {
+                    var context = JsonConvert.DeserializeObject<ClientContextViewModel>(client.DownloadString("api/licensing/getclientcontextviewmodel/V=1/"));
+                    Assert.Equal(WebStandIn.User, context.User.Email);
+                }
+            }
+        }
+
+        [Fact]
         public void LocalizedStringFallsBackToTheNeutralTextAndUnknownKeysGiveEmpty()
         {
             Assert.Equal("RalneFen - Authentication", RalneFenResourceManager.GetResourceString("RalneFenAuthentication", "nl"));
