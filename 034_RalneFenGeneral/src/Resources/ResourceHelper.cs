@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Reflection;
 using System.Resources;
+using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
@@ -10,6 +11,9 @@ namespace RalneFen.General.Resources
 {
     public static class ResourceHelper
     {
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
         [SecurityPermission(SecurityAction.LinkDemand, Flags = SecurityPermissionFlag.UnmanagedCode)]
         public static BitmapSource GetResourceImage(string ImageName)
         {
@@ -50,14 +54,22 @@ namespace RalneFen.General.Resources
             if (obj == null) obj = temp.GetObject(string.Format(CultureInfo.CurrentCulture, "Unknown{0}", alloSize));
 
             var btmp = (System.Drawing.Bitmap)obj;
-            // GetHbitmap creates a GDI bitmap handle that this method never releases, so each call
-            // holds one more GDI object.
-            var bmpSrc = Imaging.CreateBitmapSourceFromHBitmap(
-                btmp.GetHbitmap(),
-                IntPtr.Zero,
-                System.Windows.Int32Rect.Empty,
-                BitmapSizeOptions.FromWidthAndHeight(btmp.Width, btmp.Height));
-            return bmpSrc;
+            // GetHbitmap creates a GDI bitmap handle; it is deleted once the BitmapSource has
+            // been built.
+            var hBitmap = btmp.GetHbitmap();
+            try
+            {
+                var bmpSrc = Imaging.CreateBitmapSourceFromHBitmap(
+                    hBitmap,
+                    IntPtr.Zero,
+                    System.Windows.Int32Rect.Empty,
+                    BitmapSizeOptions.FromWidthAndHeight(btmp.Width, btmp.Height));
+                return bmpSrc;
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
 
         public static System.Drawing.Bitmap GetResourceImageBitmap(string ImageName)
