@@ -674,8 +674,8 @@ namespace RalneFen.MEP
           {
             // Containing teh nested class of a fitting
             FamilyContainer nestedContainer = GetFamilyContainer(nestedFamilyPart.PartSample, true, culture, "");
-            nestedFamily.TypeName = nestedContainer.TypeName;
-            nestedFamily.ParameterValues = nestedContainer.ParameterValues;
+            nestedFamily.TypeName = nestedContainer != null ? nestedContainer.TypeName : nestedFamilyPart.GetTypeName();
+            nestedFamily.ParameterValues = nestedContainer != null ? nestedContainer.ParameterValues : CreateNestedFamilyParameterDict(nestedFamilyPart);
 
             // Sub-Connections
             if (nestedFamilyPart.ConnectionMethodFamilies != null)
@@ -1042,8 +1042,8 @@ namespace RalneFen.MEP
           {
             // Containing teh nested class of a fitting
             FamilyContainer nestedContainer = GetFamilyContainer(nestedFamilyPart.PartSample, true, culture, "");
-            nestedFamily.TypeName = nestedContainer.TypeName;
-            nestedFamily.ParameterValues = nestedContainer.ParameterValues;
+            nestedFamily.TypeName = nestedContainer != null ? nestedContainer.TypeName : nestedFamilyPart.GetTypeName();
+            nestedFamily.ParameterValues = nestedContainer != null ? nestedContainer.ParameterValues : CreateNestedFamilyParameterDict(nestedFamilyPart);
 
             // Sub-Connections
             if (nestedFamilyPart.ConnectionMethodFamilies != null)
@@ -1419,7 +1419,7 @@ namespace RalneFen.MEP
             productValues = productFeature.Value.Split('-');
           }
 
-          double minNumber = Convert.ToDouble(productValues[0].Replace(",", "."), _numberProvider);
+          double.TryParse(productValues[0].Replace(",", "."), NumberStyles.Float, _numberProvider, out double minNumber);
           if (productValues.Length > 1)
           {
             double maxNumber = Convert.ToDouble(productValues[1].Replace(",", "."), _numberProvider);
@@ -2469,7 +2469,11 @@ namespace RalneFen.MEP
         // For fittings, the Description is the type name with the manufacturer removed, both in
         // its "name " form and in its "_name" form. When no type name is given, a DRS-style type
         // name is built for this purpose.
-        descriptionDimension = (string.IsNullOrEmpty(typeName) ? GetTypeName(part, null, true) : typeName).Replace(manufacturerName + " ", "").Replace("_" + manufacturerName.ToLower(), "");
+        descriptionDimension = string.IsNullOrEmpty(typeName) ? GetTypeName(part, null, true) : typeName;
+        if (!string.IsNullOrEmpty(manufacturerName))
+        {
+          descriptionDimension = descriptionDimension.Replace(manufacturerName + " ", "").Replace("_" + manufacturerName.ToLower(), "");
+        }
       }
       else
       {
@@ -2497,11 +2501,11 @@ namespace RalneFen.MEP
       if (familyName.Contains("_"))
       {
         string[] splitName = familyName.Split('_');
-        if (splitName.Length > 1)
+        if (splitName.Length > 1 && splitName[1].Length >= 2)
         {
           // Takes the first two characters after the first underscore of the family name. For a
-          // family name "pipe_PE100" this gives "PE". The segment after the underscore must have
-          // at least two characters, or Substring throws.
+          // family name "pipe_PE100" this gives "PE". A segment after the underscore with fewer
+          // than two characters is skipped.
           string productSeries = splitName[1].Substring(0, 2);
           Add2Dictionary(parameterDictionary, "-1002500", productSeries);
         }

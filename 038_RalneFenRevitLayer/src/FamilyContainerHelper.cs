@@ -1411,11 +1411,11 @@ namespace RalneFen.RevitLayer
 
             // Without an explicit value, the first two characters after the first "_" of the
             // family name become the type code, unless they start with 1–4. For "X_AB12" the code
-            // is "AB". A second part shorter than 2 characters throws.
+            // is "AB". A second part shorter than 2 characters is skipped.
             if (!parameterValues.ContainsKey(DoorNumberParameterId.ToString()) && familySymbol.Family.Name.Contains("_"))
             {
                 string[] familyNameComponents = familySymbol.Family.Name.Split('_');
-                if (familyNameComponents.Length > 1)
+                if (familyNameComponents.Length > 1 && familyNameComponents[1].Length >= 2)
                 {
                     string elementType = familyNameComponents[1].Substring(0, 2);
                     Regex regEx = new Regex("^[1-4].*");

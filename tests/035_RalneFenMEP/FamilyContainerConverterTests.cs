@@ -77,6 +77,20 @@ insert into ET01_VERTAALKLASSE (ET01_ID,ET01_ECKLASSECODE,R188_ID) values (350,'
         }
 
         [Fact]
+        public void AReducerOnAFamilyNameWithoutUnderscoreGetsAContainer()
+        {
+            Part part = GetPart("B45-110");
+            part.Type = new PartType { Id = 350, Code = "V" };
+            FamilyContainerConverter converter = new FamilyContainerConverter();
+
+            FamilyContainer container = converter.GetFamilyContainer(part);
+
+            // a reducer's family name gets "_m", leaving one character after the underscore
+            Assert.True(container != null, converter.ErrorMessage);
+            Assert.Equal("PVC Bocht 45_m", container.FamilyName);
+        }
+
+        [Fact]
         public void DuctWithoutAFamilyGetsAContainerWithItsPartOnly()
         {
             IDatabaseConnection catalog = Catalog;
