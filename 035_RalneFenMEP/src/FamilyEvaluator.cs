@@ -12,8 +12,8 @@ namespace RalneFen.MEP
         protected FormulaEvaluator m_evaluator = new FormulaEvaluator();
         protected Part m_basePart;
         /// <summary>
-        /// Set once Initialise runs and never cleared here, so a later Evaluate call with a
-        /// different part reuses the first part's evaluator values.
+        /// Set once Initialise runs and never cleared here; Evaluate refills the evaluator when
+        /// it is given a different part.
         /// </summary>
         protected bool m_initalised;
 
@@ -118,11 +118,12 @@ namespace RalneFen.MEP
             // Nothing is evaluated, and m_basePart is not set, without a family and its parameter
             // links.
             if (part == null || part.ComponentPartFamily == null || part.ComponentPartFamily.ParameterLinkCollection == null) return;
+            bool partChanged = !ReferenceEquals(m_basePart, part);
             m_basePart = part;
 
-            // The evaluator is filled only once, so values added by earlier evaluations stay
-            // available.
-            if (!m_initalised)
+            // The evaluator is filled once per part, so values added by earlier evaluations of
+            // the same part stay available.
+            if (!m_initalised || partChanged)
             {
                 Initialise(part);
             }
