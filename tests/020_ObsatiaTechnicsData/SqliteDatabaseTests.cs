@@ -75,6 +75,19 @@ namespace RalneFen.Tests._020
         }
 
         [Fact]
+        public void ACommandReadsEveryJoinedRowThoughTheyRepeatAKey()
+        {
+            int pvc = _db.ExecuteInsert(_db.CreateCommand("insert into MAT (MAT_CODE) values ('PVC')"));
+            InsertPart(pvc, "Elbow", 22.5, true);
+            InsertPart(pvc, "Tee", 16, false);
+
+            DbDataReaderHelper reader = _db.ExecuteReader(_db.CreateCommand("select MAT.MAT_ID, PART_NAME from MAT inner join PART on PART.MAT_ID = MAT.MAT_ID"));
+            Assert.True(reader.Read());
+            Assert.True(reader.Read());
+            reader.Close();
+        }
+
+        [Fact]
         public void ParameterisedCommandTakesValuesAsParameters()
         {
             StatementParameters parameters = new StatementParameters();

@@ -40,10 +40,10 @@ namespace Obsatia.Technics.Data.Database.Databases.SQLite
 			{
 				command.Connection = connection;
 				command.Transaction = null;
-				using (DbDataReader reader = command.ExecuteReader())
-				{
-					table.Load(reader);
-				}
+				// Filled without key information: a join may repeat a key on several rows.
+				DbDataAdapter adapter = ProviderFactory.CreateDataAdapter();
+				adapter.SelectCommand = command;
+				adapter.Fill(table);
 			}
 			catch (Exception exception)
 			{
