@@ -23,6 +23,17 @@ namespace RalneFen.Tests._006
         }
 
         [Fact]
+        public void ASavedClassificationIsReadBackByItsCode()
+        {
+            Assert.NotNull(CatalogTestDatabase.Catalog);
+            ClassificationController controller = new ClassificationController();
+
+            Assert.True(controller.SaveOrUpdateClassification(new Classification { Code = "UC01", Description = "Own parts" }));
+
+            Assert.Equal("Own parts", controller.getClassification(0, "UC01").Description);
+        }
+
+        [Fact]
         public void EtimValueDescriptionIsFoundByCodeAndLanguage()
         {
             CatalogTestDatabase.Execute(CatalogTestDatabase.Catalog, "insert into ETIM_Value values ('EV000080','Wit','nl-NL'),('EV000080','White','en-GB')");
