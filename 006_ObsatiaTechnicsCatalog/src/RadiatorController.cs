@@ -248,24 +248,24 @@ namespace Obsatia.Technics.Catalog
 
                 if (minLength > 0)
                 {
-                    // The value is formatted with the invariant culture, so the rendered SQL
-                    // does not depend on the thread culture's decimal separator.
-                    radiatorQuery.Wheres.Add(new Where(new Field("C064_COMPONENTEN", "C064_BREEDTE", FieldType.Numeric, minLength.ToString(System.Globalization.CultureInfo.InvariantCulture)), Operator.GreaterThanOrEquals, true));
+                    // The value is formatted with the current culture's ToString(), so the
+                    // rendered SQL depends on the thread culture's decimal separator.
+                    radiatorQuery.Wheres.Add(new Where(new Field("C064_COMPONENTEN", "C064_BREEDTE", FieldType.Numeric, minLength.ToString()), Operator.GreaterThanOrEquals, true));
                 }
 
                 if (maxLength > 0)
                 {
-                    radiatorQuery.Wheres.Add(new Where(new Field("C064_COMPONENTEN", "C064_BREEDTE", FieldType.Numeric, maxLength.ToString(System.Globalization.CultureInfo.InvariantCulture)), Operator.LessThanOrEquals, true));
+                    radiatorQuery.Wheres.Add(new Where(new Field("C064_COMPONENTEN", "C064_BREEDTE", FieldType.Numeric, maxLength.ToString()), Operator.LessThanOrEquals, true));
                 }
 
                 if (minHeight > 0)
                 {
-                    radiatorQuery.Wheres.Add(new Where(new Field("C064_COMPONENTEN", "C064_HOOGTE", FieldType.Numeric, minHeight.ToString(System.Globalization.CultureInfo.InvariantCulture)), Operator.GreaterThanOrEquals, true));
+                    radiatorQuery.Wheres.Add(new Where(new Field("C064_COMPONENTEN", "C064_HOOGTE", FieldType.Numeric, minHeight.ToString()), Operator.GreaterThanOrEquals, true));
                 }
 
                 if (maxHeight > 0)
                 {
-                    radiatorQuery.Wheres.Add(new Where(new Field("C064_COMPONENTEN", "C064_HOOGTE", FieldType.Numeric, maxHeight.ToString(System.Globalization.CultureInfo.InvariantCulture)), Operator.LessThanOrEquals, true));
+                    radiatorQuery.Wheres.Add(new Where(new Field("C064_COMPONENTEN", "C064_HOOGTE", FieldType.Numeric, maxHeight.ToString()), Operator.LessThanOrEquals, true));
                 }
 
                 // The output filter is a ±5% band around nfactor × afgifte. For example, nfactor
@@ -274,9 +274,9 @@ namespace Obsatia.Technics.Catalog
                 if (afgifte > 0)
                 {
                     double nafgifte = nfactor * afgifte * 0.95;
-                    radiatorQuery.Wheres.Add(new Where(new Field("C075_RADIATOREN", "C075_AFGIFTE442", FieldType.Numeric, nafgifte.ToString(System.Globalization.CultureInfo.InvariantCulture)), Operator.GreaterThanOrEquals, true));
+                    radiatorQuery.Wheres.Add(new Where(new Field("C075_RADIATOREN", "C075_AFGIFTE442", FieldType.Numeric, nafgifte.ToString()), Operator.GreaterThanOrEquals, true));
                     nafgifte = nfactor * afgifte * 1.05;
-                    radiatorQuery.Wheres.Add(new Where(new Field("C075_RADIATOREN", "C075_AFGIFTE442", FieldType.Numeric, nafgifte.ToString(System.Globalization.CultureInfo.InvariantCulture)), Operator.LessThanOrEquals, true));
+                    radiatorQuery.Wheres.Add(new Where(new Field("C075_RADIATOREN", "C075_AFGIFTE442", FieldType.Numeric, nafgifte.ToString()), Operator.LessThanOrEquals, true));
                 }
 
                 // Set explicitly because the shared query object keeps the Distinct value from the
