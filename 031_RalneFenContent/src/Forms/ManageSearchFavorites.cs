@@ -140,14 +140,19 @@ namespace RalneFen.Content.Forms
             // ProcessUpdateFavorites.
             foreach (SearchFavorite item in SearchFavorites.Favorites.OrderBy(item => item.GroupName).ThenBy(x => x.OrderNumber))
             {
-                ListViewItem newItem = new ListViewItem(item.Name, _groupDict[item.GroupName]);
-                newItem.BackColor = System.Drawing.Color.White;
-                newItem.Name = item.Name;
-                // The guid in Tag is the only link back to the SearchFavorite and is used by
-                // GetFavoriteForViewItem.
-                newItem.Tag = item.FavoriteGuid;
-                lvFavorites.Items.Add(newItem);
+                AddFavoriteItem(item);
             }
+        }
+
+        private void AddFavoriteItem(SearchFavorite item)
+        {
+            ListViewItem newItem = new ListViewItem(item.Name, _groupDict[item.GroupName]);
+            newItem.BackColor = System.Drawing.Color.White;
+            newItem.Name = item.Name;
+            // The guid in Tag is the only link back to the SearchFavorite and is used by
+            // GetFavoriteForViewItem.
+            newItem.Tag = item.FavoriteGuid;
+            lvFavorites.Items.Add(newItem);
         }
 
         private void btnAddGroup_Click(object sender, System.EventArgs e)
@@ -221,11 +226,7 @@ namespace RalneFen.Content.Forms
                     if (favExists == null)
                     {
                         SearchFavorites.Favorites.Add(newFavorite);
-                        ListViewItem newItem = new ListViewItem(newFavorite.Name, _groupDict[groupname]);
-                        newItem.BackColor = System.Drawing.Color.White;
-                        newItem.Name = newFavorite.Name;
-                        newItem.Tag = newFavorite.FavoriteGuid;
-                        lvFavorites.Items.Add(newItem);
+                        AddFavoriteItem(newFavorite);
                     }
                     // Clearing the pending filter switches later Save clicks to renaming the
                     // selected item. It also lets the group combo move items again.
