@@ -101,9 +101,8 @@ namespace RalneFen.MEPHelper
                 return success;
             }
 
-            // Names go into the XPath between single quotes, so a name that contains an apostrophe
-            // makes the query invalid and it throws.
-            XmlNode familyNode = roodNode.SelectSingleNode(string.Format("Family[@name='{0}']", familyContainer.FamilyName));
+            // Names go into the XPath as literals quoted to suit their content.
+            XmlNode familyNode = roodNode.SelectSingleNode(string.Format("Family[@name={0}]", ToXPathLiteral(familyContainer.FamilyName)));
             if (familyNode == null)
             {
                 XmlElement familyElement = m_indexXML.CreateElement("Family");
@@ -119,8 +118,8 @@ namespace RalneFen.MEPHelper
             var uitvCode = GetParameterValue(familyContainer.ParameterValues, "uitvoering_code");
             var drukCode = GetParameterValue(familyContainer.ParameterValues, "druktrap_code");
 
-            XmlNode typeNode = familyNode.SelectSingleNode(string.Format("Type[(@name='{0}') and @uitv='{1}' and @drukt='{2}']",
-                familyContainer.TypeName, uitvCode, drukCode));
+            XmlNode typeNode = familyNode.SelectSingleNode(string.Format("Type[(@name={0}) and @uitv='{1}' and @drukt='{2}']",
+                ToXPathLiteral(familyContainer.TypeName), uitvCode, drukCode));
             if (typeNode == null)
             {
                 XmlElement typeElement = m_indexXML.CreateElement("Type");
@@ -216,7 +215,7 @@ namespace RalneFen.MEPHelper
                 return success;
             }
 
-            XmlNode familyNode = roodNode.SelectSingleNode(string.Format("Family[@name='{0}']", familyContainer.FamilyName));
+            XmlNode familyNode = roodNode.SelectSingleNode(string.Format("Family[@name={0}]", ToXPathLiteral(familyContainer.FamilyName)));
             if (familyNode == null)
             {
                 return success;
@@ -225,8 +224,8 @@ namespace RalneFen.MEPHelper
             var uitvCode = GetParameterValue(familyContainer.ParameterValues, "uitvoering_code");
             var drukCode = GetParameterValue(familyContainer.ParameterValues, "druktrap_code");
 
-            XmlNode typeNode = familyNode.SelectSingleNode(string.Format("Type[(@name='{0}') and @uitv='{1}' and @drukt='{2}']",
-                familyContainer.TypeName, uitvCode, drukCode));
+            XmlNode typeNode = familyNode.SelectSingleNode(string.Format("Type[(@name={0}) and @uitv='{1}' and @drukt='{2}']",
+                ToXPathLiteral(familyContainer.TypeName), uitvCode, drukCode));
             if (typeNode == null)
             {
                 return success;
@@ -288,13 +287,13 @@ namespace RalneFen.MEPHelper
                 return familyContainer;
             }
 
-            XmlNode typeNode = roodNode.SelectSingleNode(string.Format("Family[@name='{0}']/Type[@name='{1}' and @uitv='{2}' and @drukt='{3}']", familyName, typeName, uitvoering_code, druktrap_code));
+            XmlNode typeNode = roodNode.SelectSingleNode(string.Format("Family[@name={0}]/Type[@name={1} and @uitv='{2}' and @drukt='{3}']", ToXPathLiteral(familyName), ToXPathLiteral(typeName), uitvoering_code, druktrap_code));
             // Without a match the pressure code is dropped and the lookup is tried again, except
             // for flanges. The family name is tested in lower case, but the type name is tested as
             // given.
             if (typeNode == null && !familyName.ToLower().Contains("flens") && !typeName.Contains("flens"))
             {
-                typeNode = roodNode.SelectSingleNode(string.Format("Family[@name='{0}']/Type[@name='{1}' and @uitv='{2}']", familyName, typeName, uitvoering_code));
+                typeNode = roodNode.SelectSingleNode(string.Format("Family[@name={0}]/Type[@name={1} and @uitv='{2}']", ToXPathLiteral(familyName), ToXPathLiteral(typeName), uitvoering_code));
             }
 
             if (typeNode == null)
@@ -322,7 +321,7 @@ namespace RalneFen.MEPHelper
             if (lineNode == null)
             {
                 // try same typecode
-                XmlNodeList typeNodes = roodNode.SelectNodes(string.Format("Family[@name='{0}']/Type[@name='{1}' and @uitv='{2}']", familyName, typeName, uitvoering_code));
+                XmlNodeList typeNodes = roodNode.SelectNodes(string.Format("Family[@name={0}]/Type[@name={1} and @uitv='{2}']", ToXPathLiteral(familyName), ToXPathLiteral(typeName), uitvoering_code));
                 if (typeNodes != null)
                 {
                     foreach (XmlNode typeNod in typeNodes)
@@ -371,7 +370,7 @@ namespace RalneFen.MEPHelper
                 return familyContainer;
             }
 
-            XmlNode typeNode = roodNode.SelectSingleNode(string.Format("Family[@name='{0}']/Type[@name='{1}']", familyName, typeName));
+            XmlNode typeNode = roodNode.SelectSingleNode(string.Format("Family[@name={0}]/Type[@name={1}]", ToXPathLiteral(familyName), ToXPathLiteral(typeName)));
             if (typeNode == null || !typeNode.HasChildNodes)
             {
                 return familyContainer;
@@ -603,6 +602,15 @@ namespace RalneFen.MEPHelper
                 // before the merge. The removal happens only in memory because the archive is
                 // never saved.
                 zipFile.RemoveEntry(m_storeIndexFile);
+                string storeRoot = Path.GetFullPath(this.m_storeLocation).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                foreach (ZipEntry entry in zipFile.Entries)
+                {
+                    string entryPath = Path.GetFullPath(Path.Combine(this.m_storeLocation, entry.FileName));
+                    if (!entryPath.StartsWith(storeRoot, StringComparison.OrdinalIgnoreCase))
+                    {
+                        return success;
+                    }
+                }
                 zipFile.ExtractAll(this.m_storeLocation, ExtractExistingFileAction.OverwriteSilently);
 
                 // The index is reloaded after extraction and zip mode is turned off, so
@@ -874,6 +882,14 @@ namespace RalneFen.MEPHelper
             return parameterValue;
         }
 
+        private static string ToXPathLiteral(string value)
+        {
+            if (value == null) return "''";
+            if (!value.Contains("'")) return "'" + value + "'";
+            if (!value.Contains("\"")) return "\"" + value + "\"";
+            return "concat('" + value.Replace("'", "', \"'\", '") + "')";
+        }
+
         /// <summary>
         /// nl and en cultures and the ralnefen and galritra standards use the root store; any other
         /// value adds a subfolder, for example "de-DE\\" (with the platform's separator).
@@ -1100,7 +1116,7 @@ namespace RalneFen.MEPHelper
                     {
                         attrList.Append(" and ");
                     }
-                    attrList.AppendFormat("@{0}='{1}'", attr.Name, attr.Value);
+                    attrList.AppendFormat("@{0}={1}", attr.Name, ToXPathLiteral(attr.Value));
                 }
                 attrList.Append("]");
 

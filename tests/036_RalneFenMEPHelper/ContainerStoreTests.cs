@@ -62,6 +62,35 @@ namespace RalneFen.Tests._036
         }
 
         [Fact]
+        public void NamesWithAnInchOrFeetMarkAreStoredFoundAndMerged()
+        {
+            FamilyContainer Inch(string size)
+            {
+                FamilyContainer container = Elbow(size, "45");
+                container.FamilyName = "52_Bocht_1'";
+                container.TypeName = "PP-HT bocht 1'";
+                return container;
+            }
+
+            string store = CloudServer.TempFolder();
+            var helper = new ContainerStorageHelper(store, false, "nl-NL", "");
+            Assert.True(helper.AddToStore(Inch("110")));
+            Assert.True(helper.IsInStore(Inch("110")));
+            Assert.Equal("Bocht DN110", helper.GetFromStore("52_Bocht_1'", "PP-HT bocht 1'", "MM", "", Key("110", "45"), "nl-NL", "").Description);
+
+            var package = new ContainerStorageHelper(string.Empty, true, "nl-NL", "");
+            Assert.True(package.AddToStore(Inch("125")));
+            package.SaveIndexDocument();
+            string zip = Path.Combine(CloudServer.TempFolder(), "package.zip");
+            File.WriteAllBytes(zip, package.SaveZipToStream().ToArray());
+
+            Assert.True(helper.AddZippedStoreToLocal(zip));
+            var reopened = new ContainerStorageHelper(store, false, "nl-NL", "");
+            Assert.Equal("Bocht DN125", reopened.GetFromStore("52_Bocht_1'", "PP-HT bocht 1'", "MM", "", Key("125", "45"), "nl-NL", "").Description);
+            Assert.Equal("Bocht DN110", reopened.GetFromStore("52_Bocht_1'", "PP-HT bocht 1'", "MM", "", Key("110", "45"), "nl-NL", "").Description);
+        }
+
+        [Fact]
         public void APackageWithoutIndexIsNotImported()
         {
             string zip = Path.Combine(CloudServer.TempFolder(), "empty.zip");
