@@ -386,9 +386,9 @@ namespace RalneFen.RevitLayer
 
 			kw.KeepRotatedTextReadable = true;
 
-			// The rotation is the angle from xDirection to the X axis, measured around normal, so
+			// The rotation is the angle from the X axis to xDirection, measured around normal, so
 			// normal must be non-zero and xDirection must lie in the plane it defines.
-			kw.Rotation = xDirection.AngleOnPlaneTo(XYZ.BasisX, normal);
+			kw.Rotation = XYZ.BasisX.AngleOnPlaneTo(xDirection, normal);
 
 			// A width above zero creates a note with a fixed width. Zero or a negative width lets
 			// the note size itself to its text.
