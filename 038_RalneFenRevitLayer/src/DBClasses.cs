@@ -434,13 +434,13 @@ namespace RalneFen.RevitLayer
                 return;
             // Measures the angle between the connector's local X axis and the reversed width
             // direction, then spins the connector about its own Z axis through its origin by that
-            // angle. AngleTo returns a value from 0 to pi, so the rotation always turns the same
-            // way and never takes a sign from the geometry.
-            double angle = connectorElement.CoordinateSystem.BasisX.AngleTo(widthDirection.Negate());
+            // angle. AngleOnPlaneTo measures counterclockwise about the Z axis, so the rotation
+            // turns the way the geometry needs.
+            double angle = connectorElement.CoordinateSystem.BasisX.AngleOnPlaneTo(widthDirection.Negate(), connectorElement.CoordinateSystem.BasisZ);
             // Angles of 0.001 radians or less count as aligned, so tiny floating-point leftovers
             // never trigger a rotation.
             if (Math.Abs(angle) > 0.001)
-                ElementTransformUtils.RotateElement(document, connectorElement.Id, Autodesk.Revit.DB.Line.CreateUnbound(connectorElement.CoordinateSystem.Origin, connectorElement.CoordinateSystem.Origin.Add(connectorElement.CoordinateSystem.BasisZ)), angle);
+                ElementTransformUtils.RotateElement(document, connectorElement.Id, Autodesk.Revit.DB.Line.CreateUnbound(connectorElement.CoordinateSystem.Origin, connectorElement.CoordinateSystem.BasisZ), angle);
         }
 
         public bool Lock3DView(View3D view3D)

@@ -264,6 +264,10 @@ namespace Autodesk.Revit.DB
             {
                 element.Location.Rotate(axis, angle);
             }
+            else if (element is ConnectorElement connector)
+            {
+                connector.CoordinateSystem = Transform.CreateRotationAtPoint(axis.Direction, angle, axis.Origin).Multiply(connector.CoordinateSystem);
+            }
             else if (element?.BoundingBox != null)
             {
                 var t = Transform.CreateRotationAtPoint(axis.Direction, angle, axis.Origin);
