@@ -167,8 +167,12 @@ namespace RalneFen.RevitLayer
         retTransform.BasisY = retTransform.BasisY.Negate();
       }
 
-      // The origin is taken from the location point, so only point-based instances are handled.
-      retTransform.Origin = (familyInstance.Location as LocationPoint).Point;
+      // The origin is taken from the location point when the instance has one.
+      LocationPoint locationPoint = familyInstance.Location as LocationPoint;
+      if (locationPoint != null)
+      {
+        retTransform.Origin = locationPoint.Point;
+      }
 
       return retTransform;
     }

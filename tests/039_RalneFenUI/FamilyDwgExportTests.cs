@@ -79,5 +79,25 @@ namespace RalneFen.Tests.R039
             Assert.False(exporter.ExportFamilyInstance(doc.Application, instance, root, "Basin_600.dwg"));
             Assert.False(File.Exists(Path.Combine(root, "Basin_600.dwg")));
         }
+
+        [Fact]
+        public void ALineBasedInstanceIsExported()
+        {
+            string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "r11dwg_" + Guid.NewGuid().ToString("N"))).FullName;
+            File.WriteAllText(Path.Combine(root, "Metric Electrical Equipment.rft"), "template");
+            Document doc = new Document("Building");
+            doc.Application.FamilyTemplatePath = root;
+            Family rail = doc.AddElement(new Family { Name = "Rail" });
+            FamilySymbol type = doc.AddElement(new FamilySymbol { Name = "1000", Family = rail });
+            FamilyInstance instance = doc.AddElement(new FamilyInstance
+            {
+                Symbol = type,
+                Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(3, 0, 0))),
+                Geometry = new List<GeometryObject> { new Solid(new Face[0]) },
+            });
+
+            Assert.True(new DWGExporter(doc).ExportFamilyInstance(doc.Application, instance, root, "Rail_1000.dwg"));
+            Assert.True(File.Exists(Path.Combine(root, "Rail_1000.dwg")));
+        }
     }
 }
