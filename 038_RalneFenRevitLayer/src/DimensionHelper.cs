@@ -23,7 +23,7 @@ namespace RalneFen.RevitLayer
 
       // we need to retrieve plane normal of the view, we need this 
       // for create plane for the dimensions
-      XYZ viewNormal = doc.ActiveView.SketchPlane.GetPlane().Normal;
+      XYZ viewNormal = doc.ActiveView.SketchPlane != null ? doc.ActiveView.SketchPlane.GetPlane().Normal : doc.ActiveView.ViewDirection;
 
       // if no reference nothing to do
       if (ref1.ElementId == ElementId.InvalidElementId)
