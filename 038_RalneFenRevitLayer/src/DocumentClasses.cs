@@ -142,8 +142,11 @@ namespace RalneFen.RevitLayer
 
       foreach (var element in collector.ToElements())
       {
-        // Title block elements that are not family symbols are added as null entries.
-        symbols.Add(element as FamilySymbol);
+        // Title block elements that are not family symbols are skipped.
+        if (element is FamilySymbol)
+        {
+          symbols.Add(element as FamilySymbol);
+        }
       }
 
       return symbols;
