@@ -614,15 +614,18 @@ namespace RalneFen.RevitLayer
                 {
                     ErrorHandling.ShowDefaultError(ex);
                     t.RollBack();
+                    outFamilySymbol = null;
                 }
             }
 
             // Reached after a caught exception as well as on success. If the load returned null,
             // the early return skips this line.
             familiesToReload = familyLoader.FamiliesToReload;
-            // If an exception was caught before outFamilySymbol was assigned, it is still null at
-            // this point.
-            outFamilySymbol.ActivateFamilySymbol();
+            // If an exception was caught, outFamilySymbol is null at this point.
+            if (outFamilySymbol != null)
+            {
+                outFamilySymbol.ActivateFamilySymbol();
+            }
             return outFamilySymbol;
         }
 
@@ -714,6 +717,7 @@ namespace RalneFen.RevitLayer
                 {
                     ErrorHandling.ShowDefaultError(ex);
                     t.RollBack();
+                    outFamily = null;
                 }
             }
 
@@ -1507,7 +1511,7 @@ namespace RalneFen.RevitLayer
                 {
                     if (paramName.StartsWith("con "))
                     {
-                        if (paramName.EndsWith("_Duct", StringComparison.InvariantCultureIgnoreCase))
+                        if (paramName.EndsWith("_Duct", StringComparison.InvariantCultureIgnoreCase) || paramName.EndsWith(" Duct", StringComparison.InvariantCultureIgnoreCase))
                         {
                             parameterValues.Remove(paramName);
                         }

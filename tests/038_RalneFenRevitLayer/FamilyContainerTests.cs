@@ -72,5 +72,32 @@ namespace RalneFen.Tests.R038
                 Assert.False(string.IsNullOrEmpty(symbol.LookupParameter("lookuptableversion").AsString()));
             }
         }
+
+        [Fact]
+        public void KeepsTheDrawnDuctSizesOfAFittingWhenConnectorDimensionsAreSkipped()
+        {
+            Document doc = new Document("Building");
+            RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
+            FamilyInstance fitting = doc.AddElement(new FamilyInstance { Name = "Duct bend" });
+            Parameter diameter = fitting.AddParameter(new Parameter(new InternalDefinition("con 1_DN Duct", SpecTypeId.String.Text)));
+            Parameter description = fitting.AddParameter(new Parameter(new InternalDefinition("Description", SpecTypeId.String.Text)));
+            FamilyContainer bend = new FamilyContainer
+            {
+                FamilyName = "Duct bend",
+                ParameterValues = new Dictionary<string, string> { { "con 1_DN Duct", "200" }, { "Description", "Bend 90" } },
+            };
+
+            using (Transaction t = new Transaction(doc, "set"))
+            {
+                t.Start();
+                // the size drawn in the model
+                diameter.Set("250");
+                FamilyContainerHelper.SetInstanceParameters(fitting, bend, true);
+                t.Commit();
+            }
+
+            Assert.Equal("250", diameter.AsString());
+            Assert.Equal("Bend 90", description.AsString());
+        }
     }
 }
