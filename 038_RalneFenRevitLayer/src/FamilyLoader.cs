@@ -547,6 +547,7 @@ namespace RalneFen.RevitLayer
                     else if (File.Exists(actualUri))
                     {
                         localFileName = actualUri;
+                        localFolder = Path.GetDirectoryName(actualUri);
                     }
 
                     if (File.Exists(localFileName))
@@ -939,10 +940,10 @@ namespace RalneFen.RevitLayer
             m_familyTypes2Add.Reverse();
             foreach (var selectItem in m_familyTypes2Add)
             {
-                // A type that fails to load leaves a null out value, and that null is still
-                // appended to m_loadedSymbols.
+                // A type that fails to load leaves a null out value, which is not appended to
+                // m_loadedSymbols.
                 LoadFamilySymbol(fullFamilyName, selectItem, out loadedSymbol);
-                 m_loadedSymbols.Add(loadedSymbol);
+                 if (loadedSymbol != null) m_loadedSymbols.Add(loadedSymbol);
             }
 
             // Adds every other type of the same family that is not yet in m_loadedSymbols.
@@ -1371,7 +1372,10 @@ namespace RalneFen.RevitLayer
                 if (cloudStream != null)
                 {
                     // Cloud data wins over a local file when both are available.
-                    image = Image.FromStream(cloudStream, true);
+                    MemoryStream memoryStream = new MemoryStream();
+                    cloudStream.CopyTo(memoryStream);
+                    memoryStream.Position = 0;
+                    image = Image.FromStream(memoryStream, true);
                     cloudStream.Close();
                     cloudStream.Dispose();
                 }
