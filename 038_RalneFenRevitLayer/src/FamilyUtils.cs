@@ -307,9 +307,7 @@ namespace RalneFen.RevitLayer
                         // overwrite family
                         SaveAsOptions saveOptions = new SaveAsOptions();
                         saveOptions.OverwriteExistingFile = true;
-                        // The reload below reads from the temp folder and not from the saved file.
-                        // It only finds the new copy when the file already lives in the temp
-                        // folder.
+                        // The reload below reads the file just saved.
                         succeeded = DocumentClasses.SaveAs(fd, familyOnDisk.FullName, saveOptions);
                         fd.Close();
                     }
@@ -318,7 +316,7 @@ namespace RalneFen.RevitLayer
                     {
                         //execute in transaction 
                         t.Start();
-                        FamilyLoader2.LoadOverWriteFamily(doc, Path.Combine(Global.tempPath, fn + ".rfa"), out tempFamily);
+                        FamilyLoader2.LoadOverWriteFamily(doc, familyOnDisk.FullName, out tempFamily);
                         // A null family means nothing was loaded. The transaction is then left
                         // uncommitted and rolls back on dispose.
                         if (tempFamily != null && t.Commit() == TransactionStatus.Committed)
@@ -330,7 +328,10 @@ namespace RalneFen.RevitLayer
                 catch (Exception ex)
                 {
                     RalneFen.Logging.Logging.ForApp("RalneFen").LogException(ex);
-                    t.RollBack();
+                    if (t.HasStarted())
+                    {
+                        t.RollBack();
+                    }
                 }
             }
 
@@ -353,8 +354,7 @@ namespace RalneFen.RevitLayer
         }
 
         /// <summary>
-        /// Same flow as the nested variant, but it loads without nested families. When no copy
-        /// exists in the temp folder, it falls back to the file just saved.
+        /// Same flow as the nested variant, but it loads without nested families.
         /// </summary>
         private static bool ReLoadFamilyWithLookups(FileInfo familyOnDisk)
         {
@@ -423,12 +423,7 @@ namespace RalneFen.RevitLayer
                     {
                         //execute in transaction 
                         t.Start();
-                        string fileName = Path.Combine(Global.tempPath, fn + ".rfa");
-                        if (!File.Exists(fileName))
-                        {
-                            fileName = familyOnDisk.FullName;
-                        }
-                        FamilyLoader2.LoadOverWriteFamilyNoNested(doc, fileName, out tempFamily);
+                        FamilyLoader2.LoadOverWriteFamilyNoNested(doc, familyOnDisk.FullName, out tempFamily);
                         if (tempFamily != null && t.Commit() == TransactionStatus.Committed)
                         {
                             ret = true;
@@ -438,7 +433,10 @@ namespace RalneFen.RevitLayer
                 catch (Exception ex)
                 {
                     RalneFen.Logging.Logging.ForApp("RalneFen").LogException(ex);
-                    t.RollBack();
+                    if (t.HasStarted())
+                    {
+                        t.RollBack();
+                    }
                 }
             }
 
@@ -768,9 +766,9 @@ namespace RalneFen.RevitLayer
                 }
             }
 
-            // This dereferences activeView even though callers may pass null above. The plane
+            // The plane is only created when a view is given. The plane
             // itself is not used in this method.
-            Plane refPlane = baseLess.CreatePlane(activeView.ViewDirection, activeView.Origin);
+            Plane refPlane = activeView != null ? baseLess.CreatePlane(activeView.ViewDirection, activeView.Origin) : null;
             foreach (var line in lines)
             {
                 // can't create a reference from these type
@@ -898,14 +896,14 @@ namespace RalneFen.RevitLayer
             Reference closestRef = null;
 
             // move the curve to point reference for distance calculation
-            Plane refPlane = baseLess.CreatePlane(activeView.ViewDirection, activeView.Origin);
+            Plane refPlane = activeView != null ? baseLess.CreatePlane(activeView.ViewDirection, activeView.Origin) : null;
 
             var lines = new List<Line>();
             lines = geoElement.OfType<Line>().ToList();
 
-            // Grid geometry and origin are both projected onto the view plane, so a grid picked in
-            // a plan matches regardless of elevation.
-            origin = refPlane.ClosestPointTo(origin);
+            // Grid geometry and origin are both projected onto the view plane when a view is
+            // given, so a grid picked in a plan matches regardless of elevation.
+            origin = refPlane != null ? refPlane.ClosestPointTo(origin) : origin;
 
             foreach (var line in lines)
             {
@@ -916,7 +914,7 @@ namespace RalneFen.RevitLayer
                     var d = t.OfVector(line.Direction);
                     if (direction.IsParallelTo(d))
                     {
-                        var o = refPlane.ClosestPointTo(t.OfPoint(line.Origin));
+                        var o = refPlane != null ? refPlane.ClosestPointTo(t.OfPoint(line.Origin)) : t.OfPoint(line.Origin);
                         if (Util.DistanceToLine(o, origin, o.Add(d)).IsZero() && line.Reference != null)
                         {
                             parallelRef = line.Reference;

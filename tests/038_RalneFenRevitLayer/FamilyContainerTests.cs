@@ -99,5 +99,34 @@ namespace RalneFen.Tests.R038
             Assert.Equal("250", diameter.AsString());
             Assert.Equal("Bend 90", description.AsString());
         }
+
+        [Fact]
+        public void ReloadsAFamilyFileOutsideTheTempFolderWithTheProjectsLookupTable()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "r4_" + Guid.NewGuid().ToString("N"));
+            Global.tempPath = Path.Combine(root, "temp");
+            Directory.CreateDirectory(Global.tempPath);
+            // the changed family file, in a library folder of its own; the temp folder holds no copy
+            string valveFile = Path.Combine(root, "library", "Valve.rfa");
+            Directory.CreateDirectory(Path.GetDirectoryName(valveFile));
+            File.WriteAllText(valveFile, "family");
+            string sizes = Path.Combine(root, "ValveSizes.csv");
+            File.WriteAllText(sizes, "DN##length##millimeters,D##length##millimeters\n15,15\n");
+
+            Document doc = new Document("Building");
+            RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
+            Family valve = doc.AddElement(new Family { Name = "Valve" });
+            using (Transaction t = new Transaction(doc, "lookups"))
+            {
+                t.Start();
+                FamilySizeTableManager.CreateFamilySizeTableManager(doc, valve.Id);
+                FamilySizeTableManager.GetFamilySizeTableManager(doc, valve.Id).ImportSizeTable(doc, sizes, new FamilySizeTableErrorInfo());
+                t.Commit();
+            }
+
+            IList<string> reloaded = FamilyUtils.ReLoadFamiliesAndNestedWithLookups(new List<string> { valveFile });
+
+            Assert.Equal(new[] { valveFile }, reloaded);
+        }
     }
 }
