@@ -288,9 +288,10 @@ namespace RalneFen.RevitLayer
                                     Element e = RevitLayerGlobal.RevObj.Document.GetElement(new ElementId(e2));
                                     var elementtype = e.GetTypeId();
                                     var name = "";
-                                    if (elementtype != null)
+                                    var typeElement = elementtype != null ? RevitLayerGlobal.RevObj.Document.GetElement(elementtype) : null;
+                                    if (typeElement != null)
                                     {
-                                        name = RevitLayerGlobal.RevObj.Document.GetElement(elementtype).Name;
+                                        name = typeElement.Name;
                                     }
                                     sb.AppendLine(string.Format("doorsnede host {0}, id {1}, Name {2}, TypeName {3}, Cat {4}", hostElementId, e.Id, e.Name,
                                          name, e.Category.Name));
