@@ -734,7 +734,7 @@ namespace RalneFen.RevitLayer
                                 }
 
                                 //save as primary element
-                                if (category == element.Category.Name || family == RevitHelper.GetFamilyName(element, RevitHelper.GetElement(element.GetTypeId())))
+                                if (element.Category != null && category == element.Category.Name || family == RevitHelper.GetFamilyName(element, RevitHelper.GetElement(element.GetTypeId())))
                                     primaryElement = element.Id.IntegerValue.ToString();
                             }
                         }
