@@ -320,8 +320,16 @@ namespace RalneFen.RevitLayer
         {
             MechanicalSystemType systemType = null;
 
-            // Unlike the piping version, Undefined is not replaced here and is passed on as is.
+            // Undefined or any non-duct classification is replaced with OtherAir so that the
+            // created type always has a usable classification.
             MEPSystemClassification systemClassification = (MEPSystemClassification)mepSystemClassificationValue;
+            if (systemClassification != MEPSystemClassification.SupplyAir
+                && systemClassification != MEPSystemClassification.ReturnAir
+                && systemClassification != MEPSystemClassification.ExhaustAir
+                && systemClassification != MEPSystemClassification.OtherAir)
+            {
+                systemClassification = MEPSystemClassification.OtherAir;
+            }
 
             systemType = MechanicalSystemType.Create(_workingDocument, systemClassification, name);
 

@@ -130,5 +130,23 @@ namespace RalneFen.Tests.R038
             Assert.Equal("Toevoer", supply.Abbreviation);
             Assert.Equal(MEPSystemClassification.SupplyAir, supply.SystemClassification);
         }
+
+        [Fact]
+        public void ADuctSystemTypeWithoutAnAirClassificationGetsOtherAir()
+        {
+            Document doc = new Document("Building");
+            MepSystemController controller = new MepSystemController(doc);
+            MechanicalSystemType undefined, hydronic;
+            using (Transaction t = new Transaction(doc, "System types"))
+            {
+                t.Start();
+                undefined = controller.GetOrCreateMechanicalSystemType("Afzuiging", "AFZ", "", (int)MEPSystemClassification.Undefined);
+                hydronic = controller.GetOrCreateMechanicalSystemType("Naverwarming", "NVW", "", (int)MEPSystemClassification.SupplyHydronic);
+                t.Commit();
+            }
+
+            Assert.Equal(MEPSystemClassification.OtherAir, undefined.SystemClassification);
+            Assert.Equal(MEPSystemClassification.OtherAir, hydronic.SystemClassification);
+        }
     }
 }
