@@ -80,9 +80,10 @@ namespace RalneFen.RevitLayer
         }
 
         /// <summary>
-        /// Keeps the text before the first space (the unit), then digits, commas and points only;
-        /// commas become points, and all but the last point are dropped. For example "1,234.50 m"
-        /// gives "1234.50". Null, empty or no digits give "0.00".
+        /// Keeps the text before the first space (the unit), then a leading minus, digits, commas
+        /// and points only; commas become points, and all but the last point are dropped. For
+        /// example "1,234.50 m" gives "1234.50" and "-250 mm" gives "-250". Null, empty or no
+        /// digits give "0.00".
         /// </summary>
         public static string ExtractValue(string val)
         {
@@ -100,7 +101,7 @@ namespace RalneFen.RevitLayer
 
             foreach (char c in val)
             {
-                if (Char.IsNumber(c) || c == ',' || c == '.')
+                if (Char.IsNumber(c) || c == ',' || c == '.' || (c == '-' && value.Length == 0))
                     value += c;
             }
 
@@ -142,8 +143,8 @@ namespace RalneFen.RevitLayer
 
         /// <summary>
         /// Runs on the control's UI thread through Invoke, which blocks until it finishes. Binds a
-        /// shared parameter to the element's category when it is missing, then sets the value as a
-        /// string; errors are logged, not thrown.
+        /// shared parameter to the element's category when it is missing, then sets the value from
+        /// its text by the parameter's storage type; errors are logged, not thrown.
         /// </summary>
         public static void SetParameterValue(Element childElement, Parameter parameter, string parameterValue, bool isInstance, Control ctl)
         {
@@ -187,7 +188,7 @@ namespace RalneFen.RevitLayer
                         }
                         else
                         {
-                            localT.Set(parameterValue);
+                            ParameterHelper.SetParameterValue(localT, parameterValue);
                         }
                     }
                 }

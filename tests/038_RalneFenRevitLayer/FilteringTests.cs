@@ -3,12 +3,13 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.UI;
+using RalneFen.Definitions;
 using RalneFen.RevitLayer;
 using Xunit;
 
 namespace RalneFen.Tests.R038
 {
-    /// <summary>R7: nesting analysis, the elements inside a room.</summary>
+    /// <summary>R7: nesting analysis, the elements inside a room, and host values copied to nested elements.</summary>
     [Collection("RevitLayerGlobal")]
     public class FilteringTests
     {
@@ -36,6 +37,39 @@ namespace RalneFen.Tests.R038
 
             Assert.Equal(new[] { "Basin" }, inside.Select(e => e.Name));
             Assert.Empty(new Filtering().GetElementsInsideRoom(null, doc.ActiveView.Id, new List<ElementId>()));
+        }
+
+        [Fact]
+        public void CopiesANegativeLengthFromTheHostToItsChild()
+        {
+            RalneFen.Revit20xx.RvtVersion.SetRevitVersion("2022");
+            Document doc = new Document("Building");
+            doc.ActiveView = doc.AddElement(new View { Name = "Level 1" });
+            RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
+            FamilyInstance sink = Fixture(doc, "Sink", 2, 2);
+            FamilyInstance trap = Fixture(doc, "Trap", 2, 2);
+            Parameter childOffset;
+            using (Transaction t = new Transaction(doc, "values"))
+            {
+                t.Start();
+                // a sink hung 250 mm below its level
+                sink.AddParameter(new Parameter(new InternalDefinition("Offset", SpecTypeId.Length))).Set(-250 / 304.8);
+                childOffset = trap.AddParameter(new Parameter(new InternalDefinition("Offset", SpecTypeId.Length)));
+                childOffset.Set(0.0);
+                t.Commit();
+            }
+
+            using (System.Windows.Forms.Form window = new System.Windows.Forms.Form())
+            using (Transaction t = new Transaction(doc, "copy"))
+            {
+                System.IntPtr handle = window.Handle;
+                t.Start();
+                var parameters = new List<PS_Parameter> { new PS_Parameter { HostElement = sink.Id.IntegerValue, ChildElement = trap.Id.IntegerValue, ParameterNames = new List<string> { "Offset (Instance)" } } };
+                new Filtering().SetParameters(parameters, new ProgressCounter(), window);
+                t.Commit();
+            }
+
+            Assert.Equal(-250, childOffset.AsDouble() * 304.8, 6);
         }
     }
 }
