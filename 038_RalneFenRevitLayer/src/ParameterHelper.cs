@@ -648,8 +648,7 @@ namespace RalneFen.RevitLayer
             if (parameter.StorageType == StorageType.Double) //Length, Double, and Area Type
             {
                 double doubleValue = ValueToDouble(value);
-                // NaN from input is refused; an unparsable string does not produce NaN because it
-                // yields 0, which is then written.
+                // NaN from input is refused; an unparsable string also yields NaN and is refused.
                 if (double.IsNaN(doubleValue))
                 {
                     return success;
@@ -869,9 +868,12 @@ namespace RalneFen.RevitLayer
             {
                 // Dots become commas and the string is parsed with the Dutch culture, so both
                 // "1.5" and "1,5" give 1.5. Because "1.000,5" becomes "1,000,5", a mixed input
-                // does not give the value the user meant. When parsing fails, the result is 0.
-                double.TryParse(((string)value).Replace(".", ","), NumberStyles.Any,
-                                new CultureInfo("nl-NL"), out doubleValue);
+                // does not give the value the user meant. When parsing fails, the result is NaN.
+                if (!double.TryParse(((string)value).Replace(".", ","), NumberStyles.Any,
+                                new CultureInfo("nl-NL"), out doubleValue))
+                {
+                    doubleValue = double.NaN;
+                }
             }
             else
             {

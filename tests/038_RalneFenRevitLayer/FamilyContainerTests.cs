@@ -128,5 +128,29 @@ namespace RalneFen.Tests.R038
 
             Assert.Equal(new[] { valveFile }, reloaded);
         }
+
+        [Fact]
+        public void AContainerValueThatIsNoNumberLeavesALengthAsItWas()
+        {
+            RalneFen.Revit20xx.RvtVersion.SetRevitVersion("2022");
+            Document doc = new Document("Building");
+            doc.ActiveView = doc.AddElement(new View { Name = "Level 1" });
+            RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
+            FamilyInstance basin = doc.AddElement(new FamilyInstance { Name = "Basin" });
+            Parameter height;
+            bool set;
+            using (Transaction t = new Transaction(doc, "values"))
+            {
+                t.Start();
+                height = basin.AddParameter(new Parameter(new InternalDefinition("Hoogte", SpecTypeId.Length)));
+                height.Set(850 / 304.8);
+                // the catalogue gives no height for this product
+                set = FamilyContainerHelper.SetParameters(basin, new Dictionary<string, string> { { "Hoogte", "n.v.t." } });
+                t.Commit();
+            }
+
+            Assert.False(set);
+            Assert.Equal(850, height.AsDouble() * 304.8, 6);
+        }
     }
 }
