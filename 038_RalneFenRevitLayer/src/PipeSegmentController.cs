@@ -41,7 +41,12 @@ namespace RalneFen.RevitLayer
             if (pipeScheduleType == null)
             {
                 string name = "default";
-                pipeScheduleType = ((ElementType)pipeScheduleType).Duplicate(name) as PipeScheduleType;
+                pipeScheduleType = GetElementByName(name, typeof(PipeScheduleType)) as PipeScheduleType;
+                if (pipeScheduleType == null)
+                {
+                    ElementType sourceType = new FilteredElementCollector(_workingDocument).OfClass(typeof(PipeScheduleType)).FirstElement() as ElementType;
+                    pipeScheduleType = sourceType.Duplicate(name) as PipeScheduleType;
+                }
             }
 
 
@@ -155,7 +160,7 @@ namespace RalneFen.RevitLayer
                     id = pipeType.RoutingPreferenceManager.GetMEPPartId(RoutingPreferenceRuleGroupType.Segments, routingConditions);
                 }
                    
-            if (id == null)
+            if (id == null || id == ElementId.InvalidElementId)
             {
                 return null;
             }
