@@ -467,12 +467,12 @@ namespace RalneFen.RevitLayer
                 Material material = GetMaterialByName(materialName);
                 // An exact match by name, ignoring case, is reused. Otherwise a material is
                 // created from the stored definition when there is one, or a plain material with
-                // this name.
+                // this name, unless the type is flexible and the name is empty.
                 if (material != null && material.Name.Equals(materialName, StringComparison.InvariantCultureIgnoreCase))
                 {
                     //no need to create the material
                 }
-                else
+                else if (!pipeSettingsDefinition.IsFlex || !string.IsNullOrEmpty(materialName))
                 {
                     if (pipeSettingsDefinition.MaterialDefinition != null)
                     {
@@ -530,6 +530,7 @@ namespace RalneFen.RevitLayer
                 // setup routing preference
                 if (pipeSettingsDefinition.IsFlex)
                 {
+                    ClearRoutingPreferenceRules(pipeType);
                     SetRoutingRules(pipeType, pipeSettingsDefinition);
                 }
                 else
@@ -736,7 +737,7 @@ namespace RalneFen.RevitLayer
                         {
                             try
                             {
-                                routingPreferenceManager.AddRule(groupType, routingPreferenceRule, 0);
+                                routingPreferenceManager.AddRule(groupType, routingPreferenceRule);
                             }
                             catch (Autodesk.Revit.Exceptions.ArgumentException ex)
                             {
@@ -1591,8 +1592,8 @@ namespace RalneFen.RevitLayer
 
         /// <summary>
         /// Exports one fitting rule. Rules whose part is not a family symbol return null. ElementId
-        /// and read-only parameters are not exported. The first criterion is read in internal
-        /// units, not mm, unlike the import, which treats the range as mm.
+        /// and read-only parameters are not exported. The first criterion is converted to mm,
+        /// as the import treats the range as mm.
         /// </summary>
         private RoutingRuleDefinition GetRoutingRuleDefinition(RoutingPreferenceRule routingRule, RoutingPreferenceRuleGroupType ruleGroupType, bool doSaveFamily, out FamilyContainer familyContainer )
         {
@@ -1647,8 +1648,10 @@ namespace RalneFen.RevitLayer
                     if (routingRule.NumberOfCriteria > 0)
                     {
                         PrimarySizeCriterion primarySizeCriterion = routingRule.GetCriterion(0) as PrimarySizeCriterion;
-                        minimumSize = primarySizeCriterion.MinimumSize;
-                        maximumSize = primarySizeCriterion.MaximumSize;
+                        minimumSize = Unit.ConvertFromAPI(RevitDisplayUnitType.appDU_MillimetersU, primarySizeCriterion.MinimumSize);
+                        // An open upper bound (all sizes) stays double.MaxValue rather than overflowing.
+                        if (primarySizeCriterion.MaximumSize != double.MaxValue)
+                            maximumSize = Unit.ConvertFromAPI(RevitDisplayUnitType.appDU_MillimetersU, primarySizeCriterion.MaximumSize);
                     }
                     routingRuleDefinition = new RoutingRuleDefinition((TMRoutingPreferenceRuleGroupType)ruleGroupType, familyContainer.FamilyName, familyContainer.TypeName, minimumSize, maximumSize);
                     routingRuleDefinition.Description = routingRule.Description;

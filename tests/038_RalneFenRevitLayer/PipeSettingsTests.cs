@@ -148,5 +148,67 @@ namespace RalneFen.Tests.R038
             Assert.Equal(MEPSystemClassification.OtherAir, undefined.SystemClassification);
             Assert.Equal(MEPSystemClassification.OtherAir, hydronic.SystemClassification);
         }
+
+        private static FamilySymbol Fitting(Document doc, string family, string type) =>
+            doc.AddElement(new FamilySymbol { Name = type, Family = doc.AddElement(new Family { Name = family, Category = Category.GetCategory(doc, BuiltInCategory.OST_PipeFitting) }) });
+
+        [Fact]
+        public void AFittingsSizeRangeIsExportedInMillimetres()
+        {
+            Document doc = new Document("Building");
+            doc.ActiveView = doc.AddElement(new View { Name = "Level 1" });
+            RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
+            doc.AddElement(new PipeType { Name = "Default" });
+            doc.AddElement(new PipeScheduleType { Name = "Standard" });
+            Fitting(doc, "Knie XPress", "Standaard");
+            PipeSettingsHelper helper = new PipeSettingsHelper(doc);
+            PipeSettingsDefinition definition = Definition();
+            definition.RoutingRules.Add(new RoutingRuleDefinition(TMRoutingPreferenceRuleGroupType.Elbows, "Knie XPress", "Standaard", 15, 28));
+
+            MEPCurveType pipeType;
+            using (Transaction t = new Transaction(doc, "Create PipeType"))
+            {
+                t.Start();
+                pipeType = helper.GetOrCreatePipeType(definition);
+                t.Commit();
+            }
+
+            // the definition's range in mm, as the import reads it
+            RoutingRuleDefinition elbow = Assert.Single(helper.GetPipeSettingsDefinition(pipeType, false).RoutingRules, r => r.GroupType == TMRoutingPreferenceRuleGroupType.Elbows);
+            Assert.Equal(15, elbow.PrimarySizeCriterion.MinimumSize, 6);
+            Assert.Equal(28, elbow.PrimarySizeCriterion.MaximumSize, 6);
+        }
+
+        [Fact]
+        public void AFlexiblePipeTypeWithoutAMaterialGetsOnlyItsOwnFittings()
+        {
+            Document doc = new Document("Building");
+            doc.ActiveView = doc.AddElement(new View { Name = "Level 1" });
+            RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
+            // the template's flexible type, with an elbow and a tee of its own
+            FlexPipeType template = doc.AddElement(new FlexPipeType { Name = "Flex Default" });
+            template.Elbow = Fitting(doc, "Bocht standaard", "Standaard");
+            template.Tee = Fitting(doc, "T-stuk standaard", "Standaard");
+            FamilySymbol flexElbow = Fitting(doc, "Bocht flex", "DN20");
+            PipeSettingsHelper helper = new PipeSettingsHelper(doc);
+            PipeSettingsDefinition definition = new PipeSettingsDefinition
+            {
+                PipeTypeName = "Flex RVS", IsFlex = true,
+                RoutingRules = new List<RoutingRuleDefinition> { new RoutingRuleDefinition(TMRoutingPreferenceRuleGroupType.Elbow, "Bocht flex", "DN20") },
+            };
+
+            MEPCurveType flexType;
+            using (Transaction t = new Transaction(doc, "Create FlexPipeType"))
+            {
+                t.Start();
+                flexType = helper.GetOrCreatePipeType(definition);
+                t.Commit();
+            }
+
+            Assert.Equal("Flex RVS", flexType.Name);
+            Assert.Same(flexElbow, flexType.Elbow);
+            Assert.Null(flexType.Tee);
+            Assert.NotNull(template.Tee);
+        }
     }
 }
