@@ -592,7 +592,7 @@ namespace RalneFen.RevitLayer
             IOHelper.CheckOrCreatePath(new FileInfo(fileName));
             doc.Save(fileName);
             //Update the dictionary
-            if (m_pipeSystemDictionary.ContainsKey(pipeSystemCode))
+            if (PipeSystemDictionary.ContainsKey(pipeSystemCode))
             {
                 PipeSystemDictionary[pipeSystemCode] = newPipeTypeName;
             }
@@ -616,12 +616,12 @@ namespace RalneFen.RevitLayer
                 FillPipeSystemDictionary();
             }
 
-            // The search value is lowercased, while the values come from the catalogue as they
-            // are, so only values stored in lower case can match. When several codes map to the
+            // The search value is lowercased, and the catalogue values are lowercased when
+            // compared, so the match ignores case. When several codes map to the
             // same type name, the first in enumeration order wins.
-            if (m_pipeSystemDictionary.ContainsValue(pipeTypeName))
+            if (m_pipeSystemDictionary.Values.Any(v => v != null && v.ToLower() == pipeTypeName))
             {
-                var x = from i in m_pipeSystemDictionary where i.Value == pipeTypeName select i;
+                var x = from i in m_pipeSystemDictionary where i.Value != null && i.Value.ToLower() == pipeTypeName select i;
                 foreach (var i in x)
                 {
                     pipeSystemCode = i.Key;
@@ -637,17 +637,16 @@ namespace RalneFen.RevitLayer
             {
                 return mepSystemTypeName;
             }
-            // This checks m_pipeSystemDictionary but fills m_pipeDefDictionary, and it then reads
-            // the pipe-system map.
-            if (m_pipeSystemDictionary == null)
+            // The pipe definition map is filled on first use and then read.
+            if (m_pipeDefDictionary == null)
             {
                 FillPipeDefDictionary();
             }
-            // The lookup uses the pipe-system map, so the result is whatever that map holds under
+            // The lookup uses the pipe definition map, so the result is the name held under
             // this code, or empty.
-            if (m_pipeSystemDictionary.ContainsKey(pipeDefCode))
+            if (m_pipeDefDictionary != null && m_pipeDefDictionary.ContainsKey(pipeDefCode))
             {
-                mepSystemTypeName = m_pipeSystemDictionary[pipeDefCode];
+                mepSystemTypeName = m_pipeDefDictionary[pipeDefCode].Key;
             }
             else
             {
@@ -765,7 +764,7 @@ namespace RalneFen.RevitLayer
             IOHelper.CheckOrCreatePath(new FileInfo(fileName));
             doc.Save(fileName);
             //Update the dictionary
-            if (m_mepSystemTypeDictionary.ContainsKey(mepSystemTypeName))
+            if (MepSystemTypeDictionary.ContainsKey(mepSystemTypeName))
             {
                 MepSystemTypeDictionary[mepSystemTypeName] = pipeDefinitionCode;
             }
@@ -793,9 +792,9 @@ namespace RalneFen.RevitLayer
             }
             foreach (XmlElement linkElem in tlNode.SelectNodes("PipeType"))
             {
-                // PipeType names are lowercased here but DuctType names further down are not.
-                // GetPipeSystemCodeForPipeType looks up lowercased keys, so duct names with
-                // capitals are loaded but never found.
+                // PipeType names are lowercased here, and DuctType names further down too.
+                // GetPipeSystemCodeForPipeType looks up lowercased keys, so both are found
+                // whatever their case in the file.
                 string pipeTypeName = linkElem.GetAttribute("name").ToLower();
                 XmlNode pipeSystemNode = linkElem.SelectSingleNode("Pipesystem");
                 if (pipeSystemNode != null)
@@ -822,7 +821,7 @@ namespace RalneFen.RevitLayer
             }
             foreach (XmlElement linkElem in tlNode.SelectNodes("DuctType"))
             {
-                string pipeTypeName = linkElem.GetAttribute("name");
+                string pipeTypeName = linkElem.GetAttribute("name").ToLower();
                 XmlNode pipeSystemNode = linkElem.SelectSingleNode("Pipesystem");
                 if (pipeSystemNode != null)
                 {

@@ -83,5 +83,27 @@ namespace RalneFen.Tests.R038
             Assert.Equal("MPS", controller.GetPipeSystemCodeForPipeType("MAPRESS STEEL", new ShapeDimension(54, 0, 0, 0)));
             Assert.Equal("XPRVS", controller.GetPipeSystemCodeForPipeType("XPress RVS", new ShapeDimension(54, 0, 0, 0)));
         }
+
+        [Fact]
+        public void ADuctTypeNamedWithCapitalsInTheFileFindsItsPipeSystem()
+        {
+            string content = ContentFolder();
+            File.WriteAllText(Path.Combine(content, "Pipetypes.xml"),
+                "<RalneFen><PipeTypes /><DuctTypes><DuctType name=\"Kanaal Rond\"><Pipesystem code=\"LTA\">Luchttoevoer</Pipesystem></DuctType></DuctTypes></RalneFen>");
+
+            PipeTypeController controller = PipeTypeController.GetInstance(Building());
+            Assert.Equal("LTA", controller.GetPipeSystemCodeForPipeType("Kanaal Rond", new ShapeDimension(250, 0, 0, 0)));
+        }
+
+        [Fact]
+        public void AMepSystemTypeMappedOnAFreshControllerIsSavedAndReadBack()
+        {
+            ContentFolder();
+            Assert.True(PipeTypeController.GetInstance(Building()).UpdateMepSystemTypeInFile("Domestic Hot Water", "DH"));
+
+            Document doc = Building();
+            PipingSystemType hotWater = doc.AddElement(new PipingSystemType { Name = "Domestic Hot Water" });
+            Assert.Equal("DH", PipeTypeController.GetInstance(doc).GetPipeDefForMepSystemType(hotWater));
+        }
     }
 }
