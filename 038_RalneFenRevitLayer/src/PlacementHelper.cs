@@ -37,8 +37,11 @@ namespace RalneFen.RevitLayer
 
             switch (familySymbol.Family.FamilyPlacementType)
             {
-                case FamilyPlacementType.CurveBased:
                 case FamilyPlacementType.CurveBasedDetail:
+                    // Line-based detail families belong to a view, so the same 3-foot line is placed in the active view.
+                    familyInstance = document.Create.NewFamilyInstance(Line.CreateBound(xyz, xyz.Add(XYZ.BasisX.Multiply(3.0))), familySymbol, document.ActiveView);
+                    break;
+                case FamilyPlacementType.CurveBased:
                     // Line-based families need a curve, so a line 3 feet long along X is built
                     // from the origin, ending at origin + (3, 0, 0).
                     Curve curve = new Creation(document).CreateLineBound(xyz, xyz.Add(XYZ.BasisX.Multiply(3.0)));

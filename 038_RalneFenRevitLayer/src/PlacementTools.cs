@@ -173,9 +173,12 @@ namespace RalneFen.RevitLayer
                         switch (symbol.Family.FamilyPlacementType)
                         {
                            case FamilyPlacementType.CurveBased:
-                           case FamilyPlacementType.CurveBasedDetail:
                               //curve based families
                               familyInstance = doc.Create.NewFamilyInstance(line, symbol, actLevel, StructuralType.NonStructural);
+                              break;
+                           case FamilyPlacementType.CurveBasedDetail:
+                              //line based detail families belong to a view
+                              familyInstance = doc.Create.NewFamilyInstance((Line)line, symbol, doc.ActiveView);
                               break;
                            case FamilyPlacementType.CurveDrivenStructural:
                               //determine structural type
@@ -331,9 +334,12 @@ namespace RalneFen.RevitLayer
                         switch (symbol.Family.FamilyPlacementType)
                         {
                            case FamilyPlacementType.CurveBased:
-                           case FamilyPlacementType.CurveBasedDetail:
                               //curve based families
                               familyInstance = doc.Create.NewFamilyInstance(line, symbol, level, StructuralType.NonStructural);
+                              break;
+                           case FamilyPlacementType.CurveBasedDetail:
+                              //line based detail families belong to a view
+                              familyInstance = doc.Create.NewFamilyInstance((Line)line, symbol, doc.ActiveView);
                               break;
                            case FamilyPlacementType.CurveDrivenStructural:
                               //determine structural type
@@ -506,9 +512,12 @@ namespace RalneFen.RevitLayer
                      switch (symbol.Family.FamilyPlacementType)
                      {
                         case FamilyPlacementType.CurveBased:
-                        case FamilyPlacementType.CurveBasedDetail:
                            //curve based families
                            familyInstance = doc.Create.NewFamilyInstance(line, symbol, level, StructuralType.NonStructural);
+                           break;
+                        case FamilyPlacementType.CurveBasedDetail:
+                           //line based detail families belong to a view
+                           familyInstance = doc.Create.NewFamilyInstance((Line)line, symbol, doc.ActiveView);
                            break;
                         case FamilyPlacementType.CurveDrivenStructural:
                            //determine structural type

@@ -52,5 +52,24 @@ namespace RalneFen.Tests.R038
             Assert.True(dn50.X > 10 && dn50.Y < 20);
             Assert.False(File.Exists(Path.Combine(folder, "ErrorInsertFamilyTypes.txt")));
         }
+
+        [Fact]
+        public void PlacesALineBasedDetailFamilyInTheActiveView()
+        {
+            Document doc = new Document("Building");
+            Level level = doc.AddElement(new Level { Name = "Level 1" });
+            doc.ActiveView = doc.AddElement(new View { Name = "Level 1", LevelId = level.Id });
+            UIApplication uiApp = new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) };
+            RevitLayerGlobal.SetRevitObject(new RevitObject(uiApp));
+            Family breakLine = doc.AddElement(new Family { Name = "Break Line", FamilyPlacementType = FamilyPlacementType.CurveBasedDetail });
+            doc.AddElement(new FamilySymbol { Name = "Break Line", Family = breakLine });
+
+            uiApp.ActiveUIDocument.Selection.GivePoints(new XYZ(10, 20, 0));
+            Assert.True(new PlacementTools(uiApp).PlaceFromProject());
+
+            // A detail item belongs to the view it is drawn in.
+            FamilyInstance instance = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().Single();
+            Assert.Equal(doc.ActiveView.Id, instance.OwnerViewId);
+        }
     }
 }

@@ -457,6 +457,13 @@ namespace Autodesk.Revit.Creation
             return instance;
         }
 
+        public FamilyInstance NewFamilyInstance(Line line, FamilySymbol symbol, View specView)
+        {
+            FamilyInstance instance = NewFamilyInstance(line, symbol, (Level)null, StructuralType.NonStructural);
+            instance.OwnerViewId = specView.Id;
+            return instance;
+        }
+
         public ModelCurve NewModelCurve(Curve geometryCurve, SketchPlane sketchPlane)
         {
             Document.EnsureModifiable();
