@@ -19,7 +19,12 @@ namespace RalneFen.RevitLayer
             Document doc = RevitLayerGlobal.RevObj.UIApplication.ActiveUIDocument.Document;
             // Assumes the model has been saved and its path contains a '.'; for
             // "C:\Models\Plant.rvt" the folder becomes "C:\Models\Plant". An unsaved model has an
-            // empty path, and Substring then throws before anything is exported.
+            // empty path, so nothing is exported and the user is asked to save it first.
+            if (string.IsNullOrEmpty(doc.PathName))
+            {
+                TaskDialog.Show("Save Families", "Save the model before exporting families.");
+                return;
+            }
             String familiesFolder = doc.PathName.Substring(0, doc.PathName.LastIndexOf('.'));
 
             var selection = new Selection(RevitLayerGlobal.RevObj.UIApplication.ActiveUIDocument);
@@ -156,7 +161,7 @@ namespace RalneFen.RevitLayer
                     if (xDNRegex.IsMatch(fp.Definition.Name))
                     {
                         if (!string.IsNullOrEmpty(fp.Formula))
-                            familyParamManager.SetFormula(fp, fp.Definition.Name.Replace("_DN", "_RN") + " * 2");
+                            familyParamManager.SetFormula(fp, Regex.Replace(fp.Definition.Name, "(?<=con [1-9]_)[dD](?=[nN])", m => m.Value == "d" ? "r" : "R") + " * 2");
                     }
                     else if (xRNRegex.IsMatch(fp.Definition.Name))
                     {
