@@ -255,9 +255,9 @@ namespace RalneFen.RevitLayer
                 Element element = _uiDocument.Document.GetElement(reference.ElementId);
                 if (element != null)
                 {
-                    // Convert.ChangeType returns the element unchanged when it is already of type
-                    // T, which the filter ensures for every picked element.
-                    list.Add((T)Convert.ChangeType(element, typeof(T)));
+                    // The filter ensures every picked element is an instance of T or a subclass,
+                    // so a reference cast is sufficient.
+                    list.Add((T)(object)element);
                 }
             }
         }

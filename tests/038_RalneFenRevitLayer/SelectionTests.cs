@@ -1,0 +1,36 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Plumbing;
+using Autodesk.Revit.UI;
+using RalneFen.RevitLayer;
+using Xunit;
+using View = Autodesk.Revit.DB.View;
+
+namespace RalneFen.Tests.R038
+{
+    /// <summary>The typed pick of the layer's selection, on a stand-in document.</summary>
+    [Collection("RevitLayerGlobal")]
+    public class SelectionTests
+    {
+        [Fact]
+        public void APickOfABaseTypeReturnsThePickedElementsOfItsSubclasses()
+        {
+            Document doc = new Document("Building");
+            doc.ActiveView = doc.AddElement(new View { Name = "Level 1" });
+            UIDocument uiDoc = new UIDocument(doc);
+            PipeType steel = doc.AddElement(new PipeType { Name = "Steel" });
+            Pipe pipe;
+            using (Transaction t = new Transaction(doc, "draw"))
+            {
+                t.Start();
+                pipe = Pipe.Create(doc, ElementId.InvalidElementId, steel.Id, ElementId.InvalidElementId, XYZ.Zero, new XYZ(4, 0, 0));
+                t.Commit();
+            }
+            uiDoc.Selection.GivePicks(new[] { pipe.Id });
+
+            var picked = new Selection(uiDoc).PromptSelectionOfType<MEPCurve>("Select pipes");
+
+            Assert.Same(pipe, picked.Single());
+        }
+    }
+}
