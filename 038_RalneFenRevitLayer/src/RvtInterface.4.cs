@@ -312,7 +312,7 @@ namespace RalneFen.RevitLayer
                 collector.WherePasses(filter2);
             }
 
-            families = collector.Cast<Family>().ToList();
+            families = collector.Cast<Family>().Where(f => f.FamilyCategory != null && f.FamilyCategory.Id.IntegerValue == (int)builtInCategory).ToList();
 
             return families;
         }
@@ -334,8 +334,8 @@ namespace RalneFen.RevitLayer
         }
 
         /// <summary>
-        /// The filter combines category and class with a logical AND, whatever the variable is
-        /// named. Returns null when doc is null.
+        /// The filter keeps the Family class and the family category is then compared, whatever
+        /// the variable is named. Returns null when doc is null.
         /// </summary>
         public static IList<Family> GetFamiliesOfCategory(RvtDocument doc, BuiltInCategory builtInCategory)
         {
@@ -346,11 +346,11 @@ namespace RalneFen.RevitLayer
                 return familySymbols;
             }
 
-            var orFilter = new LogicalAndFilter(new ElementCategoryFilter(builtInCategory), new ElementClassFilter(typeof(Family)));
+            var orFilter = new ElementClassFilter(typeof(Family));
 
             var collector = new FilteredElementCollector(doc);
             collector.WherePasses(orFilter);
-            familySymbols = collector.Cast<Family>().ToList();
+            familySymbols = collector.Cast<Family>().Where(f => f.FamilyCategory != null && f.FamilyCategory.Id.IntegerValue == (int)builtInCategory).ToList();
 
             return familySymbols;
         }
@@ -606,6 +606,8 @@ namespace RalneFen.RevitLayer
                         if (subElement != null)
                         {
                             BoundingBoxXYZ nestedElementBB = GetTotalExtents(subElement, view);
+
+                            if (nestedElementBB == null) continue;
 
                             // The new minimum on each axis is the smaller of the two values, for
                             // example X of -2 and -5 gives -5. Max takes the larger value in the
