@@ -36,7 +36,7 @@ namespace RalneFen.RevitLayer
                 new ElementParameterFilter(
                     new FilterElementIdRule(provider, evaluator, ductType.Id)
                     );
-            return new FilteredElementCollector(doc).OfClass(typeof(Duct)).WherePasses(parameterFilter).FirstElement() as FlexDuct;
+            return new FilteredElementCollector(doc).OfClass(typeof(FlexDuct)).WherePasses(parameterFilter).FirstElement() as FlexDuct;
         }
 
         /// <summary>
