@@ -534,9 +534,14 @@ namespace RalneFen.RevitLayer
             
             foreach (var o in geoElement)
             {
-                // This is a direct cast, so any top-level object that is not a GeometryInstance
-                // throws InvalidCastException.
-                var geometryInstance = (GeometryInstance) o;
+                // Top-level objects that are not a GeometryInstance, such as solids of cut or
+                // joined instances, give their faces directly.
+                var geometryInstance = o as GeometryInstance;
+                if (null == geometryInstance)
+                {
+                    faces.AddRange(GetPlanarFaces(o));
+                    continue;
+                }
                 // SymbolGeometry is in family coordinates; the instance transform is not applied
                 // to these faces.
                 foreach (var geometryObject in geometryInstance.SymbolGeometry)
@@ -563,6 +568,7 @@ namespace RalneFen.RevitLayer
                 activeView.ViewDirection.IsAlmostEqualTo(XYZ.BasisZ))
             {
                 ret = element.get_BoundingBox(activeView);
+                if (null == ret) return ret;
                 // Despite the names, bboxUpUV holds Min and bboxLoUV holds Max; only their Z
                 // values change below.
                 var bboxUpUV = ret.Min;
