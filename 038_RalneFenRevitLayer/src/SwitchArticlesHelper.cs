@@ -37,8 +37,8 @@ namespace RalneFen.RevitLayer
 
         public SwitchArticlesHelper()
         {
-            // The working document is taken once at construction, and shared parameters and
-            // materials are bound and looked up in it even when the instances live elsewhere.
+            // The working document is taken once at construction, and shared parameters are
+            // bound in it even when the instances live elsewhere.
             m_workingDocument = RevitLayerGlobal.RevObj.Document;
         }
 
@@ -286,7 +286,7 @@ namespace RalneFen.RevitLayer
                             var revMaterialName = GetRevitMaterialName(material, color);
 
                             var materialInDoc = RvtInterface.GetElementTypeByName(typeof(Autodesk.Revit.DB.Material),
-                                                                                  revMaterialName, m_workingDocument);
+                                                                                  revMaterialName, mainInstance.Document);
 
                             if (materialInDoc != null)
                             {
