@@ -38,7 +38,7 @@ namespace RalneFen.RevitLayer
                 // The existing filter is found by exact name, so this name must match the one used
                 // at creation below.
                 var filterId = ElementId.InvalidElementId;
-                var filters = _owner.GetFilters();
+                var filters = new FilteredElementCollector(_owner.Document).OfClass(typeof(ParameterFilterElement)).ToElementIds();
                 foreach (var id in filters)
                 {
                     var filter = _owner.Document.GetElement(id);
@@ -49,9 +49,9 @@ namespace RalneFen.RevitLayer
                     }
                 }
 
-                // Every category in the document goes into the filter so the override reaches all
+                // Every filterable category goes into the filter so the override reaches all
                 // of them.
-                var categories = _owner.Document.Settings.Categories.OfType<Category>().Select(c => c.Id).ToList();
+                var categories = ParameterFilterUtilities.GetAllFilterableCategories().ToList();
 
                 if (ElementId.InvalidElementId.IntegerValue != filterId.IntegerValue)
                 {
@@ -151,7 +151,7 @@ namespace RalneFen.RevitLayer
             {
                 var selectedElements = elementsToHighlight.Select(e => new ElementId(e)).ToList();
                 
-                var filter = SelectionFilterElement.Create(_owner.Document, "Setting transparency filter");
+                var filter = SelectionFilterElement.Create(_owner.Document, "Setting transparency filter " + System.Guid.NewGuid().ToString());
 
                 filter.SetElementIds(selectedElements);
 
@@ -164,7 +164,7 @@ namespace RalneFen.RevitLayer
                 var overider = _owner.GetFilterOverrides(filter.Id);
 
 
-                ((IViewInterface)this).Transparency = 50;
+                overider.SetSurfaceTransparency(50);
 
                 _owner.SetFilterOverrides(filter.Id, overider);
                 return id;

@@ -89,6 +89,30 @@ namespace RalneFen.Tests.R038
         }
 
         [Fact]
+        public void TransparentElementsGetTheirOwnHalfTransparentFilterEachTime()
+        {
+            Document doc = new Document("Building");
+            Open(doc);
+            Element basin = doc.AddElement(new Element { Name = "Basin" });
+            Element sink = doc.AddElement(new Element { Name = "Sink" });
+            View view = doc.ActiveView;
+            var display = new ViewFunctions();
+            display.Load(view);
+            using (var t = new Transaction(doc, "Transparency"))
+            {
+                t.Start();
+                int first = display.SetTransparentElements(new List<int> { basin.Id.IntegerValue });
+                int second = display.SetTransparentElements(new List<int> { sink.Id.IntegerValue });
+
+                Assert.Equal(new[] { new ElementId(first), new ElementId(second) }, view.GetFilters());
+                Assert.Equal(new[] { sink.Id }, ((SelectionFilterElement)doc.GetElement(new ElementId(second))).GetElementIds());
+                Assert.Equal(50, view.GetFilterOverrides(new ElementId(first)).Transparency);
+                Assert.Equal(50, view.GetFilterOverrides(new ElementId(second)).Transparency);
+                t.Commit();
+            }
+        }
+
+        [Fact]
         public void AssemblyNamesWithLikeWildcardsAreCountedApart()
         {
             Document doc = new Document("Building");
