@@ -266,6 +266,7 @@ namespace RalneFen.RevitLayer
 			if(connector == null || port < 1) return matches;
 
 			MEPConnectorInfo info = connector.GetMEPConnectorInfo();
+			if(info == null) return matches;
 
 			// Check if the connector matches the specified port based on primary/secondary flags
 			if(port == 1 && info.IsPrimary)
