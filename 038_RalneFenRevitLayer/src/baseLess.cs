@@ -269,7 +269,7 @@ namespace RalneFen.RevitLayer
 
 			Parameter resultParam = null;
 			IList<Parameter> parameters = element.GetParameters(name);
-			if (parameters == null)
+			if (parameters == null || parameters.Count == 0)
 			{
 				resultParam = (from item in GetParameters(element)
 							   where item.Definition.Name.Equals(name, StringComparison.InvariantCultureIgnoreCase)
@@ -330,9 +330,9 @@ namespace RalneFen.RevitLayer
 
 				Parameter resultParam = null;
 				IList<Parameter> parameters = element.GetParameters(name);
-				// The fallback runs only when GetParameters returns null. It does a
+				// The fallback runs only when GetParameters returns null or no match. It does a
 				// case-insensitive scan over the ordered parameters.
-				if (parameters == null)
+				if (parameters == null || parameters.Count == 0)
 				{
 					resultParam = (from item in GetParameters(element)
 								   where item.Definition.Name.Equals(name, StringComparison.InvariantCultureIgnoreCase)

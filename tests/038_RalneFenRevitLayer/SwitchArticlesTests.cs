@@ -82,6 +82,34 @@ namespace RalneFen.Tests.R038
         }
 
         [Fact]
+        public void MaterialParameterNamedInCapitalsIsFilled()
+        {
+            Document doc = new Document("Building");
+            doc.ActiveView = doc.AddElement(new View { Name = "Level 1" });
+            doc.Application.SharedParametersFilename = Path.Combine(Path.GetTempPath(), "r10_" + Guid.NewGuid().ToString("N") + ".txt");
+            RalneFen.General.Global.ConfigPath = Path.Combine(Path.GetTempPath(), "r10_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(RalneFen.General.Global.ConfigPath, "Main"));
+            RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
+            Material white = doc.AddElement(new Material { Name = "Wit glans" });
+            FamilyInstance switchPart;
+            using (Transaction t = new Transaction(doc, "data"))
+            {
+                t.Start();
+                switchPart = Part(doc, "Schakelaar", "Wit");
+                switchPart.AddParameter(new Parameter(new InternalDefinition("fabrikant", SpecTypeId.String.Text))).Set("Niko");
+                switchPart.AddParameter(new Parameter(new InternalDefinition("serie", SpecTypeId.String.Text))).Set("Original");
+                switchPart.AddParameter(new Parameter(new InternalDefinition("Materiaal", new ForgeTypeId("revit.spec.reference:Material"))));
+                t.Commit();
+            }
+            SwitchArticlesHelper helper = new SwitchArticlesHelper { ArticleDataSet = FixtureData() };
+
+            Assert.True(helper.SetSwitchArticleNumbers(new List<FamilyInstance> { switchPart }));
+
+            Assert.Equal(white.Id, switchPart.LookupParameter("Materiaal").AsElementId());
+            Assert.Equal("101-31100", switchPart.LookupParameter("artikelnummer").AsString());
+        }
+
+        [Fact]
         public void ReportsADataSetWithoutTheArticleTable()
         {
             Document doc = new Document("Building");
