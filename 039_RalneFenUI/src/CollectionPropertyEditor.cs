@@ -12,6 +12,7 @@ namespace RalneFen.UI
    public class CollectionPropertyEditor : PropertyEditorBase, IDisposable
    {
       private ListBox m_listBox = new ListBox();
+      private IList m_pickValues;
 
       public CollectionPropertyEditor() : base()
       {
@@ -28,6 +29,7 @@ namespace RalneFen.UI
 
          m_listBox.BorderStyle = BorderStyle.None;
          m_listBox.Items.Clear();
+         m_pickValues = PickValues;
          if (PickValues != null && PickValues.Count > 0)
          {
             // Only the first pick value is checked for a Description property. Every later item is
@@ -56,9 +58,9 @@ namespace RalneFen.UI
             }
          }
 
-         // FindString matches by prefix and returns -1 when nothing matches, which leaves the list
-         // with no selection.
-         m_listBox.SelectedIndex = m_listBox.FindString(CurrentValue.ToString());
+         // FindStringExact matches the current value's whole text and returns -1 when nothing
+         // matches, which leaves the list with no selection.
+         m_listBox.SelectedIndex = m_listBox.FindStringExact(CurrentValue.ToString());
          // A list taller than a third of the working area is capped at 15 rows. Otherwise it
          // shrinks to fit its items.
          if (m_listBox.PreferredHeight > Screen.PrimaryScreen.WorkingArea.Height / 3)
@@ -74,9 +76,8 @@ namespace RalneFen.UI
       {
          if (m_listBox.SelectedItem is null)
             return OldValue;
-         // Returns the list entry itself, which for described or double picks is the displayed
-         // string rather than the original pick object.
-         return m_listBox.SelectedItem;
+         // Returns the original pick object at the selected position, not the displayed string.
+         return m_pickValues[m_listBox.SelectedIndex];
       }
 
       private void listboxClicked(object sender, EventArgs e)

@@ -120,6 +120,23 @@ namespace RalneFen.Tests.R039
             Assert.Null(editor.Open(null, null));
         }
 
+        private class CollectionPickList : CollectionPropertyEditor
+        {
+            public Control Open(object current, IList picks) => GetEditControl("Size", current, picks);
+            public object Chosen(Control control, object old) => GetEditedValue(control, "Size", old);
+        }
+
+        [Fact]
+        public void CollectionPickListPreselectsTheWholeCurrentValueAndReturnsThePickedNumberItself()
+        {
+            var editor = new CollectionPickList();
+            var list = (ListBox)editor.Open(1.0, new ArrayList { 10.0, 2.6, 1.0 });
+
+            Assert.Equal(1.0, editor.Chosen(list, 5.0));
+            list.SelectedIndex = 1;
+            Assert.Equal(2.6, editor.Chosen(list, 5.0));
+        }
+
         [Fact]
         public void InputBoxOverTheHostWindowReturnsTheTypedValue()
         {
