@@ -41,8 +41,8 @@ namespace RalneFen.UI
                       if (item1 is double)
                     {
                         var dd = (double)item1;
-                        // Doubles are listed without decimals, so 2.6 shows as "3".
-                        m_listBox.Items.Add(dd.ToString("F0"));
+                        // Doubles are added as objects, so the selection returns the double itself.
+                        m_listBox.Items.Add(dd);
                     }
                     else
                     {
@@ -56,9 +56,9 @@ namespace RalneFen.UI
 
                
           
-            // FindString matches by prefix on the current value's text and returns -1 when nothing
+            // FindStringExact matches the current value's whole text and returns -1 when nothing
             // matches, leaving no selection.
-            m_listBox.SelectedIndex = m_listBox.FindString(CurrentValue.ToString());
+            m_listBox.SelectedIndex = m_listBox.FindStringExact(CurrentValue.ToString());
             // A list taller than a third of the working area is capped at 15 rows. Otherwise it
             // shrinks to fit its items.
             if (m_listBox.PreferredHeight > Screen.PrimaryScreen.WorkingArea.Height / 3)
@@ -74,8 +74,8 @@ namespace RalneFen.UI
         {
             if (m_listBox.SelectedItem == null)
                 return OldValue;
-            // Returns the selected list object: a NameValue, or a string for double and other
-            // picks.
+            // Returns the selected list object: a NameValue, a double for double picks, or a
+            // string for other picks.
             return m_listBox.SelectedItem;
         }
 

@@ -113,11 +113,22 @@ namespace RalneFen.Tests.R039
             var editor = new PickList();
             var list = (ListBox)editor.Open("50", new ArrayList { 32.0, 50.0, "DN65" });
 
-            Assert.Equal(new object[] { "32", "50", "DN65" }, list.Items.Cast<object>().ToArray());
-            Assert.Equal("50", editor.Chosen(list, "old"));
+            Assert.Equal(new[] { "32", "50", "DN65" }, list.Items.Cast<object>().Select(list.GetItemText).ToArray());
+            Assert.Equal(50.0, editor.Chosen(list, "old"));
             list.SelectedIndex = -1;
             Assert.Equal("old", editor.Chosen(list, "old"));
             Assert.Null(editor.Open(null, null));
+        }
+
+        [Fact]
+        public void PickListPreselectsTheWholeCurrentValueAndReturnsThePickedNumberItself()
+        {
+            var editor = new PickList();
+            var list = (ListBox)editor.Open(1.0, new ArrayList { 10.0, 2.6, 1.0 });
+
+            Assert.Equal(1.0, editor.Chosen(list, 5.0));
+            list.SelectedIndex = 1;
+            Assert.Equal(2.6, editor.Chosen(list, 5.0));
         }
 
         private class CollectionPickList : CollectionPropertyEditor
