@@ -11,11 +11,11 @@ namespace RalneFen.UI
     {
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
         {            
+            base.OnPaint(e);
             Size textSize = TextRenderer.MeasureText(this.Text, this.Font);
 
-            // The caption rectangle starts from the clip rectangle, so it sits at the top-left
-            // only when the whole control is repainted.
-            Rectangle borderRect = e.ClipRectangle;
+            // The caption rectangle starts from the client rectangle, so it always sits at the top-left.
+            Rectangle borderRect = this.ClientRectangle;
             borderRect.X += 6;
             borderRect.Width = textSize.Width + 5;
             borderRect.Height = textSize.Height;
