@@ -49,7 +49,7 @@ namespace RalneFen.UI
             if (!alreadySelected)
             {
                 var targetClient = Global.ClientContextViewModel.AvailableTenants.Where(item => (item.Id.ToString().Equals(clientID))).FirstOrDefault();
-                if (targetClient == null)
+                if (targetClient == null || Global.ClientContextViewModel.User == null)
                     return;
 
                 RESTProvider.ReleaseLicense();

@@ -44,5 +44,26 @@ namespace RalneFen.Tests.R039
                 host.Shutdown();
             }
         }
+
+        [Fact]
+        public void SwitchingTenantWithoutAUserKeepsTheTenantAndItsLicence()
+        {
+            var requests = new List<string>();
+            using (var server = WebStandIn.Start(s => { lock (requests) requests.Add(s); }))
+            {
+                AddinHost host = StandIns.StartAddin(server.BaseUrl);
+                Globals.SetUserInfo(ClientApplication.RalneFen, null);
+                WebStandIn.StoreCredential(ClientApplication.RalneFen);
+                Assert.True(GalritraAuthentication.IsUserLoggedIn());
+                Global.ClientContextViewModel = GalritraAuthentication.GetUserContext();
+                Global.ClientContextViewModel.User = null;
+
+                RibbonHelper.SetDatabase(Office2, false);
+
+                Assert.Equal("Galritra Demo", Global.ClientContextViewModel.Tenant.Name);
+                Assert.DoesNotContain(requests, r => r.StartsWith("GET /api/licensing/releaselicense"));
+                host.Shutdown();
+            }
+        }
     }
 }
