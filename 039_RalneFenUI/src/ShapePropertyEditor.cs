@@ -90,6 +90,9 @@ namespace RalneFen.UI
             if (m_listBox.SelectedItem is Shape)
                 return ((Shape)m_listBox.SelectedItem).Value;
 
+            if (m_listBox.Tag is IList picks && picks[m_listBox.SelectedIndex] is double)
+                return picks[m_listBox.SelectedIndex];
+
             return m_listBox.SelectedItem;
         }
 
