@@ -89,7 +89,7 @@ namespace RalneFen.UI {
 
             }
             catch (Exception ex) {
-                showMessage = !silent;
+                showMessage = false;
 
                 Logging.ForApp("RalneFen").LogException(ex);
             }

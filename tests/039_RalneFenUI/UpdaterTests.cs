@@ -40,5 +40,33 @@ namespace RalneFen.Tests.R039
                 }
             }
         }
+
+        [Fact]
+        public void ACheckTheUserAsksForThatCannotReachTheContainerEndsWithoutAMessage()
+        {
+            string messages = RalneFen.WinRegistry.DalrivikRegistry.BaseKey + @"\Config\Messages";
+            using (WebServiceServer server = StandIns.StartWebService())
+            {
+                AddinHost host = StandIns.StartAddin(server.BaseUrl);
+                host.Shutdown();
+                server.Stop();
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(messages))
+                {
+                    key.SetValue("MessageLevel", "2");
+                }
+                try
+                {
+                    Updater.OnlineVersion = null;
+                    Assert.True(Updater.CheckForUpdate(host.UIControlledApplication, "ContentLAB", "Dalrivik", false));
+                }
+                finally
+                {
+                    using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(messages))
+                    {
+                        key.DeleteValue("MessageLevel", false);
+                    }
+                }
+            }
+        }
     }
 }
