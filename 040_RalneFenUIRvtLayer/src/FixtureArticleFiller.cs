@@ -57,6 +57,22 @@ namespace RalneFen.UIRvtLayer
                         }
                     }
                 }
+                else
+                {
+                    if (lst == null)
+                    {
+                        lst = new List<FamilyInstance>();
+                    }
+
+                    foreach (ElementId id in workingSet.ToElementIds())
+                    {
+                        var instance = RevitLayerGlobal.RevObj.Document.GetElement(id) as FamilyInstance;
+                        if (instance != null)
+                        {
+                            lst.Add(instance);
+                        }
+                    }
+                }
 
                 if (lst == null || lst.Count.Equals(0))
                 {
