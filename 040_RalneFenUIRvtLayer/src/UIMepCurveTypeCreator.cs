@@ -134,12 +134,14 @@ namespace RalneFen.UIRvtLayer
                         // made.
                         if (mStream == null || mStream.Length.Equals(0))
                         {
+                            mepCurveTypeDict.Clear();
                             return mepCurveTypeDict;
                         }
                         mStream.Seek(0, System.IO.SeekOrigin.Begin);            
                         String jsonStream = new System.IO.StreamReader(mStream).ReadToEnd();
                         if (String.IsNullOrEmpty(jsonStream))
                         {
+                            mepCurveTypeDict.Clear();
                             return mepCurveTypeDict;
                         }
                         psDef = JsonConvert.DeserializeObject<PipeSettingsDefinition>(jsonStream);
@@ -216,6 +218,7 @@ namespace RalneFen.UIRvtLayer
                             ErrorHandling.ShowDefaultError(RalneFenResourceManager.GetResourceString("ErrorMEPRibbonsDisabled"), exc);
                             // MEP disabled in Revit: stops at once and rolls back via the group's
                             // disposal.
+                            mepCurveTypeDict.Clear();
                             return mepCurveTypeDict;
                         }
                     }

@@ -114,6 +114,26 @@ namespace RalneFen.Tests.R031
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(UserConfig, false);
         }
         [Fact]
+        public void PipeTypesUndoneByALaterEmptyDefinitionAreNotReturned()
+        {
+            using (WebServiceServer server = StandIns.StartWebService())
+            {
+                AddinHost host = StartHost(server, "NEN");
+                host.Document.AddElement(new PipeType { Name = "Default" });
+                host.Document.AddElement(new PipeScheduleType { Name = "Standard" });
+                RalneFen.RevitLayer.RevitLayerGlobal.SetRevitObject(new RalneFen.RevitLayer.RevitObject(host.UIApplication));
+                // the served VWA type is made first, then the second system's definition downloads empty
+                var systems = new Dictionary<string, string> { { "VWA|0", "Afvoer" }, { RalneFen.General.Global.BlobSettings.CacheBlob + "pipesettings/none.json", "None" } };
+
+                Dictionary<string, ElementId> created = RalneFen.UIRvtLayer.UIMepCurveTypeCreator.CreateMepCurveTypes(systems, false);
+
+                Assert.Empty(new FilteredElementCollector(host.Document).OfClass(typeof(PipeType)).Where(t => t.Name == "Dalrivik PP-HT afvoer"));
+                Assert.Empty(created);
+                host.Shutdown();
+            }
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(UserConfig, false);
+        }
+        [Fact]
         public void AFittingAddedGetsItsArticleDataFromTheUpdater()
         {
             using (WebServiceServer server = StandIns.StartWebService())
