@@ -624,7 +624,7 @@ namespace GARDENIA.Flexline.XData
                     AddSharedParameter(groupFlexlineTextParameters, grp, "GLN", Part.Manufacturer.GLN, false, false);
             }
 
-            string omschrijving = Part.SubType.Description;
+            string omschrijving = Part.SubType != null ? Part.SubType.Description : string.Empty;
 
             // For radiator connection sets, the model text is extended with the type description
             // and the size. For example, "Set" + " " + "Straight" + " " + "15" gives "Set Straight
@@ -865,6 +865,8 @@ namespace GARDENIA.Flexline.XData
 
             if (Part is Radiator)
                  ReadXDataFromRadiator(xData);
+            if (Part is Pump)
+                 ReadXDataFromPump(xData);
         }
 
         private void ReadXDataFromConnectors(XMLData xData)
@@ -1043,7 +1045,6 @@ namespace GARDENIA.Flexline.XData
             else if (m_lwPart != null)
                 annotationParameters = m_lwPart.AnnotationParameterCollection;
             
-            annotationParameters = Part.GetAnnotationParameters();
             if (annotationParameters == null || annotationParameters.Count == 0)
                 return;
 
@@ -1139,7 +1140,7 @@ namespace GARDENIA.Flexline.XData
 
             XDataGroup xDataPart = xData.Add("GARDENIA.Flexline.Part");
             string[] arrKeys = { "Descr", "EAN", "Angle", "ArticleNr", "Manufacturer.Code", "Material.Code", "SubType.Code", "NodeImpl.Code", "Type.Code", "PressureInc.Code", "UseBlock", "SizeDescr", "IsUserContent" };
-            object[] arrValues = { m_lwPart.ShortDescription, m_lwPart.GTIN, m_lwPart.Angle, m_lwPart.ArticleNr, m_lwPart.ManufacturerCode, m_lwPart.MaterialCode, m_lwPart.SubType.Code, m_lwPart.NodeImplementationCode, (m_lwPart.SubType != null && m_lwPart.SubType.Parent != null) ? m_lwPart.SubType.Parent.Code : "", m_lwPart.PressureIncrementCode, (m_lwPart.BlockCollection != null && m_lwPart.BlockCollection.Count > 0).ToString(), m_lwPart.SizeDescription, m_lwPart.IsUserItem };
+            object[] arrValues = { m_lwPart.ShortDescription, m_lwPart.GTIN, m_lwPart.Angle, m_lwPart.ArticleNr, m_lwPart.ManufacturerCode, m_lwPart.MaterialCode, m_lwPart.SubType != null ? m_lwPart.SubType.Code : "", m_lwPart.NodeImplementationCode, (m_lwPart.SubType != null && m_lwPart.SubType.Parent != null) ? m_lwPart.SubType.Parent.Code : "", m_lwPart.PressureIncrementCode, (m_lwPart.BlockCollection != null && m_lwPart.BlockCollection.Count > 0).ToString(), m_lwPart.SizeDescription, m_lwPart.IsUserItem };
 
             for (int i = 0; i < arrKeys.Length; i++)
             {
@@ -1590,7 +1591,7 @@ namespace GARDENIA.Flexline.XData
         /// </summary>
         private void WriteXDataToBlocks(XDataVariabele xdVariabele)
         {
-            string[] arrKey = xdVariabele._key.Split(m_stringSeparators, StringSplitOptions.None);
+            string[] arrKey = xdVariabele._key.Split(m_stringSeparators.Concat(m_tlStringSeparators).ToArray(), StringSplitOptions.None);
             if (arrKey.GetUpperBound(0) < 1)
                 return;
 
@@ -1610,8 +1611,8 @@ namespace GARDENIA.Flexline.XData
             if (key.CompareTo("Display1D") == 0) { block.Display1D = toBoolean(xdVariabele._valueData); return; }
             if (key.CompareTo("Display2D") == 0) { block.Display2D = toBoolean(xdVariabele._valueData); return; }
             if (key.CompareTo("Display3D") == 0) { block.Display3D = toBoolean(xdVariabele._valueData); return; }
-            if (key.CompareTo("DwgName") == 0) {block.DwgName = (string)xdVariabele._valueData; return;  }
-            if (key.CompareTo("DwgPath") == 0) {block.DwgPath = (string)xdVariabele._valueData;  return; }
+            if (key.CompareTo("FamilyName") == 0) {block.DwgName = (string)xdVariabele._valueData; return;  }
+            if (key.CompareTo("FamilyPath") == 0) {block.DwgPath = (string)xdVariabele._valueData;  return; }
             if (key.CompareTo("IsCustom") == 0) block.IsCustomBlock = toBoolean(xdVariabele._valueData);
         }
 

@@ -45,6 +45,63 @@ namespace RalneFen.Tests._042
         }
 
         [Fact]
+        public void PumpWrittenToXmlIsReadBackAsAPump()
+        {
+            Part elbow = GetElbow();
+            Pump pump = new Pump
+            {
+                ArticleNr = "P25", Domain = elbow.Domain, Interpretation = elbow.Interpretation, Manufacturer = elbow.Manufacturer,
+                Material = elbow.Material, SubType = elbow.SubType, NodeImplementation = elbow.NodeImplementation, Type = elbow.Type,
+                PressureIncrement = elbow.PressureIncrement, FiguurNr = "F1", PompType = "Circulator", Debiet = 1.5, Opvoerhoogte = 6
+            };
+
+            System.Xml.XmlDocument xml = XMLParser.ToXML(new PartXData(pump).ToXData());
+            PartXData read = new PartXData();
+            read.StoreXData(XMLParser.ToXData(xml));
+
+            Pump readPump = Assert.IsType<Pump>(read.Part);
+            Assert.Equal("P25", readPump.ArticleNr);
+            Assert.Equal("Circulator", readPump.PompType);
+            Assert.Equal(1.5, readPump.Debiet);
+            Assert.Equal(6, readPump.Opvoerhoogte);
+        }
+
+        [Fact]
+        public void BlocksWrittenToXmlAreReadBack()
+        {
+            Part part = GetElbow();
+            part.AddBlock(new Block { Code = "B1", Display2D = true, Schematic = true, DwgName = "b110", DwgPath = "blocks" });
+
+            System.Xml.XmlDocument xml = XMLParser.ToXML(new PartXData(part).ToXData());
+            PartXData read = new PartXData();
+            read.StoreXData(XMLParser.ToXData(xml));
+
+            Block block = read.Part.GetBlock("B1");
+            Assert.NotNull(block);
+            Assert.True(block.Display2D);
+            Assert.True(block.Schematic);
+            Assert.False(block.Display3D);
+            Assert.Equal("b110", block.DwgName);
+            Assert.Equal("blocks", block.DwgPath);
+        }
+
+        [Fact]
+        public void LightPartIsWrittenWithItsAnnotationParameters()
+        {
+            LWPart lightPart = new LWPart { ArticleNr = "L42", ShortDescription = "Light part", ManufacturerCode = "WAVIN" };
+            lightPart.AnnotationParameterCollection.Add(new AnnotationParameter("LS", Obsatia.Technics.Catalog.ParameterType.Double, 2.5));
+
+            System.Xml.XmlDocument xml = XMLParser.ToXML(new PartXData(lightPart).ToXData());
+            PartXData read = new PartXData();
+            read.StoreXData(XMLParser.ToXData(xml));
+
+            Assert.Equal("L42", read.Part.ArticleNr);
+            AnnotationParameter length = read.Part.GetAnnotationParameter("LS");
+            Assert.NotNull(length);
+            Assert.Equal(2.5, length.DoubleValue);
+        }
+
+        [Fact]
         public void PartIsWrittenAsFamilyAndSymbolParameters()
         {
             Autodesk.Revit.ApplicationServices.Application app = new Autodesk.Revit.ApplicationServices.Application();
