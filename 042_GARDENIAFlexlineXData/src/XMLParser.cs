@@ -221,10 +221,10 @@ namespace GARDENIA.Flexline.XData
                             itemValue = itemString;
                             break;
                         case "Double":
-                            // Unlike the other reader, this parse uses the current culture with no
-                            // comma handling, so the same text can give different values per
+                            // Like the other reader, commas become dots and the text is parsed
+                            // with the invariant culture, so the value does not depend on the
                             // machine.
-                            itemValue = double.Parse(itemString);
+                            itemValue = double.Parse(itemString.Replace(",", "."), CultureInfo.InvariantCulture);
                             break;
                         case "Int":
                         case "Int32":
@@ -239,7 +239,7 @@ namespace GARDENIA.Flexline.XData
                             IList<double> doubleCollection = new List<double>();
                             foreach (XmlNode arrayNode in itemNode.ChildNodes)
                             {
-                                doubleCollection.Add(double.Parse(arrayNode.InnerText));
+                                doubleCollection.Add(double.Parse(arrayNode.InnerText.Replace(",", "."), CultureInfo.InvariantCulture));
                             }
 
                             itemValue = System.Linq.Enumerable.ToArray(doubleCollection);

@@ -102,6 +102,28 @@ namespace RalneFen.Tests._042
         }
 
         [Fact]
+        public void LegacyXDataDoublesWithADecimalPointReadTheSameUnderADutchCulture()
+        {
+            System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
+            xml.LoadXml("<XData><GARDENIA.Flexline.Part><item name=\"Angle\" type=\"Double\">22.5</item>"
+                + "<item name=\"Sizes\" type=\"Double[]\"><v>0.5</v><v>110</v></item></GARDENIA.Flexline.Part></XData>");
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("nl-NL");
+                XMLData xData = XMLParser.ToXData(xml.DocumentElement);
+
+                XDataGroup group = xData.Item("GARDENIA.Flexline.Part");
+                Assert.Equal(22.5, group.Item("Angle")._valueData);
+                Assert.Equal(new[] { 0.5, 110 }, group.Item("Sizes")._valueData);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void PartIsWrittenAsFamilyAndSymbolParameters()
         {
             Autodesk.Revit.ApplicationServices.Application app = new Autodesk.Revit.ApplicationServices.Application();
