@@ -38,26 +38,12 @@ namespace RalneFen.UIRvtLayer
                     // Starts from an empty working set, so only what SelectSet gathers is read
                     // back.
                     drawingManager.WorkingSet.Clear();
-                    if (drawingManager.SelectSet("", false))
-                    {
-                        workingSet = drawingManager.WorkingSet;
-                        if (lst == null)
-                        {
-                            lst = new List<FamilyInstance>();
-                        }
-
-                        foreach (ElementId id in workingSet.ToElementIds())
-                        {
-                            // Picked elements that are not family instances are ignored.
-                            var instance = RevitLayerGlobal.RevObj.Document.GetElement(id) as FamilyInstance;
-                            if (instance != null)
-                            {
-                                lst.Add(instance);
-                            }
-                        }
-                    }
+                    // Without a selection no working set is read.
+                    workingSet = drawingManager.SelectSet("", false) ? drawingManager.WorkingSet : null;
                 }
-                else
+
+                // The preselected working set of two segments, or the one SelectSet gathered.
+                if (workingSet != null)
                 {
                     if (lst == null)
                     {
@@ -66,6 +52,7 @@ namespace RalneFen.UIRvtLayer
 
                     foreach (ElementId id in workingSet.ToElementIds())
                     {
+                        // Picked elements that are not family instances are ignored.
                         var instance = RevitLayerGlobal.RevObj.Document.GetElement(id) as FamilyInstance;
                         if (instance != null)
                         {
