@@ -8,15 +8,22 @@ namespace RalneFen.Tests.G005
 {
     public class ParameterTests
     {
-        [Fact]
-        public void ASharedParameterFromAnExternalFileIsBoundToTheModelsCategories()
+        /// <summary>A new shared parameter file, made the document's, holding the text parameter Zone in group Galritra.</summary>
+        private static string SharedFileWithZone(Document document)
         {
-            var document = new Document();
             var file = Path.Combine(Path.GetTempPath(), "galritra-shared-" + Path.GetRandomFileName() + ".txt");
             File.WriteAllText(file, "");
             document.Application.SharedParametersFilename = file;
             var group = document.Application.OpenSharedParameterFile().Groups.Create("Galritra");
             ParameterRepository.CreateSharedParamDefinition(group.Definitions, "Zone", "the zone", RevitParameterType.Text, true, true);
+            return file;
+        }
+
+        [Fact]
+        public void ASharedParameterFromAnExternalFileIsBoundToTheModelsCategories()
+        {
+            var document = new Document();
+            var file = SharedFileWithZone(document);
             document.Application.SharedParametersFilename = "own.txt";
 
             Element pipe, sheet;
@@ -45,11 +52,7 @@ namespace RalneFen.Tests.G005
         public void AProjectInformationParameterIsBoundToProjectInformationNotSheets()
         {
             var document = new Document();
-            var file = Path.Combine(Path.GetTempPath(), "galritra-shared-" + Path.GetRandomFileName() + ".txt");
-            File.WriteAllText(file, "");
-            document.Application.SharedParametersFilename = file;
-            var group = document.Application.OpenSharedParameterFile().Groups.Create("Galritra");
-            ParameterRepository.CreateSharedParamDefinition(group.Definitions, "Zone", "the zone", RevitParameterType.Text, true, true);
+            var file = SharedFileWithZone(document);
 
             Element sheet;
             using (var transaction = new Transaction(document, "bind"))

@@ -49,16 +49,22 @@ namespace RalneFen.Tests.R038
             return data;
         }
 
-        [Fact]
-        public void WritesArticleNumbersToTheSwitchAndItsNestedParts()
+        /// <summary>A project with a plan view, its own shared parameter file and the configuration's Main folder, where the add-in keeps its shared parameter file.</summary>
+        private static Document Project()
         {
             Document doc = new Document("Building");
             doc.ActiveView = doc.AddElement(new View { Name = "Level 1" });
             doc.Application.SharedParametersFilename = Path.Combine(Path.GetTempPath(), "r10_" + Guid.NewGuid().ToString("N") + ".txt");
-            // the configuration's Main folder, where the add-in keeps its shared parameter file
             RalneFen.General.Global.ConfigPath = Path.Combine(Path.GetTempPath(), "r10_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(RalneFen.General.Global.ConfigPath, "Main"));
             RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
+            return doc;
+        }
+
+        [Fact]
+        public void WritesArticleNumbersToTheSwitchAndItsNestedParts()
+        {
+            Document doc = Project();
             Material white = doc.AddElement(new Material { Name = "Wit glans" });
             FamilyInstance switchPart, cover;
             using (Transaction t = new Transaction(doc, "data"))
@@ -84,12 +90,7 @@ namespace RalneFen.Tests.R038
         [Fact]
         public void MaterialParameterNamedInCapitalsIsFilled()
         {
-            Document doc = new Document("Building");
-            doc.ActiveView = doc.AddElement(new View { Name = "Level 1" });
-            doc.Application.SharedParametersFilename = Path.Combine(Path.GetTempPath(), "r10_" + Guid.NewGuid().ToString("N") + ".txt");
-            RalneFen.General.Global.ConfigPath = Path.Combine(Path.GetTempPath(), "r10_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(RalneFen.General.Global.ConfigPath, "Main"));
-            RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
+            Document doc = Project();
             Material white = doc.AddElement(new Material { Name = "Wit glans" });
             FamilyInstance switchPart;
             using (Transaction t = new Transaction(doc, "data"))

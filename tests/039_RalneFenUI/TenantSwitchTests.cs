@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Galritra.Client.Framework;
 using RalneFen.General;
 using RalneFen.Stubs.RevitHost;
+using RalneFen.Stubs.WebService;
 using RalneFen.Tests._002;
 using RalneFen.UI;
 using Xunit;
@@ -18,17 +19,24 @@ namespace RalneFen.Tests.R039
     {
         private const string Office2 = "c0000000-0000-0000-0000-000000000002";
 
+        /// <summary>The add-in started on the web stand-in, with a stored credential and the user's context loaded.</summary>
+        private static AddinHost StartLoggedIn(WebServiceServer server)
+        {
+            AddinHost host = StandIns.StartAddin(server.BaseUrl);
+            Globals.SetUserInfo(ClientApplication.RalneFen, null);
+            WebStandIn.StoreCredential(ClientApplication.RalneFen);
+            Assert.True(GalritraAuthentication.IsUserLoggedIn());
+            Global.ClientContextViewModel = GalritraAuthentication.GetUserContext();
+            return host;
+        }
+
         [Fact]
         public void SwitchingTenantSavesItAtThePortalAndReloadsTheContextButAnUnknownOneIsIgnored()
         {
             var requests = new List<string>();
             using (var server = WebStandIn.Start(s => { lock (requests) requests.Add(s); }))
             {
-                AddinHost host = StandIns.StartAddin(server.BaseUrl);
-                Globals.SetUserInfo(ClientApplication.RalneFen, null);
-                WebStandIn.StoreCredential(ClientApplication.RalneFen);
-                Assert.True(GalritraAuthentication.IsUserLoggedIn());
-                Global.ClientContextViewModel = GalritraAuthentication.GetUserContext();
+                AddinHost host = StartLoggedIn(server);
 
                 RibbonHelper.SetDatabase("c0000000-0000-0000-0000-00000000000f", false);
                 Assert.Equal("Galritra Demo", Global.ClientContextViewModel.Tenant.Name);
@@ -51,11 +59,7 @@ namespace RalneFen.Tests.R039
             var requests = new List<string>();
             using (var server = WebStandIn.Start(s => { lock (requests) requests.Add(s); }))
             {
-                AddinHost host = StandIns.StartAddin(server.BaseUrl);
-                Globals.SetUserInfo(ClientApplication.RalneFen, null);
-                WebStandIn.StoreCredential(ClientApplication.RalneFen);
-                Assert.True(GalritraAuthentication.IsUserLoggedIn());
-                Global.ClientContextViewModel = GalritraAuthentication.GetUserContext();
+                AddinHost host = StartLoggedIn(server);
                 Global.ClientContextViewModel.User = null;
 
                 RibbonHelper.SetDatabase(Office2, false);
