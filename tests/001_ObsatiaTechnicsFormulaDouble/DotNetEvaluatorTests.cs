@@ -2,7 +2,7 @@ using System;
 using Obsatia.Technics.Formula;
 using Xunit;
 
-namespace RalneFen.Tests.F001
+namespace RalneFen.Tests.ObsatiaTechnicsFormulaDouble
 {
     public class DotNetEvaluatorTests
     {

@@ -10,7 +10,7 @@ using Galritra.Client.Framework;
 using Galritra.Client.Framework.Models;
 using Xunit;
 
-namespace RalneFen.Tests._002
+namespace RalneFen.Tests.GalritraClientFramework
 {
     [Collection("WinForms")]
     public class ClientFrameworkTests

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Galritra.Client.Framework;
 
-namespace RalneFen.Tests._002
+namespace RalneFen.Tests.GalritraClientFramework
 {
     /// <summary>
     /// Runs an action that shows modal dialogs and answers each dialog (not the hidden portal

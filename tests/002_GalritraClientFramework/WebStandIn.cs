@@ -4,7 +4,7 @@ using System.Security.Claims;
 using Galritra.Client.Framework;
 using RalneFen.Stubs.WebService;
 
-namespace RalneFen.Tests._002
+namespace RalneFen.Tests.GalritraClientFramework
 {
     /// <summary>
     /// Starts the web stand-in (stubs/WebService, its data copied beside the tests) on a free 127.0.0.1 port;

@@ -1,7 +1,7 @@
 using Galritra.Controls;
 using Xunit;
 
-namespace RalneFen.Tests._003
+namespace RalneFen.Tests.GalritraControls
 {
     public class GalritraIconsTests
     {

@@ -4,7 +4,7 @@ using System.Linq;
 using Galritra.Core;
 using Xunit;
 
-namespace RalneFen.Tests._004
+namespace RalneFen.Tests.GalritraCore
 {
     public class MonitoredExecutionBlockTests
     {

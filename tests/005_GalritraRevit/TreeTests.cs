@@ -3,7 +3,7 @@ using Autodesk.Revit.DB;
 using Galritra.Revit;
 using Xunit;
 
-namespace RalneFen.Tests.G005
+namespace RalneFen.Tests.GalritraRevit
 {
     public class TreeTests
     {

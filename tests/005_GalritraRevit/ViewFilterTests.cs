@@ -4,7 +4,7 @@ using Galritra.Revit;
 using RalneFen.Definitions;
 using Xunit;
 
-namespace RalneFen.Tests.G005
+namespace RalneFen.Tests.GalritraRevit
 {
     public class ViewFilterTests
     {

@@ -4,7 +4,7 @@ using Obsatia.Technics.Catalog;
 using Obsatia.Technics.Exceptions;
 using Xunit;
 
-namespace RalneFen.Tests._006
+namespace RalneFen.Tests.ObsatiaTechnicsCatalog
 {
     /// <summary>
     /// L6: part search, user parts, LWPart, radiator output and segment bends on a small SQLite

@@ -4,7 +4,7 @@ using Obsatia.Technics.Catalog.Etim;
 using RalneFen.Definitions;
 using Xunit;
 
-namespace RalneFen.Tests._006
+namespace RalneFen.Tests.ObsatiaTechnicsCatalog
 {
     /// <summary>
     /// Lookups by component part and ETIM value, ETIM ranges and pressure classes.

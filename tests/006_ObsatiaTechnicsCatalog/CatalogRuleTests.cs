@@ -7,7 +7,7 @@ using Obsatia.Technics.Catalog.SegmentDivision;
 using Obsatia.Technics.W32;
 using Xunit;
 
-namespace RalneFen.Tests._006
+namespace RalneFen.Tests.ObsatiaTechnicsCatalog
 {
     /// <summary>
     /// The rules the catalogue jobs rest on: part filters, radiator port numbering, the XML form of

@@ -3,7 +3,7 @@ using System.IO;
 using Obsatia.Technics.Catalog;
 using Obsatia.Technics.Data.Database;
 
-namespace RalneFen.Tests._006
+namespace RalneFen.Tests.ObsatiaTechnicsCatalog
 {
     /// <summary>
     /// One small catalogue per test run: the shipped schema in SQLite files registered through

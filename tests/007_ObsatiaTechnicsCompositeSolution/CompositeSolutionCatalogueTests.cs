@@ -6,9 +6,9 @@ using Obsatia.Technics.Catalog.Preferences.MaterialTransition;
 using Obsatia.Technics.CompositeSolution;
 using Obsatia.Technics.Data.Database;
 using Xunit;
-using static RalneFen.Tests._007.Network;
+using static RalneFen.Tests.ObsatiaTechnicsCompositeSolution.Network;
 
-namespace RalneFen.Tests._007
+namespace RalneFen.Tests.ObsatiaTechnicsCompositeSolution
 {
     /// <summary>
     /// L8 with the decision model on the catalogue: the 006 test catalogue plus a PVC system of
@@ -48,12 +48,12 @@ insert into C097_VOORKEURUITVOERINGEN (C097_ID,C026_ID,C004_ID) values (901,901,
 
         private static void Catalogue()
         {
-            IDatabaseConnection catalog = RalneFen.Tests._006.CatalogTestDatabase.Catalog;
+            IDatabaseConnection catalog = RalneFen.Tests.ObsatiaTechnicsCatalog.CatalogTestDatabase.Catalog;
             lock (s_lock)
             {
                 if (s_seeded)
                     return;
-                RalneFen.Tests._006.CatalogTestDatabase.Execute(catalog, Seed);
+                RalneFen.Tests.ObsatiaTechnicsCatalog.CatalogTestDatabase.Execute(catalog, Seed);
                 s_seeded = true;
             }
         }

@@ -8,9 +8,9 @@ using Obsatia.Technics.CompositeSolution.Path;
 using Obsatia.Technics.Geometry;
 using Obsatia.Technics.Geometry.Division;
 using Xunit;
-using static RalneFen.Tests._007.Network;
+using static RalneFen.Tests.ObsatiaTechnicsCompositeSolution.Network;
 
-namespace RalneFen.Tests._007
+namespace RalneFen.Tests.ObsatiaTechnicsCompositeSolution
 {
     /// <summary>
     /// L8: the input network, its checks and the requests CompositeSolver answers.

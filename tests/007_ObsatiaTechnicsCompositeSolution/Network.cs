@@ -2,7 +2,7 @@ using DecisionModel.Resultaat;
 using Obsatia.Technics.Catalog;
 using Obsatia.Technics.Geometry;
 
-namespace RalneFen.Tests._007
+namespace RalneFen.Tests.ObsatiaTechnicsCompositeSolution
 {
     /// <summary>
     /// Parts built by the tests: straight pipes placed along a line, and two-port fittings whose

@@ -9,7 +9,7 @@ using Obsatia.Technics.Catalog.Preferences;
 using Obsatia.Technics.Data.Database;
 using Xunit;
 
-namespace RalneFen.Tests._008
+namespace RalneFen.Tests.DecisionModel
 {
     /// <summary>
     /// L7: the fitting chain for an open pipe end, chosen from a small SQLite catalogue (the 006
@@ -46,12 +46,12 @@ insert into C097_VOORKEURUITVOERINGEN (C097_ID,C026_ID,C004_ID) values (801,801,
 
         private static void Catalogue()
         {
-            IDatabaseConnection catalog = RalneFen.Tests._006.CatalogTestDatabase.Catalog;
+            IDatabaseConnection catalog = RalneFen.Tests.ObsatiaTechnicsCatalog.CatalogTestDatabase.Catalog;
             lock (s_lock)
             {
                 if (s_seeded)
                     return;
-                RalneFen.Tests._006.CatalogTestDatabase.Execute(catalog, Seed);
+                RalneFen.Tests.ObsatiaTechnicsCatalog.CatalogTestDatabase.Execute(catalog, Seed);
                 s_seeded = true;
             }
         }

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Obsatia.Technics.Exceptions;
 using Xunit;
 
-namespace RalneFen.Tests.E009
+namespace RalneFen.Tests.ObsatiaTechnicsExceptions
 {
     public class TechnicsExceptionTests
     {

@@ -6,7 +6,7 @@ using RalneFen.ExtensibleStorage;
 using RalneFen.Revit20xx;
 using Xunit;
 
-namespace RalneFen.Tests.R012
+namespace RalneFen.Tests.RalneFenExtensibleStorage
 {
     /// <summary>C8: extensible storage of a stand-in document.</summary>
     public class StorageTests

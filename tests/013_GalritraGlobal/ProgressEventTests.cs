@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Galritra.Global;
 using Xunit;
 
-namespace RalneFen.Tests.G013
+namespace RalneFen.Tests.GalritraGlobal
 {
     public class ProgressEventTests
     {

@@ -7,7 +7,7 @@ using RalneFen.Revit20xx;
 using Xunit;
 using Application = Autodesk.Revit.ApplicationServices.Application;
 
-namespace RalneFen.Tests.R014
+namespace RalneFen.Tests.RalneFenRevit20xx
 {
     /// <summary>V1: the version dispatcher, with the version the host reports, into the versioned layers.</summary>
     public class VersionDispatchTests

@@ -4,7 +4,7 @@ using PdfSharp.Pdf.IO;
 using RalneFen.PDFLibrary;
 using Xunit;
 
-namespace RalneFen.Tests.P016
+namespace RalneFen.Tests.RalneFenPDFLibrary
 {
     public class PDFLibTests
     {

@@ -11,7 +11,7 @@ using RalneFen.UserContent;
 using Xunit;
 using View = Autodesk.Revit.DB.View;
 
-namespace RalneFen.Tests.R017
+namespace RalneFen.Tests.RalneFenUserContent
 {
     /// <summary>R15: the user content library in a folder the test makes.</summary>
     [Collection("RevitLayerGlobal")]

@@ -5,7 +5,7 @@ using RalneFen.Revit20xx;
 using RalneFen.Util;
 using Xunit;
 
-namespace RalneFen.Tests.R018
+namespace RalneFen.Tests.RalneFenUtil
 {
     /// <summary>V2: transforms, geometry, unit and string helpers.</summary>
     public class UtilTests

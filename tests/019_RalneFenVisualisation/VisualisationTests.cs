@@ -13,7 +13,7 @@ using Xunit;
 using Document = Autodesk.Revit.DB.Document;
 using Part = Obsatia.Technics.Catalog.Part;
 
-namespace RalneFen.Tests._019
+namespace RalneFen.Tests.RalneFenVisualisation
 {
     /// <summary>C7: family geometry for a catalogue part, on a stand-in project with a template folder.</summary>
     [Collection("RevitLayerGlobal")]

@@ -1,7 +1,7 @@
 using Obsatia.Technics.Data.Cache;
 using Xunit;
 
-namespace RalneFen.Tests._020
+namespace RalneFen.Tests.ObsatiaTechnicsData
 {
     public class CacheTests
     {

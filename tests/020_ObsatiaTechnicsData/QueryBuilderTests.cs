@@ -3,7 +3,7 @@ using Obsatia.Technics.Data.Database.Databases.MSSQL;
 using Obsatia.Technics.Data.Database.Query;
 using Xunit;
 
-namespace RalneFen.Tests._020
+namespace RalneFen.Tests.ObsatiaTechnicsData
 {
     public class QueryBuilderTests
     {

@@ -4,7 +4,7 @@ using Obsatia.Technics.Data.Database;
 using Obsatia.Technics.Data.Database.Query;
 using Xunit;
 
-namespace RalneFen.Tests._020
+namespace RalneFen.Tests.ObsatiaTechnicsData
 {
     public class SqliteDatabaseTests : IDisposable
     {

@@ -5,7 +5,7 @@ using Galritra.Revit2019;
 using Ninject;
 using Xunit;
 
-namespace RalneFen.Tests.G023
+namespace RalneFen.Tests.GalritraRevitDependencyResolver
 {
     public class BindingsTests
     {

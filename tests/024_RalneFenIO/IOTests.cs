@@ -5,7 +5,7 @@ using System.Xml;
 using RalneFen.IO;
 using Xunit;
 
-namespace RalneFen.Tests.IO024
+namespace RalneFen.Tests.RalneFenIO
 {
     public class IOTests
     {

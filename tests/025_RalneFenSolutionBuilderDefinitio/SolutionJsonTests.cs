@@ -4,7 +4,7 @@ using Obsatia.Technics.Geometry;
 using RalneFen.SolutionBuilder.Definitions.Solution;
 using Xunit;
 
-namespace RalneFen.Tests._025
+namespace RalneFen.Tests.RalneFenSolutionBuilderDefinitions
 {
     public class SolutionJsonTests
     {

@@ -17,7 +17,7 @@ using Form = System.Windows.Forms.Form;
 using View = Autodesk.Revit.DB.View;
 using U = RalneFen.Util.Util;
 
-namespace RalneFen.Tests.R026
+namespace RalneFen.Tests.RalneFenCADConversion
 {
     /// <summary>R14: a model of pipes and a fitting exported to a .mmex zip.</summary>
     [Collection("RevitLayerGlobal")]

@@ -3,7 +3,7 @@ using Obsatia.Technics.Geometry;
 using Obsatia.Technics.Geometry.Color;
 using Xunit;
 
-namespace RalneFen.Tests.G027
+namespace RalneFen.Tests.ObsatiaTechnicsGeometry
 {
     public class ColorBrentTests
     {

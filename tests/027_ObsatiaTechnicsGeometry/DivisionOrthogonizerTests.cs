@@ -3,9 +3,9 @@ using System.Linq;
 using Obsatia.Technics.Geometry;
 using Obsatia.Technics.Geometry.Division;
 using Xunit;
-using static RalneFen.Tests.G027.TransformTests;
+using static RalneFen.Tests.ObsatiaTechnicsGeometry.TransformTests;
 
-namespace RalneFen.Tests.G027
+namespace RalneFen.Tests.ObsatiaTechnicsGeometry
 {
     public class DivisionOrthogonizerTests
     {

@@ -1,9 +1,9 @@
 using System;
 using Obsatia.Technics.Geometry;
 using Xunit;
-using static RalneFen.Tests.G027.TransformTests;
+using static RalneFen.Tests.ObsatiaTechnicsGeometry.TransformTests;
 
-namespace RalneFen.Tests.G027
+namespace RalneFen.Tests.ObsatiaTechnicsGeometry
 {
     public class RouteTests
     {

@@ -3,7 +3,7 @@ using Obsatia.Technics.Exceptions;
 using Obsatia.Technics.Geometry;
 using Xunit;
 
-namespace RalneFen.Tests.G027
+namespace RalneFen.Tests.ObsatiaTechnicsGeometry
 {
     public class TransformTests
     {

@@ -3,7 +3,7 @@ using System.Text;
 using Obsatia.Technics.ZipLibrary;
 using Xunit;
 
-namespace RalneFen.Tests.Z028
+namespace RalneFen.Tests.ObsatiaTechnicsZipLibrary
 {
     public class ZipLibTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 using View = Autodesk.Revit.DB.View;
 using U = RalneFen.Util.Util;
 
-namespace RalneFen.Tests.R029
+namespace RalneFen.Tests.RalneFenClientReporting
 {
     /// <summary>L9 (029): a report definition over drawing objects turned into a DataTable and filtered.</summary>
     [Collection("RevitLayerGlobal")]

@@ -4,7 +4,7 @@ using RalneFen.CloudServices;
 using RalneFen.General;
 using Xunit;
 
-namespace RalneFen.Tests._030
+namespace RalneFen.Tests.RalneFenCloudServices
 {
     /// <summary>C3: blobs downloaded from the stand-in's blob store and their timestamps read.</summary>
     [Collection("RevitLayerGlobal")]

@@ -6,7 +6,7 @@ using RalneFen.Definitions;
 using RalneFen.General;
 using Xunit;
 
-namespace RalneFen.Tests._030
+namespace RalneFen.Tests.RalneFenCloudServices
 {
     /// <summary>C2: the catalogue, family and pipe-definition web clients against the web stand-in.</summary>
     [Collection("RevitLayerGlobal")]

@@ -3,7 +3,7 @@ using System.IO;
 using RalneFen.General;
 using RalneFen.Stubs.WebService;
 
-namespace RalneFen.Tests._030
+namespace RalneFen.Tests.RalneFenCloudServices
 {
     /// <summary>The web stand-in on a free 127.0.0.1 port, with Global pointed at it.</summary>
     internal static class CloudServer

@@ -3,7 +3,7 @@ using RalneFen.CloudServices;
 using RalneFen.General;
 using Xunit;
 
-namespace RalneFen.Tests._030
+namespace RalneFen.Tests.RalneFenCloudServices
 {
     /// <summary>C1: the licensing client's menu, blob settings and search types from the web stand-in.</summary>
     [Collection("RevitLayerGlobal")]

@@ -4,7 +4,7 @@ using RalneFen.CloudServices;
 using RalneFen.SolutionBuilder.Definitions.Solution;
 using Xunit;
 
-namespace RalneFen.Tests._030
+namespace RalneFen.Tests.RalneFenCloudServices
 {
     /// <summary>C2: a solution request posted to the web stand-in and its result read.</summary>
     [Collection("RevitLayerGlobal")]

@@ -14,7 +14,7 @@ using Button = System.Windows.Forms.Button;
 using DataGridView = System.Windows.Forms.DataGridView;
 using DataGridViewRow = System.Windows.Forms.DataGridViewRow;
 
-namespace RalneFen.Tests.R031
+namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
     /// The add-in's model commands run as Revit runs a button's class (IExternalCommand.Execute on the host's

@@ -6,7 +6,7 @@ using RalneFen.Content;
 using RalneFen.RevitLayer;
 using Xunit;
 
-namespace RalneFen.Tests.R031
+namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
     /// Job A12: the component browser hands back the element the page chose, and the type picker the

@@ -10,7 +10,7 @@ using RalneFen.Stubs.RevitHost;
 using RalneFen.Stubs.WebService;
 using Xunit;
 
-namespace RalneFen.Tests.R031
+namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>The add-in's own dialogs (jobs A10, A11), driven under Xvfb as the user would.</summary>
     [Collection("031 add-in")]

@@ -8,7 +8,7 @@ using RalneFen.Stubs.WebService;
 using RalneFen.WinRegistry;
 using Xunit;
 
-namespace RalneFen.Tests.R031
+namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
     /// The product search (job A5): the shared search window opens on the search page with the filters the
@@ -44,6 +44,8 @@ namespace RalneFen.Tests.R031
                 });
 
                 ContentSearch search = new ContentSearch(searchPage, "IDX", new[] { "PipeFitting" }, string.Empty, null);
+                // under Mono the kept search window keeps this answer (OK) when next closed: other tests get a new one
+                ContentGlobal.browserContainer = null;
 
                 Assert.Equal(searchPage, opened);
                 Assert.Equal(ProductId, search.Result);

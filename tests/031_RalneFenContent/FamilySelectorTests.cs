@@ -9,7 +9,7 @@ using RalneFen.Stubs.RevitHost;
 using RalneFen.Stubs.WebService;
 using Xunit;
 
-namespace RalneFen.Tests.R031
+namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
     /// The family selector (jobs A7, A8): its buttons queue their action, and the add-in's idling handler runs it

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace RalneFen.Tests.R031
+namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>Acts in a dialog of the add-in once it is open, as the user would (its modal loop runs the timer).</summary>
     internal static class FormsDriver

@@ -7,7 +7,7 @@ using RalneFen.Stubs.RevitHost;
 using RalneFen.Stubs.WebService;
 using Xunit;
 
-namespace RalneFen.Tests.R031
+namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
     /// Jobs A2/A12: the ribbon's free-search box opens the component browser on the search page with the typed

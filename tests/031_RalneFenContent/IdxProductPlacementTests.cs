@@ -8,7 +8,7 @@ using RalneFen.Stubs.RevitHost;
 using RalneFen.Stubs.WebService;
 using Xunit;
 
-namespace RalneFen.Tests.R031
+namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
     /// Jobs A5 and A7 together: an article of the IDX catalogue chosen on the search page ("IDX|id", which the

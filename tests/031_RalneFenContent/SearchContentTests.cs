@@ -12,7 +12,7 @@ using RalneFen.RevitLayer;
 using RalneFen.Stubs.WebService;
 using Xunit;
 
-namespace RalneFen.Tests.R031
+namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
     /// Job A6: the search API for other add-ins opens the search window with the preset filters and hands back

@@ -8,7 +8,7 @@ using RalneFen.Stubs.RevitHost;
 using RalneFen.Stubs.WebService;
 using Xunit;
 
-namespace RalneFen.Tests.R031
+namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
     /// Job A13: where the family helpers find Revit's lookup tables and IES files (Revit.ini of that version), the

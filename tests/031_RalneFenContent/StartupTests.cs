@@ -5,7 +5,7 @@ using RalneFen.Stubs.RevitHost;
 using RalneFen.Stubs.WebService;
 using Xunit;
 
-namespace RalneFen.Tests.R031
+namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
     /// The add-in's start (job A1) the way the host runs it: manifest, OnStartup with the stand-in

@@ -10,7 +10,7 @@ using RalneFen.Definitions;
 using RalneFen.Licensing;
 using Xunit;
 
-namespace RalneFen.Tests.R032
+namespace RalneFen.Tests
 {
     public class DefinitionsTests
     {

@@ -5,7 +5,7 @@ using RalneFen.Logging;
 using RalneFen.WinRegistry;
 using Xunit;
 
-namespace RalneFen.Tests.R032
+namespace RalneFen.Tests
 {
     public class LoggingRegistryTests
     {

@@ -9,7 +9,7 @@ using RalneFen.RevitLayer;
 using RalneFen.Stubs.RevitHost;
 using Xunit;
 
-namespace RalneFen.Tests.R033
+namespace RalneFen.Tests.RalneFenDrawing
 {
     /// <summary>R13: an instance distributed over the slots of a pattern that lie in a room.</summary>
     [Collection("RevitLayerGlobal")]

@@ -12,7 +12,7 @@ using View = Autodesk.Revit.DB.View;
 using Form = System.Windows.Forms.Form;
 using U = RalneFen.Util.Util;
 
-namespace RalneFen.Tests.R033
+namespace RalneFen.Tests.RalneFenDrawing
 {
     /// <summary>R13: modelling helpers on a stand-in model of pipes.</summary>
     [Collection("RevitLayerGlobal")]

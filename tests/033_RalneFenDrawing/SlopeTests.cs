@@ -11,7 +11,7 @@ using Xunit;
 using View = Autodesk.Revit.DB.View;
 using U = RalneFen.Util.Util;
 
-namespace RalneFen.Tests.R033
+namespace RalneFen.Tests.RalneFenDrawing
 {
     /// <summary>R13: the slope of a run of two pipes changed from a picked pivot to a picked end.</summary>
     [Collection("RevitLayerGlobal")]

@@ -13,11 +13,11 @@ using RalneFen.General;
 using RalneFen.General.Resources;
 using RalneFen.General.Security;
 using RalneFen.Stubs.WebService;
-using RalneFen.Tests._002;
+using RalneFen.Tests.GalritraClientFramework;
 using RalneFen.ViewModels;
 using Xunit;
 
-namespace RalneFen.Tests._034
+namespace RalneFen.Tests.RalneFenGeneral
 {
     [Collection("WinForms")]
     public class GeneralTests

@@ -3,10 +3,10 @@ using Obsatia.Technics.Catalog;
 using Obsatia.Technics.Data.Database;
 using RalneFen.Definitions;
 using RalneFen.MEP;
-using RalneFen.Tests._006;
+using RalneFen.Tests.ObsatiaTechnicsCatalog;
 using Xunit;
 
-namespace RalneFen.Tests._035
+namespace RalneFen.Tests.RalneFenMEP
 {
     /// <summary>
     /// C4: a catalogue part and an ETIM product turned into family containers, on the 006 test

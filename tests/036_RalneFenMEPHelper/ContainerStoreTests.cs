@@ -3,10 +3,10 @@ using System.IO;
 using RalneFen.Definitions;
 using RalneFen.General;
 using RalneFen.MEPHelper;
-using RalneFen.Tests._030;
+using RalneFen.Tests.RalneFenCloudServices;
 using Xunit;
 
-namespace RalneFen.Tests._036
+namespace RalneFen.Tests.RalneFenMEPHelper
 {
     /// <summary>C5: the local family-container store, its zip packages and the store version check.</summary>
     [Collection("RevitLayerGlobal")]

@@ -3,7 +3,7 @@ using RalneFen.Core;
 using RalneFen.Models;
 using Xunit;
 
-namespace RalneFen.Tests.R037
+namespace RalneFen.Tests.RalneFenModels
 {
     public class ContextTests
     {

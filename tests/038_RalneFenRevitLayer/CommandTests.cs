@@ -5,7 +5,7 @@ using Autodesk.Revit.UI;
 using RalneFen.RevitLayer;
 using Xunit;
 
-namespace RalneFen.Tests.R038
+namespace RalneFen.Tests.RalneFenRevitLayer
 {
     /// <summary>R1 (hide and show linked models) and R2 (button availability), on a stand-in document.</summary>
     public class CommandTests

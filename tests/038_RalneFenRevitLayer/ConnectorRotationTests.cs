@@ -2,7 +2,7 @@ using Autodesk.Revit.DB;
 using RalneFen.RevitLayer;
 using Xunit;
 
-namespace RalneFen.Tests.R038
+namespace RalneFen.Tests.RalneFenRevitLayer
 {
     /// <summary>A rectangular connector of a generated family turned about its own Z axis until its X axis runs against the width direction.</summary>
     public class ConnectorRotationTests

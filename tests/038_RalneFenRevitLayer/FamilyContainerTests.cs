@@ -10,7 +10,7 @@ using RalneFen.Stubs.WebService;
 using Xunit;
 using View = Autodesk.Revit.DB.View;
 
-namespace RalneFen.Tests.R038
+namespace RalneFen.Tests.RalneFenRevitLayer
 {
     /// <summary>R4: a catalogue product's family, served by the web stand-in, loaded with its parameters and lookup table.</summary>
     [Collection("RevitLayerGlobal")]

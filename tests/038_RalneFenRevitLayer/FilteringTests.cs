@@ -7,7 +7,7 @@ using RalneFen.Definitions;
 using RalneFen.RevitLayer;
 using Xunit;
 
-namespace RalneFen.Tests.R038
+namespace RalneFen.Tests.RalneFenRevitLayer
 {
     /// <summary>R7: nesting analysis, the elements inside a room, and host values copied to nested elements.</summary>
     [Collection("RevitLayerGlobal")]

@@ -15,7 +15,7 @@ using RalneFen.RevitLayer;
 using Xunit;
 using View = Autodesk.Revit.DB.View;
 
-namespace RalneFen.Tests.R038
+namespace RalneFen.Tests.RalneFenRevitLayer
 {
     /// <summary>R10: a pipe in the model turned into a catalogue part, with the pipe system its type maps to.</summary>
     [Collection("RevitLayerGlobal")]

@@ -8,7 +8,7 @@ using RalneFen.Definitions;
 using RalneFen.RevitLayer;
 using Xunit;
 
-namespace RalneFen.Tests.R038
+namespace RalneFen.Tests.RalneFenRevitLayer
 {
     /// <summary>R9: pipe and duct types created from catalogue definitions and exported back; system types.</summary>
     [Collection("RevitLayerGlobal")]

@@ -9,7 +9,7 @@ using RalneFen.WinRegistry;
 using Xunit;
 using View = Autodesk.Revit.DB.View;
 
-namespace RalneFen.Tests.R038
+namespace RalneFen.Tests.RalneFenRevitLayer
 {
     /// <summary>R5: every type of every family file in a folder (and its subfolders) placed in the model.</summary>
     [Collection("RevitLayerGlobal")]
@@ -39,7 +39,7 @@ namespace RalneFen.Tests.R038
             uiApp.ActiveUIDocument.Selection.GivePoints(new XYZ(10, 20, 0));
             // OK on the folder dialog the command opens (it keeps the folder it opened on)
             bool placed = false;
-            _002.Dialogs.Answer(DialogResult.OK, () => placed = new PlacementTools(uiApp).PlaceFromFolder());
+            GalritraClientFramework.Dialogs.Answer(DialogResult.OK, () => placed = new PlacementTools(uiApp).PlaceFromFolder());
 
             Assert.True(placed);
             var instances = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().ToList();

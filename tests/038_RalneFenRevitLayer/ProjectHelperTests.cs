@@ -7,7 +7,7 @@ using Autodesk.Revit.UI;
 using RalneFen.RevitLayer;
 using Xunit;
 
-namespace RalneFen.Tests.R038
+namespace RalneFen.Tests.RalneFenRevitLayer
 {
     /// <summary>R6: the project's families saved to a folder beside the project, one per category; a group saved and loaded back.</summary>
     [Collection("RevitLayerGlobal")]

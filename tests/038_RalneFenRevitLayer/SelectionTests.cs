@@ -6,7 +6,7 @@ using RalneFen.RevitLayer;
 using Xunit;
 using View = Autodesk.Revit.DB.View;
 
-namespace RalneFen.Tests.R038
+namespace RalneFen.Tests.RalneFenRevitLayer
 {
     /// <summary>The typed pick of the layer's selection, on a stand-in document.</summary>
     [Collection("RevitLayerGlobal")]

@@ -4,7 +4,7 @@ using Autodesk.Revit.UI;
 using RalneFen.RevitLayer;
 using Xunit;
 
-namespace RalneFen.Tests.R038
+namespace RalneFen.Tests.RalneFenRevitLayer
 {
     /// <summary>R3: the session snapshot the layer reads, and the error dialogs, on a stand-in document.</summary>
     [Collection("RevitLayerGlobal")]

@@ -8,7 +8,7 @@ using RalneFen.RevitLayer;
 using Xunit;
 using View = Autodesk.Revit.DB.View;
 
-namespace RalneFen.Tests.R038
+namespace RalneFen.Tests.RalneFenRevitLayer
 {
     /// <summary>R10: switch article numbers and materials written from the fixture data to a switch and its nested parts.</summary>
     [Collection("RevitLayerGlobal")]

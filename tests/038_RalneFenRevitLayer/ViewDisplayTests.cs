@@ -6,7 +6,7 @@ using Autodesk.Revit.UI;
 using RalneFen.RevitLayer;
 using Xunit;
 
-namespace RalneFen.Tests.R038
+namespace RalneFen.Tests.RalneFenRevitLayer
 {
     /// <summary>R8: the search panel's lists and selection, and the view display (highlight, isolate, zoom), on a stand-in document.</summary>
     [Collection("RevitLayerGlobal")]

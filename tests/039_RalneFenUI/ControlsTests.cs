@@ -15,7 +15,7 @@ using Color = System.Drawing.Color;
 using Form = System.Windows.Forms.Form;
 using TextBox = System.Windows.Forms.TextBox;
 
-namespace RalneFen.Tests.R039
+namespace RalneFen.Tests.RalneFenUI
 {
     /// <summary>
     /// The UI part's controls and dialogs (job R11): tri-state tree, numeric text box, flat button's disabled

@@ -12,7 +12,7 @@ using Xunit;
 using Form = System.Windows.Forms.Form;
 using View = Autodesk.Revit.DB.View;
 
-namespace RalneFen.Tests.R039
+namespace RalneFen.Tests.RalneFenUI
 {
     /// <summary>R11 family DWG export: each type of the selected instances' families written to a .dwg through a family document.</summary>
     [Collection("RevitLayerGlobal")]
@@ -52,7 +52,7 @@ namespace RalneFen.Tests.R039
 
                 // OK on each dialog the command opens: the folder prompt (which keeps the folder it opened on) and the summary
                 Result result = Result.Failed;
-                _002.Dialogs.Answer(DialogResult.OK, () => result = UIIOHelper.ExportFamilies());
+                GalritraClientFramework.Dialogs.Answer(DialogResult.OK, () => result = UIIOHelper.ExportFamilies());
 
                 Assert.Equal(Result.Succeeded, result);
             }

@@ -7,7 +7,7 @@ using RalneFen.Stubs.WebService;
 using RalneFen.UI;
 using Xunit;
 
-namespace RalneFen.Tests.R039
+namespace RalneFen.Tests.RalneFenUI
 {
     /// <summary>
     /// Ribbon rights (job R11): after the add-in started with the served menu, RibbonHelper.SetMenu enables

@@ -3,11 +3,11 @@ using Galritra.Client.Framework;
 using RalneFen.General;
 using RalneFen.Stubs.RevitHost;
 using RalneFen.Stubs.WebService;
-using RalneFen.Tests._002;
+using RalneFen.Tests.GalritraClientFramework;
 using RalneFen.UI;
 using Xunit;
 
-namespace RalneFen.Tests.R039
+namespace RalneFen.Tests.RalneFenUI
 {
     /// <summary>
     /// Tenant switch (job R11) against the web stand-in, after the add-in started with the host's --web-url configuration:

@@ -7,7 +7,7 @@ using RalneFen.Stubs.WebService;
 using RalneFen.UI;
 using Xunit;
 
-namespace RalneFen.Tests.R039
+namespace RalneFen.Tests.RalneFenUI
 {
     /// <summary>
     /// The update check (job R11): with a brand file the start asks the setups container (Config\Web SetupsURL,

@@ -13,7 +13,7 @@ using RalneFen.UIRvtLayer;
 using RalneFen.WinRegistry;
 using Xunit;
 
-namespace RalneFen.Tests.R040
+namespace RalneFen.Tests.RalneFenUIRvtLayer
 {
     /// <summary>R12: the news feed read at start-up and shown, at most once a week.</summary>
     public class NotificationTests

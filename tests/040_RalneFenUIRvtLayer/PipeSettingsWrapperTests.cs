@@ -5,7 +5,7 @@ using RalneFen.Definitions;
 using RalneFen.UIRvtLayer;
 using Xunit;
 
-namespace RalneFen.Tests.R040
+namespace RalneFen.Tests.RalneFenUIRvtLayer
 {
     /// <summary>R12: pipe settings saved to JSON and read back.</summary>
     public class PipeSettingsWrapperTests

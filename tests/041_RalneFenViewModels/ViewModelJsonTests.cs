@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 using RalneFen.ViewModels;
 using Xunit;
 
-namespace RalneFen.Tests.R041
+namespace RalneFen.Tests.RalneFenViewModels
 {
     public class ViewModelJsonTests
     {

@@ -4,12 +4,12 @@ using Autodesk.Revit.DB.ExtensibleStorage;
 using GARDENIA.Flexline.XData;
 using Obsatia.Technics.Catalog;
 using RalneFen.Revit20xx;
-using RalneFen.Tests._006;
+using RalneFen.Tests.ObsatiaTechnicsCatalog;
 using Xunit;
 using Document = Autodesk.Revit.DB.Document;
 using Part = Obsatia.Technics.Catalog.Part;
 
-namespace RalneFen.Tests._042
+namespace RalneFen.Tests.GARDENIAFlexlineXData
 {
     /// <summary>C6: a catalogue part as XData/XML and as family and symbol parameters on stand-in elements.</summary>
     [Collection("006 catalogue")]
