@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -54,6 +55,8 @@ namespace RalneFen.Tests.RalneFenContent
             {
                 AddinHost host = StandIns.StartAddin(server.BaseUrl);
                 TextBox searchBox = SearchBox(host);
+                // the download folder may still hold the type catalogue of the same-named family another test loaded
+                File.Delete(Path.Combine(RalneFen.General.Global.tempPath, "52_Bocht_PP-HT.txt"));
                 PickOnSearchPage("2022/NEN/families/52_Bocht_PP-HT.rfa");
                 // the user clicks where the instance goes
                 host.UIApplication.ActiveUIDocument.Selection.GivePoints(new XYZ(10, 5, 0));
