@@ -9,7 +9,7 @@ using Xunit;
 namespace RalneFen.Tests.RalneFenMEP
 {
     /// <summary>
-    /// C4: a catalogue part and an ETIM product turned into family containers, on the 006 test
+    /// A catalogue part and an ETIM product turned into family containers, on the test
     /// catalogue with a parametric family (ids from 350 on) mapped to the 110 mm elbow's kind.
     /// </summary>
     [Collection("006 catalogue")]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenMEPHelper
 {
-    /// <summary>C5: the local family-container store, its zip packages and the store version check.</summary>
+    /// <summary>The local family-container store, its zip packages and the store version check.</summary>
     [Collection("RevitLayerGlobal")]
     public class ContainerStoreTests
     {
