@@ -168,18 +168,18 @@ namespace RalneFen
             /// </summary>
             public FamilyContainer CloneValues()
             {
-                FamilyContainer ff = this.MemberwiseClone() as FamilyContainer;
+                FamilyContainer clone = this.MemberwiseClone() as FamilyContainer;
                 if (this.FamilyConnections != null)
-                    ff.FamilyConnections = this.FamilyConnections.CloneValues();
+                    clone.FamilyConnections = this.FamilyConnections.CloneValues();
                 if (this.NestedFamilies != null)
-                    ff.NestedFamilies = this.NestedFamilies.CloneValues();
+                    clone.NestedFamilies = this.NestedFamilies.CloneValues();
                 if (this.ProductSource != null)
-                    ff.ProductSource = this.ProductSource.CloneValues();
+                    clone.ProductSource = this.ProductSource.CloneValues();
                 if (this.FamilyUIConfiguration != null)
                 {
-                    ff.FamilyUIConfiguration = this.FamilyUIConfiguration;
+                    clone.FamilyUIConfiguration = this.FamilyUIConfiguration;
                 }
-                return ff;
+                return clone;
             }
         }
 
@@ -203,10 +203,10 @@ namespace RalneFen
             /// </summary>
             public NestedFamily CloneValues()
             {
-                NestedFamily ff = this.MemberwiseClone() as NestedFamily;
+                NestedFamily clone = this.MemberwiseClone() as NestedFamily;
                 if (this.NestedFamilies != null)
-                    ff.NestedFamilies = this.NestedFamilies.CloneValues();
-                return ff;
+                    clone.NestedFamilies = this.NestedFamilies.CloneValues();
+                return clone;
             }
         }
 
@@ -241,13 +241,13 @@ namespace RalneFen
             /// </summary>
             public FamilyContainerCollection CloneValues()
             {
-                FamilyContainerCollection ff = new FamilyContainerCollection();
-                foreach (var f in this)
+                FamilyContainerCollection clone = new FamilyContainerCollection();
+                foreach (var item in this)
                 {
-                    ff.Add(f.CloneValues());
+                    clone.Add(item.CloneValues());
                 }
 
-                return ff;
+                return clone;
             }
         }
 
@@ -260,13 +260,13 @@ namespace RalneFen
 
             public FamilyConnectionCollection CloneValues()
             {
-                FamilyConnectionCollection ff = new FamilyConnectionCollection();
-                foreach (var f in this)
+                FamilyConnectionCollection clone = new FamilyConnectionCollection();
+                foreach (var item in this)
                 {
-                    ff.Add(f.CloneValues());
+                    clone.Add(item.CloneValues());
                 }
 
-                return ff;
+                return clone;
             }
         }
 
@@ -279,13 +279,13 @@ namespace RalneFen
 
             public NestedFamilyCollection CloneValues()
             {
-                NestedFamilyCollection ff = new NestedFamilyCollection();
-                foreach (var f in this)
+                NestedFamilyCollection clone = new NestedFamilyCollection();
+                foreach (var item in this)
                 {
-                    ff.Add(f.CloneValues());
+                    clone.Add(item.CloneValues());
                 }
 
-                return ff;
+                return clone;
             }
         }
 

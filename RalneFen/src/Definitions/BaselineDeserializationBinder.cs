@@ -55,7 +55,7 @@ namespace RalneFen.Definitions
                 return null;
             }
 
-            Type tyype = null;
+            Type type = null;
 
 
             // Old files use former namespaces, so they are renamed before lookup.
@@ -69,25 +69,25 @@ namespace RalneFen.Definitions
             }
 
 
-            tyype = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
+            type = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
 
             string curAssembly = "RalneFen.Definitions";
-            tyype = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
+            type = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
             // If the named assembly cannot resolve the type, lookup is tried again in this
             // assembly.
-            if (tyype == null)
+            if (type == null)
             {
-                tyype = Type.GetType(string.Format("{0}, {1}", typeName, curAssembly));
+                type = Type.GetType(string.Format("{0}, {1}", typeName, curAssembly));
             }
 
             // A null result is not permitted either, so an unknown type throws rather than
             // returning null.
-            if (!IsPermittedType(tyype))
+            if (!IsPermittedType(type))
             {
                 throw new SerializationException(string.Format("Type '{0}' is not expected in a baseline file.", typeName));
             }
 
-            return tyype;
+            return type;
 
         }
     }
