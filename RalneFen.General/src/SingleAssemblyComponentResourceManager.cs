@@ -59,13 +59,13 @@ namespace RalneFen.General
         {
             lock (localResourceSets)
             {
-                ResourceSet objA = (ResourceSet)localResourceSets[culture];
-                if (objA != null)
+                ResourceSet existingSet = (ResourceSet)localResourceSets[culture];
+                if (existingSet != null)
                 {
-                    if (!Equals(objA, rs))
+                    if (!Equals(existingSet, rs))
                     {
                         rs.Dispose();
-                        rs = objA;
+                        rs = existingSet;
                     }
                 }
                 else
