@@ -95,20 +95,20 @@ namespace RalneFen.MEPHelper
                 m_indexXML = GetIndexDocument();
             }
 
-            XmlNode roodNode = m_indexXML.SelectSingleNode("//RalneFen.MEP/Families");
-            if (roodNode == null)
+            XmlNode rootNode = m_indexXML.SelectSingleNode("//RalneFen.MEP/Families");
+            if (rootNode == null)
             {
                 return success;
             }
 
             // Names go into the XPath as literals quoted to suit their content.
-            XmlNode familyNode = roodNode.SelectSingleNode(string.Format("Family[@name={0}]", ToXPathLiteral(familyContainer.FamilyName)));
+            XmlNode familyNode = rootNode.SelectSingleNode(string.Format("Family[@name={0}]", ToXPathLiteral(familyContainer.FamilyName)));
             if (familyNode == null)
             {
                 XmlElement familyElement = m_indexXML.CreateElement("Family");
                 familyElement.SetAttribute("name", familyContainer.FamilyName);
 
-                familyNode = roodNode.AppendChild(familyElement);
+                familyNode = rootNode.AppendChild(familyElement);
             }
             if (familyNode == null)
             {
@@ -209,13 +209,13 @@ namespace RalneFen.MEPHelper
                 m_indexXML = GetIndexDocument();
             }
 
-            XmlNode roodNode = m_indexXML.SelectSingleNode("//RalneFen.MEP/Families");
-            if (roodNode == null)
+            XmlNode rootNode = m_indexXML.SelectSingleNode("//RalneFen.MEP/Families");
+            if (rootNode == null)
             {
                 return success;
             }
 
-            XmlNode familyNode = roodNode.SelectSingleNode(string.Format("Family[@name={0}]", ToXPathLiteral(familyContainer.FamilyName)));
+            XmlNode familyNode = rootNode.SelectSingleNode(string.Format("Family[@name={0}]", ToXPathLiteral(familyContainer.FamilyName)));
             if (familyNode == null)
             {
                 return success;
@@ -281,19 +281,19 @@ namespace RalneFen.MEPHelper
                 m_indexXML = GetIndexDocument();
             }
 
-            XmlNode roodNode = m_indexXML.SelectSingleNode("//RalneFen.MEP/Families");
-            if (roodNode == null)
+            XmlNode rootNode = m_indexXML.SelectSingleNode("//RalneFen.MEP/Families");
+            if (rootNode == null)
             {
                 return familyContainer;
             }
 
-            XmlNode typeNode = roodNode.SelectSingleNode(string.Format("Family[@name={0}]/Type[@name={1} and @uitv='{2}' and @drukt='{3}']", ToXPathLiteral(familyName), ToXPathLiteral(typeName), uitvoering_code, druktrap_code));
+            XmlNode typeNode = rootNode.SelectSingleNode(string.Format("Family[@name={0}]/Type[@name={1} and @uitv='{2}' and @drukt='{3}']", ToXPathLiteral(familyName), ToXPathLiteral(typeName), uitvoering_code, druktrap_code));
             // Without a match the pressure code is dropped and the lookup is tried again, except
             // for flanges. The family name is tested in lower case, but the type name is tested as
             // given.
             if (typeNode == null && !familyName.ToLower().Contains("flens") && !typeName.Contains("flens"))
             {
-                typeNode = roodNode.SelectSingleNode(string.Format("Family[@name={0}]/Type[@name={1} and @uitv='{2}']", ToXPathLiteral(familyName), ToXPathLiteral(typeName), uitvoering_code));
+                typeNode = rootNode.SelectSingleNode(string.Format("Family[@name={0}]/Type[@name={1} and @uitv='{2}']", ToXPathLiteral(familyName), ToXPathLiteral(typeName), uitvoering_code));
             }
 
             if (typeNode == null)
@@ -321,7 +321,7 @@ namespace RalneFen.MEPHelper
             if (lineNode == null)
             {
                 // try same typecode
-                XmlNodeList typeNodes = roodNode.SelectNodes(string.Format("Family[@name={0}]/Type[@name={1} and @uitv='{2}']", ToXPathLiteral(familyName), ToXPathLiteral(typeName), uitvoering_code));
+                XmlNodeList typeNodes = rootNode.SelectNodes(string.Format("Family[@name={0}]/Type[@name={1} and @uitv='{2}']", ToXPathLiteral(familyName), ToXPathLiteral(typeName), uitvoering_code));
                 if (typeNodes != null)
                 {
                     foreach (XmlNode typeNod in typeNodes)
@@ -364,13 +364,13 @@ namespace RalneFen.MEPHelper
                 m_indexXML = GetIndexDocument();
             }
 
-            XmlNode roodNode = m_indexXML.SelectSingleNode("//RalneFen.MEP/Families");
-            if (roodNode == null)
+            XmlNode rootNode = m_indexXML.SelectSingleNode("//RalneFen.MEP/Families");
+            if (rootNode == null)
             {
                 return familyContainer;
             }
 
-            XmlNode typeNode = roodNode.SelectSingleNode(string.Format("Family[@name={0}]/Type[@name={1}]", ToXPathLiteral(familyName), ToXPathLiteral(typeName)));
+            XmlNode typeNode = rootNode.SelectSingleNode(string.Format("Family[@name={0}]/Type[@name={1}]", ToXPathLiteral(familyName), ToXPathLiteral(typeName)));
             if (typeNode == null || !typeNode.HasChildNodes)
             {
                 return familyContainer;
