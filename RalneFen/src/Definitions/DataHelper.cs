@@ -15,8 +15,7 @@ namespace RalneFen.Definitions
             MemoryStream ms = new MemoryStream(byteArrayIn);
             // Image.FromStream needs its stream kept open while the image lives, so the stream
             // is not disposed here and stays open for the returned image.
-            Image returnImage = Image.FromStream(ms);
-            return returnImage;
+            return Image.FromStream(ms);
         }
 
         public static byte[] ImageToByteArray(System.Drawing.Image imageIn)

@@ -314,8 +314,7 @@ namespace RalneFen.Definitions
         public RvtReference CloneValues()
         {
             // A shallow copy: the clone shares the same RvtObject instance.
-            RvtReference returnValue = MemberwiseClone() as RvtReference;
-            return returnValue;
+            return MemberwiseClone() as RvtReference;
         }
     }
     public class ScheduleDefinition

@@ -94,13 +94,13 @@ namespace RalneFen.Definitions
         {
             if (info == null)
                 return;
-            info.AddValue("ViewType", (object)this.ViewType);
-            info.AddValue("ViewName", (object)this.ViewName);
+            info.AddValue("ViewType", this.ViewType);
+            info.AddValue("ViewName", this.ViewName);
             info.AddValue("ViewTemplate", this.ViewTemplate);
             info.AddValue("ViewPort", this.ViewPort);
-            info.AddValue("CutType", (object)this.CutType);
+            info.AddValue("CutType", this.CutType);
             info.AddValue("Dimensions", this.Dimensions);
-            info.AddValue("DimensionTypeId", (object)this.DimensionTypeId);
+            info.AddValue("DimensionTypeId", this.DimensionTypeId);
             info.AddValue("ElementOnly", this.ElementOnly);
             info.AddValue("CropBoxVisible", this.CropBoxVisible);
             info.AddValue("Position", this.Position);
