@@ -91,8 +91,7 @@ namespace RalneFen.General.Resources
             // Unlike the other two lookups, this one never reads the image folder, so a file-only
             // image yields the Unknown icon here.
             if (obj == null) obj = temp.GetObject(string.Format(CultureInfo.CurrentCulture, "Unknown{0}", alloSize));
-            var btmp = (System.Drawing.Bitmap)obj;
-            return btmp;
+            return (System.Drawing.Bitmap)obj;
         }
         public static byte[] GetResourceImageAsByteArray(string ImageName)
         {
