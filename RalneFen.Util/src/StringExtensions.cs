@@ -9,11 +9,10 @@ namespace RalneFen.Util
         {
             // % matches any run and _ one character. Escaping runs first, so the inserted . and .*
             // stay unescaped.
-            var ret = new Regex(@"\A" +
+            return new Regex(@"\A" +
                 new Regex(@"\.|\$|\^|\{|\[|\(|\||\)|\*|\+|\?|\\")
                 .Replace(toFind, ch => @"\" + ch).Replace('_', '.')
                 .Replace("%", ".*") + @"\z", RegexOptions.Singleline).IsMatch(toSearch);
-            return ret;
         }
     }
 }

@@ -99,8 +99,7 @@ namespace RalneFen.Util
             // Z.
             XYZ height = normal.CrossProduct(direction);
             var transformBuilder = new TransformBuilder(displacement, direction, height);
-            var toTransform = transformBuilder.ToTransform();
-            return toTransform;
+            return transformBuilder.ToTransform();
         }
 
         public static Transform GetTransForm(XYZ displacement, XYZ normal)

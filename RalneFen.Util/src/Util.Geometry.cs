@@ -301,7 +301,7 @@ public static partial class Util
     {
         XYZ result = null;
         IntersectionResultArray resultArray = null;
-        SetComparisonResult setComparisonResult = line1.Intersect((Curve)line2, out resultArray);
+        SetComparisonResult setComparisonResult = line1.Intersect(line2, out resultArray);
         if (setComparisonResult == SetComparisonResult.Overlap)
         {
             foreach (IntersectionResult res in resultArray)
@@ -607,8 +607,7 @@ public static partial class Util
 
     public static XYZ Evaluate2DPointOnPlane(Plane plane, UV _2dPoint)
     {
-        XYZ result = plane.Origin + plane.XVec.Normalize().Multiply(_2dPoint.U) + plane.YVec.Normalize().Multiply(_2dPoint.V);
-        return result;
+        return plane.Origin + plane.XVec.Normalize().Multiply(_2dPoint.U) + plane.YVec.Normalize().Multiply(_2dPoint.V);
     }
 
     public static XYZ MidPoint(XYZ startPoint, XYZ endPoint)

@@ -9,12 +9,12 @@ public static partial class Util
 {
     public static double G2R(double degree)
     {
-        return (degree * 3.141592653589793) / 180.0;
+        return (degree * System.Math.PI) / 180.0;
     }
 
     public static double R2G(double radians)
     {
-        return (180.0 * radians) / 3.141592653589793;
+        return (180.0 * radians) / System.Math.PI;
     }
     
     public static mXYZ XYZ2mXYZ(XYZ vector)
