@@ -97,8 +97,8 @@ namespace RalneFen.Util
             // Normal × direction becomes the width, so the resulting BasisZ comes back as normal.
             // Example: direction (1,0,0) and normal (0,0,1) give width (0,1,0) and the basis X, Y,
             // Z.
-            XYZ height = normal.CrossProduct(direction);
-            var transformBuilder = new TransformBuilder(displacement, direction, height);
+            XYZ widthDirection = normal.CrossProduct(direction);
+            var transformBuilder = new TransformBuilder(displacement, direction, widthDirection);
             return transformBuilder.ToTransform();
         }
 
@@ -142,9 +142,9 @@ namespace RalneFen.Util
         public static Transform GetRotationTransform(XYZ startNormal, XYZ endNormal)
         {
             // Both transforms sit at the origin, so the difference carries rotation only.
-            Transform t1 = TransformBuilder.GetTransForm(XYZ.Zero, startNormal);
-            Transform t2 = TransformBuilder.GetTransForm(XYZ.Zero, endNormal);
-            return GetTransformDifference(t1, t2);
+            Transform startTransform = TransformBuilder.GetTransForm(XYZ.Zero, startNormal);
+            Transform endTransform = TransformBuilder.GetTransForm(XYZ.Zero, endNormal);
+            return GetTransformDifference(startTransform, endTransform);
         }
 
         public static Matrix Convert(Transform transform)

@@ -130,15 +130,15 @@ public static partial class Util
 
     public static XYZ ProjectLineToPlane(XYZ planeOrigin, XYZ planeNormal, XYZ start, XYZ direction)
     {
-        XYZ vetctor = null;
+        XYZ vector = null;
         if (planeOrigin == null || planeNormal == null || start == null || direction == null)
         {
-            return vetctor;
+            return vector;
         }
 
         XYZ pointOnPlane = ClosestPointTo(start, planeOrigin, planeNormal);
-        vetctor = ClosestPointTo(start.Add(direction), planeOrigin, planeNormal) - pointOnPlane;
-        return vetctor;
+        vector = ClosestPointTo(start.Add(direction), planeOrigin, planeNormal) - pointOnPlane;
+        return vector;
     }
     public static XYZ GetClosestPointToPoint(XYZ basePoint, XYZ checkPoint1, XYZ checkPoint2)
     {
@@ -215,9 +215,9 @@ public static partial class Util
         return inBoundingBox;
     }
 
-    public static XYZ ClosestPointToLine(XYZ point, XYZ planeOrigin, XYZ end)
+    public static XYZ ClosestPointToLine(XYZ point, XYZ start, XYZ end)
     {
-        return ClosestPointTo(Plane.CreateByNormalAndOrigin(end - planeOrigin, point), planeOrigin);
+        return ClosestPointTo(Plane.CreateByNormalAndOrigin(end - start, point), start);
     }
 
     public static mXYZ ClosestPointToLine(mXYZ point, mXYZ start, mXYZ end)
@@ -239,45 +239,45 @@ public static partial class Util
 
     public static List<mXYZ> GetInterSections(Curve curve1, Curve curve2)
     {
-        List<mXYZ> vectors = null;
+        List<mXYZ> points = null;
         IntersectionResultArray resultArray = null;
         SetComparisonResult result = curve1.Intersect(curve2, out resultArray);
         if (result == SetComparisonResult.Overlap)
         {
-            vectors = new List<mXYZ>();
-            foreach (IntersectionResult resul in resultArray)
+            points = new List<mXYZ>();
+            foreach (IntersectionResult intersection in resultArray)
             {
-                vectors.Add(new mXYZ(resul.XYZPoint));
+                points.Add(new mXYZ(intersection.XYZPoint));
             }
 
         }
 
-        return vectors;
+        return points;
     }
     public static List<XYZ> GetInterSectionsXYZ(Curve curve1, Curve curve2)
     {
-        List<XYZ> vectors = null;
+        List<XYZ> points = null;
         IntersectionResultArray resultArray = null;
         SetComparisonResult result = curve1.Intersect(curve2, out resultArray);
         if (result == SetComparisonResult.Overlap)
         {
-            vectors = new List<XYZ>();
-            foreach (IntersectionResult resul in resultArray)
+            points = new List<XYZ>();
+            foreach (IntersectionResult intersection in resultArray)
             {
-                vectors.Add(resul.XYZPoint);
+                points.Add(intersection.XYZPoint);
             }
 
         }
 
-        return vectors;
+        return points;
     }
 
     public static XYZ GetPlaneLineIntersection(XYZ planePoint, XYZ planeNormal, XYZ linePoint, XYZ lineDirection)
     {
-        var v2 = lineDirection.Normalize();
+        var unitDirection = lineDirection.Normalize();
 
         // Check if the line is parallel to the plane
-        var dot = planeNormal.DotProduct(v2);
+        var dot = planeNormal.DotProduct(unitDirection);
         if (Math.Abs(dot) < 0.00001)
         {
             return null; // No intersection
@@ -285,11 +285,11 @@ public static partial class Util
         }
         // Calculate the value of t
         var numerator = (planeNormal.DotProduct(planePoint) - planeNormal.DotProduct(linePoint));
-        var denominator = planeNormal.DotProduct(v2);
+        var denominator = planeNormal.DotProduct(unitDirection);
         var t = numerator / denominator;
 
         // Calculate the intersection point
-        return linePoint.Add(v2.Multiply(t));
+        return linePoint.Add(unitDirection.Multiply(t));
     }
 
     public static XYZ GetInterSection(Plane plane, Line line)
@@ -389,27 +389,27 @@ public static partial class Util
     {
         mXYZ intersection = null;
         bool mustStop = false;
-        double ab = end1.X - start1.X;
-        double cd = end2.X - start2.X;
-        double ab2 = end1.Z - start1.Z;
-        double cd2 = end2.Z - start2.Z;
+        double deltaX1 = end1.X - start1.X;
+        double deltaX2 = end2.X - start2.X;
+        double deltaZ1 = end1.Z - start1.Z;
+        double deltaZ2 = end2.Z - start2.Z;
         double[] temp = new double[3];
         double k1 = 0.0;
         double k2 = 0.0;
-        if (Math.Round(ab2, 5) == 0 && Math.Round(cd2, 5) == 0)
+        if (Math.Round(deltaZ1, 5) == 0 && Math.Round(deltaZ2, 5) == 0)
         {
-            if (!IsZero(ab))
+            if (!IsZero(deltaX1))
             {
-                k1 = (end1.Y - start1.Y) / ab;
+                k1 = (end1.Y - start1.Y) / deltaX1;
             }
             else
             {
                 k1 = 10000;
             }
 
-            if (!IsZero(cd))
+            if (!IsZero(deltaX2))
             {
-                k2 = (end2.Y - start2.Y) / cd;
+                k2 = (end2.Y - start2.Y) / deltaX2;
             }
             else
             {
@@ -465,13 +465,13 @@ public static partial class Util
 
             temp[2] = start1.Z;
         }
-        else if (IsZero(ab2)) //surface 1 parallel to x,y plane
+        else if (IsZero(deltaZ1)) //surface 1 parallel to x,y plane
         {
             temp[0] = start2.X;
             temp[1] = start2.Y;
             temp[2] = end1.Z;
         }
-        else if (IsZero(cd2)) //surface 2 parallel to x,y plane
+        else if (IsZero(deltaZ2)) //surface 2 parallel to x,y plane
         {
             temp[0] = end1.X;
             temp[1] = end1.Y;
@@ -600,8 +600,8 @@ public static partial class Util
         }
 
         double radius = arcStart.DistanceTo(arcEnd) / 2 * bulge;
-        mXYZ middle = arcEnd - arcStart;
-        result = arcStart.Add(middle.Multiply(0.5)).Add(new mXYZ(middle.Y, -middle.X, 0).Normalize().Multiply(radius));
+        mXYZ chord = arcEnd - arcStart;
+        result = arcStart.Add(chord.Multiply(0.5)).Add(new mXYZ(chord.Y, -chord.X, 0).Normalize().Multiply(radius));
         return result;
     }
 

@@ -41,12 +41,12 @@ public static partial class Util
             return new XYZ(position3d.X, position3d.Y, position3d.Z);
     }
 
-    public static XYZ PointM2XYZ(Point vector3d)
+    public static XYZ PointM2XYZ(Point position3d)
     {
-        if (vector3d == null)
+        if (position3d == null)
             return XYZ.Zero;
         else
-            return new XYZ(m2F(vector3d.X), m2F(vector3d.Y), m2F(vector3d.Z));
+            return new XYZ(m2F(position3d.X), m2F(position3d.Y), m2F(position3d.Z));
     }
 
     public static XYZ Vector2XYZ(Vector vector3d)
@@ -57,12 +57,12 @@ public static partial class Util
             return new XYZ(vector3d.X, vector3d.Y, vector3d.Z);
     }
 
-    public static XYZ VectorM2XYZ(Vector position3d)
+    public static XYZ VectorM2XYZ(Vector vector3d)
     {
-        if (position3d == null)
+        if (vector3d == null)
             return XYZ.Zero;
         else
-            return new XYZ(m2F(position3d.X), m2F(position3d.Y), m2F(position3d.Z));
+            return new XYZ(m2F(vector3d.X), m2F(vector3d.Y), m2F(vector3d.Z));
     }
 
     public static Point XYZ2Point(XYZ point)

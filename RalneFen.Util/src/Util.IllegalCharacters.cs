@@ -39,12 +39,12 @@ public static partial class Util
             return text;
         }
 
-        string mynewstring = text;
+        string result = text;
         for (int i = 0; i < illegalChars.Length; i++)
         {
-            mynewstring = mynewstring.Replace(illegalChars.Substring(i, 1), replaceBy);
+            result = result.Replace(illegalChars.Substring(i, 1), replaceBy);
         }
 
-        return mynewstring;
+        return result;
     }
 }

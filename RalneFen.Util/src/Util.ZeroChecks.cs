@@ -12,15 +12,15 @@ public static partial class Util
     {
         return "^" + Regex.Escape(value).Replace("\\?", ".").Replace("\\*", ".*") + "$";
     }
-    public static bool IsVertical(XYZ v, double tolerance)
+    public static bool IsVertical(XYZ vector, double tolerance)
     {
 
-        return IsZero(v.X, tolerance) && IsZero(v.Y, tolerance);
+        return IsZero(vector.X, tolerance) && IsZero(vector.Y, tolerance);
     }
 
-    public static bool IsZero(double a, double tolerance)
+    public static bool IsZero(double value, double tolerance)
     {
-        return tolerance > Math.Abs(a);
+        return tolerance > Math.Abs(value);
     }
 
     public static bool IsZero(double value)
