@@ -198,8 +198,8 @@ namespace RalneFen.ExtensibleStorage
             {
                 trans.Start();
                 Entity entity = new Entity(schema);
-                Field field_entity = schema.GetField(field);
-                entity.Set(field_entity, value);
+                Field schemaField = schema.GetField(field);
+                entity.Set(schemaField, value);
                 information.SetEntity(entity);
 
                 trans.Commit();
@@ -239,8 +239,8 @@ namespace RalneFen.ExtensibleStorage
                     }
 
                     Entity entity = new Entity(schema);
-                    Field field_entity = schema.GetField(field);
-                    entity.Set(field_entity, value);
+                    Field schemaField = schema.GetField(field);
+                    entity.Set(schemaField, value);
                     element.SetEntity(entity);
 
                     if (transactionWasOpen == false)
@@ -280,12 +280,12 @@ namespace RalneFen.ExtensibleStorage
                     }
 
                     Entity entity = new Entity(schema);
-                    Field field_entity = schema.GetField(fieldName);
+                    Field schemaField = schema.GetField(fieldName);
                     // Returning inside the using disposes the started transaction uncommitted, so
                     // nothing is written.
-                    if (field_entity == null)
+                    if (schemaField == null)
                         return;
-                    entity.Set(field_entity, value);
+                    entity.Set(schemaField, value);
                     element.SetEntity(entity);
 
                     if (transactionWasOpen == false)
