@@ -2212,7 +2212,7 @@ namespace RalneFen.Visualisation
                 // Remember how many entities exist before the tank is built. The tank is built at
                 // the origin along Z, and TransformBy at the end uses this count to move only the
                 // entities added after it.
-                int oldV = Count;
+                int startIndex = Count;
                 double deltaRadiusRounding = 0.0;
                 double teta1 = Math.PI / 2.0;
                 double z1 = 0.0;
@@ -2382,10 +2382,10 @@ namespace RalneFen.Visualisation
                 CloseFreeProfile();
                 AddRevolvedSolidAroundPath();
 
-                // Move everything built since oldV from the origin/Z-axis frame to the insertion
+                // Move everything built since startIndex from the origin/Z-axis frame to the insertion
                 // point and direction.
                 Transform transOriginal = TransformBuilder.GetTransForm(insPoint.ToXYZ(), direction.ToXYZ());
-                TransformBy(transOriginal, oldV);
+                TransformBy(transOriginal, startIndex);
             }
             else
             {
@@ -2638,13 +2638,13 @@ namespace RalneFen.Visualisation
                                     // whose description parameter is 28.
                                     if (part is Radiator || part.Type.Code.Equals(Obsatia.Technics.Catalog.PartType.RadiatorConnectionSet.Code))
                                     {
-                                        Parameter fff = RalneFen.Revit20xx.baseLess.GetParameter(conElem, RevitBuiltInParameter.RBS_DUCT_PIPE_FLOW_BASE_HIDDEN);
+                                        Parameter flowParameter = RalneFen.Revit20xx.baseLess.GetParameter(conElem, RevitBuiltInParameter.RBS_DUCT_PIPE_FLOW_BASE_HIDDEN);
                                         if (!RalneFen.Revit20xx.baseLess.GetParameter(conElem, RevitBuiltInParameter.RBS_CONNECTOR_DESCRIPTION).AsInteger().Equals(28))
                                         {
                                             FamilyParameter familyParameter = FamilyDocument.FamilyManager.get_Parameter("volumestroom");
-                                            if (familyParameter != null && fff != null)
+                                            if (familyParameter != null && flowParameter != null)
                                             {
-                                                FamilyDocument.FamilyManager.AssociateElementParameterToFamilyParameter(fff, familyParameter);
+                                                FamilyDocument.FamilyManager.AssociateElementParameterToFamilyParameter(flowParameter, familyParameter);
                                             }
 
                                         }
@@ -3015,12 +3015,12 @@ namespace RalneFen.Visualisation
         public void AddText(mXYZ position, mXYZ direction, string text, double textHeight, TextAlignFlags textAlignFlags)
         {
             double textRotation = 0.0;
-            View vieww = Util.Util.GetView(FamilyDocument, "Ref. Level");
+            View view = Util.Util.GetView(FamilyDocument, "Ref. Level");
             // The text normal is the direction rotated a quarter turn about Z.
             mXYZ normal = direction.RotateBy(Math.PI / 2.0, mXYZ.BasisZ);
 
             Creation creation = new RalneFen.RevitLayer.Creation(FamilyDocument);
-            creation.CreateTextNote(null, vieww, text, position.ToXYZ(), direction.ToXYZ(),
+            creation.CreateTextNote(null, view, text, position.ToXYZ(), direction.ToXYZ(),
               normal.ToXYZ(), textRotation, textAlignFlags);
 
 

@@ -177,12 +177,12 @@ namespace RalneFen.Visualisation
                 throw new Exception("Create the geometry plane failed.");
             }
             // Create the sketch plane from Plane object
-            SketchPlane stepNumberSketchPlane = RvtCreation.CreateSketchPlane(m_creationFamily, geometryPlane);
-            if (stepNumberSketchPlane == null)
+            SketchPlane sketchPlane = RvtCreation.CreateSketchPlane(m_creationFamily, geometryPlane);
+            if (sketchPlane == null)
             {
                 throw new Exception("Create the sketch plane failed.");
             }
-            return stepNumberSketchPlane;
+            return sketchPlane;
         }
 
 		//Methods

@@ -237,7 +237,7 @@ namespace RalneFen.Visualisation
             // The circle is made of two half arcs, 0 to π and π to 2π, on the same plane and with
             // the same radius. Their end points meet, so the two curves form one closed loop. The
             // radius passes through Util.m2F before the arcs are built.
-            Arc tampCirleArchal = m_rvtCreation.CreateArc(m_profilePlane, Util.m2F(radius), 0, Math.PI);
+            Arc firstHalfArc = m_rvtCreation.CreateArc(m_profilePlane, Util.m2F(radius), 0, Math.PI);
             if (DoDebug)
             {
                 // The debug arcs are drawn with the unconverted radius; AddModelArc converts it
@@ -245,15 +245,15 @@ namespace RalneFen.Visualisation
                 AddModelArc(new mXYZ(offsetX, offsetY, offsetZ), radius, 0, Math.PI);
             }
 
-            tempCurveArray.Append(tampCirleArchal);
+            tempCurveArray.Append(firstHalfArc);
 
-            Arc tampCirleArchel = m_rvtCreation.CreateArc(m_profilePlane, Util.m2F(radius), Math.PI, 2.0 * Math.PI);
+            Arc secondHalfArc = m_rvtCreation.CreateArc(m_profilePlane, Util.m2F(radius), Math.PI, 2.0 * Math.PI);
             if (DoDebug)
             {
                 AddModelArc(new mXYZ(offsetX, offsetY, offsetZ), radius, Math.PI, 2.0 * Math.PI);
             }
 
-            tempCurveArray.Append(tampCirleArchel);
+            tempCurveArray.Append(secondHalfArc);
 
             // Both halves go into one CurveArray, so together they count as a single loop of the
             // profile. With addProfile true this loop is added after any existing loops.
@@ -521,19 +521,19 @@ namespace RalneFen.Visualisation
             XYZ ptb2 = new mXYZ(-width / 2.0, height / 2.0 - radius, 0.0).ToXYZ();
             XYZ ptl1 = new mXYZ(-width / 2.0, -height / 2.0 + radius, 0.0).ToXYZ();
 
-            double startAngle = Util.m2F(radius);
-            // calc is the radius times √2/2, the X and Y offset from a corner centre to the 45°
-            // point on its arc. Example: radius 1 gives calc ≈ 0.707. This value passes through
+            double radiusF = Util.m2F(radius);
+            // cornerOffset is the radius times √2/2, the X and Y offset from a corner centre to the 45°
+            // point on its arc. Example: radius 1 gives cornerOffset ≈ 0.707. This value passes through
             // Util.m2F, while the tangent points above do not.
-            double calc = 0.5 * Math.Sqrt(2.0) * startAngle;
+            double cornerOffset = 0.5 * Math.Sqrt(2.0) * radiusF;
 
             // Each *P5 point is the 45° middle point of one corner arc, measured from that
             // corner's centre. For example, ptr1.X and ptr2.Y are the X and Y of the bottom-right
             // corner centre. Together with the two tangent points, it fixes the arc by three
             // points.
-            XYZ rightP5 = new XYZ(ptr1.X + calc, ptr2.Y - calc, 0.0);
-            XYZ bottomP5 = new XYZ(rightP5.X, ptt1.Y + calc, 0.0);
-            XYZ leftP5 = new XYZ(ptb1.X - calc, bottomP5.Y, 0.0);
+            XYZ rightP5 = new XYZ(ptr1.X + cornerOffset, ptr2.Y - cornerOffset, 0.0);
+            XYZ bottomP5 = new XYZ(rightP5.X, ptt1.Y + cornerOffset, 0.0);
+            XYZ leftP5 = new XYZ(ptb1.X - cornerOffset, bottomP5.Y, 0.0);
             XYZ topP5 = new XYZ(leftP5.X, rightP5.Y, 0.0);
 
             if (m_profilePlane == null)

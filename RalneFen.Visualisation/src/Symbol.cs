@@ -45,7 +45,7 @@ namespace RalneFen.Visualisation
                 if (string.IsNullOrEmpty(m_blockName))
                 {
                     BlockNameBuilder blockNameBuilder = new BlockNameBuilder("Symbol");
-                    string s = "";
+                    string blockName = "";
                     if (Part != null)
                     {
                         foreach (Block block in Part.GetBlocks())
@@ -59,7 +59,7 @@ namespace RalneFen.Visualisation
                                 // appends no connector names to it.
                                 if (block.IsCustomBlock && Part.GetBlocks().Count == 1)
                                 {
-                                    s = block.Code;
+                                    blockName = block.Code;
                                     NoChangeBlockName = true;
                                 }
                             }
@@ -68,12 +68,12 @@ namespace RalneFen.Visualisation
 
                     // Otherwise the name comes from every non-empty DwgName added to the builder,
                     // so a part with no blocks still gets the builder's name.
-                    if (string.IsNullOrEmpty(s))
+                    if (string.IsNullOrEmpty(blockName))
                     {
-                        s = blockNameBuilder.Name;
+                        blockName = blockNameBuilder.Name;
                     }
 
-                    m_blockName = s;
+                    m_blockName = blockName;
                 }
 
                 return m_blockName;
@@ -121,12 +121,12 @@ namespace RalneFen.Visualisation
                     {
                         block.IsFullPath = true;
                     }
-                    string rp = block.DwgPath;
+                    string dwgFolder = block.DwgPath;
                     // Ensures a separator between folder and file name, e.g. "C:\dwg" plus "a.dwg"
                     // gives "C:\dwg\a.dwg".
-                    if (!rp.EndsWith("\\")) { rp += "\\"; }
+                    if (!dwgFolder.EndsWith("\\")) { dwgFolder += "\\"; }
 
-                    var filepath = folderpath + rp + block.DwgName;
+                    var filepath = folderpath + dwgFolder + block.DwgName;
 
                     // Relative paths are rejected here, after the path is built, so a block
                     // without a drive colon and not flagged full path throws.
@@ -166,10 +166,10 @@ namespace RalneFen.Visualisation
                     string folderpath = "";
                     var zipfile = false;
 
-                    string rp = block.DwgPath;
-                    if (!string.IsNullOrEmpty(rp) && !rp.EndsWith("\\")) { rp += "\\"; }
+                    string dwgFolder = block.DwgPath;
+                    if (!string.IsNullOrEmpty(dwgFolder) && !dwgFolder.EndsWith("\\")) { dwgFolder += "\\"; }
                     // folderpath is empty, so the file path is DwgPath plus DwgName as given.
-                    var filepath = System.IO.Path.Combine(folderpath, rp + block.DwgName);
+                    var filepath = System.IO.Path.Combine(folderpath, dwgFolder + block.DwgName);
                     
                     // Only absolute paths with a drive colon are accepted; anything else throws
                     // before the file is read.
