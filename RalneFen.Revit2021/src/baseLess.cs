@@ -19,9 +19,7 @@ namespace RalneFen.Revit2021
         /// </summary>
         public static object GetDisplayUnitTypeObject(Autodesk.Revit.DB.Parameter parameter)
 			{
-				ForgeTypeId spec = parameter.GetUnitTypeId();
-
-			return spec;
+				return parameter.GetUnitTypeId();
 		}
         /// <summary>
         /// The display unit code is cast to the host's DisplayUnitType, so both enums must share
