@@ -336,7 +336,7 @@ namespace RalneFen.Revit20xx
         {
             if (RvtVersion.IsGeT2019())
             {
-                return RalneFen.Revit2019.baseLess.GSetMaterialSurfaceBackgroundColor(material);
+                return RalneFen.Revit2019.baseLess.GetMaterialSurfaceBackgroundColor(material);
             }
             else
             {

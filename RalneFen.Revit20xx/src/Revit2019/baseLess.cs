@@ -96,7 +96,7 @@ namespace RalneFen.Revit2019 {
 			return material.SurfaceForegroundPatternColor;
 		}
 
-		public static Color GSetMaterialSurfaceBackgroundColor(Material material) {
+		public static Color GetMaterialSurfaceBackgroundColor(Material material) {
 			if(null == material) { return Color.InvalidColorValue; }
 			return material.SurfaceBackgroundPatternColor;
 		}
