@@ -8,7 +8,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenExtensibleStorage
 {
-    /// <summary>C8: extensible storage of a stand-in document.</summary>
+    /// <summary>Extensible storage of a stand-in document.</summary>
     public class StorageTests
     {
         public StorageTests()

@@ -9,7 +9,7 @@ using Application = Autodesk.Revit.ApplicationServices.Application;
 
 namespace RalneFen.Tests.RalneFenRevit20xx
 {
-    /// <summary>V1: the version dispatcher, with the version the host reports, into the versioned layers.</summary>
+    /// <summary>The version dispatcher, with the version the host reports, into the versioned layers.</summary>
     public class VersionDispatchTests
     {
         private readonly Application m_app = new Application();

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenUtil
 {
-    /// <summary>V2: transforms, geometry, unit and string helpers.</summary>
+    /// <summary>Transforms, geometry, unit and string helpers.</summary>
     public class UtilTests
     {
         public UtilTests()

@@ -15,7 +15,7 @@ using Part = Obsatia.Technics.Catalog.Part;
 
 namespace RalneFen.Tests.RalneFenVisualisation
 {
-    /// <summary>C7: family geometry for a catalogue part, on a stand-in project with a template folder.</summary>
+    /// <summary>Family geometry for a catalogue part, on a stand-in project with a template folder.</summary>
     [Collection("RevitLayerGlobal")]
     public class VisualisationTests
     {
