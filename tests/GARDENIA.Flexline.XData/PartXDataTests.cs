@@ -11,7 +11,7 @@ using Part = Obsatia.Technics.Catalog.Part;
 
 namespace RalneFen.Tests.GARDENIAFlexlineXData
 {
-    /// <summary>C6: a catalogue part as XData/XML and as family and symbol parameters on stand-in elements.</summary>
+    /// <summary>A catalogue part as XData/XML and as family and symbol parameters on stand-in elements.</summary>
     [Collection("006 catalogue")]
     public class PartXDataTests
     {

@@ -19,7 +19,7 @@ using U = RalneFen.Util.Util;
 
 namespace RalneFen.Tests.RalneFenCADConversion
 {
-    /// <summary>R14: a model of pipes and a fitting exported to a .mmex zip.</summary>
+    /// <summary>A model of pipes and a fitting exported to a .mmex zip.</summary>
     [Collection("RevitLayerGlobal")]
     public class ExportTests
     {

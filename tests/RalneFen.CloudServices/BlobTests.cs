@@ -6,7 +6,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenCloudServices
 {
-    /// <summary>C3: blobs downloaded from the stand-in's blob store and their timestamps read.</summary>
+    /// <summary>Blobs downloaded from the stand-in's blob store and their timestamps read.</summary>
     [Collection("RevitLayerGlobal")]
     public class BlobTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenCloudServices
 {
-    /// <summary>C2: the catalogue, family and pipe-definition web clients against the web stand-in.</summary>
+    /// <summary>The catalogue, family and pipe-definition web clients against the web stand-in.</summary>
     [Collection("RevitLayerGlobal")]
     public class CatalogueTests
     {

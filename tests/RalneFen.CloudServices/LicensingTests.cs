@@ -5,7 +5,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenCloudServices
 {
-    /// <summary>C1: the licensing client's menu, blob settings and search types from the web stand-in.</summary>
+    /// <summary>The licensing client's menu, blob settings and search types from the web stand-in.</summary>
     [Collection("RevitLayerGlobal")]
     public class LicensingTests
     {

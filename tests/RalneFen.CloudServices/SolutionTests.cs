@@ -6,7 +6,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenCloudServices
 {
-    /// <summary>C2: a solution request posted to the web stand-in and its result read.</summary>
+    /// <summary>A solution request posted to the web stand-in and its result read.</summary>
     [Collection("RevitLayerGlobal")]
     public class SolutionTests
     {

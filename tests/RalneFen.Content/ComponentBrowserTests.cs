@@ -9,7 +9,7 @@ using Xunit;
 namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
-    /// Job A12: the component browser hands back the element the page chose, and the type picker the
+    /// The component browser hands back the element the page chose, and the type picker the
     /// chosen types of a family file ("file|type"). The page's call goes through the window's scripting object.
     /// </summary>
     [Collection("RevitLayerGlobal")]

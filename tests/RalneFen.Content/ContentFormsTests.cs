@@ -12,7 +12,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenContent
 {
-    /// <summary>The add-in's own dialogs (jobs A10, A11), driven under Xvfb as the user would.</summary>
+    /// <summary>The add-in's own dialogs, driven under Xvfb as the user would.</summary>
     [Collection("031 add-in")]
     public class ContentFormsTests
     {

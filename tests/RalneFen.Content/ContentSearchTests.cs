@@ -11,7 +11,7 @@ using Xunit;
 namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
-    /// The product search (job A5): the shared search window opens on the search page with the filters the
+    /// The product search: the shared search window opens on the search page with the filters the
     /// call and the remembered settings give; the page's choice comes back as the product's family container
     /// from the web stand-in. (No browser engine runs under Mono: the test calls the window's scripting object
     /// as the page does.)

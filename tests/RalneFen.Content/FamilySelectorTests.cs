@@ -12,7 +12,7 @@ using Xunit;
 namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
-    /// The family selector (jobs A7, A8): its buttons queue their action, and the add-in's idling handler runs it
+    /// The family selector: its buttons queue their action, and the add-in's idling handler runs it
     /// on Revit's next idle call with the family's type from the stand-in's blob.
     /// (Nothing in the add-in opens the selector or subscribes the handler yet: the test does both with their own members.)
     /// </summary>
@@ -67,7 +67,7 @@ namespace RalneFen.Tests.RalneFenContent
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
         }
 
-        /// <summary>Job A7: the selector's Place queues the chosen container and the next idle call places it where the user clicks.</summary>
+        /// <summary>The selector's Place queues the chosen container and the next idle call places it where the user clicks.</summary>
         [Fact]
         public void PlacePlacesTheChosenContainerAtThePointPicked()
         {
@@ -104,7 +104,7 @@ namespace RalneFen.Tests.RalneFenContent
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
         }
 
-        /// <summary>Job A7 when the blob lacks the family: nothing is placed and the error dialog names the file that failed.</summary>
+        /// <summary>When the blob lacks the family: nothing is placed and the error dialog names the file that failed.</summary>
         [Fact]
         public void AFamilyTheBlobLacksShowsTheDownloadErrorWithTheFileName()
         {
@@ -130,7 +130,7 @@ namespace RalneFen.Tests.RalneFenContent
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
         }
 
-        /// <summary>Job A7 with configuration: a container whose UI configuration allows input opens the family dialog on a
+        /// <summary>With configuration: a container whose UI configuration allows input opens the family dialog on a
         /// temporary instance; the value edited there stays on the instance, which is kept and handed on for placement.</summary>
         [Fact]
         public void AConfigurableContainerKeepsTheValueEditedInTheFamilyDialog()
@@ -179,7 +179,7 @@ namespace RalneFen.Tests.RalneFenContent
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKey(CommandTests.UserConfig, false);
         }
 
-        /// <summary>Job A7 with configuration, cancelled in the family dialog: everything the placement did before the dialog
+        /// <summary>With configuration, cancelled in the family dialog: everything the placement did before the dialog
         /// (the family loaded, its type, the configuration view and the temporary instance) is rolled back with its
         /// transaction group, and the model is as it was.</summary>
         [Fact]

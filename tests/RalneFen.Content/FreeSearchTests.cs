@@ -11,7 +11,7 @@ using Xunit;
 namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
-    /// Jobs A2/A12: the ribbon's free-search box opens the component browser on the search page with the typed
+    /// The ribbon's free-search box opens the component browser on the search page with the typed
     /// query, and the family the page picks (of one with a type catalogue, the types the user chooses) is loaded from
     /// the blob and placed.
     /// </summary>

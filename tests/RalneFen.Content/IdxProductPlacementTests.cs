@@ -11,7 +11,7 @@ using Xunit;
 namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
-    /// Jobs A5 and A7 together: an article of the IDX catalogue chosen on the search page ("IDX|id", which the
+    /// Search and placement together: an article of the IDX catalogue chosen on the search page ("IDX|id", which the
     /// client asks for as IDX~~id) comes back as the served family container, and Placement places it where the user clicks.
     /// </summary>
     [Collection("031 add-in")]

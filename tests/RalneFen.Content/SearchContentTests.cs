@@ -15,7 +15,7 @@ using Xunit;
 namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
-    /// Job A6: the search API for other add-ins opens the search window with the preset filters and hands back
+    /// The search API for other add-ins opens the search window with the preset filters and hands back
     /// the family container of the article put in the basket (the page's call goes through WebFunctions).
     /// </summary>
     [Collection("RevitLayerGlobal")]

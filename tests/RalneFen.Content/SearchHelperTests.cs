@@ -11,7 +11,7 @@ using Xunit;
 namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
-    /// Job A13: where the family helpers find Revit's lookup tables and IES files (Revit.ini of that version), the
+    /// Where the family helpers find Revit's lookup tables and IES files (Revit.ini of that version), the
     /// types of a family's type catalogue in the store, and the lookup tables a container asks for.
     /// </summary>
     [Collection("031 add-in")]

@@ -8,7 +8,7 @@ using Xunit;
 namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>
-    /// The add-in's start (job A1) the way the host runs it: manifest, OnStartup with the stand-in
+    /// The add-in's start the way the host runs it: manifest, OnStartup with the stand-in
     /// UIControlledApplication, the ribbon from the served menu, OnShutdown.
     /// </summary>
     public class StartupTests

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenDrawing
 {
-    /// <summary>R13: an instance distributed over the slots of a pattern that lie in a room.</summary>
+    /// <summary>An instance distributed over the slots of a pattern that lie in a room.</summary>
     [Collection("RevitLayerGlobal")]
     public class DistributionTests
     {

@@ -14,7 +14,7 @@ using U = RalneFen.Util.Util;
 
 namespace RalneFen.Tests.RalneFenDrawing
 {
-    /// <summary>R13: modelling helpers on a stand-in model of pipes.</summary>
+    /// <summary>Modelling helpers on a stand-in model of pipes.</summary>
     [Collection("RevitLayerGlobal")]
     public class ModelingTests
     {

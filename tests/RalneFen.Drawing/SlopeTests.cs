@@ -13,7 +13,7 @@ using U = RalneFen.Util.Util;
 
 namespace RalneFen.Tests.RalneFenDrawing
 {
-    /// <summary>R13: the slope of a run of two pipes changed from a picked pivot to a picked end.</summary>
+    /// <summary>The slope of a run of two pipes changed from a picked pivot to a picked end.</summary>
     [Collection("RevitLayerGlobal")]
     public class SlopeTests
     {

@@ -18,7 +18,7 @@ using TextBox = System.Windows.Forms.TextBox;
 namespace RalneFen.Tests.RalneFenUI
 {
     /// <summary>
-    /// The UI part's controls and dialogs (job R11): tri-state tree, numeric text box, flat button's disabled
+    /// The UI part's controls and dialogs: tri-state tree, numeric text box, flat button's disabled
     /// look, the pick-list property editor and the input box over the host's main window.
     /// </summary>
     [Collection("RevitLayerGlobal")]

@@ -14,7 +14,7 @@ using View = Autodesk.Revit.DB.View;
 
 namespace RalneFen.Tests.RalneFenUI
 {
-    /// <summary>R11 family DWG export: each type of the selected instances' families written to a .dwg through a family document.</summary>
+    /// <summary>Family DWG export: each type of the selected instances' families written to a .dwg through a family document.</summary>
     [Collection("RevitLayerGlobal")]
     public class FamilyDwgExportTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace RalneFen.Tests.RalneFenUI
 {
     /// <summary>
-    /// Ribbon rights (job R11): after the add-in started with the served menu, RibbonHelper.SetMenu enables
+    /// Ribbon rights: after the add-in started with the served menu, RibbonHelper.SetMenu enables
     /// only the items the licensed menu ids allow; the licence stand-in refuses, so the served ones go grey.
     /// </summary>
     public class RibbonRightsTests

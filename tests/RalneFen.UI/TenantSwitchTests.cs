@@ -10,7 +10,7 @@ using Xunit;
 namespace RalneFen.Tests.RalneFenUI
 {
     /// <summary>
-    /// Tenant switch (job R11) against the web stand-in, after the add-in started with the host's --web-url configuration:
+    /// Tenant switch against the web stand-in, after the add-in started with the host's --web-url configuration:
     /// RibbonHelper.SetDatabase releases the licence, saves the user's new tenant at the portal, reloads the user context
     /// and checks a licence out again (refused).
     /// </summary>

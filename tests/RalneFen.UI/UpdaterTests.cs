@@ -10,7 +10,7 @@ using Xunit;
 namespace RalneFen.Tests.RalneFenUI
 {
     /// <summary>
-    /// The update check (job R11): with a brand file the start asks the setups container (Config\Web SetupsURL,
+    /// The update check: with a brand file the start asks the setups container (Config\Web SetupsURL,
     /// here the web stand-in) for the brand's version; a newer one is a pending update, an unreachable one is not.
     /// </summary>
     public class UpdaterTests

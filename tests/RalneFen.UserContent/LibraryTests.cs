@@ -13,7 +13,7 @@ using View = Autodesk.Revit.DB.View;
 
 namespace RalneFen.Tests.RalneFenUserContent
 {
-    /// <summary>R15: the user content library in a folder the test makes.</summary>
+    /// <summary>The user content library in a folder the test makes.</summary>
     [Collection("RevitLayerGlobal")]
     public class LibraryTests
     {
