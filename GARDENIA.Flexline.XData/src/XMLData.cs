@@ -99,7 +99,7 @@ namespace GARDENIA.Flexline.XData
         /// </summary>
         public IEnumerator GetEnumerator()
         {
-            return (IEnumerator)new XDataEnumerator(this);
+            return new XDataEnumerator(this);
         }
 
         /// <summary>

@@ -812,7 +812,7 @@ namespace RalneFen.CADConversion
                 if (mepCurve != null)
                 {
                     // curve die is gekoppeld aan de MEPCurve oftewel leiding
-                    LocationCurve locCurve = (mepCurve as Element).Location as LocationCurve;
+                    LocationCurve locCurve = mepCurve.Location as LocationCurve;
                     // A HermiteSpline curve returns null at once, even if an earlier element in
                     // the list would have matched.
                     if (locCurve.Curve is HermiteSpline)
@@ -1216,7 +1216,7 @@ namespace RalneFen.CADConversion
 
                     if (connectingElement != null)
                     {
-                        DrawingObject sysType = new DrawingObject(connectingElement as Element);
+                        DrawingObject sysType = new DrawingObject(connectingElement);
                         string sPipeSystemCode = sysType.GetPipeSystemCode();
 
                         if (!string.IsNullOrEmpty(sPipeSystemCode))

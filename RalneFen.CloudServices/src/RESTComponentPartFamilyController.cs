@@ -150,7 +150,7 @@ namespace RalneFen.CloudServices
                                             // Compares the display parameter value as text against
                                             // R197_DPVALUE with an ordinal, case-sensitive match,
                                             // so "1" and "1.0" do not match.
-                                            if (((object)displayParameterCollection[dpCode].GetValue()).ToString().Equals(dpWaarde))
+                                            if (displayParameterCollection[dpCode].GetValue().ToString().Equals(dpWaarde))
                                             {
                                                 int r188IdOverruled = Convert.ToInt32(r197row["R188_OVERRIDE_ID"]);
                                                 DataRow[] overrideRows = dataTable_R188.Select(string.Format("R188_ID={0}", r188IdOverruled));
@@ -194,7 +194,7 @@ namespace RalneFen.CloudServices
                                     {
                                         //klopt de waarde ook op het gezochte DP?
                                         string dpWaarde = r197row["R197_DPVALUE"].ToString();
-                                        if (((object)displayParameterCollection[dpCode].GetValue()).ToString().Equals(dpWaarde))
+                                        if (displayParameterCollection[dpCode].GetValue().ToString().Equals(dpWaarde))
                                         {
                                             int r188IdOverruled = Convert.ToInt32(r197row["R188_OVERRIDE_ID"]);
                                             DataRow[] overrideRows = dataTable_R188.Select(string.Format("R188_ID={0}", r188IdOverruled));
@@ -477,7 +477,7 @@ namespace RalneFen.CloudServices
                                 {
                                     dpWaarde = nestedRow["R196_FILTER_DPVALUE"].ToString();
                                 }
-                                if (((object)dp.GetValue()).ToString().Equals(dpWaarde))
+                                if (dp.GetValue().ToString().Equals(dpWaarde))
                                 {
                                     nestedFamily = CreateNestedFamily(nestedFamilieId, posNr);
                                 }

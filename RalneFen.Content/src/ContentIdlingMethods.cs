@@ -171,7 +171,7 @@ namespace RalneFen.Content
                                                     // Names are compared with Equals, which is
                                                     // case-sensitive; a type with no matching container
                                                     // is still recorded in createdIds.
-                                                    var fc = familyContainers.Where(item => (item as FamilyContainerBase).FamilyName.Equals(loadedTypeSymbol.Family.Name) && (item as FamilyContainerBase).TypeName != null && (item as FamilyContainerBase).TypeName.Equals(loadedTypeSymbol.Name)).FirstOrDefault();
+                                                    var fc = familyContainers.Where(item => item.FamilyName.Equals(loadedTypeSymbol.Family.Name) && item.TypeName != null && item.TypeName.Equals(loadedTypeSymbol.Name)).FirstOrDefault();
                                                     if (fc != null)
                                                     {
                                                         if (!elementIdDictionary.ContainsKey(fc))

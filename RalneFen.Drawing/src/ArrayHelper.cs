@@ -263,13 +263,13 @@ namespace RalneFen.Drawing
                                                  arrayConfigurator.ContainerPatternDict)
                                         {
                                             var familyInfo = pair.Value != null
-                                                ? arrayConfigurator.ReadFamilyInfo(((pair.Value as FamilyInstance)
+                                                ? arrayConfigurator.ReadFamilyInfo((pair.Value
                                                     .Symbol
                                                     .Family).Name)
                                                 : null;
                                             IList<FamilyInstance> distributedPatterns = DistributeInstance(
                                                 arrayConfigurator.SelectedElement,
-                                                pair.Key as SpatialElement, pair.Value as FamilyInstance, familyInfo,
+                                                pair.Key, pair.Value, familyInfo,
                                                 familyContainer,
                                                 baseAngleIsRotationOfPlacedInstance);
                                             if (distributedPatterns != null && distributedPatterns.Count > 0)

@@ -70,7 +70,7 @@ namespace RalneFen.UI
             Rectangle rect = new Rectangle(loc, new Size(21, 21));
 
             if (rect.Contains(e.Location))
-                nodeClick(node as myTreeNode);
+                nodeClick(node);
         }
 
         /// <summary>
