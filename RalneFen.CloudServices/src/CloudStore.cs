@@ -132,8 +132,7 @@ namespace RalneFen.CloudServices
             AzureHelper.WindowsAzureCloudBlobStorage.SetConnectionString(m_connectionString);
             AzureHelper.WindowsAzureCloudBlobStorage.SetContainerName(m_containerName);
             blobUri = new Uri(blobUri.ToString().Replace("/2014/", $"/{RevitVersion}/").Replace("%rvtversion%", RevitVersion).Replace("%uobblob%", General.Global.BlobSettings.MIDENOBlob).Replace("%culture%", General.Global.Language).Replace("%standard%", string.IsNullOrEmpty(General.Global.StandardName) ? "" : General.Global.StandardName + "/").Replace(@"\", "/"));
-            DateTime modifiedTime = RalneFen.AzureHelper.WindowsAzureCloudBlobStorage.Instance.GetBlobModified(blobUri);
-            return modifiedTime;
+            return RalneFen.AzureHelper.WindowsAzureCloudBlobStorage.Instance.GetBlobModified(blobUri);
         }
 
         public bool FileExistsInCloud(Uri blobUri, out DateTime lastModifiedDate)
