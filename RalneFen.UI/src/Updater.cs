@@ -127,7 +127,7 @@ namespace RalneFen.UI {
         }
 
         public static void ShowUpdateMessage(string messageLevel, string type, string checkResult, string manu, Version newVersion, UIControlledApplication uiControlledApplication) {
-            DialogResult checkResult2 = DialogResult.None;
+            DialogResult answer = DialogResult.None;
             string shownType = type + (string.IsNullOrEmpty(manu) ? "" : "_") + manu;
             if (type.Equals("ContentLAB", StringComparison.InvariantCultureIgnoreCase)) {
                 shownType = type;
@@ -188,13 +188,13 @@ namespace RalneFen.UI {
                     owner = baseLess.GetMainWindow(RevitLayerGlobal.RevObj.UIApplication);
                 }
                 if (owner != null) {
-                    checkResult2 = frmMessageBox.ShowDialog(owner);
+                    answer = frmMessageBox.ShowDialog(owner);
                 }
                 else {
-                    checkResult2 = frmMessageBox.ShowDialog();
+                    answer = frmMessageBox.ShowDialog();
                 }
             }
-            if (checkResult2 == DialogResult.Yes) {
+            if (answer == DialogResult.Yes) {
                 DownloadMSI(type, manu);
             }
         }
@@ -213,63 +213,63 @@ namespace RalneFen.UI {
                 regForSourcePath += "CLAB";
             }
             StringBuilder stringBuilder = new StringBuilder();
-            string value = DalrivikRegistry.GetRegValue(regForSourcePath, "Admin", DalrivikRegistry.GetLMRegValue(regForSourcePath, "Admin", ""));
-            if (!string.IsNullOrEmpty(value)) {
-                stringBuilder.AppendFormat(" {0}={1}", "ADMIN", value);
+            string adminValue = DalrivikRegistry.GetRegValue(regForSourcePath, "Admin", DalrivikRegistry.GetLMRegValue(regForSourcePath, "Admin", ""));
+            if (!string.IsNullOrEmpty(adminValue)) {
+                stringBuilder.AppendFormat(" {0}={1}", "ADMIN", adminValue);
             }
-            string value2 = DalrivikRegistry.GetRegValue(regForSourcePath, "InstallPath", DalrivikRegistry.GetLMRegValue(regForSourcePath, "InstallPath", ""));
-            if (!string.IsNullOrEmpty(value2)) {
-                if (value2.ToLower().Contains("\\ralnefen")) {
-                    value2 = value2.ToLower().Replace("\\ralnefen", "");
+            string installPath = DalrivikRegistry.GetRegValue(regForSourcePath, "InstallPath", DalrivikRegistry.GetLMRegValue(regForSourcePath, "InstallPath", ""));
+            if (!string.IsNullOrEmpty(installPath)) {
+                if (installPath.ToLower().Contains("\\ralnefen")) {
+                    installPath = installPath.ToLower().Replace("\\ralnefen", "");
                 }
-                stringBuilder.AppendFormat(" {0}=\"{1}\"", "TARGETDIR", value2);
+                stringBuilder.AppendFormat(" {0}=\"{1}\"", "TARGETDIR", installPath);
             }
-            string value3 = DalrivikRegistry.GetRegValue(regForSourcePath, "ConfigPath", DalrivikRegistry.GetLMRegValue(regForSourcePath, "ConfigPath", ""));
-            if (!string.IsNullOrEmpty(value3)) {
-                if (value3.ToLower().Contains("\\ralnefen\\config")) {
-                    value3 = value3.ToLower().Replace("\\ralnefen\\config", "");
+            string configPath = DalrivikRegistry.GetRegValue(regForSourcePath, "ConfigPath", DalrivikRegistry.GetLMRegValue(regForSourcePath, "ConfigPath", ""));
+            if (!string.IsNullOrEmpty(configPath)) {
+                if (configPath.ToLower().Contains("\\ralnefen\\config")) {
+                    configPath = configPath.ToLower().Replace("\\ralnefen\\config", "");
                 }
-                stringBuilder.AppendFormat(" {0}=\"{1}\"", "CONFIGPATH", value3);
+                stringBuilder.AppendFormat(" {0}=\"{1}\"", "CONFIGPATH", configPath);
             }
-            string value4 = DalrivikRegistry.GetRegValue(regForSourcePath, "ContentPath", DalrivikRegistry.GetLMRegValue(regForSourcePath, "ContentPath", ""));
-            if (!string.IsNullOrEmpty(value4)) {
-                if (value4.ToLower().Contains("\\ralnefen\\content")) {
-                    value4 = value4.ToLower().Replace("\\ralnefen\\content", "");
+            string contentPath = DalrivikRegistry.GetRegValue(regForSourcePath, "ContentPath", DalrivikRegistry.GetLMRegValue(regForSourcePath, "ContentPath", ""));
+            if (!string.IsNullOrEmpty(contentPath)) {
+                if (contentPath.ToLower().Contains("\\ralnefen\\content")) {
+                    contentPath = contentPath.ToLower().Replace("\\ralnefen\\content", "");
                 }
-                stringBuilder.AppendFormat(" {0}=\"{1}\"", "CONTENTPATH", value4);
+                stringBuilder.AppendFormat(" {0}=\"{1}\"", "CONTENTPATH", contentPath);
             }
             if (type == "RalneFen") {
-                string value5 = DalrivikRegistry.GetRegValue(regForSourcePath, "UserContentPath", DalrivikRegistry.GetLMRegValue(regForSourcePath, "UserContentPath", ""));
-                if (!string.IsNullOrEmpty(value5)) {
-                    if (value5.ToLower().Contains("\\ralnefen\\usercontent")) {
-                        value5 = value5.ToLower().Replace("\\ralnefen\\usercontent", "");
+                string userContentPath = DalrivikRegistry.GetRegValue(regForSourcePath, "UserContentPath", DalrivikRegistry.GetLMRegValue(regForSourcePath, "UserContentPath", ""));
+                if (!string.IsNullOrEmpty(userContentPath)) {
+                    if (userContentPath.ToLower().Contains("\\ralnefen\\usercontent")) {
+                        userContentPath = userContentPath.ToLower().Replace("\\ralnefen\\usercontent", "");
                     }
-                    stringBuilder.AppendFormat(" {0}=\"{1}\"", "USERCONTENTPATH", value5);
+                    stringBuilder.AppendFormat(" {0}=\"{1}\"", "USERCONTENTPATH", userContentPath);
                 }
             }
-            string value6 = DalrivikRegistry.GetRegValue(regForSourcePath, "TempPath", DalrivikRegistry.GetLMRegValue(regForSourcePath, "TempPath", ""));
-            if (!string.IsNullOrEmpty(value6)) {
-                stringBuilder.AppendFormat(" {0}=\"{1}\"", "TEMPPATH", value6);
+            string tempFolder = DalrivikRegistry.GetRegValue(regForSourcePath, "TempPath", DalrivikRegistry.GetLMRegValue(regForSourcePath, "TempPath", ""));
+            if (!string.IsNullOrEmpty(tempFolder)) {
+                stringBuilder.AppendFormat(" {0}=\"{1}\"", "TEMPPATH", tempFolder);
             }
-            string text = string.Format(@"{3}{0}/{1}{2}.msi", blobType, type, manu, SetupsUrl);
-            string text2 = Global.tempPath;
-            if (!text2.EndsWith("\\")) {
-                text2 += "\\";
+            string msiUrl = string.Format(@"{3}{0}/{1}{2}.msi", blobType, type, manu, SetupsUrl);
+            string downloadFolder = Global.tempPath;
+            if (!downloadFolder.EndsWith("\\")) {
+                downloadFolder += "\\";
             }
-            if (!Permission.CanWrite(new DirectoryInfo(text2))) {
-                ErrorHandling.ShowDefaultError(Resources.RalneFenResourceManager.GetResourceString("TitleRalneFenUpdate"), string.Format(Resources.RalneFenResourceManager.GetResourceString("ErrorNoWriteAccessToDownloads"), text2), null);
+            if (!Permission.CanWrite(new DirectoryInfo(downloadFolder))) {
+                ErrorHandling.ShowDefaultError(Resources.RalneFenResourceManager.GetResourceString("TitleRalneFenUpdate"), string.Format(Resources.RalneFenResourceManager.GetResourceString("ErrorNoWriteAccessToDownloads"), downloadFolder), null);
                 return;
             }
-            string text3 = string.Format("{0}{1}{2}.msi", text2, type, manu);
+            string msiFile = string.Format("{0}{1}{2}.msi", downloadFolder, type, manu);
             WebClient webClient = new WebClient();
-            webClient.DownloadFile(text, text3);
-            if (File.Exists(text3)) {
+            webClient.DownloadFile(msiUrl, msiFile);
+            if (File.Exists(msiFile)) {
                 new Process
                 {
                     StartInfo =
                     {
                         FileName = "msiexec.exe",
-                        Arguments = string.Format("/i \"{0}\" {1}", text3, stringBuilder.ToString())
+                        Arguments = string.Format("/i \"{0}\" {1}", msiFile, stringBuilder.ToString())
                     }
                 }.Start();
             }
