@@ -19,9 +19,9 @@ namespace RalneFen.Content
 
             if (File.Exists(Path.Combine(Global.ConfigPath, "Brands.clb")))
             {
-                using (TextReader tw = new StreamReader(Path.Combine(Global.ConfigPath, "Brands.clb")))
+                using (TextReader reader = new StreamReader(Path.Combine(Global.ConfigPath, "Brands.clb")))
                 {
-                    brandData = tw.ReadToEnd();
+                    brandData = reader.ReadToEnd();
                 }
             }
 
