@@ -333,11 +333,11 @@ namespace RalneFen.CADConversion
                                         // Reading Diameter on a non-round curve throws
                                         // InvalidOperationException, and that is used here to
                                         // choose the rectangular shape (value 1) instead.
-                                        shape = new ShapeDimension(connectingElement.Diameter.F2m(), 0, 0, (short)0);
+                                        shape = new ShapeDimension(connectingElement.Diameter.F2m(), 0, 0, Shape.RoundValue);
                                     }
                                     catch (Autodesk.Revit.Exceptions.InvalidOperationException)
                                     {
-                                        shape = new ShapeDimension(0, connectingElement.Height.F2m(), connectingElement.Width.F2m(), (short)1);
+                                        shape = new ShapeDimension(0, connectingElement.Height.F2m(), connectingElement.Width.F2m(), Shape.RectangularValue);
                                     }
 
                                     MEPCurveType mepType = DocumentClasses.GetElement(m_uiApplication.ActiveUIDocument.Document, connectingElement.GetTypeId()) as MEPCurveType;

@@ -717,7 +717,7 @@ namespace RalneFen.CloudServices
                         {
                             // Shape value 0 gives round duct links with radius and diameter; other
                             // shapes get width and height links.
-                            if (con.Shape.Value == 0)
+                            if (con.Shape.Value == Shape.RoundValue)
                             {
                                 //bij kanalen geen connectoraansluiting het buisprofiel gebruiken, maar rechthoeken
                                 AddParameterLink(componentPartFamily.ParameterLinkCollection, conCode + "RN_DUCT", conCode + "RN_Duct", string.Format("HALF_D{0}", conNumber), RvtParameterType.Label);
@@ -961,7 +961,7 @@ namespace RalneFen.CloudServices
             string conCode = string.Format("ASM_", connector.Port);
             AddParameterLink(connectionMethodFamily.ParameterLinkCollection, conCode + "H1", "h1", string.Format("LS{0}", conNumber), RvtParameterType.Label);
 
-            if (connector.Shape.Value == 0)
+            if (connector.Shape.Value == Shape.RoundValue)
             {
                 // Round connectors only, shape value 0; for port 1 the r2 formula becomes
                 // "HALF_D1_PLUS_WD1".

@@ -119,7 +119,7 @@ namespace RalneFen.Content
                                                 // A port dimension is used only when it is not Null,
                                                 // its ShapeValue is nonzero and its width matches
                                                 // con_WN Duct exactly.
-                                                if (cValue != ShapeDimension.Null && cValue.ShapeValue != 0 && pValue.Equals(cValue.Width))
+                                                if (cValue != ShapeDimension.Null && cValue.ShapeValue != Shape.RoundValue && pValue.Equals(cValue.Width))
                                                 {
                                                     Parameter hP = fi.GetParameter("con_HN Duct");
                                                     if (hP != null && hP.HasValue)

@@ -124,7 +124,7 @@ namespace RalneFen.Content
 
                     // Without the first dimension, only a round second dimension adds a criterion;
                     // a shaped one leaves a trailing separator.
-                    if (_dimension2.ShapeValue == 0)
+                    if (_dimension2.ShapeValue == Shape.RoundValue)
                         _presetSearchCriteria.AppendFormat("S198_DIAM2${0}${1}", "eq", _dimension2.Diameter + "$N");
                 }
             }
