@@ -4,12 +4,12 @@ namespace RalneFen.UI
 {
     public class PropertyEnumStringConverter : System.ComponentModel.StringConverter
     {
-        public override bool GetStandardValuesExclusive(ITypeDescriptorContext x)
+        public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)
         {
             // Exclusive means the property grid shows a drop-down list and allows no free text.
             return true;
         }
-        public override bool GetStandardValuesSupported(ITypeDescriptorContext x)
+        public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
         {
             return true;
         }
