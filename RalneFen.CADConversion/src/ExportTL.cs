@@ -64,16 +64,16 @@ namespace RalneFen.CADConversion
       // With no working set nothing is written and false comes back.
       if (m_workingSet == null) return flag;
 
-      XMLCreator x = new XMLCreator(m_uiApplication);
-      x.ModelDisplacementPoint = m_modelDisplacementPoint;
-      XmlDocument xmlDoc = x.CreateXML(m_workingSet);
+      XMLCreator xmlCreator = new XMLCreator(m_uiApplication);
+      xmlCreator.ModelDisplacementPoint = m_modelDisplacementPoint;
+      XmlDocument xmlDoc = xmlCreator.CreateXML(m_workingSet);
 
       // An empty or missing XML document skips the zip entirely, so no file is created at
       // fileName.
       if (xmlDoc == null || string.IsNullOrEmpty(xmlDoc.InnerText) == true) return flag;
 
       // Replaced only after a non-empty XML, so an aborted export keeps the previous skipped list.
-      m_skippedObjects = x.SkippedObjects;
+      m_skippedObjects = xmlCreator.SkippedObjects;
 
       // UTF-8 entry names keep non-ASCII symbol file names intact inside the archive.
       ZipFile zipFile = new ZipFile(Encoding.UTF8);
@@ -83,7 +83,7 @@ namespace RalneFen.CADConversion
       // Save leaves the position at the end; without rewinding, the entry would be read as empty.
       xmlStream.Position = 0; //reset xmlstream to start of stream. make sure
       zipFile.AddEntry("ralnefen model.xml", xmlStream);
-      AddCADSymbols(zipFile, fileName, x.SymbolsDocument);
+      AddCADSymbols(zipFile, fileName, xmlCreator.SymbolsDocument);
 
       zipFile.Save(fileName);
       flag = true;
@@ -100,9 +100,9 @@ namespace RalneFen.CADConversion
       zipFile.AddEntry("symbols library.xml", symbolsStream);
       var path = Global.tempPath;
 
-      var odl = xmlDoc.SelectSingleNode("//SymbolsExport//Symbols");
-      if (odl == null) return;
-      foreach (var item in odl.ChildNodes)
+      var symbolsNode = xmlDoc.SelectSingleNode("//SymbolsExport//Symbols");
+      if (symbolsNode == null) return;
+      foreach (var item in symbolsNode.ChildNodes)
       {
         var name = ((XmlElement)item).GetAttribute("name");
         string fullPath = Path.Combine(path, name);
