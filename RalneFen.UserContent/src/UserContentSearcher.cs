@@ -79,16 +79,16 @@ namespace RalneFen.UserContent
         {
             // Returns the full id-to-path map so callers can count all hits, while result holds
             // only the requested page.
-            Dictionary<string, string> tmp = new Dictionary<string, string>();
+            Dictionary<string, string> allHits = new Dictionary<string, string>();
             result = new List<ContentItem>();
             if (!DoesLibraryExist())
             {
-                return tmp;
+                return allHits;
             }
 
-            tmp = m_contentStore.GetSearchItems(criteria, standardName, revitCategory, revitVersion, contentType);
-            result = GetPagedResult(tmp, pageNr, pageSize);
-            return tmp;
+            allHits = m_contentStore.GetSearchItems(criteria, standardName, revitCategory, revitVersion, contentType);
+            result = GetPagedResult(allHits, pageNr, pageSize);
+            return allHits;
         }
 
         /// <summary>
