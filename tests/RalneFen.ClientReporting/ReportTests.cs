@@ -13,7 +13,7 @@ using U = RalneFen.Util.Util;
 
 namespace RalneFen.Tests.RalneFenClientReporting
 {
-    /// <summary>L9 (029): a report definition over drawing objects turned into a DataTable and filtered.</summary>
+    /// <summary>A report definition over drawing objects turned into a DataTable and filtered.</summary>
     [Collection("RevitLayerGlobal")]
     public class ReportTests
     {

@@ -8,7 +8,7 @@ namespace RalneFen.Tests.RalneFenSolutionBuilderDefinitions
 {
     public class SolutionJsonTests
     {
-        // C11: the request goes out as JSON (as 030 SolutionProvider posts it) and the answer is read back
+        // The request goes out as JSON (as RalneFen.CloudServices SolutionProvider posts it) and the answer is read back
         [Fact]
         public void RequestSerialisesAndResultIsRead()
         {
