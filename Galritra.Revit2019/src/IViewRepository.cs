@@ -5,7 +5,8 @@ namespace Galritra.Revit
 {
     /// <summary>
     /// The view repository's version-specific part, implemented by Galritra.Revit.ViewRepository and by
-    /// ViewRepository2019. It lives here, below 015, so that 005 (which resolves it through 023) and 015 share it
+    /// ViewRepository2019. It lives here, in Galritra.Revit2019, so that Galritra.Revit (which resolves it through
+    /// Galritra.Revit.DependencyResolver) and Galritra.Revit2019 share it
     /// without a reference cycle.
     /// </summary>
     public interface IViewRepository

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Galritra.Revit2019
 {
     /// <summary>
-    /// The Revit 2019 (and later) view repository, bound to ViewRepository2019 by 023's BindingsLoader.
+    /// The Revit 2019 (and later) view repository, bound to ViewRepository2019 by the BindingsLoader of Galritra.Revit.DependencyResolver.
     /// </summary>
     public interface IViewRepository2019
     {
