@@ -71,8 +71,7 @@ namespace Galritra.Client.Framework
             }
 
             // Completes when CheckDownloadState sees every file handled.
-            var result = await downLoadCompletedHandled.Task;
-            return result;
+            return await downLoadCompletedHandled.Task;
         }
 
         //Event that is raised when download is complete

@@ -523,14 +523,13 @@ namespace Galritra.Revit
                                             // The underlay bottom is set from the definition, or
                                             // cleared with InvalidElementId so that no underlay is
                                             // inherited from the view type.
-                                            var idUnderlay = (int)RevitBuiltInParameter.VIEWER_UNDERLAY_ID_PARAM;
                                             if (definition.ViewUnderlayBottom != null)
                                             {
-                                                ParameterRepository.SetParamValue(newView, (RevitBuiltInParameter)idUnderlay, definition.ViewUnderlayBottom.Id);
+                                                ParameterRepository.SetParamValue(newView, RevitBuiltInParameter.VIEWER_UNDERLAY_ID_PARAM, definition.ViewUnderlayBottom.Id);
                                             }
                                             else
                                             {
-                                                ParameterRepository.SetParamValue(newView, (RevitBuiltInParameter)idUnderlay, ElementId.InvalidElementId);
+                                                ParameterRepository.SetParamValue(newView, RevitBuiltInParameter.VIEWER_UNDERLAY_ID_PARAM, ElementId.InvalidElementId);
                                             }
                                         }
 
@@ -2482,9 +2481,7 @@ namespace Galritra.Revit
                     select type;
             }
 
-            View detailView = ViewSection.CreateDetail(document, viewFamilyType.First().Id, boundingBox);
-
-            return detailView;
+            return ViewSection.CreateDetail(document, viewFamilyType.First().Id, boundingBox);
         }
 
         /// <summary>
@@ -2493,8 +2490,7 @@ namespace Galritra.Revit
         /// <returns></returns>
         public View CreateViewPlan(Document document, ElementId levelId, ElementId viewFamilyTypeId)
         {
-            View planView = ViewPlan.Create(document, viewFamilyTypeId, levelId);
-            return planView;
+            return ViewPlan.Create(document, viewFamilyTypeId, levelId);
         }
 
         /// <summary>
@@ -2503,9 +2499,7 @@ namespace Galritra.Revit
         /// <returns></returns>
         public View CreateViewSection(Document document, ElementId viewFamilyTypeId, BoundingBoxXYZ sectionBox)
         {
-            View section = ViewSection.CreateSection(document, viewFamilyTypeId, sectionBox);
-
-            return section;
+            return ViewSection.CreateSection(document, viewFamilyTypeId, sectionBox);
         }
 
         /// <summary>
@@ -2650,7 +2644,7 @@ namespace Galritra.Revit
                     {
                         if (double.TryParse(item, out double dVal))
                         {
-                            viewWidth = viewWidth + Convert.ToDouble(dVal);
+                            viewWidth = viewWidth + dVal;
                         }
                     }
                     viewDataforSheet.ViewWidth = viewWidth / 304.8;
