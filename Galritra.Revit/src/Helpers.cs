@@ -890,7 +890,7 @@ namespace Galritra.Revit
                 if (double.TryParse(processingString, out doubleValue))
                     result = GetNextHigherDoubleValue(doubleValue, processingString.Length) + endingString;
                 else if (processingString.Length == 1 && processingString.ToLower() != "z")
-                    result = Char.ConvertFromUtf32(Convert.ToInt32(processingString[0]) + 1).ToString() + endingString;
+                    result = Char.ConvertFromUtf32(Convert.ToInt32(processingString[0]) + 1) + endingString;
                 else
                 {
                     if (isNumeric(processingString.Substring(processingString.Length - 1, 1)))

@@ -82,7 +82,7 @@ namespace Galritra.Revit
       if (regKey != null)
       {
         foreach (var settingName in regKey.GetValueNames())
-          settings.Add(settingName, (regKey.GetValue(settingName)?.ToString() ?? "").ToString());
+          settings.Add(settingName, regKey.GetValue(settingName)?.ToString() ?? "");
       }
     }
     public static void WriteConfigToRegistry(Dictionary<string, string> settings)

@@ -809,12 +809,10 @@ namespace Galritra.Revit
                         }
                     }
 
-                    int intCount = columnnumber;
-                    columnnumber = intCount + 1;
+                    columnnumber = columnnumber + 1;
                 }
 
-                int intCount1 = rownumber;
-                rownumber = intCount1 + 1;
+                rownumber = rownumber + 1;
                 columnnumber = 0;
             }
 
