@@ -270,8 +270,8 @@ namespace Galritra.Revit
                                             var findxyCoord = false;
                                             foreach (var l in HorizontalLines)
                                             {
-                                                var lxxcoord = Math.Round(l.Origin.X, 12);
-                                                var lyxcoord = Math.Round(l.Origin.Y, 12);
+                                                var keptXcoord = Math.Round(l.Origin.X, 12);
+                                                var keptYcoord = Math.Round(l.Origin.Y, 12);
                                                 // Skip the line if an already kept line sits at the
                                                 // same position along the facing direction. When the
                                                 // facing is along Y (X rounds to 0), the rounded Y
@@ -281,7 +281,7 @@ namespace Galritra.Revit
                                                 // perpendicular to the facing. For example, with
                                                 // facing (1, 0), origins (2, 5) and (2, 9) count as
                                                 // one position.
-                                                if ((xcoord == lxxcoord && ycoord == lyxcoord) || (Math.Round(FacingOrientation.X, ROUNDS) == 0 && ycoord == lyxcoord) || (Math.Round(FacingOrientation.Y, ROUNDS) == 0 && xcoord == lxxcoord) || Math.Abs((xcoord - lxxcoord) / (ycoord - lyxcoord)) == Math.Abs(Math.Round(FacingOrientation.Y, 12) / Math.Round(FacingOrientation.X, 12)))
+                                                if ((xcoord == keptXcoord && ycoord == keptYcoord) || (Math.Round(FacingOrientation.X, ROUNDS) == 0 && ycoord == keptYcoord) || (Math.Round(FacingOrientation.Y, ROUNDS) == 0 && xcoord == keptXcoord) || Math.Abs((xcoord - keptXcoord) / (ycoord - keptYcoord)) == Math.Abs(Math.Round(FacingOrientation.Y, 12) / Math.Round(FacingOrientation.X, 12)))
                                                 {
                                                     findxyCoord = true;
                                                     break;
@@ -297,9 +297,9 @@ namespace Galritra.Revit
                                             findxyCoord = false;
                                             foreach (var l in HorizontalLines)
                                             {
-                                                var lxxcoord = Math.Round(l.Origin.X, 12);
-                                                var lyxcoord = Math.Round(l.Origin.Y, 12);
-                                                if ((xcoord == lxxcoord && ycoord == lyxcoord) || (Math.Round(FacingOrientation.X, ROUNDS) == 0 && ycoord == lyxcoord) || (Math.Round(FacingOrientation.Y, ROUNDS) == 0 && xcoord == lxxcoord) || Math.Abs((xcoord - lxxcoord) / (ycoord - lyxcoord)) == Math.Abs(Math.Round(FacingOrientation.Y, 12) / Math.Round(FacingOrientation.X, 12)))
+                                                var keptXcoord = Math.Round(l.Origin.X, 12);
+                                                var keptYcoord = Math.Round(l.Origin.Y, 12);
+                                                if ((xcoord == keptXcoord && ycoord == keptYcoord) || (Math.Round(FacingOrientation.X, ROUNDS) == 0 && ycoord == keptYcoord) || (Math.Round(FacingOrientation.Y, ROUNDS) == 0 && xcoord == keptXcoord) || Math.Abs((xcoord - keptXcoord) / (ycoord - keptYcoord)) == Math.Abs(Math.Round(FacingOrientation.Y, 12) / Math.Round(FacingOrientation.X, 12)))
                                                 {
                                                     findxyCoord = true;
                                                     break;

@@ -575,7 +575,7 @@ namespace Galritra.Revit
                             // Check the view template as well if the parameter has not been set on the view.
                             if (view.ViewTemplateId != ElementId.InvalidElementId)
                             {
-                                Autodesk.Revit.DB.View viewTemplate = ((view as Element).Document.GetElement(view.ViewTemplateId) as Autodesk.Revit.DB.View);
+                                Autodesk.Revit.DB.View viewTemplate = (view.Document.GetElement(view.ViewTemplateId) as Autodesk.Revit.DB.View);
                                 if (viewTemplate != null)
                                 {
                                     // Get parameter on view

@@ -403,7 +403,7 @@ namespace Galritra.Revit
                         view.ViewType == ViewType.Elevation || view.ViewType == ViewType.Section || view.ViewType == ViewType.ThreeD))
                     {
                         //SubDiscipline
-                        IList<Parameter> paras = (view as Element).GetParameters("Sub-Discipline");
+                        IList<Parameter> paras = view.GetParameters("Sub-Discipline");
                         if (paras.Count > 0)
                         {
                             Parameter sd = paras.FirstOrDefault();

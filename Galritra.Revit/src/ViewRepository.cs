@@ -447,7 +447,7 @@ namespace Galritra.Revit
                                     if (parameter != null)
                                         parameter.Set(1);
                                 }
-                                else if (((int)definition.Projections == -1) && documentationLayout.ProcedureType == DocumentationProcedureType.NewViewOnCurrentDocument)
+                                else if ((definition.Projections == Projections.Invalid) && documentationLayout.ProcedureType == DocumentationProcedureType.NewViewOnCurrentDocument)
                                 {
                                     // Revision Schedule on current document
                                     var viewToCreateDependentOff = definition.ViewToCreateDependentOff != null ? definition.ViewToCreateDependentOff.RvtObject as View : null;
@@ -571,7 +571,7 @@ namespace Galritra.Revit
                                 {
                                     // Copied views keep the crop visibility of their source, set
                                     // at line 389.
-                                    if (!((int)definition.Projections == -1 && documentationLayout.ProcedureType == DocumentationProcedureType.NewViewOnCurrentDocument))
+                                    if (!(definition.Projections == Projections.Invalid && documentationLayout.ProcedureType == DocumentationProcedureType.NewViewOnCurrentDocument))
                                     {
                                         newView.CropBoxVisible = definition.CropBoxVisible;
                                     }
@@ -1510,7 +1510,7 @@ namespace Galritra.Revit
             objectTT.BasisZ = oDirZ.Normalize();
 
             // Copied views (-1) keep an identity transform and only take the size.
-            if ((int)definition.Projections != -1)
+            if (definition.Projections != Projections.Invalid)
             {
                 var transform = objectTT;
                 if (Math.Round(hanP.Z, 6) != 0)
@@ -2983,12 +2983,12 @@ namespace Galritra.Revit
 
             if (familyinstance != null)
             {
-                var gus = _collectionrepository.GetSubElements(familyinstance).ToList();
-                if (gus.Count > 0)
+                var subElementIds = _collectionrepository.GetSubElements(familyinstance).ToList();
+                if (subElementIds.Count > 0)
                 {
-                    foreach (var guid in gus)
+                    foreach (var subElementId in subElementIds)
                     {
-                        foreach (var eid in _collectionrepository.GetSubElements(_document.GetElement(guid)))
+                        foreach (var eid in _collectionrepository.GetSubElements(_document.GetElement(subElementId)))
                         {
                             if (elementinstances.Where(e => e.IntegerValue == eid.IntegerValue).FirstOrDefault() == null)
                             {
@@ -3042,12 +3042,12 @@ namespace Galritra.Revit
                     familyinstance = el as FamilyInstance;
                     if (familyinstance != null)
                     {
-                        var gus = _collectionrepository.GetSubElements(familyinstance).ToList();
-                        if (gus.Count > 0)
+                        var subElementIds = _collectionrepository.GetSubElements(familyinstance).ToList();
+                        if (subElementIds.Count > 0)
                         {
-                            foreach (var guid in gus)
+                            foreach (var subElementId in subElementIds)
                             {
-                                elementinstances.Add(guid);
+                                elementinstances.Add(subElementId);
                             }
                         }
 
@@ -3869,12 +3869,12 @@ namespace Galritra.Revit
 
                         if (familyInst != null)
                         {
-                            var gus = GetSubElements(familyInst).ToList();
-                            if (gus != null)
+                            var subElementIds = GetSubElements(familyInst).ToList();
+                            if (subElementIds != null)
                             {
-                                foreach (var guid in GetSubElements(familyInst).ToList())
+                                foreach (var subElementId in GetSubElements(familyInst).ToList())
                                 {
-                                    var memberElement = _document.GetElement(guid);
+                                    var memberElement = _document.GetElement(subElementId);
                                     member = _document.GetElement(memberElement.GetTypeId());
                                     if (member != null)
                                     {
@@ -3896,12 +3896,12 @@ namespace Galritra.Revit
 
                                     if (familyInst != null)
                                     {
-                                        gus = GetSubElements(familyInst).ToList();
-                                        if (gus != null)
+                                        subElementIds = GetSubElements(familyInst).ToList();
+                                        if (subElementIds != null)
                                         {
-                                            foreach (var gusg in GetSubElements(familyInst).ToList())
+                                            foreach (var nestedSubElementId in GetSubElements(familyInst).ToList())
                                             {
-                                                var memberElem = _document.GetElement(gusg);
+                                                var memberElem = _document.GetElement(nestedSubElementId);
                                                 member = _document.GetElement(memberElem.GetTypeId());
                                                 if (member != null)
                                                 {
@@ -3965,12 +3965,12 @@ namespace Galritra.Revit
             var familyinstance = element as FamilyInstance;
             if (familyinstance != null)
             {
-                var gus = familyinstance.GetSubComponentIds().ToList();
-                if (gus.Count > 0)
+                var subElementIds = familyinstance.GetSubComponentIds().ToList();
+                if (subElementIds.Count > 0)
                 {
-                    foreach (var guid in gus)
+                    foreach (var subElementId in subElementIds)
                     {
-                        foreach (var eid in GetSubElements(_document.GetElement(guid)))
+                        foreach (var eid in GetSubElements(_document.GetElement(subElementId)))
                         {
                             elementSet.Add(eid);
                         }

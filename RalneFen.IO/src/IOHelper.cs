@@ -86,7 +86,6 @@ namespace RalneFen.IO
         /// <returns>true if local false otherwise</returns>
         public static bool IsLocal(DirectoryInfo dir)
         {
-            var bol = false;
             foreach (var d in DriveInfo.GetDrives())
             {
                 if (dir.Root.FullName.Equals(d.Name))
@@ -97,7 +96,7 @@ namespace RalneFen.IO
                 }
             }
 
-            return bol;
+            return false;
         }
 
         /// <summary>
