@@ -374,7 +374,7 @@ namespace Galritra.Revit
                                 // subtracted from the margin. This offsets the full width that
                                 // CalculateViewLeft adds for a first cell, so the cell centre
                                 // lands at margin + half width.
-                                var marginFixedColumns = leftMarginCentered - 0.5 * singleCss[0].Width * 304.8;
+                                var marginFixedColumns = leftMarginCentered - 0.5 * singleCss[0].Width * ScheduleRepository.FEET_TO_MM;
                                 currentX = CalculateViewLeft(currentX, singleCss[0].Width, 
                                     sheetRow.LeftMargin + marginFixedColumns, 
                                     sheetDefinition.FixedColumns
@@ -419,8 +419,8 @@ namespace Galritra.Revit
                                         // half the fixed size is added to reach the centre.
                                         // Example: X = 304.8 mm is 1 ft to the right of the left
                                         // edge, plus FixedWidth / 2.
-                                        viewForSheet.X = rowItem.X / 304.8;
-                                        viewForSheet.Y = rowItem.Y / 304.8;
+                                        viewForSheet.X = rowItem.X / ScheduleRepository.FEET_TO_MM;
+                                        viewForSheet.Y = rowItem.Y / ScheduleRepository.FEET_TO_MM;
 
                                         viewForSheet.X = m_sheetShiftX - m_outlineU + viewForSheet.X + cellSize.FixedWidth / 2;
                                         viewForSheet.Y = m_sheetShiftY + m_outlineV - viewForSheet.Y - cellSize.FixedHeight / 2;
@@ -618,8 +618,8 @@ namespace Galritra.Revit
         {
             double result = 0;
 
-            leftMargin = leftMargin / 304.8; // Convert to feet
-            viewMargin = viewMargin / 304.8; // Convert to feet
+            leftMargin = leftMargin / ScheduleRepository.FEET_TO_MM; // Convert to feet
+            viewMargin = viewMargin / ScheduleRepository.FEET_TO_MM; // Convert to feet
 
             result = viewLeft;
             if (!viewLeft.Equals(0))
@@ -643,7 +643,7 @@ namespace Galritra.Revit
         {
             double result;
 
-            topMargin = topMargin / 304.8; //Convert to feet
+            topMargin = topMargin / ScheduleRepository.FEET_TO_MM; //Convert to feet
 
             result = viewTop - topMargin;
             // A value of 0 means "first row", so the top edge of the sheet is added only then.
@@ -663,7 +663,7 @@ namespace Galritra.Revit
         {
             double totalWidth = 0;
             double nCells = 0;
-            leftMargin = leftMargin / 304.8;
+            leftMargin = leftMargin / ScheduleRepository.FEET_TO_MM;
             foreach (CellSize cell in cells)
             {
                 if (cell.Width > 0)
@@ -672,13 +672,13 @@ namespace Galritra.Revit
                     nCells++;
                 }
             }
-            var result = m_outlineU - totalWidth - 2 * leftMargin - m_viewOffsetH / 304.8 *
+            var result = m_outlineU - totalWidth - 2 * leftMargin - m_viewOffsetH / ScheduleRepository.FEET_TO_MM *
                     (nCells - 1 < 0 ? 0 : nCells - 1);
             // With fixed columns the free space is split in two, so it ends up as a single left
             // offset.
             if (fixedColumns)
                 nCells = 1;
-            return result / (nCells + 1) * 304.8;
+            return result / (nCells + 1) * ScheduleRepository.FEET_TO_MM;
         }
 
         /// <summary>
@@ -963,7 +963,7 @@ namespace Galritra.Revit
                             if((currentRowNumber < viewset.RowNumber))
                             {
                                 x = 0;
-                                y += maxHeight + (documentationLayout.SheetLayout.ViewSetOffsetVertical / 304.8);
+                                y += maxHeight + (documentationLayout.SheetLayout.ViewSetOffsetVertical / ScheduleRepository.FEET_TO_MM);
                                 currentRowNumber += 1;
                             }
 
@@ -971,7 +971,7 @@ namespace Galritra.Revit
                             viewset.SheetInfo.SheetNumber = viewset.SheetNumber.ToString();
 
                             var status = CreateSheet(documentationLayout, viewset.SheetInfo, null, ref viewSheet, x, y, subTransaction);
-                            x += viewset.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / 304.8);
+                            x += viewset.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / ScheduleRepository.FEET_TO_MM);
                             if (status == SheetItemStatus.CreatedNew || status == SheetItemStatus.AlreadyExists)
                             {
                                 // Several sets on one sheet return the same sheet, so it is
@@ -1456,16 +1456,16 @@ namespace Galritra.Revit
                     lastcolumn += 1;
                 }
 
-                if (rowHeight != 0) intBlockHeight += rowHeight + layout.ViewOffsetVertical / 304.8;
-                if (intBlockWidth < rowWidth) intBlockWidth = rowWidth + layout.MarginLeft / 304.8;
+                if (rowHeight != 0) intBlockHeight += rowHeight + layout.ViewOffsetVertical / ScheduleRepository.FEET_TO_MM;
+                if (intBlockWidth < rowWidth) intBlockWidth = rowWidth + layout.MarginLeft / ScheduleRepository.FEET_TO_MM;
                 lastcolumn = 0;
                 lastrow += 1;
             }
             // The gap added after the last row is taken off again, so gaps only fall between rows.
-            intBlockHeight -= layout.ViewOffsetVertical / 304.8;
+            intBlockHeight -= layout.ViewOffsetVertical / ScheduleRepository.FEET_TO_MM;
             // The top margin of the row keyed 1 on the first sheet definition is added. Every
             // layout is expected to have it.
-            intBlockHeight += (layout.MarginTop + layout.Sheets.FirstOrDefault().SheetRows[1].TopMargin) / 304.8;
+            intBlockHeight += (layout.MarginTop + layout.Sheets.FirstOrDefault().SheetRows[1].TopMargin) / ScheduleRepository.FEET_TO_MM;
 
             result.BlockWidth = intBlockWidth;
             result.BlockHeight = intBlockHeight;
@@ -1501,30 +1501,30 @@ namespace Galritra.Revit
             int sheetNumber = 1;
             int rowNumber = 1;
 
-            double titleblockW = -documentationLayout.SheetLayout.TitleBlockWidth / 304.8;
-            double titleblockH = documentationLayout.SheetLayout.TitleBlockHeight / 304.8;
+            double titleblockW = -documentationLayout.SheetLayout.TitleBlockWidth / ScheduleRepository.FEET_TO_MM;
+            double titleblockH = documentationLayout.SheetLayout.TitleBlockHeight / ScheduleRepository.FEET_TO_MM;
 
             foreach (var viewSetInfo in viewSetInfos)
             {
                 if (maxHeight < viewSetInfo.Height) maxHeight = viewSetInfo.Height;
                 // The first set always stays on sheet 1, row 1, whatever its size.
-                if (x + viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / 304.8) < titleblockW && y - maxHeight - (documentationLayout.SheetLayout.ViewSetOffsetVertical / 304.8) > 0
-                    || x + viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / 304.8) > titleblockW && x + viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / 304.8) < 0
-                     && y - maxHeight - (documentationLayout.SheetLayout.ViewSetOffsetVertical / 304.8) > titleblockH || viewSetInfo == viewSetInfos.First())
+                if (x + viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / ScheduleRepository.FEET_TO_MM) < titleblockW && y - maxHeight - (documentationLayout.SheetLayout.ViewSetOffsetVertical / ScheduleRepository.FEET_TO_MM) > 0
+                    || x + viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / ScheduleRepository.FEET_TO_MM) > titleblockW && x + viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / ScheduleRepository.FEET_TO_MM) < 0
+                     && y - maxHeight - (documentationLayout.SheetLayout.ViewSetOffsetVertical / ScheduleRepository.FEET_TO_MM) > titleblockH || viewSetInfo == viewSetInfos.First())
                 {
-                    x += viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / 304.8);
+                    x += viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / ScheduleRepository.FEET_TO_MM);
                 }
-                else if (x + viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / 304.8) > 0
-                    && y - 2 * maxHeight - (documentationLayout.SheetLayout.ViewSetOffsetVertical / 304.8) > 0
-                    || x + viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / 304.8) > titleblockW && x + viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / 304.8) < 0
-                     && y - 2 * maxHeight - (documentationLayout.SheetLayout.ViewSetOffsetVertical / 304.8) > 0
-                     && y - maxHeight - (documentationLayout.SheetLayout.ViewSetOffsetVertical / 304.8) < titleblockH)
+                else if (x + viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / ScheduleRepository.FEET_TO_MM) > 0
+                    && y - 2 * maxHeight - (documentationLayout.SheetLayout.ViewSetOffsetVertical / ScheduleRepository.FEET_TO_MM) > 0
+                    || x + viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / ScheduleRepository.FEET_TO_MM) > titleblockW && x + viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / ScheduleRepository.FEET_TO_MM) < 0
+                     && y - 2 * maxHeight - (documentationLayout.SheetLayout.ViewSetOffsetVertical / ScheduleRepository.FEET_TO_MM) > 0
+                     && y - maxHeight - (documentationLayout.SheetLayout.ViewSetOffsetVertical / ScheduleRepository.FEET_TO_MM) < titleblockH)
                 {
                     // Starting a new row moves down by the tallest set so far plus the vertical
                     // gap, and resets X to the left edge.
-                    y = y - maxHeight - (documentationLayout.SheetLayout.ViewSetOffsetVertical / 304.8);
+                    y = y - maxHeight - (documentationLayout.SheetLayout.ViewSetOffsetVertical / ScheduleRepository.FEET_TO_MM);
                     x = -m_outlineU + m_sheetShiftX;
-                    x += viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / 304.8);
+                    x += viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / ScheduleRepository.FEET_TO_MM);
                     maxHeight = viewSetInfo.Height;
                     rowNumber += 1;
                 }
@@ -1534,7 +1534,7 @@ namespace Galritra.Revit
                     // to 1.
                     x = -m_outlineU + m_sheetShiftX;
                     y = +m_outlineV + m_sheetShiftY;
-                    x += viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / 304.8);
+                    x += viewSetInfo.Width + (documentationLayout.SheetLayout.ViewSetOffsetHorizontal / ScheduleRepository.FEET_TO_MM);
                     maxHeight = 0;
                     sheetNumber += 1;
                     rowNumber = 1;

@@ -207,7 +207,7 @@ namespace Galritra.Revit
 
                         CollectionRepository collectionRepository = new CollectionRepository(this.m_document);
                         SortedList documentLevels = collectionRepository.GetDocumentLevels();
-                        double largesteLevelNumValue = Math.Round((double)documentLevels.GetKey(documentLevels.Keys.Count - 1) * 304.8, 0);
+                        double largesteLevelNumValue = Math.Round((double)documentLevels.GetKey(documentLevels.Keys.Count - 1) * ScheduleRepository.FEET_TO_MM, 0);
                         int levelPaddingLength = largesteLevelNumValue.ToString().Length;
 
                         using (FilteredElementCollector collector = new FilteredElementCollector(this.m_document).OfClass(typeof(SpatialElement)))
@@ -229,7 +229,7 @@ namespace Galritra.Revit
                                 {
                                     if (rootNodeCat.Nodes.Find(level.Id.IntegerValue.ToString(), false).Count() == 0)
                                     {
-                                        double tmpElevation = Math.Round(level.Elevation * 304.8, 0);
+                                        double tmpElevation = Math.Round(level.Elevation * ScheduleRepository.FEET_TO_MM, 0);
 
                                         string levelDescNumValue = string.Format($"{{0:{string.Concat(Enumerable.Repeat("0", levelPaddingLength))}}}", tmpElevation);
 

@@ -107,9 +107,9 @@ namespace Galritra.Revit
 
             // Sheet offsets are entered in millimetres and divided by 304.8 into Revit's internal
             // feet. For example, 500 mm becomes 500 / 304.8 ≈ 1.64 ft.
-            m_bbXY = documentationLayout.SheetLayout.BBSideOffset / 304.8;
-            m_bbZU = documentationLayout.SheetLayout.BBTopOffset / 304.8;
-            m_bbZD = documentationLayout.SheetLayout.BBBottomOffset / 304.8;
+            m_bbXY = documentationLayout.SheetLayout.BBSideOffset / ScheduleRepository.FEET_TO_MM;
+            m_bbZU = documentationLayout.SheetLayout.BBTopOffset / ScheduleRepository.FEET_TO_MM;
+            m_bbZD = documentationLayout.SheetLayout.BBBottomOffset / ScheduleRepository.FEET_TO_MM;
 
             m_currentViewCount = 0;
 
@@ -580,7 +580,7 @@ namespace Galritra.Revit
                                 // less keeps the type's default, and 3D views have no far clip.
                                 if ((definition.FarClip > 0) && (definition.Projections != Projections.Twee3D))
                                 {
-                                    ParameterRepository.SetParamValue(newView, RevitBuiltInParameter.VIEWER_BOUND_OFFSET_FAR, definition.FarClip / 304.8);
+                                    ParameterRepository.SetParamValue(newView, RevitBuiltInParameter.VIEWER_BOUND_OFFSET_FAR, definition.FarClip / ScheduleRepository.FEET_TO_MM);
                                 }
 
                                 foreach (var filterDef in documentationLayout.ViewLayout.ViewFilter)
@@ -2647,7 +2647,7 @@ namespace Galritra.Revit
                             viewWidth = viewWidth + dVal;
                         }
                     }
-                    viewDataforSheet.ViewWidth = viewWidth / 304.8;
+                    viewDataforSheet.ViewWidth = viewWidth / ScheduleRepository.FEET_TO_MM;
                 }
                 catch (Exception ex)
                 {
@@ -3938,7 +3938,7 @@ namespace Galritra.Revit
                 var grouped = ups.ToList().OrderBy(l => l.Origin.Z).ToList();
 
                 // Section width is in millimetres and converted to feet.
-                var maximumSectionWidth = layout.ViewLayout.SectionWidth / 304.8;
+                var maximumSectionWidth = layout.ViewLayout.SectionWidth / ScheduleRepository.FEET_TO_MM;
 
                 for (int i = 0; i < grouped.Count() - 1; i++)
                 {
