@@ -3562,13 +3562,13 @@ namespace Galritra.Revit
             }
 
             var views = new FilteredElementCollector(_document).OfClass(typeof(View));
-            var views2 = documentationLayout.ViewLayout.Views.Where(item => item.LinkViewTemplate);
-            if (views2.Count() < 1)
+            var linkedViewDefinitions = documentationLayout.ViewLayout.Views.Where(item => item.LinkViewTemplate);
+            if (linkedViewDefinitions.Count() < 1)
             {
                 return viewTemplates;
             }
 
-            var viewTemplateIds = views2.Select(item => item.ViewTemplate).Select(item => item.Id).ToList();
+            var viewTemplateIds = linkedViewDefinitions.Select(item => item.ViewTemplate).Select(item => item.Id).ToList();
             foreach (var item in views.ToElements())
             {
                 var t = item as View;

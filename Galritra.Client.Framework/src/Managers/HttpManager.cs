@@ -98,9 +98,9 @@ namespace Galritra.Client.Framework.Managers
                     throw ex;
                 }                
             }
-            var ex2 = new HttpRequestException(Properties.Resources.ResourceManager.GetString("MessageHttpResponseFailed", new System.Globalization.CultureInfo(Globals.GetLanguage(application))));
-            _loggingManager.AddinException(monitoredExecutionBlock, String.Format("Http response failed with Status: {0}", response.StatusCode), ex2);
-            throw ex2;
+            var responseFailedException = new HttpRequestException(Properties.Resources.ResourceManager.GetString("MessageHttpResponseFailed", new System.Globalization.CultureInfo(Globals.GetLanguage(application))));
+            _loggingManager.AddinException(monitoredExecutionBlock, String.Format("Http response failed with Status: {0}", response.StatusCode), responseFailedException);
+            throw responseFailedException;
         }
     }
 }
