@@ -1,6 +1,6 @@
 /* Stand-in for the Windows kernel32 private-profile (INI file) functions, which Linux lacks:
  * GetPrivateProfileString, GetPrivateProfileSection, WritePrivateProfileString and
- * WritePrivateProfileSection, with the string forms Mono passes for 024 IniEditor's declarations.
+ * WritePrivateProfileSection, with the string forms Mono passes for RalneFen.IO IniEditor's declarations.
  * Built into libkernel32.so by Kernel32Ini.targets; INI files are read and written as UTF-8.
  * Sections and keys match without regard to case; values are trimmed. */
 #include <stdio.h>

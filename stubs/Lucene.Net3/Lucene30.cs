@@ -1,4 +1,4 @@
-// Stand-in for the Lucene.Net 3.0.3 API (the members 017 RalneFen.UserContent calls), handing each call on to the
+// Stand-in for the Lucene.Net 3.0.3 API (the members RalneFen.UserContent calls), handing each call on to the
 // served Lucene.Net 4.8.0-beta00018 package (referenced under the extern alias L48).
 extern alias L48;
 

@@ -1,5 +1,5 @@
 // Stand-in for the vendor's web API (see WebServiceServer.cs): the catalogue, family, pipe-definition and
-// solution endpoints the cloud-services part (030) calls, each answer computed from the files under data/catalog,
+// solution endpoints the cloud-services part (RalneFen.CloudServices) calls, each answer computed from the files under data/catalog,
 // data/family, data/pipedefinition and data/blob and from the request's parameters. It has no solver: a solution
 // request comes back as its own graph with the parts' family containers looked up.
 using System;

@@ -104,7 +104,7 @@ namespace RalneFen.Definitions
         RevitSpaces = 750,
         RalneFenProjectGroup = 901,
         RalneFenProjectGroupDependencies = 902,
-        // The view repository's (005) element kinds, numbered on from 1001.
+        // The view repository's (Galritra.Revit) element kinds, numbered on from 1001.
         Assemblies = 1001,
         AssembliesAndGroupTypes,
         AssembliesPerProject,
@@ -160,7 +160,7 @@ namespace RalneFen.Definitions
         CutU = 401,
         Bottom,
         None = 900,
-        // Names the view repository (005) uses; the aliases keep the stored values above.
+        // Names the view repository (Galritra.Revit) uses; the aliases keep the stored values above.
         Elevation_Front = Front, ElevationFront = Front,
         Elevation_Back = Back, ElevationBack = Back,
         Left = SideL, Elevation_Left = SideL, ElevationLeft = SideL,

@@ -12,7 +12,7 @@ namespace RalneFen.Definitions
         GalritraFamily = 3,
         // Arbitrary offset
         PipeDefinition = 9,
-        // The kinds of the user content library (017), numbered on from 10.
+        // The kinds of the user content library (RalneFen.UserContent), numbered on from 10.
         None = 10,
         RvtFamily,
         UserRvtFamily,

@@ -19,7 +19,7 @@ namespace RalneFen.Definitions
         /// Values 7 and 8 are unused; Obsolete keeps 9, so stored numbers stay stable.
         /// </summary>
         Obsolete = 9,       // The sheet item is obsolete
-        // States of the view repository's (005) update detection.
+        // States of the view repository's (Galritra.Revit) update detection.
         CreatedNew = 10,
         AlreadyExists,
         Revised,

@@ -27,7 +27,7 @@ namespace RalneFen.Definitions
         NotBeginsWith = 11,
         EndsWith = 12,
         NotEndsWith = 13,
-        // The names the view repository (005) uses for the same criteria.
+        // The names the view repository (Galritra.Revit) uses for the same criteria.
         None = Invalid,
         Greater = GreaterThan,
         GreaterOrEqual = GreaterThanOrEqual,

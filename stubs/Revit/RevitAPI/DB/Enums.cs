@@ -56,7 +56,7 @@ namespace Autodesk.Revit.DB
         OST_VolumeOfInterest = -2000049,
     }
 
-    /// <summary>Numbers as 032's TMRoutingPreferenceRuleGroupType, which 038 casts to this.</summary>
+    /// <summary>Numbers as RalneFen's TMRoutingPreferenceRuleGroupType, which RalneFen.RevitLayer casts to this.</summary>
     public enum RoutingPreferenceRuleGroupType
     {
         Undefined = -1,

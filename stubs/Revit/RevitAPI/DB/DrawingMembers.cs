@@ -1,4 +1,4 @@
-// Stand-in for the Revit API, written from the callers: the members 033 RalneFen.Drawing calls.
+// Stand-in for the Revit API, written from the callers: the members RalneFen.Drawing calls.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Autodesk.Revit.DB.Architecture;
@@ -33,7 +33,7 @@ namespace Autodesk.Revit.DB
 
 namespace Autodesk.Revit.DB
 {
-    // Members 026 RalneFen.CADConversion calls.
+    // Members RalneFen.CADConversion calls.
     public partial class MEPCurve
     {
         /// <summary>Width and height (feet) of a rectangular or oval pipe, duct or cable tray.</summary>
@@ -52,7 +52,7 @@ namespace Autodesk.Revit.DB.Plumbing
 
 namespace Autodesk.Revit.DB
 {
-    // Members 017 RalneFen.UserContent calls.
+    // Members RalneFen.UserContent calls.
     /// <summary>A room or space tag.</summary>
     public partial class SpatialElementTag : Element
     {
