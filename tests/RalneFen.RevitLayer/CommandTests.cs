@@ -7,7 +7,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenRevitLayer
 {
-    /// <summary>R1 (hide and show linked models) and R2 (button availability), on a stand-in document.</summary>
+    /// <summary>Hiding and showing linked models, and button availability, on a stand-in document.</summary>
     public class CommandTests
     {
         private static UIApplication OpenInHost(Document doc, ViewType viewType)

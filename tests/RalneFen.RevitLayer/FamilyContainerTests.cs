@@ -12,7 +12,7 @@ using View = Autodesk.Revit.DB.View;
 
 namespace RalneFen.Tests.RalneFenRevitLayer
 {
-    /// <summary>R4: a catalogue product's family, served by the web stand-in, loaded with its parameters and lookup table.</summary>
+    /// <summary>A catalogue product's family, served by the web stand-in, loaded with its parameters and lookup table.</summary>
     [Collection("RevitLayerGlobal")]
     public class FamilyContainerTests
     {

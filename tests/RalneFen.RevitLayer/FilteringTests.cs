@@ -9,7 +9,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenRevitLayer
 {
-    /// <summary>R7: nesting analysis, the elements inside a room, and host values copied to nested elements.</summary>
+    /// <summary>Nesting analysis, the elements inside a room, and host values copied to nested elements.</summary>
     [Collection("RevitLayerGlobal")]
     public class FilteringTests
     {

@@ -17,7 +17,7 @@ using View = Autodesk.Revit.DB.View;
 
 namespace RalneFen.Tests.RalneFenRevitLayer
 {
-    /// <summary>R10: a pipe in the model turned into a catalogue part, with the pipe system its type maps to.</summary>
+    /// <summary>A pipe in the model turned into a catalogue part, with the pipe system its type maps to.</summary>
     [Collection("RevitLayerGlobal")]
     public class MepCurveToPartTests
     {

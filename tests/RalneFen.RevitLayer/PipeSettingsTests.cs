@@ -10,7 +10,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenRevitLayer
 {
-    /// <summary>R9: pipe and duct types created from catalogue definitions and exported back; system types.</summary>
+    /// <summary>Pipe and duct types created from catalogue definitions and exported back; system types.</summary>
     [Collection("RevitLayerGlobal")]
     public class PipeSettingsTests
     {

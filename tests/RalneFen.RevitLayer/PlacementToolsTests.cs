@@ -11,7 +11,7 @@ using View = Autodesk.Revit.DB.View;
 
 namespace RalneFen.Tests.RalneFenRevitLayer
 {
-    /// <summary>R5: every type of every family file in a folder (and its subfolders) placed in the model.</summary>
+    /// <summary>Every type of every family file in a folder (and its subfolders) placed in the model.</summary>
     [Collection("RevitLayerGlobal")]
     public class PlacementToolsTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenRevitLayer
 {
-    /// <summary>R6: the project's families saved to a folder beside the project, one per category; a group saved and loaded back.</summary>
+    /// <summary>The project's families saved to a folder beside the project, one per category; a group saved and loaded back.</summary>
     [Collection("RevitLayerGlobal")]
     public class ProjectHelperTests
     {

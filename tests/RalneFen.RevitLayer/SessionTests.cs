@@ -6,7 +6,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenRevitLayer
 {
-    /// <summary>R3: the session snapshot the layer reads, and the error dialogs, on a stand-in document.</summary>
+    /// <summary>The session snapshot the layer reads, and the error dialogs, on a stand-in document.</summary>
     [Collection("RevitLayerGlobal")]
     public class SessionTests
     {

@@ -10,7 +10,7 @@ using View = Autodesk.Revit.DB.View;
 
 namespace RalneFen.Tests.RalneFenRevitLayer
 {
-    /// <summary>R10: switch article numbers and materials written from the fixture data to a switch and its nested parts.</summary>
+    /// <summary>Switch article numbers and materials written from the fixture data to a switch and its nested parts.</summary>
     [Collection("RevitLayerGlobal")]
     public class SwitchArticlesTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenRevitLayer
 {
-    /// <summary>R8: the search panel's lists and selection, and the view display (highlight, isolate, zoom), on a stand-in document.</summary>
+    /// <summary>The search panel's lists and selection, and the view display (highlight, isolate, zoom), on a stand-in document.</summary>
     [Collection("RevitLayerGlobal")]
     public class ViewDisplayTests
     {

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenUIRvtLayer
 {
-    /// <summary>R12: the news feed read at start-up and shown, at most once a week.</summary>
+    /// <summary>The news feed read at start-up and shown, at most once a week.</summary>
     public class NotificationTests
     {
         private static string Rss(DateTime newest) =>

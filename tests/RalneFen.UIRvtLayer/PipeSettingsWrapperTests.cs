@@ -7,7 +7,7 @@ using Xunit;
 
 namespace RalneFen.Tests.RalneFenUIRvtLayer
 {
-    /// <summary>R12: pipe settings saved to JSON and read back.</summary>
+    /// <summary>Pipe settings saved to JSON and read back.</summary>
     public class PipeSettingsWrapperTests
     {
         [Fact]
