@@ -138,8 +138,8 @@ namespace RalneFen.RevitLayer
 
             foreach (Space room in zone.Spaces)
             {
-                List<Element> benirij = GetElementsInsideSpace(room, viewId, excluded);
-                elementsInZones.AddRange(benirij);
+                List<Element> elementsInSpace = GetElementsInsideSpace(room, viewId, excluded);
+                elementsInZones.AddRange(elementsInSpace);
             }
 
             return elementsInZones;

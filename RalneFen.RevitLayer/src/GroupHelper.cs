@@ -280,14 +280,14 @@ namespace RalneFen.RevitLayer
 
                     CopyPasteOptions copyPasteOptions = new CopyPasteOptions();
 
-                    var c1 =
+                    var copiedIds =
                         ElementTransformUtils.CopyElements(tempDocument, lst_ElemIds, targetDocument, Transform.Identity,
                             copyPasteOptions);
 
                     if (!containsGroups)
                     {
                         //create group
-                        Autodesk.Revit.DB.Group createdGroup = targetDocument.Create.NewGroup(c1);
+                        Autodesk.Revit.DB.Group createdGroup = targetDocument.Create.NewGroup(copiedIds);
 
                         // Renaming to a name already in use gives a name with a number appended,
                         // so the returned type can differ from newGroupName.
@@ -300,7 +300,7 @@ namespace RalneFen.RevitLayer
                     else
                     {
                         //containsgroups --> check if a group dropped already exists
-                        foreach (ElementId childId in c1)
+                        foreach (ElementId childId in copiedIds)
                         {
                             Element curEl = DocumentClasses.GetElement(targetDocument, childId);
 

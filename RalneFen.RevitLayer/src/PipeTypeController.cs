@@ -432,14 +432,14 @@ namespace RalneFen.RevitLayer
             collector.OfClass(typeof(MEPCurveType));
             foreach (Element element in collector)
             {
-                MEPCurveType mepCureveType = element as MEPCurveType;
-                if (mepCureveType != null)
+                MEPCurveType mepCurveType = element as MEPCurveType;
+                if (mepCurveType != null)
                 {
                     // Type names can repeat across pipe, duct and tray categories. Only the first
                     // type seen for each name is kept, and the list is ordered by name.
-                    if (!(sortedList.ContainsKey(mepCureveType.Name)))
+                    if (!(sortedList.ContainsKey(mepCurveType.Name)))
                     {
-                        sortedList.Add(mepCureveType.Name, mepCureveType);
+                        sortedList.Add(mepCurveType.Name, mepCurveType);
                     }
                 }
             }
@@ -1018,23 +1018,23 @@ namespace RalneFen.RevitLayer
             {
                 return success;
             }
-            XmlNode httpdNode = tlNode.SelectSingleNode("RevitMaterial[translate(@name, 'ABCDEFGHIJKLMNOPQRSTUVWXYZ', 'abcdefghijklmnopqrstuvwxyz')=" + ToXPathLiteral(materialName.ToLower()) + "]");
-            if (httpdNode == null)
+            XmlNode rmNode = tlNode.SelectSingleNode("RevitMaterial[translate(@name, 'ABCDEFGHIJKLMNOPQRSTUVWXYZ', 'abcdefghijklmnopqrstuvwxyz')=" + ToXPathLiteral(materialName.ToLower()) + "]");
+            if (rmNode == null)
             {
-                XmlElement htpdElem = doc.CreateElement("RevitMaterial");
+                XmlElement rmElem = doc.CreateElement("RevitMaterial");
                 // Unlike pipe and system type names, the material name keeps its case in the file
                 // and in the cache key.
-                htpdElem.SetAttribute("name", materialName);
-                httpdNode = tlNode.AppendChild(htpdElem);
+                rmElem.SetAttribute("name", materialName);
+                rmNode = tlNode.AppendChild(rmElem);
             }
-            XmlElement httpNode = httpdNode.SelectSingleNode("PipeMaterial") as XmlElement;
-            if (httpNode == null)
+            XmlElement pmNode = rmNode.SelectSingleNode("PipeMaterial") as XmlElement;
+            if (pmNode == null)
             {
-                httpNode = doc.CreateElement("PipeMaterial");
-                httpdNode.AppendChild(httpNode);
+                pmNode = doc.CreateElement("PipeMaterial");
+                rmNode.AppendChild(pmNode);
             }
-            httpNode.SetAttribute("code", pipeMaterialCode);
-            httpNode.InnerText = pipeMaterialDescription;
+            pmNode.SetAttribute("code", pipeMaterialCode);
+            pmNode.InnerText = pipeMaterialDescription;
             IOHelper.CheckOrCreatePath(new FileInfo(fileName));
             doc.Save(fileName);
             //Update the dictionary

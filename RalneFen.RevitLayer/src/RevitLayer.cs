@@ -359,7 +359,7 @@ namespace RalneFen.RevitLayer
         public static string GetParameterValue(FamilyParameter fp, FamilyType ft)
         {
             var strRet = "";
-            var idDOR = "";
+            var valueText = "";
 
             switch (fp.StorageType)
             {
@@ -376,15 +376,15 @@ namespace RalneFen.RevitLayer
                     }
                     else
                     {
-                        idDOR = ParameterEditing.ExtractValue(idDOR);
+                        valueText = ParameterEditing.ExtractValue(valueText);
                         // For de, fr, ... based systems, this is necessary since the point and the comma have different meanings
-                        if (idDOR.LastIndexOf(",", StringComparison.Ordinal) > idDOR.LastIndexOf(".", StringComparison.Ordinal))
+                        if (valueText.LastIndexOf(",", StringComparison.Ordinal) > valueText.LastIndexOf(".", StringComparison.Ordinal))
                         {
-                            idDOR = idDOR.Replace(".", "");
-                            idDOR = idDOR.Replace(",", ".");
+                            valueText = valueText.Replace(".", "");
+                            valueText = valueText.Replace(",", ".");
                         }
 
-                        strRet = idDOR;
+                        strRet = valueText;
                     }
 
                     break;

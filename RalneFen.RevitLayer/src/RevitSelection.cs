@@ -142,7 +142,7 @@ namespace RalneFen.RevitLayer
 
                 if (activeView.SketchPlane == null)
                 {
-                    using (Transaction lTq = new Transaction(document, 
+                    using (Transaction transaction = new Transaction(document, 
                                "set workPlane for view " + activeView.Name))
                     {
                         // A transaction is opened only when no transaction is already running. If
@@ -150,14 +150,14 @@ namespace RalneFen.RevitLayer
                         bool flag = !document.IsModifiable;
                         if (flag)
                         {
-                            lTq.Start();
+                            transaction.Start();
                         }
                         Plane plane = baseLess.CreatePlane(activeView.ViewDirection, activeView.Origin);
                         SketchPlane sketchPlane = SketchPlane.Create(document, plane);
                         activeView.SketchPlane = sketchPlane;
                         if (flag)
                         {
-                            lTq.Commit();
+                            transaction.Commit();
                         }
                     }
                 }

@@ -160,9 +160,9 @@ namespace RalneFen.RevitLayer
                 // is returned.
                 ParameterMap = element.ParametersMap;
             }
-            catch (InvalidOperationException excpetion)
+            catch (InvalidOperationException exception)
             {
-                Logging.Logging.ForApp("RalneFen").LogException(excpetion);
+                Logging.Logging.ForApp("RalneFen").LogException(exception);
                 //Don't have to do anything, means paramter doesn't exist
             }
 

@@ -239,10 +239,10 @@ namespace RalneFen.RevitLayer
                                        Autodesk.Revit.DB.TextNoteType textNoteType,
                                        double charWidth, Autodesk.Revit.DB.TextAlignFlags textAlignFlags)
         {
-            Autodesk.Revit.DB.TextNote text2 = null;
+            Autodesk.Revit.DB.TextNote textNote = null;
             if (view == null || string.IsNullOrEmpty(text))
             {
-                return text2;
+                return textNote;
             }
             // A width of -1 means no explicit width. AddTextNoteByType clamps it to 0.
             double width = -1;
@@ -262,7 +262,7 @@ namespace RalneFen.RevitLayer
                 {
                     subTrans.Start();
 
-                    text2 = AddTextNoteByType(doc, view, text, insXYZ, dirXYZ, Autodesk.Revit.DB.XYZ.BasisZ, textNoteType, width, textAlignFlags, 0);
+                    textNote = AddTextNoteByType(doc, view, text, insXYZ, dirXYZ, Autodesk.Revit.DB.XYZ.BasisZ, textNoteType, width, textAlignFlags, 0);
 
                     // commit sub transaction
                     subTrans.Commit();
@@ -276,7 +276,7 @@ namespace RalneFen.RevitLayer
                     throw new Exception(ex.Message);
                 }
             }
-            return text2;
+            return textNote;
         }
 
 

@@ -494,15 +494,15 @@ namespace RalneFen.RevitLayer
 
                 // The flex branch follows the same order as the rigid duct branch above. Here a
                 // creation failure is logged instead of silently ignored.
-                var flextDuct = GetFirstFlexDuctUsingType(doc, flexDuctType);
+                var flexDuct = GetFirstFlexDuctUsingType(doc, flexDuctType);
 
                 var needsDelete = false;
-                if (flextDuct == null)
+                if (flexDuct == null)
                 {
                     //Creating a duct to determine shape
                     try
                     {
-                        flextDuct = new Creation(doc).CreateFlexDuct(flexDuctType.Id, ElementId.InvalidElementId, ElementId.InvalidElementId, XYZ.Zero, new XYZ(0.1, 0, 0));
+                        flexDuct = new Creation(doc).CreateFlexDuct(flexDuctType.Id, ElementId.InvalidElementId, ElementId.InvalidElementId, XYZ.Zero, new XYZ(0.1, 0, 0));
                         needsDelete = true;
                     }
                     catch (Exception e)
@@ -511,18 +511,18 @@ namespace RalneFen.RevitLayer
                     }
                 }
 
-                if (flextDuct != null)
+                if (flexDuct != null)
                 {
                     try
                     {
-                        if (flextDuct.Diameter > 0)
+                        if (flexDuct.Diameter > 0)
                         {
                             result = (int)ConnectorProfileType.Round;
                         }
                     }
                     catch
                     {
-                        var connector = GetFirstConnector(flextDuct, true);
+                        var connector = GetFirstConnector(flexDuct, true);
                         if (connector != null)
                             result = (int)connector.Shape;
                         else
@@ -530,7 +530,7 @@ namespace RalneFen.RevitLayer
                     }
 
                     if (needsDelete)
-                        DocumentClasses.Delete(doc, flextDuct);
+                        DocumentClasses.Delete(doc, flexDuct);
 
                     return result;
                 }

@@ -69,15 +69,15 @@ public static class SearchHelper
                var ar = assemblies.Select("Name LIKE '" + EscapeLikeValue(assemblyInstance.Name) + " (*'").ToList();
                if (ar.Count > 0)
                {
-                  var temp1 = ar.FirstOrDefault()[1].ToString();
+                  var displayName = ar.FirstOrDefault()[1].ToString();
 
                   // Raises the count in the existing suffix: "A (2x)" is split on '(' and its last
                   // part "2x)" becomes 2, giving "A (3x)".
-                  if (temp1.EndsWith("x)"))
+                  if (displayName.EndsWith("x)"))
                   {
-                     var tmp1 = temp1.Split('(');
+                     var nameParts = displayName.Split('(');
                      ar.FirstOrDefault()[1] = assemblyInstance.Name + " (" +
-                                              (int.Parse(tmp1[tmp1.Length - 1].Replace("x)", "")) + 1) + "x)";
+                                              (int.Parse(nameParts[nameParts.Length - 1].Replace("x)", "")) + 1) + "x)";
                   }
                   else
                      ar.FirstOrDefault()[1] = assemblyInstance.Name + " (2x)";
@@ -188,12 +188,12 @@ public static class SearchHelper
                var ar = groups.Select("Name LIKE '" + EscapeLikeValue(group.Name) + " (*'").ToList();
                if (ar.Count > 0)
                {
-                  var temp1 = ar.FirstOrDefault()[1].ToString();
+                  var displayName = ar.FirstOrDefault()[1].ToString();
 
-                  if (temp1.EndsWith("x)"))
+                  if (displayName.EndsWith("x)"))
                   {
-                     var tmp1 = temp1.Split('(');
-                     ar.FirstOrDefault()[1] = group.Name + " (" + (int.Parse(tmp1[tmp1.Length - 1].Replace("x)", "")) +
+                     var nameParts = displayName.Split('(');
+                     ar.FirstOrDefault()[1] = group.Name + " (" + (int.Parse(nameParts[nameParts.Length - 1].Replace("x)", "")) +
                                               1) + "x)";
                   }
                   else

@@ -405,11 +405,11 @@ namespace RalneFen.RevitLayer
 				description = name;
 			}
 
-			ExternalDefinitionCreationOptions extDefOptionz = Revit20xx.baseLess.CreateExternalDefinitionCreationOptions(name, parameterType);
-			extDefOptionz.Visible = visible;
-			extDefOptionz.UserModifiable = allowUserModify;
-			extDefOptionz.Description = description;
-			return definitions.Create(extDefOptionz) as ExternalDefinition;
+			ExternalDefinitionCreationOptions extDefOptions = Revit20xx.baseLess.CreateExternalDefinitionCreationOptions(name, parameterType);
+			extDefOptions.Visible = visible;
+			extDefOptions.UserModifiable = allowUserModify;
+			extDefOptions.Description = description;
+			return definitions.Create(extDefOptions) as ExternalDefinition;
 		}
 
 		public static Parameter GetViewUnderLayParameter(View view)
