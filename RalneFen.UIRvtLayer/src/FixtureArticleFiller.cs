@@ -21,7 +21,7 @@ namespace RalneFen.UIRvtLayer
         public Result FillArticleNumbers()
         {
             // Every early exit returns Cancelled; only a successful article fill changes it.
-            var Result = Autodesk.Revit.UI.Result.Cancelled;
+            var result = Autodesk.Revit.UI.Result.Cancelled;
             var lst = new Selection(RevitLayerGlobal.RevObj.UIDocument).GetSelectedFamilyInstances();
 
             if (lst == null || lst.Count.Equals(0))
@@ -63,12 +63,12 @@ namespace RalneFen.UIRvtLayer
 
                 if (lst == null || lst.Count.Equals(0))
                 {
-                    return Result;
+                    return result;
                 }
             }
 
             //lst contains all selected family instances after the run the lines before
-            var FamID = new List<string>();
+            var familyNames = new List<string>();
 
             //Let's find DataFile for this family instance
             FamilyConfigurationSettings fcs = null;
@@ -78,11 +78,11 @@ namespace RalneFen.UIRvtLayer
             foreach (var fil in lst)
             {
                 var familyName = fil.Symbol.Family.Name;
-                // FamID makes each family's configuration get looked up once, however many
+                // familyNames makes each family's configuration get looked up once, however many
                 // instances share it.
-                if (!FamID.Contains(familyName))
+                if (!familyNames.Contains(familyName))
                 {
-                    FamID.Add(familyName);
+                    familyNames.Add(familyName);
                     var fc = FamilyProvider.GetFamilyConfiguration(familyName, string.Empty, string.Empty);
                     //Check whether the family has an associated datafile with articlenumbers in the possible format on the website
                     if (fc != null && !string.IsNullOrEmpty(fc.DataFileURL))
@@ -111,7 +111,7 @@ namespace RalneFen.UIRvtLayer
 
             if (fcs == null)
             {
-                return Result;
+                return result;
             }
 
             // cloudFile still holds the URI built for fcs, because the loop breaks right after
@@ -123,20 +123,20 @@ namespace RalneFen.UIRvtLayer
                 {
                     //located it - Should read this file now and write the hardware number to the familyinstances
                     var fh = new FixtureExcelHelper(ms);
-                    DataSet reader = fh.ConvertExcelToDataSet();
+                    DataSet articleData = fh.ConvertExcelToDataSet();
                     // An unreadable spreadsheet ends the command without a message.
-                    if (reader == null)
+                    if (articleData == null)
                     {
-                        return Result;
+                        return result;
                     }
 
-                    var sa = new SwitchArticlesHelper() { ArticleDataSet = reader };
+                    var sa = new SwitchArticlesHelper() { ArticleDataSet = articleData };
 
                     // Success can still carry an ErrorMessage, which is then shown as a warning.
-                    // On failure Result stays Cancelled.
+                    // On failure result stays Cancelled.
                     if (sa.SetSwitchArticleNumbers(lst))
                     {
-                        Result = Autodesk.Revit.UI.Result.Succeeded;
+                        result = Autodesk.Revit.UI.Result.Succeeded;
 
                         if (!string.IsNullOrEmpty(sa.ErrorMessage))
                         {
@@ -149,9 +149,9 @@ namespace RalneFen.UIRvtLayer
                     }
                 }
             }
-            // A file that is not an .xlsx containing "schakel" is skipped silently, leaving Result
+            // A file that is not an .xlsx containing "schakel" is skipped silently, leaving result
             // as Cancelled.
-            return Result;
+            return result;
         }
     }
 }

@@ -81,15 +81,15 @@ namespace RalneFen.UIRvtLayer
         public static void ShowNotification(String feedURL, UIControlledApplication uiControlledApplication)
         {
             string value = DalrivikRegistry.GetRegValue("Settings", "LastNotification", string.Empty);
-            DateTime token = DateTime.Now;
+            DateTime lastShown = DateTime.Now;
             // A missing or unparsable registry value counts as a year ago, so the first run always
             // passes the weekly check.
-            if (!DateTime.TryParse(value, out token))
+            if (!DateTime.TryParse(value, out lastShown))
             {
-                token = DateTime.Now.AddYears(-1);
+                lastShown = DateTime.Now.AddYears(-1);
             }
 
-            TimeSpan t = DateTime.Now.Subtract(token);
+            TimeSpan t = DateTime.Now.Subtract(lastShown);
             // Slightly under seven days, so a date stored at midnight a week ago still passes even
             // if Revit starts a little earlier in the day.
             double days = 6.9;
@@ -106,14 +106,14 @@ namespace RalneFen.UIRvtLayer
                 {
                     return;
                 }
-                FeedItem isToday =  feed.Items.OrderByDescending<FeedItem, System.DateTime?>(item => item.PublishingDate).FirstOrDefault<FeedItem>();
+                FeedItem newestItem =  feed.Items.OrderByDescending<FeedItem, System.DateTime?>(item => item.PublishingDate).FirstOrDefault<FeedItem>();
                 // Stops when the newest item is not at least a whole day newer than the last shown
                 // date, e.g. an item from the same day gives Days 0 and nothing is shown.
-                if ((isToday != null) && (isToday.PublishingDate.HasValue && (isToday.PublishingDate.Value.Subtract(token).Days <= 0)))
+                if ((newestItem != null) && (newestItem.PublishingDate.HasValue && (newestItem.PublishingDate.Value.Subtract(lastShown).Days <= 0)))
                 {
                     return;
                 }
-                if (isToday == null)
+                if (newestItem == null)
                 {
                     return;
                 }
