@@ -83,7 +83,7 @@ namespace RalneFen.RevitLayer
             // does not matter where, of wich size, etc, only that is not overlapping
             // to reference plane
             ModelCurve mod = doc.Create.NewModelCurve(
-                                                      (Curve) Line.CreateBound(
+                                                      Line.CreateBound(
                                                                                XYZ
                                                                                    .Zero,
                                                                                new XYZ(1,
@@ -216,7 +216,7 @@ namespace RalneFen.RevitLayer
             // now we create one model line on top of it
             // does not matter where, of wich size, etc, only that is not overlapping
             // to reference plane
-            ModelCurve mod = mainDoc.Create.NewModelCurve((Curve)Line.CreateBound(XYZ.Zero, new XYZ(1, 1, 1)), SketchPlane.Create(mainDoc, refp2.Id));
+            ModelCurve mod = mainDoc.Create.NewModelCurve(Line.CreateBound(XYZ.Zero, new XYZ(1, 1, 1)), SketchPlane.Create(mainDoc, refp2.Id));
 
             // append the end refence to our dim ref array
             refTempArr.Append(mod.GeometryCurve.GetEndPointReference(0));

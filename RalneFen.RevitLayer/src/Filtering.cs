@@ -283,9 +283,9 @@ namespace RalneFen.RevitLayer
                         {
                            
                                 StringBuilder sb = new StringBuilder();
-                                foreach (var e2 in alleIDint)
+                                foreach (var elementIdValue in alleIDint)
                                 {
-                                    Element e = RevitLayerGlobal.RevObj.Document.GetElement(new ElementId(e2));
+                                    Element e = RevitLayerGlobal.RevObj.Document.GetElement(new ElementId(elementIdValue));
                                     var elementtype = e.GetTypeId();
                                     var name = "";
                                     var typeElement = elementtype != null ? RevitLayerGlobal.RevObj.Document.GetElement(elementtype) : null;

@@ -1809,10 +1809,10 @@ namespace RalneFen.RevitLayer
                         if (maxSize < nominalDiameter)
                             maxSize = nominalDiameter;
                     }
-                    Element scheduleType = DocumentClasses.GetElement(m_document, pipeSegment.ScheduleTypeId) as Element;
+                    Element scheduleType = DocumentClasses.GetElement(m_document, pipeSegment.ScheduleTypeId);
                     if (scheduleType != null)
                         pipeSegmentDefinition.PipeScheduleTypeName = scheduleType.Name;
-                    Element material = DocumentClasses.GetElement(m_document, pipeSegment.MaterialId) as Element;
+                    Element material = DocumentClasses.GetElement(m_document, pipeSegment.MaterialId);
                     if (material != null)
                     {
                         pipeSegmentDefinition.MaterialName = material.Name;

@@ -181,8 +181,7 @@ namespace RalneFen.RevitLayer
 
     public ElementFilter CreateCategoryFilter(List<BuiltInCategory> categories)
     {
-        ElementMulticategoryFilter elementMulticategoryFilter = new ElementMulticategoryFilter(categories);
-        return elementMulticategoryFilter;
+        return new ElementMulticategoryFilter(categories);
     }
 
     public IList<Element> GetSelectedElements()

@@ -530,8 +530,7 @@ namespace RalneFen.RevitLayer
 
         public static ICollection<Element> GetModelElementsCollection(RvtDocument doc)
         {
-            var elements = new FilteredElementCollector(doc).WhereElementIsNotElementType().ToElements();
-            return elements;
+            return new FilteredElementCollector(doc).WhereElementIsNotElementType().ToElements();
         }
 
         /// <summary>

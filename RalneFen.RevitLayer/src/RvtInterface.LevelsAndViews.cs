@@ -129,7 +129,7 @@ namespace RalneFen.RevitLayer {
             if (tt != null) {
                 // The size is passed through m2F before being stored, so fontSize is expected in
                 // the caller's unit rather than the internal one.
-                SetParameterValue(baseLess.GetParameter(tt, RevitBuiltInParameter.TYPE_TEXT_SIZE), (object) RalneFen.Util.Util.m2F(fontSize));
+                SetParameterValue(baseLess.GetParameter(tt, RevitBuiltInParameter.TYPE_TEXT_SIZE), RalneFen.Util.Util.m2F(fontSize));
                 SetParameterValue(baseLess.GetParameter(tt, RevitBuiltInParameter.TYPE_TEXT_FONT), fontName);
             }
             

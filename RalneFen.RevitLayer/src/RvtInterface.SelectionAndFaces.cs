@@ -23,10 +23,9 @@ namespace RalneFen.RevitLayer
         public static FilteredElementCollector FilterBics(FilteredElementCollector filteredElementCollector,
             BuiltInCategory[] bics, string[] familyNames)
         {
-            var felC = filteredElementCollector;
             // Restricts the result to instances, so family types and symbols that share a category
             // or family name are left out.
-            felC.WhereElementIsNotElementType();
+            filteredElementCollector.WhereElementIsNotElementType();
             var elementFilters = new List<ElementFilter>();
             foreach (var bic in bics)
             {
@@ -50,8 +49,8 @@ namespace RalneFen.RevitLayer
             // An element must pass both OR groups, so a matching category with a non-matching
             // family name is excluded.
             var filter = new LogicalAndFilter(orFilter, orFN);
-            felC.WherePasses(filter);
-            return felC;
+            filteredElementCollector.WherePasses(filter);
+            return filteredElementCollector;
         }
 
         public static Reference SelectReference(UIDocument UIDoc, ObjectType objectType, Type selectionType,

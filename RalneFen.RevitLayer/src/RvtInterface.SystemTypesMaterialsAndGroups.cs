@@ -552,16 +552,16 @@ namespace RalneFen.RevitLayer
                 return -1;
             }
 
-            var ce1 = connectorElements.First();
+            var firstConnectorElement = connectorElements.First();
             // A pipe connector is always round. A duct connector reports its own shape. Anything
             // else is treated as rectangular.
-            if (ce1.IsPipeConnector()) //Cylinder
+            if (firstConnectorElement.IsPipeConnector()) //Cylinder
             {
                 result = (int)ConnectorProfileType.Round;
             }
-            else if (ce1.IsDuctConnector())
+            else if (firstConnectorElement.IsDuctConnector())
             {
-                result = ce1.GetConnectorShapeValue();
+                result = firstConnectorElement.GetConnectorShapeValue();
             }
             else //Bounding Box
             {

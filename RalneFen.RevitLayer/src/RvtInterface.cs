@@ -159,10 +159,10 @@ namespace RalneFen.RevitLayer
                 PartType rvtTrapParttype = (PartType) 28;
                 // The trap's type depends on its connector geometry. When connectors 1 and 2 lie
                 // in line, it is stored as value 4 instead of 28.
-                ConnectorCollection connectorCollection1 = part.GetConnectors();
-                if ( connectorCollection1.Count >= 2 )
+                ConnectorCollection connectors = part.GetConnectors();
+                if ( connectors.Count >= 2 )
                 {
-                    if ( Util.Util.AreConnectorsInLine(connectorCollection1[1].Position, connectorCollection1[1].Direction, connectorCollection1[2].Position, connectorCollection1[2].Direction, true) )
+                    if ( Util.Util.AreConnectorsInLine(connectors[1].Position, connectors[1].Direction, connectors[2].Position, connectors[2].Direction, true) )
                     {
                         rvtTrapParttype = (PartType) 4;
                     }

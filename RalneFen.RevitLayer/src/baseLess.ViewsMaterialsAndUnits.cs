@@ -314,10 +314,9 @@ namespace RalneFen.RevitLayer
 		/// </summary>
 		public static bool SetThinLines(bool thinLinesEnabled)
 		{
-			bool wResult = thinLinesEnabled;
-			ThinLinesOptions.AreThinLinesEnabled = wResult;
+			ThinLinesOptions.AreThinLinesEnabled = thinLinesEnabled;
 
-			return wResult;
+			return thinLinesEnabled;
 		}
 		#endregion
 
