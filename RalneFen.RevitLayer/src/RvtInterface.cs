@@ -667,9 +667,9 @@ namespace RalneFen.RevitLayer
 
             try
             {
-                // End, Curve and value 16 count as MEP connectors. Logical and Undefined are
+                // End, Curve and Node count as MEP connectors. Logical and Undefined are
                 // excluded.
-                _return = connector.ConnectorType == ConnectorType.End || connector.ConnectorType == ConnectorType.Curve || connector.ConnectorType == (ConnectorType) 16;
+                _return = connector.ConnectorType == ConnectorType.End || connector.ConnectorType == ConnectorType.Curve || connector.ConnectorType == ConnectorType.Node;
             }
             catch
             {
