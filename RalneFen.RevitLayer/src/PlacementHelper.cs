@@ -50,16 +50,15 @@ namespace RalneFen.RevitLayer
                 case FamilyPlacementType.CurveDrivenStructural:
                     // The family category decides the structural type: columns become Column,
                     // foundations become Footing and every other category stays Beam.
-                    BuiltInCategory BuiltInCategory = (BuiltInCategory)familySymbol.Family.GetFamilyCategory().Id.IntegerValue;
+                    BuiltInCategory builtInCategory = (BuiltInCategory)familySymbol.Family.GetFamilyCategory().Id.IntegerValue;
                     StructuralType structuralType = StructuralType.Beam;
-                    var ok = BuiltInCategory == BuiltInCategory.OST_StructuralColumns;
-                    if (ok)
+                    if (builtInCategory == BuiltInCategory.OST_StructuralColumns)
                     {
                         structuralType = StructuralType.Column;
                     }
                     else
                     {
-                        if (BuiltInCategory == BuiltInCategory.OST_StructuralFoundation)
+                        if (builtInCategory == BuiltInCategory.OST_StructuralFoundation)
                         {
                             structuralType = StructuralType.Footing;
                         }
@@ -95,8 +94,6 @@ namespace RalneFen.RevitLayer
                 return null;
             }
 
-            FamilyInstance familyInstance2 = familyInstance;
-
             // The same level id is written to every level parameter, so whichever ones the family
             // exposes all point at the given level.
             if (level != null)
@@ -108,7 +105,7 @@ namespace RalneFen.RevitLayer
                 familyInstance.SetParamValue(RevitBuiltInParameter.SCHEDULE_LEVEL_PARAM, level.Id);
             }
 
-            return familyInstance2;
+            return familyInstance;
         }
 
     }

@@ -124,19 +124,18 @@ namespace RalneFen.RevitLayer
             BuiltInCategory[] bics
         )
         {
-            var builtInCategories = filteredElementCollector;
-            builtInCategories.WhereElementIsNotElementType();
-            var lLogic = new List<ElementFilter>();
+            filteredElementCollector.WhereElementIsNotElementType();
+            var filterList = new List<ElementFilter>();
 
             foreach (var t in bics)
             {
-                lLogic.Add(new ElementCategoryFilter(t));
+                filterList.Add(new ElementCategoryFilter(t));
             }
 
-            var lFindAll = new LogicalOrFilter(lLogic);
-            builtInCategories.WherePasses(lFindAll);
+            var filter = new LogicalOrFilter(filterList);
+            filteredElementCollector.WherePasses(filter);
 
-            return builtInCategories;
+            return filteredElementCollector;
         }
 
 

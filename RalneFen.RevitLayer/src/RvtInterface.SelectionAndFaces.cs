@@ -44,11 +44,11 @@ namespace RalneFen.RevitLayer
                 familyNameFilters.Add(paramFilter);
             }
 
-            var orFN = new LogicalOrFilter(familyNameFilters);
+            var familyNameFilter = new LogicalOrFilter(familyNameFilters);
 
             // An element must pass both OR groups, so a matching category with a non-matching
             // family name is excluded.
-            var filter = new LogicalAndFilter(orFilter, orFN);
+            var filter = new LogicalAndFilter(orFilter, familyNameFilter);
             filteredElementCollector.WherePasses(filter);
             return filteredElementCollector;
         }

@@ -803,10 +803,9 @@ namespace RalneFen.RevitLayer
 
         public static FilteredElementCollector FilterBics(FilteredElementCollector filteredElementCollector, BuiltInCategory[] bics)
         {
-            var fec = filteredElementCollector;
             // Only instances are kept, never element types. The collector passed in is narrowed in
             // place and then returned.
-            fec.WhereElementIsNotElementType();
+            filteredElementCollector.WhereElementIsNotElementType();
 
             var filterList = new List<ElementFilter>();
 
@@ -816,9 +815,9 @@ namespace RalneFen.RevitLayer
             }
             // An element passes if it belongs to any one of the given categories.
             var filter = new LogicalOrFilter(filterList);
-            fec.WherePasses(filter);
+            filteredElementCollector.WherePasses(filter);
 
-            return fec;
+            return filteredElementCollector;
         }
 
         #endregion
