@@ -1,2 +1,2 @@
-// 039 RalneFen.UI calls NativeMethods.SetStatusBarText, which is internal to this assembly.
+// RalneFen.UI calls NativeMethods.SetStatusBarText, which is internal to this assembly.
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("RalneFen.UI")]
