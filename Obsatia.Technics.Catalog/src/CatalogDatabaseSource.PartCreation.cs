@@ -189,124 +189,106 @@ namespace Obsatia.Technics.Catalog
 
 		public static Material CreateFittingMaterial(DbDataReaderHelper reader)
 		{
-			Material result = null;
-			string @string = reader.GetString("C009_CODE");
-			string string2 = reader.GetString("C009_OMSCHRIJVING");
+			string code = reader.GetString("C009_CODE");
+			string description = reader.GetString("C009_OMSCHRIJVING");
 			
-			result = new Material
+			return new Material
 			{
-				Code = @string,
-				Description = string2,
+				Code = code,
+				Description = description,
 			};
-			
-			return result;
 		}
 
 		public static Material CreateFlexibleMaterial(DbDataReaderHelper reader)
 		{
-			Material result = null;
-			string @string = reader.GetString("C034_FLEX_CODE");
-			string string2 = reader.GetString("C034_FLEX_OMSCHRIJVING");
-			bool @boolean = reader.GetBoolean("C034_FLEX_RIBBELS");
-			bool boolean2 = reader.GetBoolean("C034_FLEX_FLEXIBEL");
+			string code = reader.GetString("C034_FLEX_CODE");
+			string description = reader.GetString("C034_FLEX_OMSCHRIJVING");
+			bool ribbels = reader.GetBoolean("C034_FLEX_RIBBELS");
+			bool flexible = reader.GetBoolean("C034_FLEX_FLEXIBEL");
 			
-			result = new Material
+			return new Material
 			{
-				Code = @string,
-				Description = string2,
-				Ribbels = @boolean,
-				Flexible = boolean2,
+				Code = code,
+				Description = description,
+				Ribbels = ribbels,
+				Flexible = flexible,
 			};
-			
-			return result;
 		}
 
 		public static Material CreateFlexibleFittingMaterial(DbDataReaderHelper reader)
 		{
-			Material result = null;
-			string @string = reader.GetString("C009_FLEX_CODE");
-			string string2 = reader.GetString("C009_FLEX_OMSCHRIJVING");
+			string code = reader.GetString("C009_FLEX_CODE");
+			string description = reader.GetString("C009_FLEX_OMSCHRIJVING");
 			
-			result = new Material
+			return new Material
 			{
-				Code = @string,
-				Description = string2,
+				Code = code,
+				Description = description,
 			};
-			
-			return result;
 		}
 
 		public static Material CreatePipeMaterial(DbDataReaderHelper reader)
 		{
-			Material result = null;
-			int @int = reader.GetInt("C034_ID");
-			string @string = reader.GetString("C034_CODE");
-			string string2 = reader.GetString("C034_OMSCHRIJVING");
-			string string3 = reader.GetString("C034_MATERIAAL");
-			bool @boolean = reader.GetBoolean("C034_RIBBELS");
-			bool boolean2 = reader.GetBoolean("C034_FLEXIBEL");
-			double @double = reader.GetDouble("C034_WANDRUWHEID");
+			int id = reader.GetInt("C034_ID");
+			string code = reader.GetString("C034_CODE");
+			string description = reader.GetString("C034_OMSCHRIJVING");
+			string materialName = reader.GetString("C034_MATERIAAL");
+			bool ribbels = reader.GetBoolean("C034_RIBBELS");
+			bool flexible = reader.GetBoolean("C034_FLEXIBEL");
+			double roughness = reader.GetDouble("C034_WANDRUWHEID");
 			
-			result = new Material
+			return new Material
 			{
-				Id = @int,
-				Code = @string,
-				MaterialName = string3,
-				Description = string2,
-				Ribbels = @boolean,
-				Flexible = boolean2,
-				Roughness = @double,
+				Id = id,
+				Code = code,
+				MaterialName = materialName,
+				Description = description,
+				Ribbels = ribbels,
+				Flexible = flexible,
+				Roughness = roughness,
 			};
-			
-			return result;
 		}
 
 		public static Material CreateHSMaterial(DbDataReaderHelper reader)
 		{
-			Material result = null;
-			int @int = reader.GetInt("C009_ID");
-			string @string = reader.GetString("C009_CODE");
-			string string2 = reader.GetString("C009_OMSCHRIJVING");
-			string string3 = reader.GetString("C009_OMSCHRIJVING");
+			int id = reader.GetInt("C009_ID");
+			string code = reader.GetString("C009_CODE");
+			string description = reader.GetString("C009_OMSCHRIJVING");
+			string materialName = reader.GetString("C009_OMSCHRIJVING");
 			
-			result = new Material
+			return new Material
 			{
-				Id = @int,
-				Code = @string,
-				MaterialName = string3,
-				Description = string2,
+				Id = id,
+				Code = code,
+				MaterialName = materialName,
+				Description = description,
 			};
-			
-			return result;
 		}
 
 		public static CADMaterial CreateCADMaterial(DbDataReaderHelper reader)
 		{
-			CADMaterial result = null;
-			int @int = reader.GetInt("C135_ID");
-			string @string = reader.GetString("C135_CODE");
-			string string2 = reader.GetString("C135_OMSCHRIJVING");
-			string string3 = reader.GetString("C135_ACADMATNAME");
-			string string4 = reader.GetString("C135_TEXTURE");
-			double @double = reader.GetDouble("C135_OPACITY");
-			double double2 = reader.GetDouble("C135_REFLECTIVITY");
-			string string5 = reader.GetString("C135_RGBKLEUR");
-			string string6 = reader.GetString("C135_RGB_AMBIENT");
+			int id = reader.GetInt("C135_ID");
+			string code = reader.GetString("C135_CODE");
+			string description = reader.GetString("C135_OMSCHRIJVING");
+			string cadMaterialName = reader.GetString("C135_ACADMATNAME");
+			string textureName = reader.GetString("C135_TEXTURE");
+			double opacity = reader.GetDouble("C135_OPACITY");
+			double reflectivity = reader.GetDouble("C135_REFLECTIVITY");
+			string rgbColor = reader.GetString("C135_RGBKLEUR");
+			string rgbAmbientColor = reader.GetString("C135_RGB_AMBIENT");
 			
-			result = new CADMaterial
+			return new CADMaterial
 			{
-				Id = @int,
-				Code = @string,
-				Description = string2,
-				CadMaterialName = string3,
-				TextureName = string4,
-				Opacity = @double,
-				Reflectivity = double2,
-				RGBColor = string5,
-				RGBAmbientColor = string6,
+				Id = id,
+				Code = code,
+				Description = description,
+				CadMaterialName = cadMaterialName,
+				TextureName = textureName,
+				Opacity = opacity,
+				Reflectivity = reflectivity,
+				RGBColor = rgbColor,
+				RGBAmbientColor = rgbAmbientColor,
 			};
-			
-			return result;
 		}
 
 		/// <summary>
@@ -315,63 +297,56 @@ namespace Obsatia.Technics.Catalog
 		/// </summary>
 		public static Domain CreateDomain(DbDataReaderHelper reader)
 		{
-			string @string = reader.GetString("C001_CODE");
+			string code = reader.GetString("C001_CODE");
 			
-			if (@string == null)
+			if (code == null)
 			{
 				return null;
 			}
 			
-			string string2 = reader.GetString("C001_OMSCHRIJVING");
-			Domain result = null;
+			string description = reader.GetString("C001_OMSCHRIJVING");
 			
-			result = new Domain
+			return new Domain
 			{
-				Code = @string,
-				Description = string2,
+				Code = code,
+				Description = description,
 			};
-			return result;
 		}
 		
 		public static Interpretation CreateInterpretation(DbDataReaderHelper reader)
 		{
-			string @string = reader.GetString("C002_CODE");
+			string code = reader.GetString("C002_CODE");
 			
-			if (@string == null)
+			if (code == null)
 			{
 				return null;
 			}
 			
-			string string2 = reader.GetString("C002_OMSCHRIJVING");
-			Interpretation result = null;
+			string description = reader.GetString("C002_OMSCHRIJVING");
 			
-			result = new Interpretation
+			return new Interpretation
 			{
-				Code = @string,
-				Description = string2,
+				Code = code,
+				Description = description,
 			};
-			
-			return result;
 		}
 
 		public static PartType CreateType(DbDataReaderHelper reader)
 		{
-			string @string = reader.GetString("C003_CODE");
+			string code = reader.GetString("C003_CODE");
 			
-			if (@string == null)
+			if (code == null)
 			{
 				return null;
 			}
 			
-			string string2 = reader.GetString("C003_OMSCHRIJVING");
-			PartType result = null;
+			string description = reader.GetString("C003_OMSCHRIJVING");
 			
-			result = new PartType
+			return new PartType
 			{
-				Code = @string,
-				Description = string2,
+				Code = code,
+				Description = description,
 			};
-			return result;
 		}
 		
 		/// <summary>
@@ -380,28 +355,26 @@ namespace Obsatia.Technics.Catalog
 		/// </summary>
 		public static PartType CreatePartType(DbDataReaderHelper dataReader)
 		{
-			int @int = dataReader.GetInt("C003_ID");
-			string @string = dataReader.GetString("C003_CODE");
+			int id = dataReader.GetInt("C003_ID");
+			string code = dataReader.GetString("C003_CODE");
 			
-			if (string.IsNullOrEmpty(@string))
+			if (string.IsNullOrEmpty(code))
 			{
 				return null;
 			}
 			
-			string string2 = dataReader.GetString("C003_OMSCHRIJVING");
+			string description = dataReader.GetString("C003_OMSCHRIJVING");
 			Domain domain = CreateDomain(dataReader);
 			Interpretation interpretation = CreateInterpretation(dataReader);
-			PartType result = null;
 			
-			result = new PartType
+			return new PartType
 			{
-				Id = @int,
-				Code = @string,
-				Description = string2,
+				Id = id,
+				Code = code,
+				Description = description,
 				Parent = domain,
 				Interpretation = interpretation,
 			};
-			return result;
 		}
 
 		/// <summary>
@@ -410,31 +383,28 @@ namespace Obsatia.Technics.Catalog
 		/// </summary>
 		public static SubType CreateSubType(DbDataReaderHelper reader)
 		{
-			int @int = reader.GetInt("C022_ID");
-			string @string = reader.GetString("C025_TABEL");
-			string string2 = reader.GetString("C022_CODE");
+			int id = reader.GetInt("C022_ID");
+			string table = reader.GetString("C025_TABEL");
+			string code = reader.GetString("C022_CODE");
 			
-			if (string2 == null)
+			if (code == null)
 			{
 				return null;
 			}
 			
-			string string3 = reader.GetString("C022_OMSCHRIJVING");
-			bool @boolean = reader.GetBoolean("C022_APPENDAGEKOPPELING");
-			SubType result = null;
+			string description = reader.GetString("C022_OMSCHRIJVING");
+			bool appendageCoupling = reader.GetBoolean("C022_APPENDAGEKOPPELING");
 			
-			result = new SubType
+			return new SubType
 			{
-				Id = @int,
-				Code = string2,
-				Description = string3,
-				Table = @string,
+				Id = id,
+				Code = code,
+				Description = description,
+				Table = table,
 				Interpretation = CreateInterpretation(reader),
 				AutocadSymbol = CreateAutocadSymbol(reader),
-				AppendageCoupling = @boolean,
+				AppendageCoupling = appendageCoupling,
 			};
-			
-			return result;
 		}
 
 		public static AutocadSymbol CreateAutocadSymbol(DbDataReaderHelper reader)
@@ -470,100 +440,97 @@ namespace Obsatia.Technics.Catalog
 
 		public static Manufacturer CreateManufacturer(DbDataReaderHelper reader)
 		{
-			string @string = reader.GetString("C012_CODE");
+			string code = reader.GetString("C012_CODE");
 			
-			if (@string == null)
+			if (code == null)
 			{
 				return null;
 			}
 			
-			string string2 = reader.GetString("C012_OMSCHRIJVING");
-			bool @boolean = reader.GetBoolean("C012_TIJDELIJK");
+			string description = reader.GetString("C012_OMSCHRIJVING");
+			bool temporary = reader.GetBoolean("C012_TIJDELIJK");
 			
-			Manufacturer manufacturer = new Manufacturer
+			return new Manufacturer
 			{
-				Code = @string,
-				Description = string2,
-				Temporary = @boolean,
+				Code = code,
+				Description = description,
+				Temporary = temporary,
 				Appendages = reader.GetBoolean("C012_APPENDAGES"),
 				IsUserItem = reader.GetBoolean("C012_IS_USERCONTENT"),
 				GLN = reader.GetString("C012_GLN"),
 			};
-			
-			return manufacturer;
 		}
 
 		public static NodeImplementation CreateNodeImplementation(DbDataReaderHelper reader)
 		{
-			string @string = reader.GetString("C004_CODE");
+			string code = reader.GetString("C004_CODE");
 			
-			if (@string == null)
+			if (code == null)
 			{
 				return null;
 			}
 			
 			
-			int @int = reader.GetInt("C004_ID");
-			string string2 = reader.GetString("C004_OMSCHRIJVING");
-			bool boolean = reader.GetBoolean("C004_DOORGAAND_JANEE");
-			bool boolean2 = reader.GetBoolean("C004_KOPPELING_JANEE");
-			bool boolean3 = reader.GetBoolean("C004_BUIGEN");
-			string string3 = reader.GetString("C004_SYMBOOL");
-			bool boolean4 = reader.GetBoolean("C004_FYSIEKHULPSTUK");
-			bool boolean5 = reader.GetBoolean("C004_INSLIJPEN");
-			bool boolean6 = reader.GetBoolean("C004_PIJPSTUK");
-			bool boolean7 = reader.GetBoolean("C004_VERBINDINGHS");
-			bool boolean8 = reader.GetBoolean("C004_FLOW");
-			bool boolean9 = reader.GetBoolean("C004_ALGEMEEN");
-			bool boolean10 = reader.GetBoolean("C004_INKORTENBOCHT");
-			bool boolean11 = reader.GetBoolean("C004_RHVERLOOPINHS");
-			int int2 = reader.GetInt("C004_REVITUITVNR");
+			int id = reader.GetInt("C004_ID");
+			string description = reader.GetString("C004_OMSCHRIJVING");
+			bool throughGoing = reader.GetBoolean("C004_DOORGAAND_JANEE");
+			bool coupling = reader.GetBoolean("C004_KOPPELING_JANEE");
+			bool bent = reader.GetBoolean("C004_BUIGEN");
+			string symbol = reader.GetString("C004_SYMBOOL");
+			bool fysicalPart = reader.GetBoolean("C004_FYSIEKHULPSTUK");
+			bool milled = reader.GetBoolean("C004_INSLIJPEN");
+			bool pipePart = reader.GetBoolean("C004_PIJPSTUK");
+			bool connectionPart = reader.GetBoolean("C004_VERBINDINGHS");
+			bool flow = reader.GetBoolean("C004_FLOW");
+			bool general = reader.GetBoolean("C004_ALGEMEEN");
+			bool trimBend = reader.GetBoolean("C004_INKORTENBOCHT");
+			bool reductionPart = reader.GetBoolean("C004_RHVERLOOPINHS");
+			int revitImplementationNumber = reader.GetInt("C004_REVITUITVNR");
 			
-			NodeImplementation result = new NodeImplementation
+			return new NodeImplementation
 			{
-				Id = @int,
-				Code = @string,
-				Description = string2,
+				Id = id,
+				Code = code,
+				Description = description,
 				PartFamily = CreatePartFamily(reader),
-				General = boolean9,
-				Bent = boolean3,
-				ConnectionPart = boolean7,
-				Coupling = boolean2,
-				Flow = boolean8,
-				FysicalPart = boolean4,
-				Milled = boolean5,
-				PipePart = boolean6,
-				ReductionPart = boolean11,
-				Symbol = string3,
-				ThroughGoing = boolean,
-				TrimBend = boolean10,
-				RevitImplementationNumber = int2,
+				General = general,
+				Bent = bent,
+				ConnectionPart = connectionPart,
+				Coupling = coupling,
+				Flow = flow,
+				FysicalPart = fysicalPart,
+				Milled = milled,
+				PipePart = pipePart,
+				ReductionPart = reductionPart,
+				Symbol = symbol,
+				ThroughGoing = throughGoing,
+				TrimBend = trimBend,
+				RevitImplementationNumber = revitImplementationNumber,
 			};
-			return result;
 		}
 
 		private static PartFamily CreatePartFamily(DbDataReaderHelper reader)
 		{
-			string @string = reader.GetString("C042_CODE");
+			string code = reader.GetString("C042_CODE");
 			
-			if (@string == null)
+			if (code == null)
 			{
 				return null;
 			}
 			
-			string string2 = reader.GetString("C042_OMSCHRIJVING");
+			string description = reader.GetString("C042_OMSCHRIJVING");
 			PartFamily partFamily = new PartFamily();
 					
-			partFamily.Code = @string;
+			partFamily.Code = code;
 			
 			// A family without a description uses its code as description.
-			if (string2 == null)
+			if (description == null)
 			{
-				partFamily.Description = @string;
+				partFamily.Description = code;
 			}
 			else
 			{
-				partFamily.Description = string2;
+				partFamily.Description = description;
 			}
 			
 			return partFamily;
@@ -600,41 +567,41 @@ namespace Obsatia.Technics.Catalog
 				{
 					while (dbDataReaderHelper.Read())
 					{
-						int @int = dbDataReaderHelper.GetInt("C008_POORTNR");
-						string @string = dbDataReaderHelper.GetString("C015_CODE");
+						int port = dbDataReaderHelper.GetInt("C008_POORTNR");
+						string displayParamCode = dbDataReaderHelper.GetString("C015_CODE");
 						// Only ports already present on the part are updated, and only when the
 						// row names a display parameter code; rows for unknown ports are skipped
 						// without error, so Connectors must be filled before this runs.
-						if (!string.IsNullOrEmpty(@string) && part.Connectors.Contains(@int))
+						if (!string.IsNullOrEmpty(displayParamCode) && part.Connectors.Contains(port))
 						{
-							Connector connector = part.Connectors[@int];
-							double[] array = new double[3];
+							Connector connector = part.Connectors[port];
+							double[] asymDirection = new double[3];
 							for (int i = 0; i <= 2; i++)
 							{
 								// The column name is built from the axis index: code point 88 + i
 								// gives 'X', 'Y', 'Z', so i = 1 reads C008_YDIRCONNECTOR.
 								// Reordering the loop or changing its bounds breaks this mapping.
-								string string2 = dbDataReaderHelper.GetString("C008_" + char.ConvertFromUtf32(88 + i).ToString() + "DIRCONNECTOR");
-								if (string2 != null)
+								string sign = dbDataReaderHelper.GetString("C008_" + char.ConvertFromUtf32(88 + i).ToString() + "DIRCONNECTOR");
+								if (sign != null)
 								{
 									// Each axis maps "+" to 1.0 and "-" to -1.0; null or any other
 									// text falls through to 0.0, so a row with "+", null, "-"
 									// yields {1, 0, -1}.
-									if (string2 == "+")
+									if (sign == "+")
 									{
-										array[i] = 1.0;
+										asymDirection[i] = 1.0;
 										continue;
 									}
-									if (string2 == "-")
+									if (sign == "-")
 									{
-										array[i] = -1.0;
+										asymDirection[i] = -1.0;
 										continue;
 									}
 								}
-								array[i] = 0.0;
+								asymDirection[i] = 0.0;
 							}
-							connector.AsymDirection = array;
-							connector.AsymDisplayParamCode = @string;
+							connector.AsymDirection = asymDirection;
+							connector.AsymDisplayParamCode = displayParamCode;
 						}
 					}
 				}
@@ -644,69 +611,69 @@ namespace Obsatia.Technics.Catalog
 
 		protected Connector CreateConnector(DbDataReaderHelper reader)
 		{
-			int @int = reader.GetInt("C011_ID");
-			int int2 = reader.GetInt("C008_POORTNR");
-			int int3 = reader.GetInt("C008_POORTCODE");
-			string @string = reader.GetString("C015_CODE");
-			double[] array = new double[3];
+			int id = reader.GetInt("C011_ID");
+			int port = reader.GetInt("C008_POORTNR");
+			int portCode = reader.GetInt("C008_POORTCODE");
+			string asymDisplayParamCode = reader.GetString("C015_CODE");
+			double[] asymDirection = new double[3];
 			for (int i = 0; i <= 2; i++)
 			{
 				// Same axis decoding as in SetConnectorAsymmetryPerPortForPart: 'X', 'Y', 'Z' from
 				// 88 + i, "+" to 1, "-" to -1, anything else 0.
-				string string2 = reader.GetString("C008_" + char.ConvertFromUtf32(88 + i).ToString() + "DIRCONNECTOR");
-				if (string2 != null)
+				string sign = reader.GetString("C008_" + char.ConvertFromUtf32(88 + i).ToString() + "DIRCONNECTOR");
+				if (sign != null)
 				{
-					if (string2 == "+")
+					if (sign == "+")
 					{
-						array[i] = 1.0;
+						asymDirection[i] = 1.0;
 						continue;
 					}
-					if (string2 == "-")
+					if (sign == "-")
 					{
-						array[i] = -1.0;
+						asymDirection[i] = -1.0;
 						continue;
 					}
 				}
-				array[i] = 0.0;
+				asymDirection[i] = 0.0;
 			}
-			string string3 = reader.GetString("C023_OMSCHRIJVING");
-			double[] array2 = new double[3];
-			array2[0] = reader.GetDouble("C011_X");
-			array2[1] = reader.GetDouble("C011_Y");
-			array2[2] = reader.GetDouble("C011_Z");
-			double[] array3 = new double[3];
-			array3[0] = reader.GetDouble("C011_XAFTAKX");
-			array3[1] = reader.GetDouble("C011_XAFTAKY");
-			array3[2] = reader.GetDouble("C011_XAFTAKZ");
-			double[] array4 = new double[3];
-			array4[0] = reader.GetDouble("C011_YAFTAKX");
-			array4[1] = reader.GetDouble("C011_YAFTAKY");
-			array4[2] = reader.GetDouble("C011_YAFTAKZ");
-			double @double = reader.GetDouble("C011_ZAAGMAAT");
-			double double2 = reader.GetDouble("C011_INSTEEKMAAT");
-			double double3 = reader.GetDouble("C011_OVERSCHUIFMAAT");
-			string string4 = reader.GetString("C008_FORMULEHOOGTE");
-			string string5 = reader.GetString("C008_FORMULEBREEDTE");
-			bool boolean = reader.GetBoolean("C008_PAKKING");
-			string string6 = reader.GetString("C011_FORMULE");
-			string string7 = reader.GetString("C011_FORMULEXYZ");
-			string string8 = reader.GetString("C011_FORMULEXAFTAK");
-			string string9 = reader.GetString("C011_FORMULEYAFTAK");
-			int int4 = reader.GetInt("C011_MAXXVERLENGING");
-			int int5 = reader.GetInt("C011_MAXYVERLENGING");
-			bool boolean2 = reader.GetBoolean("C011_DRAAIBAAR");
-			double[] array5 = new double[3];
-			array5[0] = reader.GetDouble("C011_XDRAAIPUNT");
-			array5[1] = reader.GetDouble("C011_YDRAAIPUNT");
-			array5[2] = reader.GetDouble("C011_ZDRAAIPUNT");
-			int int6 = reader.GetInt("C011_STAPGROOTTE");
-			int int7 = reader.GetInt("C011_SYMMETRIEHOEK");
+			string description = reader.GetString("C023_OMSCHRIJVING");
+			double[] position = new double[3];
+			position[0] = reader.GetDouble("C011_X");
+			position[1] = reader.GetDouble("C011_Y");
+			position[2] = reader.GetDouble("C011_Z");
+			double[] direction = new double[3];
+			direction[0] = reader.GetDouble("C011_XAFTAKX");
+			direction[1] = reader.GetDouble("C011_XAFTAKY");
+			direction[2] = reader.GetDouble("C011_XAFTAKZ");
+			double[] widthDirection = new double[3];
+			widthDirection[0] = reader.GetDouble("C011_YAFTAKX");
+			widthDirection[1] = reader.GetDouble("C011_YAFTAKY");
+			widthDirection[2] = reader.GetDouble("C011_YAFTAKZ");
+			double zaagMaat = reader.GetDouble("C011_ZAAGMAAT");
+			double insteekMaat = reader.GetDouble("C011_INSTEEKMAAT");
+			double overschuifMaat = reader.GetDouble("C011_OVERSCHUIFMAAT");
+			string formulaHeight = reader.GetString("C008_FORMULEHOOGTE");
+			string formulaWidth = reader.GetString("C008_FORMULEBREEDTE");
+			bool gasket = reader.GetBoolean("C008_PAKKING");
+			string formula = reader.GetString("C011_FORMULE");
+			string formulaXYZ = reader.GetString("C011_FORMULEXYZ");
+			string formulaXAftak = reader.GetString("C011_FORMULEXAFTAK");
+			string formulaYAftak = reader.GetString("C011_FORMULEYAFTAK");
+			int maxExtensionX = reader.GetInt("C011_MAXXVERLENGING");
+			int maxExtensionY = reader.GetInt("C011_MAXYVERLENGING");
+			bool pivotable = reader.GetBoolean("C011_DRAAIBAAR");
+			double[] pivotPoint = new double[3];
+			pivotPoint[0] = reader.GetDouble("C011_XDRAAIPUNT");
+			pivotPoint[1] = reader.GetDouble("C011_YDRAAIPUNT");
+			pivotPoint[2] = reader.GetDouble("C011_ZDRAAIPUNT");
+			int stepSize = reader.GetInt("C011_STAPGROOTTE");
+			int symmetryAngle = reader.GetInt("C011_SYMMETRIEHOEK");
 			
 			Connector result = new Connector();
-			result.Id = @int;
-			result.Port = int2;
-			result.PortCode = int3;
-			result.Description = string3;
+			result.Id = id;
+			result.Port = port;
+			result.PortCode = portCode;
+			result.Description = description;
 			// CreateShape must not return null here, because Shape.Value is read right after.
 			result.Shape = CreateShape(reader);
 			result.ConnectionMethod = CreateConnectionMethod(reader);
@@ -717,61 +684,56 @@ namespace Obsatia.Technics.Catalog
 			// default.
 			if (result.Shape.Value == Shape.Round.Value)
 			{
-				double double4 = reader.GetDouble("C011_DIAMETER");
-				result.Diameter = double4;
-				double double5 = reader.GetDouble("C011_DIAMINW");
-				result.InnerDiameter = double5;
-				double double6 = reader.GetDouble("C011_DIAMUITW");
-				result.OuterDiameter = double6;
-				result.FormulaDiameter = string4;
+				result.Diameter = reader.GetDouble("C011_DIAMETER");
+				result.InnerDiameter = reader.GetDouble("C011_DIAMINW");
+				result.OuterDiameter = reader.GetDouble("C011_DIAMUITW");
+				result.FormulaDiameter = formulaHeight;
 			}
 			else
 			{
-				double double7 = reader.GetDouble("C011_HOOGTE");
-				double double8 = reader.GetDouble("C011_BREEDTE");
-				result.Height = double7;
-				result.Width = double8;
-				result.FormulaHeight = string4;
-				result.FormulaWidth = string5;
+				result.Height = reader.GetDouble("C011_HOOGTE");
+				result.Width = reader.GetDouble("C011_BREEDTE");
+				result.FormulaHeight = formulaHeight;
+				result.FormulaWidth = formulaWidth;
 			}
-			result.Position = array2;
-			result.Direction = array3;
-			result.WidthDirection = array4;
-			result.ZaagMaat = @double;
-			result.InsteekMaat = double2;
-			result.OverschuifMaat = double3;
-			result.Formula = string6;
-			result.FormulaXYZ = string7;
-			result.FormulaXAftak = string8;
-			result.FormulaYAftak = string9;
-			result.MaxExtensionX = int4;
-			result.MaxExtensionY = int5;
-			result.Pivotable = boolean2;
-			result.PivotPoint = array5;
-			result.StepSize = int6;
-			result.SymmetryAngle = int7;
-			result.Gasket = boolean;
-			result.AsymDirection = array;
-			result.AsymDisplayParamCode = @string;
+			result.Position = position;
+			result.Direction = direction;
+			result.WidthDirection = widthDirection;
+			result.ZaagMaat = zaagMaat;
+			result.InsteekMaat = insteekMaat;
+			result.OverschuifMaat = overschuifMaat;
+			result.Formula = formula;
+			result.FormulaXYZ = formulaXYZ;
+			result.FormulaXAftak = formulaXAftak;
+			result.FormulaYAftak = formulaYAftak;
+			result.MaxExtensionX = maxExtensionX;
+			result.MaxExtensionY = maxExtensionY;
+			result.Pivotable = pivotable;
+			result.PivotPoint = pivotPoint;
+			result.StepSize = stepSize;
+			result.SymmetryAngle = symmetryAngle;
+			result.Gasket = gasket;
+			result.AsymDirection = asymDirection;
+			result.AsymDisplayParamCode = asymDisplayParamCode;
 			
 			return result;
 		}
 		
 		private ConnectionMethod CreateConnectionMethod(DbDataReaderHelper reader)
 		{
-			string @string = reader.GetString("C007_CODE");
+			string code = reader.GetString("C007_CODE");
 			
-			if (@string == null)
+			if (code == null)
 			{
 				return null;
 			}
 			
-			string string2 = reader.GetString("C007_OMSCHRIJVING");
+			string description = reader.GetString("C007_OMSCHRIJVING");
 			ConnectionMethod connectionMethod = new ConnectionMethod();
 			
 			connectionMethod.Id = reader.GetInt("C007_ID");
-			connectionMethod.Code = @string;
-			connectionMethod.Description = string2;
+			connectionMethod.Code = code;
+			connectionMethod.Description = description;
 			connectionMethod.ConnectorDisplay = CreateConnectorDisplay(reader);
 			connectionMethod.FlangeType = CreateFlangeType(reader);
 			
@@ -822,51 +784,49 @@ namespace Obsatia.Technics.Catalog
 
 		protected DisplayParameter CreateDisplayParameter(DbDataReaderHelper reader)
 		{
-			string @string = reader.GetString("C015_CODE");
-			string string2 = reader.GetString("C015_OMSCHRIJVING");
-			string string3 = reader.GetString("C015_MAATSCHETSCODE");
-			string string4 = reader.GetString("C015_TYPE");
-			string string5 = reader.GetString("C017_FORMULE");
-			bool boolean = reader.GetBoolean("C015_ISOVERSCHUIF");
-			bool boolean2 = reader.GetBoolean("C016_INVOER");
-			bool boolean3 = reader.GetBoolean("C016_VERPLICHT");
+			string code = reader.GetString("C015_CODE");
+			string description = reader.GetString("C015_OMSCHRIJVING");
+			string type = reader.GetString("C015_TYPE");
+			string formula = reader.GetString("C017_FORMULE");
+			bool isOverschuif = reader.GetBoolean("C015_ISOVERSCHUIF");
+			bool input = reader.GetBoolean("C016_INVOER");
+			bool demanded = reader.GetBoolean("C016_VERPLICHT");
 			DisplayParameter displayParameter = new DisplayParameter();
 			displayParameter.Id = reader.GetInt("C016_ID");
-			displayParameter.Code = @string;
+			displayParameter.Code = code;
 			displayParameter.DisplayCode = reader.GetString("C015_MAATSCHETSCODE");
-			displayParameter.Description = string2;
+			displayParameter.Description = description;
 			// A non-empty formula marks the parameter as formula-driven; otherwise Formula and
 			// FromFormula keep their defaults.
-			if (!string.IsNullOrEmpty(string5))
+			if (!string.IsNullOrEmpty(formula))
 			{
-				displayParameter.Formula = string5;
+				displayParameter.Formula = formula;
 				displayParameter.FromFormula = true;
 			}
-			displayParameter.Input = boolean2;
-			displayParameter.Demanded = boolean3;
-			displayParameter.IsOverschuif = boolean;
+			displayParameter.Input = input;
+			displayParameter.Demanded = demanded;
+			displayParameter.IsOverschuif = isOverschuif;
 			displayParameter.IsInsteek = reader.GetBoolean("C015_ISINSTEEK");
 
 			displayParameter.ChooseListId = reader.GetInt("C080_ID");
 			// Type "N" is numeric, "L" is boolean from the numeric column where any non-zero value
 			// is true (for example 2.0 gives true), and any other type, including null, is read as
 			// text.
-			if (string4 == "N")
+			if (type == "N")
 			{
 				displayParameter.Type = ParameterType.Numerical;
-				double double2 = (displayParameter.DoubleValue = reader.GetDouble("C017_WAARDNUM"));
+				displayParameter.DoubleValue = reader.GetDouble("C017_WAARDNUM");
 				return displayParameter;
 			}
-			if (string4 == "L")
+			if (type == "L")
 			{
 				displayParameter.Type = ParameterType.Boolean;
-				double double3 = reader.GetDouble("C017_WAARDNUM");
-				displayParameter.BoolValue = !double3.Equals(0.0);
+				double numericValue = reader.GetDouble("C017_WAARDNUM");
+				displayParameter.BoolValue = !numericValue.Equals(0.0);
 				return displayParameter;
 			}
 			displayParameter.Type = ParameterType.Text;
-			string string6 = reader.GetString("C017_WAARDEALFA");
-			displayParameter.StringValue = string6;
+			displayParameter.StringValue = reader.GetString("C017_WAARDEALFA");
 			return displayParameter;
 		}
 
@@ -876,42 +836,41 @@ namespace Obsatia.Technics.Catalog
 		/// </summary>
 		public static DisplayParameter CreateDefaultDisplayParameter(DbDataReaderHelper reader)
 		{
-			string @string = reader.GetString("C015_CODE");
-			string string2 = reader.GetString("C015_OMSCHRIJVING");
-			string string3 = reader.GetString("C015_TYPE");
-			string string4 = reader.GetString("C016_FORMULE");
-			bool boolean = reader.GetBoolean("C015_ISOVERSCHUIF");
-			bool boolean2 = reader.GetBoolean("C016_INVOER");
-			bool boolean3 = reader.GetBoolean("C016_VERPLICHT");
+			string code = reader.GetString("C015_CODE");
+			string description = reader.GetString("C015_OMSCHRIJVING");
+			string type = reader.GetString("C015_TYPE");
+			string formula = reader.GetString("C016_FORMULE");
+			bool isOverschuif = reader.GetBoolean("C015_ISOVERSCHUIF");
+			bool input = reader.GetBoolean("C016_INVOER");
+			bool demanded = reader.GetBoolean("C016_VERPLICHT");
 			DisplayParameter displayParameter = new DisplayParameter();
 			displayParameter.Id = reader.GetInt("C016_ID");
-			displayParameter.Code = @string;
+			displayParameter.Code = code;
 			displayParameter.DisplayCode = reader.GetString("C015_MAATSCHETSCODE");
-			displayParameter.Description = string2;
-			displayParameter.Formula = string4;
-			displayParameter.Input = boolean2;
-			displayParameter.Demanded = boolean3;
+			displayParameter.Description = description;
+			displayParameter.Formula = formula;
+			displayParameter.Input = input;
+			displayParameter.Demanded = demanded;
 			displayParameter.ChooseListId = reader.GetInt("C080_ID");
-			displayParameter.IsOverschuif = boolean;
+			displayParameter.IsOverschuif = isOverschuif;
 			displayParameter.IsInsteek = reader.GetBoolean("C015_ISINSTEEK");
 			// Same type rule as CreateDisplayParameter: "N" numeric, "L" boolean from non-zero,
 			// anything else text.
-			if (string3 == "N")
+			if (type == "N")
 			{
 				displayParameter.Type = ParameterType.Numerical;
-				double double2 = (displayParameter.DoubleValue = reader.GetDouble("C016_WAARDENUM"));
+				displayParameter.DoubleValue = reader.GetDouble("C016_WAARDENUM");
 				return displayParameter;
 			}
-			if (string3 == "L")
+			if (type == "L")
 			{
 				displayParameter.Type = ParameterType.Boolean;
-				double double3 = reader.GetDouble("C016_WAARDENUM");
-				displayParameter.BoolValue = !double3.Equals(0.0);
+				double numericValue = reader.GetDouble("C016_WAARDENUM");
+				displayParameter.BoolValue = !numericValue.Equals(0.0);
 				return displayParameter;
 			}
 			displayParameter.Type = ParameterType.Text;
-			string string5 = reader.GetString("C016_WAARDEALFA");
-			displayParameter.StringValue = string5;
+			displayParameter.StringValue = reader.GetString("C016_WAARDEALFA");
 			return displayParameter;
 		}
 
