@@ -287,7 +287,7 @@ namespace Obsatia.Technics.Catalog
                 {
                     Field field = new Field("C012_FABRIKANTEN_LEVERANCIERS", "C012_CODE", FieldType.CharField, article[i].ManufacturerCode.ToString());
 
-                    // FA-I-FAC-294: Also use manufacture details during the component searches.
+                    // Also use manufacture details during the component searches.
                     if (articleNumberWhere == null)
                     {
                         articleNumberWhere = new Where(field, Operator.Eq, false);
