@@ -113,9 +113,7 @@ namespace Obsatia.Technics.Catalog
             query.OrderByFields.Add(field1);
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
         }
 
         /// <summary>
@@ -262,9 +260,7 @@ namespace Obsatia.Technics.Catalog
             query.OrderByFields.Add(field0);
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
         }
 
         protected DbCommand GetPartCommand(ManufacturerArticle[] article)
@@ -279,8 +275,7 @@ namespace Obsatia.Technics.Catalog
             {
                 if (article[i].ArticleNumber != null && article[i].ArticleNumber != "")
                 {
-                    Where awhr = new Where(new Field("C010_HULPSTUKKEN", "C010_ARTIKELNR", FieldType.CharField, article[i].ArticleNumber.ToString()), Operator.Eq, false);
-                    articleNumberWhere = awhr;
+                    articleNumberWhere = new Where(new Field("C010_HULPSTUKKEN", "C010_ARTIKELNR", FieldType.CharField, article[i].ArticleNumber.ToString()), Operator.Eq, false);
                 }
 
                 if (article[i].ManufacturerCode != null && article[i].ManufacturerCode != "")
@@ -317,9 +312,7 @@ namespace Obsatia.Technics.Catalog
             query.OrderByFields.Add(field0);
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
         }
 
         protected DbCommand GetPartCommand(ManufacturerArticle article)
@@ -343,9 +336,7 @@ namespace Obsatia.Technics.Catalog
             query.OrderByFields.Add(field0);
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
 
         }
 
@@ -392,9 +383,7 @@ namespace Obsatia.Technics.Catalog
             query.OrderByFields.Add(field0);
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
         }
 
         protected DbCommand GetCouplingPartCommand(CouplingApplication couplingApplication)
@@ -466,9 +455,7 @@ namespace Obsatia.Technics.Catalog
             query.OrderByFields.Add(field0);
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
         }
 
         /// <summary>
@@ -503,9 +490,7 @@ namespace Obsatia.Technics.Catalog
             query.OrderByFields.Add(field0);
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
 
         }
 
@@ -526,9 +511,7 @@ namespace Obsatia.Technics.Catalog
             }
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
 
         }
 
@@ -556,9 +539,7 @@ namespace Obsatia.Technics.Catalog
             }
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
 
         }
 
@@ -579,9 +560,7 @@ namespace Obsatia.Technics.Catalog
             }
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
 
         }
         /// <summary>
@@ -615,9 +594,7 @@ namespace Obsatia.Technics.Catalog
 
             }
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
 
         }
 
@@ -638,9 +615,7 @@ namespace Obsatia.Technics.Catalog
             }
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
 
         }
         /// <summary>
@@ -685,9 +660,7 @@ namespace Obsatia.Technics.Catalog
             }
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
 
         }
 
@@ -706,9 +679,7 @@ namespace Obsatia.Technics.Catalog
             query.Wheres.Add(new Where(fTagName, Operator.Eq, true));
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
 
         }
         /// <summary>
@@ -740,9 +711,7 @@ namespace Obsatia.Technics.Catalog
             query.OrderByFields.Add(field1);
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
 
         }
 
@@ -775,9 +744,7 @@ namespace Obsatia.Technics.Catalog
             query.OrderByFields.Add(field1);
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
 
         }
 
@@ -820,9 +787,7 @@ namespace Obsatia.Technics.Catalog
             }
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
 
         }
 
@@ -844,9 +809,7 @@ namespace Obsatia.Technics.Catalog
             }
 
             string sqlQuery = m_queryBuilder.RenderSql(query);
-            DbCommand command = m_database.CreateCommand(sqlQuery);
-
-            return command;
+            return m_database.CreateCommand(sqlQuery);
 
         }
 	}

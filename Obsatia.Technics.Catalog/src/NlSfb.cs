@@ -80,8 +80,7 @@ namespace Obsatia.Technics.Catalog
         public string GetDisciplineCode()
         {
             if (string.IsNullOrEmpty(m_nlSfbCode)) return "";
-            var disciplineCode = this.m_nlSfbCode.Substring( 0, 2);
-            return disciplineCode;
+            return this.m_nlSfbCode.Substring( 0, 2);
         }
 
         public Discipline GetDiscipline()

@@ -17,10 +17,9 @@ namespace Obsatia.Technics.Catalog
 			{
 				return;
 			}
-			RiseDropSymbol[] array2 = array;
-			for (int i = 0; i < array2.Length; i++)
+			for (int i = 0; i < array.Length; i++)
 			{
-				RiseDropSymbol item = array2[i];
+				RiseDropSymbol item = array[i];
 				base.Add(item);
 			}
 		}

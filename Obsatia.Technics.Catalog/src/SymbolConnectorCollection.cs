@@ -17,10 +17,9 @@ namespace Obsatia.Technics.Catalog
 			{
 				return;
 			}
-			SymbolConnector[] array2 = array;
-			for (int i = 0; i < array2.Length; i++)
+			for (int i = 0; i < array.Length; i++)
 			{
-				SymbolConnector item = array2[i];
+				SymbolConnector item = array[i];
 				base.Add(item);
 			}
 		}
