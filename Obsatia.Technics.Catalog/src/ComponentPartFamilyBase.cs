@@ -146,7 +146,7 @@ namespace Obsatia.Technics.Catalog
             str3 = parameterLinkCollection[strArray[index]].GetValueAsString();
           // Replace acts on the whole string, so a placeholder that appears more than once is
           // substituted every time.
-          str2 = str2.Replace(string.Format("%{0}%", (object) strArray[index]), str3);
+          str2 = str2.Replace(string.Format("%{0}%", strArray[index]), str3);
         }
       }
       else if (parameterLinkCollection == null || parameterLinkCollection.Count.Equals(0))

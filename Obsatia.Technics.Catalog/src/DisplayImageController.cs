@@ -120,7 +120,7 @@ namespace Obsatia.Technics.Catalog
                 // separately even if they name the same row.
                 if(m_displayImageCache.Contains("DisplayImage:" + queryString))
                 {
-                    image = (DisplayImage)(object)m_displayImageCache["DisplayImage:" + queryString];
+                    image = (DisplayImage)m_displayImageCache["DisplayImage:" + queryString];
                 }
                 if (image == null)
                 {

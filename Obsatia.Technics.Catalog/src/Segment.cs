@@ -78,7 +78,7 @@ namespace Obsatia.Technics.Catalog
                 m_dimension = value;
                 // Round dimensions take their inner and outer diameters from MaterialSizes when
                 // the nominal diameter is listed. Otherwise the given values are kept.
-                if (value.ShapeValue == (int)Shape.Round.Value)
+                if (value.ShapeValue == Shape.Round.Value)
                 {
                     GetDiameters(value.Diameter);
                 }
