@@ -69,7 +69,7 @@ namespace Obsatia.Technics.Catalog
 			}
 			// The angle is atan2(z, xy length) in degrees, the slope of the direction above the
 			// horizontal plane. For example, z=0.5 with xy≈0.866 gives 30°, which is oblique up.
-			double num = System.Math.Atan2(vector.Z, length) * 180.0 / 3.1415926535897931;
+			double num = System.Math.Atan2(vector.Z, length) * 180.0 / System.Math.PI;
 			this.m_fromVerticalUp = (num > 45.0);
 			this.m_fromObliqueUp = (num <= 45.0 && num >= 30.0);
 			this.m_fromHorizontal = (num < 30.0 && num > -30.0);
@@ -113,7 +113,7 @@ namespace Obsatia.Technics.Catalog
 				return;
 			}
 			// Same classification as SetFromDirection.
-			double num = System.Math.Atan2(vector.Z, length) * 180.0 / 3.1415926535897931;
+			double num = System.Math.Atan2(vector.Z, length) * 180.0 / System.Math.PI;
 			this.m_toVerticalUp = (num > 45.0);
 			this.m_toObliqueUp = (num <= 45.0 && num >= 30.0);
 			this.m_toHorizontal = (num < 30.0 && num > -30.0);
