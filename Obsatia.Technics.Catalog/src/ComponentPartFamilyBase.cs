@@ -127,7 +127,7 @@ namespace Obsatia.Technics.Catalog
     {
       // The result starts as the syntax itself, so any text outside the %name% placeholders is
       // kept as it is.
-      string str2 = this.TypeSyntax;
+      string typeName = this.TypeSyntax;
       ParameterLinkCollection parameterLinkCollection = this.ParameterLinkCollection;
       if (!string.IsNullOrEmpty(this.TypeSyntax))
       {
@@ -141,19 +141,19 @@ namespace Obsatia.Technics.Catalog
         {
           // A placeholder with no matching parameter link is replaced by "-". For example, "T%B%"
           // with no link named B yields "T-".
-          string str3 = "-";
+          string value = "-";
           if (parameterLinkCollection != null && parameterLinkCollection.Contains(strArray[index]))
-            str3 = parameterLinkCollection[strArray[index]].GetValueAsString();
+            value = parameterLinkCollection[strArray[index]].GetValueAsString();
           // Replace acts on the whole string, so a placeholder that appears more than once is
           // substituted every time.
-          str2 = str2.Replace(string.Format("%{0}%", strArray[index]), str3);
+          typeName = typeName.Replace(string.Format("%{0}%", strArray[index]), value);
         }
       }
       else if (parameterLinkCollection == null || parameterLinkCollection.Count.Equals(0))
       {
         // Without a syntax and without parameter links, the type name is the empty string, not
         // null.
-        str2 = "";
+        typeName = "";
       }
       else
       {
@@ -167,9 +167,9 @@ namespace Obsatia.Technics.Catalog
             stringBuilder.Append("_");
           stringBuilder.Append(parameterLink.GetValueAsString());
         }
-        str2 = stringBuilder.ToString();
+        typeName = stringBuilder.ToString();
       }
-      return str2;
+      return typeName;
     }
 
     /// <summary>

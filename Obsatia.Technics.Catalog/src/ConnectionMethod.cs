@@ -335,10 +335,10 @@ namespace Obsatia.Technics.Catalog
         {
             get
             {
-                ConnectionMethod i = new ConnectionMethod();
-                i.Code = "BOREN";
-                i.Drilled = true;
-                return i;
+                ConnectionMethod connectionMethod = new ConnectionMethod();
+                connectionMethod.Code = "BOREN";
+                connectionMethod.Drilled = true;
+                return connectionMethod;
             }
         }
 
@@ -351,11 +351,11 @@ namespace Obsatia.Technics.Catalog
         {
             get
             {
-                ConnectionMethod i = new ConnectionMethod();
-                i.Code = "STPT";
-                i.Description = "Steunpunt";
-                i.Drilled = false;
-                return i;
+                ConnectionMethod connectionMethod = new ConnectionMethod();
+                connectionMethod.Code = "STPT";
+                connectionMethod.Description = "Steunpunt";
+                connectionMethod.Drilled = false;
+                return connectionMethod;
             }
         }
 
@@ -364,10 +364,10 @@ namespace Obsatia.Technics.Catalog
         {
             get
             {
-                ConnectionMethod i = new ConnectionMethod();
-                i.Code = "UITH";
-                i.TakenOut = true;
-                return i;
+                ConnectionMethod connectionMethod = new ConnectionMethod();
+                connectionMethod.Code = "UITH";
+                connectionMethod.TakenOut = true;
+                return connectionMethod;
             }
         }
 
@@ -376,10 +376,10 @@ namespace Obsatia.Technics.Catalog
         {
             get
             {
-                ConnectionMethod i = new ConnectionMethod();
-                i.Code = "UITSN";
-                i.CutOut = true;
-                return i;
+                ConnectionMethod connectionMethod = new ConnectionMethod();
+                connectionMethod.Code = "UITSN";
+                connectionMethod.CutOut = true;
+                return connectionMethod;
             }
         }
 

@@ -35,7 +35,7 @@ namespace Obsatia.Technics.Catalog
 			{
 				Obsatia.Technics.Data.Database.DbDataReaderHelper reader = this.m_database.ExecuteReader(command);
 				string currentId = "";
-				bool flag = true;
+				bool isFirstRow = true;
 				while (reader.Read())
 				{
 					// Rows arrive sorted by C010_ID, one row per connector. Grouping relies on
@@ -46,7 +46,7 @@ namespace Obsatia.Technics.Catalog
 					if (currentId != previousId)
 					{
 						previousId = currentId;
-						flag = true;
+						isFirstRow = true;
 						if (part != null)
 						{
 							result.Add(part);
@@ -55,9 +55,9 @@ namespace Obsatia.Technics.Catalog
 					}
 					// Only the first row of each id builds the pump. Later rows of the same id
 					// only add connectors.
-					if (flag)
+					if (isFirstRow)
 					{
-						flag = false;
+						isFirstRow = false;
 						part = this.CreatePump(reader);
 					}
 					// A pump with no connectors still comes back as one row with a null connector
@@ -135,10 +135,10 @@ namespace Obsatia.Technics.Catalog
 				return;
 			}
 			this.m_pumpQuery = base.PartStatement;
-			Obsatia.Technics.Data.Database.Query.Join item = new Obsatia.Technics.Data.Database.Query.Join(new Obsatia.Technics.Data.Database.Query.Field("C064_COMPONENTEN", "C010_ID"), new Obsatia.Technics.Data.Database.Query.Field("C010_HULPSTUKKEN", "C010_ID"));
-			this.m_pumpQuery.Joins.Add(item);
-			Obsatia.Technics.Data.Database.Query.Join item2 = new Obsatia.Technics.Data.Database.Query.Join(new Obsatia.Technics.Data.Database.Query.Field("C072_POMPEN", "C064_ID"), new Obsatia.Technics.Data.Database.Query.Field("C064_COMPONENTEN", "C064_ID"));
-			this.m_pumpQuery.Joins.Add(item2);
+			Obsatia.Technics.Data.Database.Query.Join componentJoin = new Obsatia.Technics.Data.Database.Query.Join(new Obsatia.Technics.Data.Database.Query.Field("C064_COMPONENTEN", "C010_ID"), new Obsatia.Technics.Data.Database.Query.Field("C010_HULPSTUKKEN", "C010_ID"));
+			this.m_pumpQuery.Joins.Add(componentJoin);
+			Obsatia.Technics.Data.Database.Query.Join pumpJoin = new Obsatia.Technics.Data.Database.Query.Join(new Obsatia.Technics.Data.Database.Query.Field("C072_POMPEN", "C064_ID"), new Obsatia.Technics.Data.Database.Query.Field("C064_COMPONENTEN", "C064_ID"));
+			this.m_pumpQuery.Joins.Add(pumpJoin);
 			this.AddPumpFields(this.m_pumpQuery);
 		}
 
@@ -155,10 +155,10 @@ namespace Obsatia.Technics.Catalog
 				return;
 			}
 			this.m_pumpDetailQuery = new Obsatia.Technics.Data.Database.Query.SqlQuery(Obsatia.Technics.Data.Database.Query.QueryType.Select, "C010_HULPSTUKKEN");
-			Obsatia.Technics.Data.Database.Query.Join item = new Obsatia.Technics.Data.Database.Query.Join(new Obsatia.Technics.Data.Database.Query.Field("C064_COMPONENTEN", "C010_ID"), new Obsatia.Technics.Data.Database.Query.Field("C010_HULPSTUKKEN", "C010_ID"));
-			this.m_pumpDetailQuery.Joins.Add(item);
-			Obsatia.Technics.Data.Database.Query.Join item2 = new Obsatia.Technics.Data.Database.Query.Join(new Obsatia.Technics.Data.Database.Query.Field("C072_POMPEN", "C064_ID"), new Obsatia.Technics.Data.Database.Query.Field("C064_COMPONENTEN", "C064_ID"));
-			this.m_pumpDetailQuery.Joins.Add(item2);
+			Obsatia.Technics.Data.Database.Query.Join componentJoin = new Obsatia.Technics.Data.Database.Query.Join(new Obsatia.Technics.Data.Database.Query.Field("C064_COMPONENTEN", "C010_ID"), new Obsatia.Technics.Data.Database.Query.Field("C010_HULPSTUKKEN", "C010_ID"));
+			this.m_pumpDetailQuery.Joins.Add(componentJoin);
+			Obsatia.Technics.Data.Database.Query.Join pumpJoin = new Obsatia.Technics.Data.Database.Query.Join(new Obsatia.Technics.Data.Database.Query.Field("C072_POMPEN", "C064_ID"), new Obsatia.Technics.Data.Database.Query.Field("C064_COMPONENTEN", "C064_ID"));
+			this.m_pumpDetailQuery.Joins.Add(pumpJoin);
 			this.AddPumpFields(this.m_pumpDetailQuery);
 		}
 

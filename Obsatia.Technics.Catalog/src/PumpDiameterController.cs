@@ -42,23 +42,23 @@ namespace Obsatia.Technics.Catalog
 			stringBuilder.Append(pumpPart.Manufacturer.Code);
 			stringBuilder.Append(";");
 			stringBuilder.Append(pumpPart.ArticleNr);
-			string text = stringBuilder.ToString();
-			if (base.Cache.Contains(text))
+			string cacheKey = stringBuilder.ToString();
+			if (base.Cache.Contains(cacheKey))
 			{
-				return (double)base.Cache[text];
+				return (double)base.Cache[cacheKey];
 			}
-			double num = 0.0;
+			double diameter = 0.0;
 			using (DbCommand diameterCommand = this.GetDiameterCommand(pumpPart.Manufacturer, pumpPart.ArticleNr))
 			{
 				DbDataReaderHelper dbDataReaderHelper = this.m_database.ExecuteReader(diameterCommand);
 				if (dbDataReaderHelper.Read())
 				{
-					num = dbDataReaderHelper.GetDouble("C072_DIAMETER");
+					diameter = dbDataReaderHelper.GetDouble("C072_DIAMETER");
 				}
 			}
 			// A pump with no match is cached as 0, so later calls for it do not query again.
-			base.Cache.Set(text, num, Obsatia.Technics.Data.Cache.CacheType.NotEventDependend);
-			return num;
+			base.Cache.Set(cacheKey, diameter, Obsatia.Technics.Data.Cache.CacheType.NotEventDependend);
+			return diameter;
 		}
 
 		private DbCommand GetDiameterCommand(Manufacturer manufacturer, string articleNr)
@@ -66,14 +66,14 @@ namespace Obsatia.Technics.Catalog
 			SqlQuery sqlQuery = new SqlQuery(QueryType.Select, "C010_HULPSTUKKEN");
 			Field field = new Field("C010_HULPSTUKKEN", "C010_ARTIKELNR", FieldType.Text, articleNr);
 			sqlQuery.Wheres.Add(new Where(field, Operator.Equal, true));
-			Join item = new Join(new Field("C012_FABRIKANTEN_LEVERANCIERS", "C012_ID"), new Field("C010_HULPSTUKKEN", "C012_ID"));
-			sqlQuery.Joins.Add(item);
+			Join manufacturerJoin = new Join(new Field("C012_FABRIKANTEN_LEVERANCIERS", "C012_ID"), new Field("C010_HULPSTUKKEN", "C012_ID"));
+			sqlQuery.Joins.Add(manufacturerJoin);
 			field = new Field("C012_FABRIKANTEN_LEVERANCIERS", "C012_CODE", FieldType.Text, manufacturer.Code);
 			sqlQuery.Wheres.Add(new Where(field, Operator.Equal, true));
-			Join item2 = new Join(new Field("C064_COMPONENTEN", "C010_ID"), new Field("C010_HULPSTUKKEN", "C010_ID"));
-			sqlQuery.Joins.Add(item2);
-			Join item3 = new Join(new Field("C072_POMPEN", "C064_ID"), new Field("C064_COMPONENTEN", "C064_ID"));
-			sqlQuery.Joins.Add(item3);
+			Join componentJoin = new Join(new Field("C064_COMPONENTEN", "C010_ID"), new Field("C010_HULPSTUKKEN", "C010_ID"));
+			sqlQuery.Joins.Add(componentJoin);
+			Join pumpJoin = new Join(new Field("C072_POMPEN", "C064_ID"), new Field("C064_COMPONENTEN", "C064_ID"));
+			sqlQuery.Joins.Add(pumpJoin);
 			sqlQuery.Fields.Add(new Field("C072_POMPEN", "C072_DIAMETER"));
 			string query = this.m_queryBuilder.RenderSql(sqlQuery);
 			return this.m_database.CreateCommand(query);

@@ -170,12 +170,12 @@ namespace Obsatia.Technics.Catalog
 		{
 			// Always half the size difference. For example, widths 100 to 60 give 20, or -20 when
 			// m_underRight is set.
-			double num = System.Math.Abs(0.5 * (this.DimensionTo.Width - this.DimensionFrom.Width));
+			double offset = System.Math.Abs(0.5 * (this.DimensionTo.Width - this.DimensionFrom.Width));
 			if (this.m_underRight)
 			{
-				num = -num;
+				offset = -offset;
 			}
-			Obsatia.Technics.Catalog.DisplayParameter displayParameter = new Obsatia.Technics.Catalog.DisplayParameter("SB", Obsatia.Technics.Catalog.ParameterType.Numerical, num);
+			Obsatia.Technics.Catalog.DisplayParameter displayParameter = new Obsatia.Technics.Catalog.DisplayParameter("SB", Obsatia.Technics.Catalog.ParameterType.Numerical, offset);
 			// AddOrReplace means calling this again overwrites the earlier value rather than
 			// adding a second one.
 			this.m_displayParameters.AddOrReplace(displayParameter);
@@ -183,12 +183,12 @@ namespace Obsatia.Technics.Catalog
 
 		private void AddHeightOffsetUnswapped()
 		{
-			double num = System.Math.Abs(0.5 * (this.DimensionTo.Height - this.DimensionFrom.Height));
+			double offset = System.Math.Abs(0.5 * (this.DimensionTo.Height - this.DimensionFrom.Height));
 			if (this.m_underRight)
 			{
-				num = -num;
+				offset = -offset;
 			}
-			Obsatia.Technics.Catalog.DisplayParameter displayParameter = new Obsatia.Technics.Catalog.DisplayParameter("SH", Obsatia.Technics.Catalog.ParameterType.Numerical, num);
+			Obsatia.Technics.Catalog.DisplayParameter displayParameter = new Obsatia.Technics.Catalog.DisplayParameter("SH", Obsatia.Technics.Catalog.ParameterType.Numerical, offset);
 			this.m_displayParameters.AddOrReplace(displayParameter);
 		}
 	}

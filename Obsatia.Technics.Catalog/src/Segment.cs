@@ -1207,28 +1207,28 @@ namespace Obsatia.Technics.Catalog
 		/// <returns>minimum length</returns>
 		public double MinimalFlexibleSegment(bool manual)
 		{
-			double val2 = 0.0;
+			double minimumLength = 0.0;
 			if (!manual)
 			{
 				// Automatic routing needs at least 0.751 times the outer diameter, and manual
 				// routing needs 1.001 times. For example, an outer diameter of 200 gives 150.2 or
 				// 200.2.
-				val2 = 0.751 * m_dimension.OuterDiameter;
+				minimumLength = 0.751 * m_dimension.OuterDiameter;
 			}
 			else
 			{
-				val2 = 1.001 * m_dimension.OuterDiameter;
+				minimumLength = 1.001 * m_dimension.OuterDiameter;
 			}
 			// A flexible bend inner radius that rounds to zero counts as not set. When it is set,
 			// the minimum also covers the inner radius plus half the outer diameter. For example,
 			// 300 + 100 = 400 for an outer diameter of 200.
 			if (Math.Round(Segment.FlexBendInnerRadius, 1) != 0.0)
 			{
-				return Math.Max (Segment.FlexBendInnerRadius+(0.5 * m_dimension.OuterDiameter), val2);
+				return Math.Max (Segment.FlexBendInnerRadius+(0.5 * m_dimension.OuterDiameter), minimumLength);
 			}
 			else
 			{
-				return val2;
+				return minimumLength;
 			}
 		}
 		

@@ -69,12 +69,12 @@ namespace Obsatia.Technics.Catalog
 			}
 			// The angle is atan2(z, xy length) in degrees, the slope of the direction above the
 			// horizontal plane. For example, z=0.5 with xy≈0.866 gives 30°, which is oblique up.
-			double num = System.Math.Atan2(vector.Z, length) * 180.0 / System.Math.PI;
-			this.m_fromVerticalUp = (num > 45.0);
-			this.m_fromObliqueUp = (num <= 45.0 && num >= 30.0);
-			this.m_fromHorizontal = (num < 30.0 && num > -30.0);
-			this.m_fromObliqueDown = (num <= -30.0 && num >= -45.0);
-			this.m_fromVerticalDown = (num < -45.0);
+			double slopeAngle = System.Math.Atan2(vector.Z, length) * 180.0 / System.Math.PI;
+			this.m_fromVerticalUp = (slopeAngle > 45.0);
+			this.m_fromObliqueUp = (slopeAngle <= 45.0 && slopeAngle >= 30.0);
+			this.m_fromHorizontal = (slopeAngle < 30.0 && slopeAngle > -30.0);
+			this.m_fromObliqueDown = (slopeAngle <= -30.0 && slopeAngle >= -45.0);
+			this.m_fromVerticalDown = (slopeAngle < -45.0);
 		}
 
 		public void SetToDirection(double x, double y, double z)
@@ -113,12 +113,12 @@ namespace Obsatia.Technics.Catalog
 				return;
 			}
 			// Same classification as SetFromDirection.
-			double num = System.Math.Atan2(vector.Z, length) * 180.0 / System.Math.PI;
-			this.m_toVerticalUp = (num > 45.0);
-			this.m_toObliqueUp = (num <= 45.0 && num >= 30.0);
-			this.m_toHorizontal = (num < 30.0 && num > -30.0);
-			this.m_toObliqueDown = (num <= -30.0 && num >= -45.0);
-			this.m_toVerticalDown = (num < -45.0);
+			double slopeAngle = System.Math.Atan2(vector.Z, length) * 180.0 / System.Math.PI;
+			this.m_toVerticalUp = (slopeAngle > 45.0);
+			this.m_toObliqueUp = (slopeAngle <= 45.0 && slopeAngle >= 30.0);
+			this.m_toHorizontal = (slopeAngle < 30.0 && slopeAngle > -30.0);
+			this.m_toObliqueDown = (slopeAngle <= -30.0 && slopeAngle >= -45.0);
+			this.m_toVerticalDown = (slopeAngle < -45.0);
 		}
 
 		public void SetFromCollectionPipe(bool value)
