@@ -648,7 +648,7 @@ namespace Obsatia.Technics.Catalog
                         keyData + "DI", keyData + "DI", string.Format("DI{0}", paramPort),
                         RvtParameterType.doubleValue);
                 }
-                else if(connector.Shape.Value == 0)
+                else if(connector.Shape.Value == Shape.RoundValue)
                 {
                     AddParameterLink(componentPartFamily.ParameterLinkCollection,
                         keyData + "RN_DUCT", keyData + "RN_Duct", string.Format("HALF_D{0}", paramPort), /* in the famiy keyData + "RN_Duct" */

@@ -249,7 +249,7 @@ namespace Obsatia.Technics.Catalog
                 #region Diameter or Height/Width
                 // Shape value 0 is treated as round and compared by diameter only; any other value
                 // compares width and height.
-                if (this.m_parent.ShapeValue == 0) //Shape is round
+                if (this.m_parent.ShapeValue == Shape.RoundValue) //Shape is round
                 {
                     // Exact floating-point comparison, so values that differ only by rounding do
                     // not fit.
@@ -642,7 +642,7 @@ namespace Obsatia.Technics.Catalog
             {
                 get 
                 {
-                    if (m_symmetryAngle == 0 && Shape.Value != 0)
+                    if (m_symmetryAngle == 0 && Shape.Value != Shape.RoundValue)
                     {
                         if(m_height == m_width)
                             m_symmetryAngle = 90;

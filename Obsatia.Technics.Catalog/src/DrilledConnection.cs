@@ -79,7 +79,7 @@ namespace Obsatia.Technics.Catalog
 		public virtual DisplayParameterCollection GetSegmentDimensionParameters(ShapeDimension segmentDimension)
 		{
 			DisplayParameterCollection collection = new DisplayParameterCollection();
-			if (segmentDimension.ShapeValue == 0)
+			if (segmentDimension.ShapeValue == Shape.RoundValue)
 			{
 				double diameter = segmentDimension.OuterDiameter;
 				DisplayParameter parDiameter = GetSegmentDiameterParameter(diameter);

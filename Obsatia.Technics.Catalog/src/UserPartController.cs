@@ -767,7 +767,7 @@ namespace Obsatia.Technics.Catalog
 
 				// Shape value zero is read as round and uses the diameter column; any other value
 				// is read as rectangular and uses height and width.
-				if (connector.Shape.Value == 0)
+				if (connector.Shape.Value == Shape.RoundValue)
 				{
 					double diameter = dataReader.GetDouble("U002_DIAMETER");
 					MaterialSizesController sectionSizesController = new MaterialSizesController();
