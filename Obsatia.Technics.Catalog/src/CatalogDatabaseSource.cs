@@ -707,14 +707,14 @@ namespace Obsatia.Technics.Catalog
         {
             DbCommand command = GetContraMethodCommand(idContra);
             DbDataReaderHelper dr = m_database.ExecuteReader(command);
-            ConnectionMethod temp = null;
+            ConnectionMethod contraMethod = null;
             if (dr.Read())
             {
-                temp = CreateContraMethod(dr);
+                contraMethod = CreateContraMethod(dr);
             }
             dr.Close();
             command.Dispose();
-            return temp;
+            return contraMethod;
         }
 
         public string _identifier
