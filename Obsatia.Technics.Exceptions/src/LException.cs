@@ -52,11 +52,10 @@ namespace Obsatia.Technics.Exceptions
                 myLog.WriteEntry(desc, EventLogEntryType.Error);
                 return true;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 // Any failure, including missing rights, is swallowed and reported only through
                 // the false result.
-                string my_msg = e.Message;
                 return false;
             }
 
@@ -72,18 +71,18 @@ namespace Obsatia.Technics.Exceptions
 
         string GetDescription()
         {
-            StringBuilder myBuiler = new StringBuilder();
+            StringBuilder builder = new StringBuilder();
             // Entry format: the localized "Message" label, the text, then the inner message on its
             // own line.
-            myBuiler.Append(Resource.Message + ": " + this.Message + "\n");
+            builder.Append(Resource.Message + ": " + this.Message + "\n");
             System.Exception inner = this.InnerException;
             // The inner message is skipped when it equals the outer one, so wrapped exceptions do
             // not repeat text.
             if (inner != null && inner.Message != this.Message)
             {
-                myBuiler.Append(inner.Message + "\n");
+                builder.Append(inner.Message + "\n");
             }
-            return myBuiler.ToString();
+            return builder.ToString();
         }
 
     }

@@ -80,9 +80,8 @@ namespace Obsatia.Technics.Exceptions
                 myLog.WriteEntry(desc, EventLogEntryType.Error);
                 return true;
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string my_msg = e.Message;
                 return false;
             }
 
@@ -120,26 +119,26 @@ namespace Obsatia.Technics.Exceptions
     
         string GetDescription()
         {
-            StringBuilder myBuiler = new StringBuilder();
+            StringBuilder builder = new StringBuilder();
             // Parts are joined by three spaces instead of newlines so the text stays on one line.
-            myBuiler.Append(Resource.Message + ": " + this.Message + "   ");
+            builder.Append(Resource.Message + ": " + this.Message + "   ");
             System.Exception inner = this.InnerException;
             if (inner != null && inner.Message != this.Message)
             {
-                myBuiler.Append(inner.Message + "   ");
+                builder.Append(inner.Message + "   ");
             }
-            myBuiler.Append("StackTrace: ");
+            builder.Append("StackTrace: ");
             // The inner exception's stack trace is preferred because it points at the original
             // failure.
             if (inner != null)
             {
-                myBuiler.Append(inner.StackTrace + "   ");
+                builder.Append(inner.StackTrace + "   ");
             }
             else
             {
-                myBuiler.Append(this.StackTrace + "   ");
+                builder.Append(this.StackTrace + "   ");
             }
-            return myBuiler.ToString();
+            return builder.ToString();
         }
 
     }
