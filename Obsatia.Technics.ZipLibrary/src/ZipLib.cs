@@ -180,15 +180,15 @@ namespace Obsatia.Technics.ZipLibrary
 			if( FileExists( zipContainer ) == false ) return null;
 			if( ZipFile.IsZipFile( zipContainer ) == false ) return null;
 
-			using( ZipFile ZipFile = ZipFile.Read( zipContainer, new ReadOptions { Encoding = m_enCoding } ) )
+			using( ZipFile zipFile = ZipFile.Read( zipContainer, new ReadOptions { Encoding = m_enCoding } ) )
 			{
-				if( string.IsNullOrEmpty( m_password ) == false ) ZipFile.Password = m_password;
+				if( string.IsNullOrEmpty( m_password ) == false ) zipFile.Password = m_password;
 
-				ZipEntry e = ZipFile[ fileName ];
+				ZipEntry entry = zipFile[ fileName ];
 
-				if( e == null ) return null;
+				if( entry == null ) return null;
 				
-				e.Extract( outStream );
+				entry.Extract( outStream );
 				outStream.Position = 0;
 			}
 
@@ -234,11 +234,11 @@ namespace Obsatia.Technics.ZipLibrary
 			if( FileExists( zipContainer ) == false ) return returnCode;
 			if( ZipFile.IsZipFile( zipContainer ) == false ) return returnCode;
 
-			using( ZipFile ZipFile = ZipFile.Read( zipContainer, new ReadOptions { Encoding = m_enCoding } ) )
+			using( ZipFile zipFile = ZipFile.Read( zipContainer, new ReadOptions { Encoding = m_enCoding } ) )
 			{
-				if( string.IsNullOrEmpty( m_password ) == false ) ZipFile.Password = m_password;
+				if( string.IsNullOrEmpty( m_password ) == false ) zipFile.Password = m_password;
 				
-				if( ZipFile[ fileName ] == null )
+				if( zipFile[ fileName ] == null )
 					return false; 
 
 				returnCode = true;
@@ -264,27 +264,27 @@ namespace Obsatia.Technics.ZipLibrary
 			DirectoryInfo dirInfo = new DirectoryInfo( targetDirectory );
 			if( dirInfo.Exists == false ) dirInfo.Create();
 
-			using( ZipFile ZipFile = ZipFile.Read( zipContainer, new ReadOptions { Encoding = m_enCoding } ) )
+			using( ZipFile zipFile = ZipFile.Read( zipContainer, new ReadOptions { Encoding = m_enCoding } ) )
 			{
-				if( string.IsNullOrEmpty( m_password ) == false ) ZipFile.Password = m_password;
-				ZipFile.FlattenFoldersOnExtract = m_flattenFoldersOnExtract;
+				if( string.IsNullOrEmpty( m_password ) == false ) zipFile.Password = m_password;
+				zipFile.FlattenFoldersOnExtract = m_flattenFoldersOnExtract;
 				
-				ZipEntry e = ZipFile[ fileName ];
+				ZipEntry entry = zipFile[ fileName ];
 
-				if( e == null )
+				if( entry == null )
 					return returnCode;
 
 				if( extractFullPath == false )
 				{
-					FileInfo fi = new FileInfo( e.FileName );
-					e.FileName = fi.Name;
+					FileInfo fi = new FileInfo( entry.FileName );
+					entry.FileName = fi.Name;
 				}
 
-				if( IsInsideFolder( targetDirectory, e.FileName, m_flattenFoldersOnExtract ) == false )
+				if( IsInsideFolder( targetDirectory, entry.FileName, m_flattenFoldersOnExtract ) == false )
 					return returnCode;
 
-				e.Extract( targetDirectory, ExtractExistingFileAction.OverwriteSilently );
-				returnCode = File.Exists( Path.Combine( targetDirectory, e.FileName ) );
+				entry.Extract( targetDirectory, ExtractExistingFileAction.OverwriteSilently );
+				returnCode = File.Exists( Path.Combine( targetDirectory, entry.FileName ) );
 			}
 
 			return returnCode;
@@ -311,9 +311,9 @@ namespace Obsatia.Technics.ZipLibrary
 			{
 				ZipFile zipFile = null;
 
-				FileInfo dirInfo = new FileInfo( zipContainerName );
-				if( dirInfo.Directory.Exists == false )
-					dirInfo.Directory.Create();
+				FileInfo containerInfo = new FileInfo( zipContainerName );
+				if( containerInfo.Directory.Exists == false )
+					containerInfo.Directory.Create();
 				
 				// A missing container is created on Save; an existing one is opened so that its
 				// other entries stay in place.
@@ -372,9 +372,9 @@ namespace Obsatia.Technics.ZipLibrary
 			{
 				ZipFile zipFile = null;
 
-				FileInfo dirInfo = new FileInfo( zipContainerName );
-				if( dirInfo.Directory.Exists == false )
-					dirInfo.Directory.Create();
+				FileInfo containerInfo = new FileInfo( zipContainerName );
+				if( containerInfo.Directory.Exists == false )
+					containerInfo.Directory.Create();
 
 				if( FileExists( zipContainerName ) == false )
 					zipFile = new ZipFile( zipContainerName, m_enCoding );
