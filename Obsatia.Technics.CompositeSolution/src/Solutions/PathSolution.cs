@@ -25,7 +25,7 @@ namespace Obsatia.Technics.CompositeSolution.Solutions
         /// defaults.
         /// </summary>
         public PathSolution(PathSolution other)
-            : base((Solution)other)
+            : base(other)
         {
             this.PathOption = other.PathOption;
             this.ElbowOption = other.ElbowOption;

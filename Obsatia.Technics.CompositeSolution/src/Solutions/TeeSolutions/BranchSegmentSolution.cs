@@ -49,7 +49,7 @@ namespace Obsatia.Technics.CompositeSolution.Solutions.TeeSolutions
         public BranchSegmentSolution(PathSolution other)
             : base(other)
         {
-            Init((Solution)other);
+            Init(other);
         }
 
         private void Init(Solution other)
