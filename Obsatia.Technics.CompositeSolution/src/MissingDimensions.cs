@@ -54,7 +54,6 @@ namespace Obsatia.Technics.CompositeSolution
                 ShapeDimension dimension = connector.Dimension;
                 if (!dimension.IsNull())
                 {
-                    dimension = connector.Dimension;
                     return dimension;
                 }
             }

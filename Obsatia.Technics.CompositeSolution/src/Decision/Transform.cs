@@ -134,8 +134,7 @@ namespace Obsatia.Technics.CompositeSolution.Decision
             if (! SetRotation(port, gnode)) return toWidthDirection;
 
             gnode.Value.SetWidthDirection(port, toWidthDirection);
-            toWidthDirection = GetRotatedWidthDirection(port, gnode);
-            return toWidthDirection;
+            return GetRotatedWidthDirection(port, gnode);
         }
 
         /// <summary>

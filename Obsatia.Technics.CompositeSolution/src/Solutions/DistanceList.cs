@@ -43,8 +43,7 @@ namespace Obsatia.Technics.CompositeSolution.Solutions
                 return new GraphPartNodeCollection();
             }
             int end = GetEndIndex(start, distance);
-            GraphPartNodeCollection gnodes = GetNodes(start, end);
-            return gnodes;
+            return GetNodes(start, end);
         }
 
         /// <summary>

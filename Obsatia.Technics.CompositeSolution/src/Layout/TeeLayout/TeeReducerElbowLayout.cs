@@ -148,8 +148,7 @@ namespace Obsatia.Technics.CompositeSolution.Layout.TeeLayout
             var diffAngle = inexactness - degreeAngleElbow;
             if (Math.Abs(diffAngle) < 0.01 || Math.Abs(diffAngle) > 45)
                 return 0;
-            var shift = zaagMaatElbow * Math.Tan(diffAngle * Math.PI / 180);
-            return shift;
+            return zaagMaatElbow * Math.Tan(diffAngle * Math.PI / 180);
         }
 
         private void PositionReducerOrElbow(TeeSegmentSolution teeSolution, Vector normal)
