@@ -31,17 +31,17 @@ namespace Obsatia.Technics.CompositeSolution.Path {
 		/// Only adjacent, both-placed neighbours count; otherwise the step between them adds zero.
 		/// </summary>
 		private Double Distance(GraphPartNode prevNode, GraphPartNode node) {
-			Double d = 0.0;
+			Double distance = 0.0;
 			if (prevNode.Value.TransformSet == true && node.Value.TransformSet == true && prevNode.NeighborsContains(node)) {
-				Int32 k = prevNode.NeighborsIndexOf(node);
-				// Ports and NeighborPorts share index k, giving the port on each side of the same
+				Int32 neighborIndex = prevNode.NeighborsIndexOf(node);
+				// Ports and NeighborPorts share this index, giving the port on each side of the same
 				// connection.
-				Int32 m = prevNode.Ports(k);
-				d = GetVerticalDistanceToPort(prevNode, m, output );
-				Int32 l = prevNode.NeighborPorts(k);
-				d += GetVerticalDistanceToPort(node, l, input);
+				Int32 port = prevNode.Ports(neighborIndex);
+				distance = GetVerticalDistanceToPort(prevNode, port, output );
+				Int32 neighborPort = prevNode.NeighborPorts(neighborIndex);
+				distance += GetVerticalDistanceToPort(node, neighborPort, input);
 			}
-			return d;
+			return distance;
 		}
 
 		/// <summary>
@@ -52,16 +52,16 @@ namespace Obsatia.Technics.CompositeSolution.Path {
 		private const Boolean output = false;
 
 		private static Double DistanceToPort(GraphPartNode node, Int32 startPort, Boolean input) {
-			Double d = 0.0;
+			Double distance = 0.0;
 			if (node.Value.TransformSet ==  true) {
-				d = GetVerticalDistanceToPort(node, startPort, input);
+				distance = GetVerticalDistanceToPort(node, startPort, input);
 			}
-			return d;
+			return distance;
 		}
 
 		private static Double GetVerticalDistanceToPort(GraphPartNode node, Int32 port, Boolean input) {
-			Direction p = new Direction(node, port);
-			Boolean isHorizontal = p.IsHorizontal();
+			Direction direction = new Direction(node, port);
+			Boolean isHorizontal = direction.IsHorizontal();
 			// A horizontal port on a straight segment cannot change height, so it adds nothing.
 			if (isHorizontal == true && node.Value.IsSegment == true) return 0.0;
 			Point position = node.Value.Transform.Origin;
