@@ -57,33 +57,33 @@ namespace Obsatia.Technics.CompositeSolution.Solutions.TeeSolutions
             if (other is BranchSegmentSolution)
             {
                 var otherBranch = other as BranchSegmentSolution;
-                var d = otherBranch.Dimension;
-                var o = otherBranch.OutputDimension;
-                var bd = otherBranch.BranchDimension;
-                var br = otherBranch.BranchNode;
-                var bp = otherBranch.BranchPort;            
-                SetWithOther(other, d, o, bd, br, bp);
+                var dimension = otherBranch.Dimension;
+                var outputDimension = otherBranch.OutputDimension;
+                var branchDimension = otherBranch.BranchDimension;
+                var otherBranchNode = otherBranch.BranchNode;
+                var branchPort = otherBranch.BranchPort;            
+                SetWithOther(other, dimension, outputDimension, branchDimension, otherBranchNode, branchPort);
             }
             else if (other is TeeSegmentSolution)
             {
                 var otherBranch = other as TeeSegmentSolution;
-                ShapeDimension d, o;
+                ShapeDimension dimension, outputDimension;
                 // Taken from a tee, the larger of input and output becomes Dimension and the
                 // smaller becomes OutputDimension.
                 if (otherBranch.OutputDimension > otherBranch.InputDimension)
                 {
-                    d = otherBranch.OutputDimension;
-                    o = otherBranch.InputDimension;
+                    dimension = otherBranch.OutputDimension;
+                    outputDimension = otherBranch.InputDimension;
                 }
                 else
                 {
-                    d = otherBranch.InputDimension;
-                    o = otherBranch.OutputDimension;
+                    dimension = otherBranch.InputDimension;
+                    outputDimension = otherBranch.OutputDimension;
                 }
-                var bd = otherBranch.BranchDimension;
-                var br = otherBranch.BranchNode;
-                var bp = otherBranch.BranchPort;
-                SetWithOther(other, d, o, bd, br, bp);
+                var branchDimension = otherBranch.BranchDimension;
+                var otherBranchNode = otherBranch.BranchNode;
+                var branchPort = otherBranch.BranchPort;
+                SetWithOther(other, dimension, outputDimension, branchDimension, otherBranchNode, branchPort);
             }
             else
             {
@@ -95,20 +95,19 @@ namespace Obsatia.Technics.CompositeSolution.Solutions.TeeSolutions
         /// The branch node is looked up by index, because a copied solution holds its own node
         /// objects in the same order as other.
         /// </summary>
-        private void SetWithOther(Solution other, ShapeDimension d, ShapeDimension o, ShapeDimension bd, GraphPartNode br, int bp)
+        private void SetWithOther(Solution other, ShapeDimension dimension, ShapeDimension outputDimension, ShapeDimension branchDimension, GraphPartNode otherBranchNode, int branchPort)
         {
-            m_dimension = d;
-            m_outputDimension = o;
-            m_branchDimension = bd;
+            m_dimension = dimension;
+            m_outputDimension = outputDimension;
+            m_branchDimension = branchDimension;
             for (int i = 0; i < other.Count; i++)
             {
-                if (other[i] == br)
+                if (other[i] == otherBranchNode)
                 {
-                    GraphPartNode branchNode = this[i];
-                    m_branchNode = branchNode;
+                    m_branchNode = this[i];
                 }
             }
-            m_branchPort = bp;
+            m_branchPort = branchPort;
         }
 
 
