@@ -42,9 +42,7 @@ namespace Obsatia.Technics.Formula.Double
                 valueThree = (double) arguments["T2"];
 
             // For example, HK = 45, B2 = 100 and T2 = 80 give max(80, 100), which is 100.
-            double value = Math.Max(valueThree, valueTwo);
-
-            return value;
+            return Math.Max(valueThree, valueTwo);
         }
     }
 }

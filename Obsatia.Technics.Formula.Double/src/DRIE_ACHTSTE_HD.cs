@@ -11,9 +11,7 @@ namespace Obsatia.Technics.Formula.Double
         public double Evaluate(ArgumentCollection arguments)
         {
             var hdParam = new DoubleParameter("HD", 0, arguments);
-            var result = 3 * (double)hdParam / 8;
-
-            return result;
+            return 3 * (double)hdParam / 8;
         }
     }
 }

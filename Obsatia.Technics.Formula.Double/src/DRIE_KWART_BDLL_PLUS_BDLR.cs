@@ -12,9 +12,7 @@ namespace Obsatia.Technics.Formula.Double
         {
             var bdhhParam = new DoubleParameter("BDLL", 25, arguments);
             var bdlrParam = new DoubleParameter("BDLR", 25, arguments);
-            var result = ((double)bdhhParam + (double)bdlrParam) * 3 / 4;
-
-            return result;
+            return ((double)bdhhParam + (double)bdlrParam) * 3 / 4;
         }
     }
 }

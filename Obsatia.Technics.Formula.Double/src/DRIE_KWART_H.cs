@@ -11,9 +11,7 @@ namespace Obsatia.Technics.Formula.Double
         public double Evaluate(ArgumentCollection arguments)
         {
             var hParam = new DoubleParameter("H", 0, arguments);
-            var result = 3 * (double)hParam / 4;
-
-            return result;
+            return 3 * (double)hParam / 4;
         }
     }
 }

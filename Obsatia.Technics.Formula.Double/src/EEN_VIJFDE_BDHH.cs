@@ -11,9 +11,7 @@ namespace Obsatia.Technics.Formula.Double
         public double Evaluate(ArgumentCollection arguments)
         {
             var bdhhParam = new DoubleParameter("BDHH", 25, arguments);
-            var result = (double)bdhhParam / 5;
-
-            return result;
+            return (double)bdhhParam / 5;
         }
     }
 }

@@ -10,8 +10,7 @@ namespace Obsatia.Technics.Formula.Double
 		public double Evaluate(ArgumentCollection arguments)
 		{
 			BDH_MIN_BDHH bDH_MIN_BDHH = new BDH_MIN_BDHH();
-			double add = 0.5 * bDH_MIN_BDHH.Evaluate(arguments);
-			return add;
+			return 0.5 * bDH_MIN_BDHH.Evaluate(arguments);
 		}
 	}
 }

@@ -14,8 +14,7 @@ namespace Obsatia.Technics.Formula.Double
             DoubleParameter bdhwa = new DoubleParameter("BDHWA", 43.5, arguments);
 
             // Calculate half of BDLH minus half of BDHWA
-            double result = (double)bdlh / 2.0 - (double)bdhwa / 2.0;
-            return result;
+            return (double)bdlh / 2.0 - (double)bdhwa / 2.0;
         }
     }
 }

@@ -13,8 +13,7 @@ namespace Obsatia.Technics.Formula.Double
             DoubleParameter pDVH = new DoubleParameter("DVH", 15, arguments);
 
             // Calculate half of DVH
-            double result = (double)pDVH / 2.0;
-            return result;
+            return (double)pDVH / 2.0;
         }
     }
 }

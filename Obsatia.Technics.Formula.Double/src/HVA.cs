@@ -11,9 +11,7 @@ namespace Obsatia.Technics.Formula.Double
         public double Evaluate(ArgumentCollection arguments)
         {
             var zm1Param = new DoubleParameter("ZM1", 0, arguments);
-            var result = 8 * (double)zm1Param / 5;
-
-            return result;
+            return 8 * (double)zm1Param / 5;
         }
     }
 }

@@ -12,9 +12,7 @@ namespace Obsatia.Technics.Formula.Double
         {
             var wParam = new DoubleParameter("AA", 75, arguments);
             var dParam = new DoubleParameter("D", 60, arguments);
-            double result = (double) wParam + (double) dParam/2 + 10;
-
-            return result;
+            return (double) wParam + (double) dParam/2 + 10;
         }
     }
 }

@@ -13,8 +13,7 @@ namespace Obsatia.Technics.Formula.Double
             DoubleParameter pH = new DoubleParameter("H", 41, arguments);
 
             // Calculate 1/9th of H
-            double result = (double)pH / 9;
-            return result;
+            return (double)pH / 9;
         }
     }
 }

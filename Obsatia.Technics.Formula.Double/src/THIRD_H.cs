@@ -11,9 +11,7 @@ namespace Obsatia.Technics.Formula.Double
         public double Evaluate(ArgumentCollection arguments)
         {
             var hParam = new DoubleParameter("H", 41, arguments);
-            var result = (double)hParam / 3;
-
-            return result;
+            return (double)hParam / 3;
         }
     }
 }

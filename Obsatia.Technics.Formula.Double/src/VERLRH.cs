@@ -57,8 +57,7 @@ namespace Obsatia.Technics.Formula.Double
                     THK = 30;
             }
 
-            double B2d = ZaagMaat(H1, H2, B1, B2, THK);
-            return B2d;
+            return ZaagMaat(H1, H2, B1, B2, THK);
         }
 
         /// <summary>

@@ -11,9 +11,7 @@ namespace Obsatia.Technics.Formula.Double
         public double Evaluate(ArgumentCollection arguments)
         {
             var bdllParam = new DoubleParameter("BDLL", 25, arguments);
-            var result = (double)bdllParam * 4 / 5;
-
-            return result;
+            return (double)bdllParam * 4 / 5;
         }
     }
 }

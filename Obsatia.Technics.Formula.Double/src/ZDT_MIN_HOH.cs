@@ -19,8 +19,7 @@ namespace Obsatia.Technics.Formula.Double
 			{
 				hoh = (double)arguments["HOH"];
 			}
-			double result = zdt - hoh;			
-			return result;
+			return zdt - hoh;
 		}
 	}
 }

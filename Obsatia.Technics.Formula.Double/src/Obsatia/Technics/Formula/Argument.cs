@@ -138,8 +138,7 @@ namespace Obsatia.Technics.Formula
 
         public static implicit operator double(DoubleParameter a)
         {
-            double value = a.Evaluate();
-            return value;
+            return a.Evaluate();
         }
 
     }
