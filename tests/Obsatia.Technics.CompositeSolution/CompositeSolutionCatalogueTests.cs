@@ -11,7 +11,7 @@ using static RalneFen.Tests.ObsatiaTechnicsCompositeSolution.Network;
 namespace RalneFen.Tests.ObsatiaTechnicsCompositeSolution
 {
     /// <summary>
-    /// L8 with the decision model on the catalogue: the 006 test catalogue plus a PVC system of
+    /// The decision model on the catalogue: the Obsatia.Technics.Catalog test catalogue plus a PVC system of
     /// 75 mm (its material recipe and one glued sleeve) written here through the schema.
     /// </summary>
     [Collection("006 catalogue")]

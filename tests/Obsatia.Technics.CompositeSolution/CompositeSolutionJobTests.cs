@@ -13,7 +13,7 @@ using static RalneFen.Tests.ObsatiaTechnicsCompositeSolution.Network;
 namespace RalneFen.Tests.ObsatiaTechnicsCompositeSolution
 {
     /// <summary>
-    /// L8: the input network, its checks and the requests CompositeSolver answers.
+    /// The input network, its checks and the requests CompositeSolver answers.
     /// </summary>
     public class CompositeSolutionJobTests
     {
