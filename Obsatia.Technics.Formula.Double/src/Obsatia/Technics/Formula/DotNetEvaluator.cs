@@ -21,21 +21,21 @@ namespace Obsatia.Technics.Formula
 
         public void AddDoubleItem(string name, double item)
         {
-            Argument A = new Argument();
-            A.Name = name;
-            A.DoubleItem = item;
+            Argument argument = new Argument();
+            argument.Name = name;
+            argument.DoubleItem = item;
             // The first value for a name wins and later adds with that name are ignored, so
             // ClearItems must run between products.
-            if (!m_arguments.Contains(name)) m_arguments.Add(A);
+            if (!m_arguments.Contains(name)) m_arguments.Add(argument);
         }
 
         public void AddStringItem(string name, string item)
         {
-            Argument A = new Argument();
-            A.Name = name;
-            A.StringItem = item;
+            Argument argument = new Argument();
+            argument.Name = name;
+            argument.StringItem = item;
             if (!m_arguments.Contains(name))
-                m_arguments.Add(A);
+                m_arguments.Add(argument);
 
         }
 
@@ -84,14 +84,14 @@ namespace Obsatia.Technics.Formula
         private double EvaluateDoubleorDefault(string formulaName)
         {
 
-            IDoubleFormula evaluator;
+            IDoubleFormula formula;
             string className = "Obsatia.Technics.Formula.Double." + formulaName;
             
             // CreateInstance needs a public parameterless constructor and returns null for unknown
             // names. Names are case-sensitive.
-            evaluator = Assembly.GetExecutingAssembly().CreateInstance(className) as IDoubleFormula;
+            formula = Assembly.GetExecutingAssembly().CreateInstance(className) as IDoubleFormula;
 
-            if (evaluator == null)
+            if (formula == null)
             {
                 // Order matters: a formula class shadows an argument of the same name, and an
                 // argument shadows the caller's default.
@@ -112,7 +112,7 @@ namespace Obsatia.Technics.Formula
             }
             try
             {
-                return evaluator.Evaluate(m_arguments);
+                return formula.Evaluate(m_arguments);
             }
             catch (Exception e)
             {
@@ -139,12 +139,12 @@ namespace Obsatia.Technics.Formula
         private string EvaluateStringOrDefault(string formulaName)
         {
 
-            IStringFormula evaluator;
+            IStringFormula formula;
             string className = "Obsatia.Technics.Formula.String." + formulaName;
 
-            evaluator = Assembly.GetExecutingAssembly().CreateInstance(className) as IStringFormula;
+            formula = Assembly.GetExecutingAssembly().CreateInstance(className) as IStringFormula;
 
-            if (evaluator == null)
+            if (formula == null)
             {
                 if (Assembly.GetExecutingAssembly().GetType(className) != null)
                 { throw new Exception("formula " + formulaName + " exists but has no IStringFormula interface"); }
@@ -163,7 +163,7 @@ namespace Obsatia.Technics.Formula
             }
             try
             {
-                return evaluator.Evaluate(m_arguments);
+                return formula.Evaluate(m_arguments);
             }
             catch (Exception e)
             {
