@@ -142,13 +142,13 @@ namespace Obsatia.Technics.CompositeSolution.Decision
                 return;
             // Offsets within 1 unit on an axis count as centred on it; e.g. a width component of
             // -3 means left.
-            const double mto = 1.0;
-            var pw = offset.InProduct(widthDirection);
-            var left = pw < -mto;
-            var right = pw > mto;
-            var ph = offset.InProduct(heightDirection);
-            var top = ph > mto;
-            var bottom = ph < -mto;
+            const double centreTolerance = 1.0;
+            var widthOffset = offset.InProduct(widthDirection);
+            var left = widthOffset < -centreTolerance;
+            var right = widthOffset > centreTolerance;
+            var heightOffset = offset.InProduct(heightDirection);
+            var top = heightOffset > centreTolerance;
+            var bottom = heightOffset < -centreTolerance;
             GetAlignment(left, right, top, bottom);
         }
 
