@@ -114,9 +114,9 @@ namespace Obsatia.Technics.CompositeSolution
 			int port = NextNode(portSegmentTo, segmentTo);
 			while (port != 0)
 			{
-				int gp = segmentTo.PortsIndexOf(port);
-				portSegmentTo = segmentTo.NeighborPorts(gp);
-				segmentTo = segmentTo.Neighbors(gp);
+				int neighborIndex = segmentTo.PortsIndexOf(port);
+				portSegmentTo = segmentTo.NeighborPorts(neighborIndex);
+				segmentTo = segmentTo.Neighbors(neighborIndex);
 				port = NextNode(portSegmentTo, segmentTo);
 			}
 			// If the chain ends on an unplaced node there is no fixed end, which makes AddOffset

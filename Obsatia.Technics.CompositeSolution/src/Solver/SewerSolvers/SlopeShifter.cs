@@ -90,8 +90,8 @@ namespace Obsatia.Technics.CompositeSolution.Solver.SewerSolvers
         {
             m_shift = m_direction.MultiplyBy(0.0);
             var part = m_gnode.Value.Part;
-            var e = part as Catalog.Two45DegreeElbows;
-            if (e != null)
+            var elbows = part as Catalog.Two45DegreeElbows;
+            if (elbows != null)
             {
                 double maat = GetShiftInline();
                 m_shift = m_direction.MultiplyBy(maat);
@@ -104,8 +104,8 @@ namespace Obsatia.Technics.CompositeSolution.Solver.SewerSolvers
         /// </summary>
         double GetShiftInline()
         {
-            double sm1 = m_gnode.Value.GetConnector(m_otherPort).ZaagMaat;
-            return sm1 * Math.Abs(Slope);
+            double zaagMaat = m_gnode.Value.GetConnector(m_otherPort).ZaagMaat;
+            return zaagMaat * Math.Abs(Slope);
         }
 
         void TranslateNode()
