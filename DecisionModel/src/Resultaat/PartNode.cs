@@ -695,8 +695,7 @@ namespace DecisionModel.Resultaat
 
         double MinimalSegmentLength()
         {
-            double result = 0.01;
-            return result;
+            return 0.01;
         }
 
         /// <summary>

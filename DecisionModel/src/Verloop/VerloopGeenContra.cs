@@ -217,8 +217,7 @@ namespace DecisionModel.Verloop
             ReducerSubtypeController.PipeSystem = LS2;
             ReducerSubtypeController.Dimension1 = RESCONN.Dimension;
             ReducerSubtypeController.Dimension2 = DIA2;
-            SubType SUBTYP1 = ReducerSubtypeController.GetFromPipeSystem();
-            return SUBTYP1;
+            return ReducerSubtypeController.GetFromPipeSystem();
         }
 
         private void FilterOuterDiameter()
