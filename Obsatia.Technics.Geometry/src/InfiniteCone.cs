@@ -140,8 +140,7 @@ public class InfiniteCone
         delta.premultiply(M,work);       
         rowcolmatrix result = new rowcolmatrix(1,1);
         work.premultiply(deltat,result);
-        double ret = result.get(0,0);
-        return ret;
+        return result.get(0,0);
     }
     /// <summary>
     /// Computes c1 = Directionᵀ·M·delta. M is symmetric, so the order of the two vectors does not
@@ -161,8 +160,7 @@ public class InfiniteCone
         deltamat.premultiply(M,work);        
         rowcolmatrix result = new rowcolmatrix(1,1);
         work.premultiply(linedir,result);
-        double ret = result.get(0,0);
-        return ret;
+        return result.get(0,0);
     }
     /// <summary>
     /// Computes c0 = deltaᵀ·M·delta, where delta is the line point measured from the apex.
@@ -179,8 +177,7 @@ public class InfiniteCone
         deltamat.premultiply(M,work);        
         rowcolmatrix result = new rowcolmatrix(1,1);
         work.premultiply(deltat,result);
-        double ret = result.get(0,0);
-        return ret;
+        return result.get(0,0);
     }
     /// <summary>
     /// A point is on the mirrored nappe when it lies behind the apex along the axis.

@@ -37,8 +37,7 @@ public class InfiniteLine
         Vector W = V32.CrossProduct(V31);
         // |V32 × V31| / |V32| is the distance from the point to the line, by the parallelogram
         // area.
-        double d = W.Length/V32.Length;
-        return d;
+        return W.Length/V32.Length;
     }
     public bool IsParallelTo(InfiniteLine line2)
     {
@@ -61,8 +60,7 @@ public class InfiniteLine
         }
         else
         {
-            Point[] ret = new Point[0];
-            return ret;
+            return new Point[0];
         }
     }
     public Point PointOnLine
@@ -150,8 +148,7 @@ public class InfiniteLine
 
         // The distance between skew lines is the offset between them projected onto the unit
         // common normal.
-        double d = Math.Abs(V31.InProduct(W)) / wlen;
-        return d;
+        return Math.Abs(V31.InProduct(W)) / wlen;
     }
     /// <summary>
     /// Finds z on the line at the given x and y by solving for t with whichever of X or Y varies
@@ -174,8 +171,7 @@ public class InfiniteLine
         {
             t = (y-p.Y)/d.Y;
         }
-        double z = p.Z + d.Z*t;
-        return z;
+        return p.Z + d.Z*t;
     }
 }
 }

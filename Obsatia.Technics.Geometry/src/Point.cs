@@ -33,8 +33,7 @@ namespace Obsatia.Technics.Geometry
 
 		public double[] ToArray()
 		{
-			double[] array = new double[3] { m_x, m_y, m_z };
-			return array;
+			return new double[3] { m_x, m_y, m_z };
 		}
 
 		public double X
@@ -104,8 +103,7 @@ namespace Obsatia.Technics.Geometry
 				if(a != null && b == null)
 					return new Vector(a.ToArray());
 			}
-			Vector m = new Vector(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-			return m;
+			return new Vector(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
 		}
 
 		/// <summary>
@@ -114,8 +112,7 @@ namespace Obsatia.Technics.Geometry
 		public static Point operator+(Point point, Vector vector)
 		{
 			// No null handling, unlike subtraction.
-			Point m = new Point(point.X + vector.X, point.Y + vector.Y, point.Z + vector.Z);
-			return m;			
+			return new Point(point.X + vector.X, point.Y + vector.Y, point.Z + vector.Z);
 		}
 	}
 }

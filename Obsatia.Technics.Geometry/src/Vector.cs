@@ -42,8 +42,7 @@ namespace Obsatia.Technics.Geometry
 
 		public double[] ToArray()
 		{
-			double[] array = new double[3] { m_x, m_y, m_z };
-			return array;
+			return new double[3] { m_x, m_y, m_z };
 		}
 
 		public double X
