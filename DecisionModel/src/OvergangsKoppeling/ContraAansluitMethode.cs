@@ -26,8 +26,7 @@ namespace DecisionModel.OvergangsKoppeling
         void ZoekMateriaalMethoden(Obsatia.Technics.Catalog.Preferences.PipeMaterial materiaal)
         {
             ConnectionMethodController ctrMateriaalMethoden = new ConnectionMethodController();
-            // The pipe material is cast to Material to look up its connection methods.
-            MateriaalMethoden = ctrMateriaalMethoden.getConnectionMethodCollection((Material)materiaal);
+            MateriaalMethoden = ctrMateriaalMethoden.getConnectionMethodCollection(materiaal);
         }
 
         bool Gevonden()

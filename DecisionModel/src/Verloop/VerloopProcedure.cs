@@ -87,7 +87,7 @@ namespace DecisionModel.Verloop
             // When the sizes differ, a reducer is needed, tried in four layouts. When the sizes
             // are equal only a coupling is needed, and only if the methods differ while sharing
             // the same contra.
-            if (RESCONN.ConnectionMethod.FitsOnMaterial((Material)MAT2) && RESCONN.Dimension != DIA2)
+            if (RESCONN.ConnectionMethod.FitsOnMaterial(MAT2) && RESCONN.Dimension != DIA2)
             {
                 VerloopGeenContra vergc = new VerloopGeenContra(this);
                 if (VerloopGeenContraGevonden(vergc))
@@ -95,7 +95,7 @@ namespace DecisionModel.Verloop
                 if (m_appendageKoppeling)
                     vergc.ShowError();
             }
-            else if (RESCONN.ConnectionMethod.FitsOnMaterial((Material)MAT2) && RESCONN.Dimension == DIA2 &&
+            else if (RESCONN.ConnectionMethod.FitsOnMaterial(MAT2) && RESCONN.Dimension == DIA2 &&
                      AANSL2 != null && !RESCONN.ConnectionMethod.Fits(AANSL2) &&
                      RESCONN.ConnectionMethod.HasContraMethod() == AANSL2.HasContraMethod()
                      &&
