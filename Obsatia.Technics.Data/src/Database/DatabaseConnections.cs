@@ -124,7 +124,7 @@ namespace Obsatia.Technics.Data.Database
 
 		public static IDatabaseConnection SetDefault(DatabaseType type, DatabaseConnectionInfo connection)
 		{
-			IDatabaseConnection ideaDatabase = null;
+			IDatabaseConnection assignedDatabase = null;
 
 			// Picks the first registered connection of the given type and makes it the default
 			// even when no info is given; the return value is non-null only when info was
@@ -138,14 +138,14 @@ namespace Obsatia.Technics.Data.Database
 					if (connection != null)
 					{
 						database.DatabaseConnection = connection;
-						ideaDatabase = database;
+						assignedDatabase = database;
 					}
 
 					break;
 				}
 			}
 
-			return ideaDatabase;
+			return assignedDatabase;
 		}
 
 		public static void Add(DatabaseType type, DatabaseConnectionInfo connection, string id)

@@ -123,7 +123,7 @@ namespace Obsatia.Technics.Data.Database
         {
             sql.Write(_queryParser.SchemaKeyword + tableName);
         }
-        protected virtual void RenderFieldList(TextWriter sql, bool tableName)
+        protected virtual void RenderFieldList(TextWriter sql, bool renderTableName)
         {
             bool renderComma = true;
             if (_query.Fields.Count == 0)
@@ -133,10 +133,10 @@ namespace Obsatia.Technics.Data.Database
             foreach (Field field in _query.Fields)
             {
                 renderComma = this.renderComma(sql, renderComma);
-                RenderField(sql, field, true, tableName);
+                RenderField(sql, field, true, renderTableName);
             }
         }
-        protected virtual void RenderField(TextWriter sql, Field field, bool renderAlias, bool tableName)
+        protected virtual void RenderField(TextWriter sql, Field field, bool renderAlias, bool renderTableName)
         {
             // Support for %operator[SPACE](
             if (field.Name.Contains("%"))
@@ -148,14 +148,14 @@ namespace Obsatia.Technics.Data.Database
                 {
                     sql.Write(operatorExp[0]);
                     field.Name = operatorExp[1];
-                    RenderField(sql, field, renderAlias, tableName);
+                    RenderField(sql, field, renderAlias, renderTableName);
                     sql.Write(operatorExp[2]);
                     sql.Write(" as {0}", field.Name);
                 }
                 return;
             }
 
-            if (tableName)
+            if (renderTableName)
             {
                 if (field.TableIsAlias)
                 {

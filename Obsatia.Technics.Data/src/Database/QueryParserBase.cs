@@ -45,9 +45,9 @@ namespace Obsatia.Technics.Data.Database
                 string keyWord = statement.Substring(openSign, closeSign - openSign + 1);
                 if (keyWord.StartsWith(m_toDataTimeFunction)) 
                 {
-                    string has2Travel = ParseDateTimeFunction(keyWord);
-                    statement = statement.Replace(keyWord, has2Travel);
-                    closeSign = openSign + has2Travel.Length - 1;
+                    string dateTimeText = ParseDateTimeFunction(keyWord);
+                    statement = statement.Replace(keyWord, dateTimeText);
+                    closeSign = openSign + dateTimeText.Length - 1;
                 }
                 openSign = statement.IndexOf('%', closeSign + 1);
             }
