@@ -38,8 +38,8 @@ namespace Obsatia.Technics.Geometry.Color
 			double color = this.m_rgbColor.Red;
 			double otherColor = this.m_rgbColor.Green;
 			// Pure red gives 1 and pure green gives -1.
-			double redGeen = (color - otherColor) / 255.0;
-			this.m_colorChannel.RedGreen = redGeen;
+			double redGreen = (color - otherColor) / 255.0;
+			this.m_colorChannel.RedGreen = redGreen;
 			}
 
 		private void SetYellowBlue()
