@@ -707,12 +707,12 @@ namespace DecisionModel.Resultaat
             Connector connectorInput = GetConnector(inputPort);
             Point pointInput = GetPosition(connectorInput);
             Vector dirInput = GetDirection(connectorInput);
-            double adioInput = connectorInput.ZaagMaat + connectorInput.InsteekMaat;
+            double cutAndInsertInput = connectorInput.ZaagMaat + connectorInput.InsteekMaat;
 
             Connector connectorOutput = GetConnector(outputPort);
             Vector dirOutput = GetDirection(connectorOutput);
-            double adioOutput = connectorOutput.ZaagMaat + connectorOutput.InsteekMaat;
-            Vector dirDif = dirInput.MultiplyBy(adioOutput - adioInput);
+            double cutAndInsertOutput = connectorOutput.ZaagMaat + connectorOutput.InsteekMaat;
+            Vector dirDif = dirInput.MultiplyBy(cutAndInsertOutput - cutAndInsertInput);
             Point pointOutput = pointInput + dirDif;
             SetPosition(connectorOutput, pointOutput);
             SetDirection(connectorOutput, dirInput);
