@@ -12,8 +12,8 @@ using Xunit;
 namespace RalneFen.Tests.DecisionModel
 {
     /// <summary>
-    /// L7: the fitting chain for an open pipe end, chosen from a small SQLite catalogue (the 006
-    /// test catalogue plus one PVC sleeve of 63 mm written here through the schema).
+    /// The fitting chain for an open pipe end, chosen from a small SQLite catalogue (the Catalog
+    /// tests' catalogue plus one PVC sleeve of 63 mm written here through the schema).
     /// </summary>
     [Collection("006 catalogue")]
     public class DecisionModelJobTests
