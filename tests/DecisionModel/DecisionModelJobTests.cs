@@ -15,7 +15,7 @@ namespace RalneFen.Tests.DecisionModel
     /// The fitting chain for an open pipe end, chosen from a small SQLite catalogue (the Catalog
     /// tests' catalogue plus one PVC sleeve of 63 mm written here through the schema).
     /// </summary>
-    [Collection("006 catalogue")]
+    [Collection("catalogue")]
     public class DecisionModelJobTests
     {
         private static readonly object s_lock = new object();

@@ -12,7 +12,7 @@ using Part = Obsatia.Technics.Catalog.Part;
 namespace RalneFen.Tests.GARDENIAFlexlineXData
 {
     /// <summary>A catalogue part as XData/XML and as family and symbol parameters on stand-in elements.</summary>
-    [Collection("006 catalogue")]
+    [Collection("catalogue")]
     public class PartXDataTests
     {
         public PartXDataTests()

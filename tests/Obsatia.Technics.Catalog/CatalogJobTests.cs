@@ -7,10 +7,10 @@ using Xunit;
 namespace RalneFen.Tests.ObsatiaTechnicsCatalog
 {
     /// <summary>
-    /// L6: part search, user parts, LWPart, radiator output and segment bends on a small SQLite
+    /// Part search, user parts, LWPart, radiator output and segment bends on a small SQLite
     /// catalogue.
     /// </summary>
-    [Collection("006 catalogue")]
+    [Collection("catalogue")]
     public class CatalogJobTests
     {
         private static Part GetPart(PartController controller, string article)

@@ -9,7 +9,7 @@ namespace RalneFen.Tests.ObsatiaTechnicsCatalog
     /// <summary>
     /// Lookups by component part and ETIM value, ETIM ranges and pressure classes.
     /// </summary>
-    [Collection("006 catalogue")]
+    [Collection("catalogue")]
     public class CatalogLookupTests
     {
         [Fact]

@@ -13,7 +13,7 @@ namespace RalneFen.Tests.ObsatiaTechnicsCatalog
     /// The rules the catalogue jobs rest on: part filters, radiator port numbering, the XML form of
     /// heat exchangers and segment divisions in the registry.
     /// </summary>
-    [Collection("006 catalogue")]
+    [Collection("catalogue")]
     public class CatalogRuleTests
     {
         private static readonly ShapeDimension D110 = new ShapeDimension(110, 0, 0, Shape.Round);

@@ -14,7 +14,7 @@ namespace RalneFen.Tests.ObsatiaTechnicsCompositeSolution
     /// The decision model on the catalogue: the Obsatia.Technics.Catalog test catalogue plus a PVC system of
     /// 75 mm (its material recipe and one glued sleeve) written here through the schema.
     /// </summary>
-    [Collection("006 catalogue")]
+    [Collection("catalogue")]
     public class CompositeSolutionCatalogueTests
     {
         private static readonly object s_lock = new object();

@@ -20,7 +20,7 @@ namespace RalneFen.Tests.RalneFenContent
     /// The add-in's model commands run as Revit runs a button's class (IExternalCommand.Execute on the host's
     /// document, after the add-in started against the web stand-in).
     /// </summary>
-    [Collection("031 add-in")]
+    [Collection("add-in")]
     public class CommandTests
     {
         internal const string UserConfig = @"Software\Galritra Group\RalneFen\Config\User";
@@ -31,7 +31,7 @@ namespace RalneFen.Tests.RalneFenContent
         {
             using (Microsoft.Win32.RegistryKey user = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(UserConfig))
             {
-                string folder = Path.Combine(Path.GetTempPath(), "031-" + Guid.NewGuid().ToString("N"));
+                string folder = Path.Combine(Path.GetTempPath(), "content-" + Guid.NewGuid().ToString("N"));
                 user.SetValue("ActiveStandard", standard);
                 user.SetValue("ContentPath", Path.Combine(folder, "Content") + Path.DirectorySeparatorChar);
             }
@@ -48,7 +48,7 @@ namespace RalneFen.Tests.RalneFenContent
 
         private static string WriteModel(string json)
         {
-            string path = Path.Combine(Path.GetTempPath(), "031-model-" + Guid.NewGuid().ToString("N") + ".json");
+            string path = Path.Combine(Path.GetTempPath(), "content-model-" + Guid.NewGuid().ToString("N") + ".json");
             File.WriteAllText(path, json);
             return path;
         }

@@ -13,12 +13,12 @@ using Xunit;
 namespace RalneFen.Tests.RalneFenContent
 {
     /// <summary>The add-in's own dialogs, driven under Xvfb as the user would.</summary>
-    [Collection("031 add-in")]
+    [Collection("add-in")]
     public class ContentFormsTests
     {
         public ContentFormsTests()
         {
-            Global.ConfigPath = Path.Combine(Path.GetTempPath(), "031-forms-" + Guid.NewGuid().ToString("N"));
+            Global.ConfigPath = Path.Combine(Path.GetTempPath(), "content-forms-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(Global.ConfigPath, "User Data"));
         }
 

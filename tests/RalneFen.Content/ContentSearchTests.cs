@@ -16,7 +16,7 @@ namespace RalneFen.Tests.RalneFenContent
     /// from the web stand-in. (No browser engine runs under Mono: the test calls the window's scripting object
     /// as the page does.)
     /// </summary>
-    [Collection("031 add-in")]
+    [Collection("add-in")]
     public class ContentSearchTests
     {
         private const string ProductId = "4f6e2c1a-0b7d-4c1e-9a35-5d2f1e7c8b90";
@@ -25,7 +25,7 @@ namespace RalneFen.Tests.RalneFenContent
             WebServiceServer server = StandIns.StartWebService();
             Global.WebUrl = server.BaseUrl;
             Global.RevitVersion = "2022";
-            Global.LookUpTableLocation = Path.Combine(Path.GetTempPath(), "031-lookup-" + Guid.NewGuid().ToString("N"));
+            Global.LookUpTableLocation = Path.Combine(Path.GetTempPath(), "content-lookup-" + Guid.NewGuid().ToString("N"));
             return server;
         }
 

@@ -16,7 +16,7 @@ namespace RalneFen.Tests.RalneFenContent
     /// on Revit's next idle call with the family's type from the stand-in's blob.
     /// (Nothing in the add-in opens the selector or subscribes the handler yet: the test does both with their own members.)
     /// </summary>
-    [Collection("031 add-in")]
+    [Collection("add-in")]
     public class FamilySelectorTests
     {
         // the add-in started with the served bends family, the selector's windows acting on the active document

@@ -14,7 +14,7 @@ namespace RalneFen.Tests.RalneFenContent
     /// Search and placement together: an article of the IDX catalogue chosen on the search page ("IDX|id", which the
     /// client asks for as IDX~~id) comes back as the served family container, and Placement places it where the user clicks.
     /// </summary>
-    [Collection("031 add-in")]
+    [Collection("add-in")]
     public class IdxProductPlacementTests
     {
         [Fact]

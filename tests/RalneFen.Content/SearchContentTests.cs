@@ -28,7 +28,7 @@ namespace RalneFen.Tests.RalneFenContent
             {
                 Global.WebUrl = server.BaseUrl;
                 Global.RevitVersion = "2022";
-                Global.LookUpTableLocation = Path.Combine(Path.GetTempPath(), "031-lookup-" + Guid.NewGuid().ToString("N"));
+                Global.LookUpTableLocation = Path.Combine(Path.GetTempPath(), "content-lookup-" + Guid.NewGuid().ToString("N"));
                 Document doc = new Document("Building");
                 RevitLayerGlobal.SetRevitObject(new RevitObject(new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) }));
 

@@ -14,7 +14,7 @@ namespace RalneFen.Tests.RalneFenContent
     /// Where the family helpers find Revit's lookup tables and IES files (Revit.ini of that version), the
     /// types of a family's type catalogue in the store, and the lookup tables a container asks for.
     /// </summary>
-    [Collection("031 add-in")]
+    [Collection("add-in")]
     public class SearchHelperTests
     {
         // the Revit profiles folder as the add-in names it (a Windows path under %APPDATA%)
@@ -79,7 +79,7 @@ namespace RalneFen.Tests.RalneFenContent
                 AddinHost host = StandIns.StartAddin(server.BaseUrl);
                 string kept = File.ReadAllText(ini);
                 // Revit's lookup table folder, as its Revit.ini names it
-                string lookupFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "031-lookup-" + Guid.NewGuid().ToString("N"))).FullName;
+                string lookupFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "content-lookup-" + Guid.NewGuid().ToString("N"))).FullName;
                 File.WriteAllText(ini, "[Directories]\r\nLookupTableLocation=" + lookupFolder + "\r\n");
                 try
                 {

@@ -12,7 +12,7 @@ namespace RalneFen.Tests.RalneFenMEP
     /// A catalogue part and an ETIM product turned into family containers, on the test
     /// catalogue with a parametric family (ids from 350 on) mapped to the 110 mm elbow's kind.
     /// </summary>
-    [Collection("006 catalogue")]
+    [Collection("catalogue")]
     public class FamilyContainerConverterTests
     {
         private const string Seed = @"
