@@ -4,9 +4,9 @@ using System.Linq;
 namespace Obsatia.Technics.Formula.Double
 {
     /// <summary>
-    /// Returns BU1 plus 15; this class does not declare IDoubleFormula.
+    /// Returns BU1 plus 15.
     /// </summary>
-    class BU1_PLUS_15
+    class BU1_PLUS_15 : IDoubleFormula
     {
         public double Evaluate(ArgumentCollection arguments)
         {

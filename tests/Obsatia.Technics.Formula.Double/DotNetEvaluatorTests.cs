@@ -82,5 +82,16 @@ namespace RalneFen.Tests.ObsatiaTechnicsFormulaDouble
             evaluator.AddDoubleItem("ZM2", 40);
             Assert.Equal(72, evaluator.EvaluateDouble("Z1_PLUS_Z2_X_08"));
         }
+
+        [Fact]
+        public void FormulasFoundByNameImplementTheirInterface()
+        {
+            var evaluator = new DotNetEvaluator();
+            evaluator.AddDoubleItem("BU1", 20);
+            evaluator.AddDoubleItem("D1", 50);
+            evaluator.AddDoubleItem("D2", 80);
+            Assert.Equal(35, evaluator.EvaluateDouble("BU1_PLUS_15"));
+            Assert.Equal("%CONNECTION%%1%", evaluator.EvaluateString("CON2ASM_D2SMALL"));
+        }
     }
 }

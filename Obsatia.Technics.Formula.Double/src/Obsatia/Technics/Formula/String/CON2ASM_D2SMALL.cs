@@ -3,11 +3,7 @@ using Obsatia.Technics.Formula;
 
 namespace Obsatia.Technics.Formula.String
 {
-    /// <summary>
-    /// Does not implement IStringFormula, so the evaluator reports it as existing without that
-    /// interface.
-    /// </summary>
-    class CON2ASM_D2SMALL
+    class CON2ASM_D2SMALL : IStringFormula
     {
         public string Evaluate(ArgumentCollection arguments)
         {
