@@ -6,8 +6,8 @@ namespace Obsatia.Technics.Formula.Double
         {
             double holds = 0, result = 0;
             if (arguments.Contains("SVT")) holds = (double)arguments["SVT"];
-            // Returns 1 when SVT is absent or exactly 0.
-            if (holds.Equals(0)) result = 1;
+            // Flag is 1 only for an SVT of exactly 1. Absent gives 0.
+            if (holds.Equals(1)) result = 1;
             
             return result;
         }

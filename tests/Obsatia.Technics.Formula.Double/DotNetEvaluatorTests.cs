@@ -93,5 +93,14 @@ namespace RalneFen.Tests.ObsatiaTechnicsFormulaDouble
             Assert.Equal(35, evaluator.EvaluateDouble("BU1_PLUS_15"));
             Assert.Equal("%CONNECTION%%1%", evaluator.EvaluateString("CON2ASM_D2SMALL"));
         }
+
+        [Fact]
+        public void SvtFlagIsOneOnlyForAnSvtOfOne()
+        {
+            var evaluator = new DotNetEvaluator();
+            Assert.Equal(0, evaluator.EvaluateDouble("IF_SVT_IS_1"));
+            evaluator.AddDoubleItem("SVT", 1);
+            Assert.Equal(1, evaluator.EvaluateDouble("IF_SVT_IS_1"));
+        }
     }
 }
