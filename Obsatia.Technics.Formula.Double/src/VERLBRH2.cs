@@ -30,7 +30,10 @@ namespace Obsatia.Technics.Formula.Double
             double KToZijde1 = BISTR + B1 / 2.0;
             double KToZijde2 = BISTR + B2 / 2.0;
 
-            // There is no zero-angle substitute here. HK 0 divides by a sine of zero.
+            // A zero angle is treated as 90 degrees so the sine below is not zero.
+            if (HK == 0)
+                HK = 90;
+
             double RadAngle = HK * Math.PI / 180.0;
 
             // Example: HK 90 gives BISTR + B1/2.

@@ -102,5 +102,14 @@ namespace RalneFen.Tests.ObsatiaTechnicsFormulaDouble
             evaluator.AddDoubleItem("SVT", 1);
             Assert.Equal(1, evaluator.EvaluateDouble("IF_SVT_IS_1"));
         }
+
+        [Fact]
+        public void BranchLengthWithoutAnAngleIsTakenAtNinetyDegrees()
+        {
+            var evaluator = new DotNetEvaluator();
+            evaluator.AddDoubleItem("B1", 100);
+            evaluator.AddDoubleItem("B2", 100);
+            Assert.Equal(100, evaluator.EvaluateDouble("VERLBRH2"), 9);
+        }
     }
 }
