@@ -4,9 +4,9 @@ using System.Linq;
 namespace Obsatia.Technics.Formula.Double
 {
     /// <summary>
-    /// Returns BDH plus half of D1; this class does not declare IDoubleFormula.
+    /// Returns BDH plus half of D1.
     /// </summary>
-    class BDH_PLUS_HALF_D1
+    class BDH_PLUS_HALF_D1 : IDoubleFormula
     {
         public double Evaluate(ArgumentCollection arguments)
         {

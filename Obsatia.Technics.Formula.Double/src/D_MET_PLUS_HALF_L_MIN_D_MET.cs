@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace Obsatia.Technics.Formula.Double
 {
-    class D_MET_PLUS_HALF_L_MIN_D_MET
+    class D_MET_PLUS_HALF_L_MIN_D_MET : IDoubleFormula
     {
         /// <summary>
         /// D_MET + (L - D_MET) / 2
@@ -15,8 +15,7 @@ namespace Obsatia.Technics.Formula.Double
             double retval =0;
             if (arguments.Contains("D_MET")) D_MET = (double)arguments["D_MET"];
             if (arguments.Contains("L")) L = (double)arguments["L"];
-            // The midpoint of D_MET and L, e.g. 20 and 100 give 60; this class does not declare
-            // IDoubleFormula.
+            // The midpoint of D_MET and L, e.g. 20 and 100 give 60.
             retval = D_MET + (L - D_MET) / 2;
             return retval;
         }

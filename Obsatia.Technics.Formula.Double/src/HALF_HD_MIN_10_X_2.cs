@@ -1,6 +1,6 @@
 namespace Obsatia.Technics.Formula.Double
 {
-    class HALF_HD_MIN_10_X_2
+    class HALF_HD_MIN_10_X_2 : IDoubleFormula
     {
         public double Evaluate(ArgumentCollection arguments)
         {

@@ -3,7 +3,7 @@ namespace Obsatia.Technics.Formula.Double
     /// <summary>
     /// 1.1 × HDM. A zero HDM is estimated as HD / 1.3.
     /// </summary>
-    class HDM11
+    class HDM11 : IDoubleFormula
     {
         public double Evaluate(ArgumentCollection arguments)
         {

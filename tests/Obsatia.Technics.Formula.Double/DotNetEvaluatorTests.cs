@@ -40,7 +40,7 @@ namespace RalneFen.Tests.ObsatiaTechnicsFormulaDouble
             var error = Assert.Throws<Exception>(() => evaluator.EvaluateString("E_B1_H1"));
             Assert.Equal("formula E_B1_H1 has an error", error.Message);
             Assert.NotNull(error.InnerException);
-            Assert.Contains("no IDoubleFormula", Assert.Throws<Exception>(() => evaluator.EvaluateDouble("BDH_PLUS_HALF_D1", 1)).Message);
+            Assert.Contains("no IDoubleFormula", Assert.Throws<Exception>(() => evaluator.EvaluateDouble("BDH_MIN_HALF_BDBH", 1)).Message);
         }
 
         [Fact]
@@ -90,7 +90,16 @@ namespace RalneFen.Tests.ObsatiaTechnicsFormulaDouble
             evaluator.AddDoubleItem("BU1", 20);
             evaluator.AddDoubleItem("D1", 50);
             evaluator.AddDoubleItem("D2", 80);
+            evaluator.AddDoubleItem("BDH", 10);
+            evaluator.AddDoubleItem("HDM", 100);
+            evaluator.AddDoubleItem("HD", 100);
+            evaluator.AddDoubleItem("D_MET", 20);
+            evaluator.AddDoubleItem("L", 100);
             Assert.Equal(35, evaluator.EvaluateDouble("BU1_PLUS_15"));
+            Assert.Equal(35, evaluator.EvaluateDouble("BDH_PLUS_HALF_D1"));
+            Assert.Equal(110, evaluator.EvaluateDouble("HDM11"), 9);
+            Assert.Equal(80, evaluator.EvaluateDouble("HALF_HD_MIN_10_X_2"));
+            Assert.Equal(60, evaluator.EvaluateDouble("D_MET_PLUS_HALF_L_MIN_D_MET"));
             Assert.Equal("%CONNECTION%%1%", evaluator.EvaluateString("CON2ASM_D2SMALL"));
         }
 
