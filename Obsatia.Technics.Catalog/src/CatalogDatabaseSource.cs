@@ -146,9 +146,10 @@ namespace Obsatia.Technics.Catalog
         /// </summary>
         public void UpdateParts(PartCollection parts)
         {
-            // Keyed by numeric id, so two parts with the same id make SortedList.Add throw an
-            // ArgumentException; parts whose PartId is not an integer are skipped.
+            // Keyed by numeric id; another part with an id already queued waits in repeats for a
+            // further pass, and parts whose PartId is not an integer are skipped.
             SortedList<int, Part> partsToUpdate = new SortedList<int, Part>();
+            PartCollection repeats = new PartCollection();
             foreach (Part part in parts)
             {
                 if (string.IsNullOrEmpty(part.PartId))
@@ -162,7 +163,8 @@ namespace Obsatia.Technics.Catalog
                 int partId;
                 if (!string.IsNullOrEmpty(part.PartId) && int.TryParse(part.PartId, out partId))
                 {
-                    partsToUpdate.Add(partId, part);
+                    if (!partsToUpdate.ContainsKey(partId)) partsToUpdate.Add(partId, part);
+                    else if (partsToUpdate[partId] != part) repeats.Add(part);
                 }
             }
 
@@ -174,6 +176,7 @@ namespace Obsatia.Technics.Catalog
             // The result is ignored; the parts in partsToUpdate are handed to GetParts through its
             // last argument.
             GetParts(command, 0, 0, 0, 0, null, null, false, partsToUpdate);
+            if (repeats.Count > 0) UpdateParts(repeats);
         }
 
         public PartCollection GetParts(ManufacturerArticle[] article)

@@ -80,6 +80,27 @@ namespace RalneFen.Tests.ObsatiaTechnicsCatalog
         }
 
         [Fact]
+        public void UpdatePartsFillsPartsThatShareAnId()
+        {
+            PartController controller = new PartController(CatalogTestDatabase.Catalog);
+            Part byId = new Part { PartId = "1" };
+            Part again = new Part { PartId = "1" };
+            Part byArticle = new Part { ArticleNr = "B110", Manufacturer = new Manufacturer { Code = "WAVIN" } };
+            PartCollection parts = new PartCollection();
+            parts.Add(byId);
+            parts.Add(again);
+            parts.Add(byArticle);
+
+            controller.UpdateParts(parts);
+
+            foreach (Part part in parts)
+            {
+                Assert.Equal("Bocht 110", part.Description);
+                Assert.Equal(2, part.GetConnectors().Count);
+            }
+        }
+
+        [Fact]
         public void RadiatorOutputUsesTheCorrectionFactorOfItsTemperatures()
         {
             Assert.NotNull(CatalogTestDatabase.Catalog);
