@@ -71,17 +71,17 @@ namespace Obsatia.Technics.Catalog
         }
 
         // override of Tank Feet properties
-        public int FootCount
+        public override int FootCount
         {
             get { return 0; }
         }
 
-        public double FootHeight
+        public override double FootHeight
         {
             get { return 0.0; }
         }
 
-        public FootType FootType
+        public override FootType FootType
         {
             get { return FootType.None; }
         }
@@ -89,32 +89,32 @@ namespace Obsatia.Technics.Catalog
         /// <summary>
         /// Null, not an empty flange; callers must check for it.
         /// </summary>
-        public FlangeType FootFlange
+        public override FlangeType FootFlange
         {
             get { return null; }
         }
 
-        public double FootDiameter
+        public override double FootDiameter
         {
             get { return 0.0; }
         }
 
-        public PressureIncrement FootPressureIncrement
+        public override PressureIncrement FootPressureIncrement
         {
             get { return null; }
         }
 
-        public double FootPositionRadius
+        public override double FootPositionRadius
         {
             get { return 0.0; }
         }
 
-        public double FootDistanceX
+        public override double FootDistanceX
         {
             get { return 0.0; }
         }
 
-        public double FootDistanceY
+        public override double FootDistanceY
         {
             get { return 0.0; }
         }

@@ -133,7 +133,7 @@ namespace Obsatia.Technics.Catalog
     /// <summary>
     /// Aantal poten
     /// </summary>               
-    public int FootCount
+    public virtual int FootCount
     {
       get { return m_footCount; }
       set { m_footCount = value; }
@@ -142,7 +142,7 @@ namespace Obsatia.Technics.Catalog
     /// <summary>
     /// Hoogte van de tankvoeten
     /// </summary>               
-    public double FootHeight
+    public virtual double FootHeight
     {
       get { return m_footHeight; }
       set { m_footHeight = value; }
@@ -151,7 +151,7 @@ namespace Obsatia.Technics.Catalog
     /// <summary>
     /// Poot type
     /// </summary>               
-    public FootType FootType
+    public virtual FootType FootType
     {
       get { return m_footType; }
       set { m_footType = value; }
@@ -160,7 +160,7 @@ namespace Obsatia.Technics.Catalog
     /// <summary>
     /// Flens poot type
     /// </summary>               
-    public FlangeType FootFlange
+    public virtual FlangeType FootFlange
     {
       get { return m_footFlange; }
       set { m_footFlange = value; }
@@ -169,7 +169,7 @@ namespace Obsatia.Technics.Catalog
     /// <summary>
     /// Diameter van een tankvoet
     /// </summary>               
-    public double FootDiameter
+    public virtual double FootDiameter
     {
       get { return m_footDiameter; }
       set { m_footDiameter = value; }
@@ -178,7 +178,7 @@ namespace Obsatia.Technics.Catalog
     /// <summary>
     /// Toedient van de tankevoet
     /// </summary>
-    public PressureIncrement FootPressureIncrement
+    public virtual PressureIncrement FootPressureIncrement
     {
       get { return m_footPressureIncrement; }
       set { m_footPressureIncrement = value; }
@@ -187,7 +187,7 @@ namespace Obsatia.Technics.Catalog
     /// <summary>
     /// Straal ligging vana tankvoet
     /// </summary>               
-    public double FootPositionRadius
+    public virtual double FootPositionRadius
     {
       get { return m_footPositionRadius; }
       set { m_footPositionRadius = value; }
@@ -196,7 +196,7 @@ namespace Obsatia.Technics.Catalog
     /// <summary>
     /// X-distance
     /// </summary>
-    public double FootDistanceX
+    public virtual double FootDistanceX
     {
       get { return m_footDistanceX; }
       set { m_footDistanceX = value; }
@@ -205,7 +205,7 @@ namespace Obsatia.Technics.Catalog
     /// <summary>
     /// Y-distance
     /// </summary>
-    public double FootDistanceY
+    public virtual double FootDistanceY
     {
       get { return m_footDistanceY; }
       set { m_footDistanceY = value; }

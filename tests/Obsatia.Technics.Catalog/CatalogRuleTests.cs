@@ -96,6 +96,17 @@ namespace RalneFen.Tests.ObsatiaTechnicsCatalog
         }
 
         [Fact]
+        public void TanksWithoutFeetShowNoFeetThroughTank()
+        {
+            foreach (Tank tank in new Tank[] { new HairCollector(), new ShellHeatExchanger() })
+            {
+                Assert.Equal(0, tank.FootCount);
+                Assert.Equal(FootType.None.Value, tank.FootType.Value);
+                Assert.Equal(0, tank.FootHeight);
+            }
+        }
+
+        [Fact]
         public void FamilyPartTypesCanBeListedTwice()
         {
             PartTypeController controller = new PartTypeController(CatalogTestDatabase.Catalog);
