@@ -54,6 +54,16 @@ namespace RalneFen.Tests.ObsatiaTechnicsCatalog
         }
 
         [Fact]
+        public void ChangingAFeatureOfAClonedProductLeavesTheOriginal()
+        {
+            EtimObject product = new EtimObject { Kenmerken = new[] { new EtimKenmerk("EF000001", 5.0) } };
+
+            product.CloneValues().Kenmerken[0].NumValue = 7;
+
+            Assert.Equal(5, product.Kenmerken[0].NumValue);
+        }
+
+        [Fact]
         public void PressureClassSevenAndAHalfSitsBetweenSevenAndEight()
         {
             PressureIncrementSpecification pn75 = new PressureIncrementSpecification(new PressureIncrement { Code = "PN7.5" });

@@ -219,9 +219,8 @@ namespace Obsatia.Technics.Catalog.Etim
             // below.
             EtimObject c = (this.MemberwiseClone() as EtimObject);
             
-            // Array.Clone copies only the array, so both objects still share the same EtimKenmerk
-            // instances.
-            c.Kenmerken = m_kenmerken == null ? null : m_kenmerken.Clone() as EtimKenmerk[];
+            // Each feature is copied, so changing the copy does not touch the source.
+            c.Kenmerken = m_kenmerken == null ? null : Array.ConvertAll(m_kenmerken, k => k == null ? null : k.CloneValues());
             // Relies on a Clone extension for IList; when AddonProducts is null, the result
             // depends on that extension.
             c.AddonProducts = AddonProducts.Clone();
