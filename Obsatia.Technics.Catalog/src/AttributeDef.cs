@@ -60,8 +60,8 @@ namespace Obsatia.Technics.Catalog
         private string m_revitParamGroup = string.Empty;
 
         /// <summary>
-        /// Every attribute starts at 0, so attributes never given a SortOrder collide in
-        /// GetOrderedList.
+        /// Every attribute starts at 0; GetOrderedList keeps attributes with the same SortOrder in
+        /// collection order.
         /// </summary>
         private int m_sortOrder = 0;
 
@@ -832,14 +832,14 @@ namespace Obsatia.Technics.Catalog
 
         public System.Collections.SortedList GetOrderedList()
         {
-            // Keyed by SortOrder, so two attributes with the same SortOrder throw
-            // ArgumentException. For example, two attributes left at the default 0 cannot both be
-            // listed. Entries come back in ascending SortOrder.
+            // Keyed by SortOrder and then collection position, so attributes with the same
+            // SortOrder, such as two left at the default 0, are all listed in collection order.
+            // Entries come back in ascending SortOrder.
             System.Collections.SortedList retList = new System.Collections.SortedList();
 
             foreach (AttributeDef ad in this)
             {
-                retList.Add(ad.SortOrder, ad);
+                retList.Add(Tuple.Create(ad.SortOrder, retList.Count), ad);
             }
 
             return retList;

@@ -96,6 +96,17 @@ namespace RalneFen.Tests.ObsatiaTechnicsCatalog
         }
 
         [Fact]
+        public void AttributesWithTheSameSortOrderAreAllListedInCollectionOrder()
+        {
+            AttributeDefCollection attributes = new AttributeDefCollection();
+            attributes.Add(new AttributeDef { Tag = "A" });
+            attributes.Add(new AttributeDef { Tag = "B" });
+            attributes.Add(new AttributeDef { Tag = "C", SortOrder = -1 });
+
+            Assert.Equal(new[] { "C", "A", "B" }, attributes.GetOrderedList().Values.Cast<AttributeDef>().Select(a => a.Tag).ToArray());
+        }
+
+        [Fact]
         public void TanksWithoutFeetShowNoFeetThroughTank()
         {
             foreach (Tank tank in new Tank[] { new HairCollector(), new ShellHeatExchanger() })
