@@ -5,6 +5,7 @@ using Obsatia.Technics.Catalog.Preferences;
 using Obsatia.Technics.Catalog.Preferences.MaterialTransition;
 using Obsatia.Technics.CompositeSolution;
 using Obsatia.Technics.CompositeSolution.Path;
+using Obsatia.Technics.CompositeSolution.Solver.Planner;
 using Obsatia.Technics.Geometry;
 using Obsatia.Technics.Geometry.Division;
 using Xunit;
@@ -145,6 +146,18 @@ namespace RalneFen.Tests.ObsatiaTechnicsCompositeSolution
 
             Assert.Equal(-0.01, changer.Slope, 9);
             Assert.Equal(-10, a.Value.GetPosition(2).Z, 2);
+        }
+
+        [Fact]
+        public void MinimumLengthChecksBothBendsOfARunThatGoesOnStraight()
+        {
+            BranchAngleCollection angles = new BranchAngleCollection();
+            angles.AddAngleZaagMaat(System.Math.PI / 2, 75, 75, 75, 75, null);
+            MinimumLength check = new MinimumLength { Begin = new Point(0, 0, 0), BeginDirection = new Vector(1, 0, 0), BeginLength = 1000, EndDirection = new Vector(0, 0, 0), BranchAngles = angles };
+            PointCollection path = new PointCollection { new Point(0, 0, 0), new Point(0, 100, 0), new Point(0, 200, 0), new Point(1000, 200, 0) };
+
+            // the run of 100 + 200 between the two bends is shorter than the 150 + 150 they take
+            Assert.False(check.CheckMinimumDistance(path));
         }
 
         [Fact]

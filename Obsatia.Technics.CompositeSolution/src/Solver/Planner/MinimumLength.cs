@@ -47,6 +47,7 @@ namespace Obsatia.Technics.CompositeSolution.Solver.Planner
                         return false;
                     }
                     beginLength = endDirection.Length;
+                    beginAngle = endAngle;
                 }
                 else
                 {
@@ -54,7 +55,6 @@ namespace Obsatia.Technics.CompositeSolution.Solver.Planner
                 }
 
                 beginPoint = endPoint;
-                beginAngle = endAngle;
                 beginDirection = endDirection;
             }
 
