@@ -81,14 +81,14 @@ namespace Obsatia.Technics.CompositeSolution
 					output = dimension2;
 				}
 			}
+			// Nothing mismatches, so the part stays.
+			if (input.IsNull() && branch.IsNull() && output.IsNull()) return;
 			// An unset branch keeps the current branch size so the search still has one.
 			if (branch.IsNull())
 			{
 				Connector connector = gnode.Value.GetConnector(interpretation.BranchPort);
 				if (connector != null) branch = connector.Dimension;
 			}
-			// Nothing mismatches, so the part stays.
-			if (input.IsNull() && branch.IsNull() && output.IsNull()) return;
 			Part replacement = GetReplacement(partType, pressureIncrement, input, branch, output, angle, interpretation, cm, cmContra);
 			if (replacement != null)
 			{

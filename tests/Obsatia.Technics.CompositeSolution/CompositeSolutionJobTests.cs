@@ -149,6 +149,32 @@ namespace RalneFen.Tests.ObsatiaTechnicsCompositeSolution
         }
 
         [Fact]
+        public void ReplaceFittingDimensionKeepsATeeWhosePortsAllMatch()
+        {
+            ConnectionMethod weld = Method("LAS", "ST");
+            Part tee = Fitting(PartType.Tee, 100, Round(110), Round(110), weld, "ST");
+            tee.Interpretation = new Interpretation { Code = "F" };
+            tee.AddConnector(new Connector { Port = 3, Position = new[] { 0.0, 50.0, 0.0 }, Direction = new[] { 0.0, 1.0, 0.0 }, WidthDirection = new[] { 1.0, 0.0, 0.0 }, Dimension = Round(110), ConnectionMethod = weld });
+            Solution network = new Solution();
+            network.Insert(Place(Pipe(110, "ST", weld), -1050, -50, 1));
+            GraphPartNode teeNode = network.Insert(PlaceFitting(tee, 0, 2));
+            network.Insert(Place(Pipe(110, "ST", weld), 50, 1050, 3));
+            PartNode branch = new PartNode(Pipe(110, "ST", weld), true, null, 4, 1000);
+            branch.SetSegment(new Point(0, 50, 0), new Point(0, 1050, 0), new Vector(1, 0, 0));
+            network.Insert(branch);
+            network.InitStartNode();
+            Assert.Equal(3, teeNode.NeighborsCount);
+            Part placed = teeNode.Value.Part;
+
+            Part other = Fitting(PartType.Tee, 100, Round(125), Round(125), weld, "ST");
+            other.Interpretation = new Interpretation { Code = "F" };
+            new ReplaceFittingDimensionCorrection(null, new SingleSolver { unitTest = true, teePart = other }, null).Modify(network);
+
+            Assert.Same(placed, teeNode.Value.Part);
+            Assert.False(teeNode.Value.PartChanged);
+        }
+
+        [Fact]
         public void MinimumLengthChecksBothBendsOfARunThatGoesOnStraight()
         {
             BranchAngleCollection angles = new BranchAngleCollection();
