@@ -186,8 +186,8 @@ namespace RalneFen.ExtensibleStorage
 
         /// <summary>
         /// Overwrites the single entity on project information with one field set to value, in a
-        /// transaction of its own. Fails and is rolled back, only traced, if the caller already has
-        /// a transaction open.
+        /// transaction of its own. Fails, only traced, if the caller already has a transaction open;
+        /// a failure after the start is rolled back.
         /// </summary>
         public static void FillStorage(Document document, string schemaID, string field, string value)
         {
@@ -206,7 +206,10 @@ namespace RalneFen.ExtensibleStorage
             }
             catch (Exception e)
             {
-                trans.RollBack();
+                if (trans.GetStatus() == TransactionStatus.Started)
+                {
+                    trans.RollBack();
+                }
                 Trace.Write(e.Message);
             }
         }

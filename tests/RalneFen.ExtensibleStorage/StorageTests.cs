@@ -30,6 +30,18 @@ namespace RalneFen.Tests.RalneFenExtensibleStorage
         }
 
         [Fact]
+        public void RangesWrittenInsideAnOpenTransactionFailQuietly()
+        {
+            Document doc = new Document();
+            using (Transaction t = new Transaction(doc, "caller"))
+            {
+                t.Start();
+                Assert.Null(Record.Exception(() => StorageHelper.FillStorage(doc, "A:1-2")));
+                t.Commit();
+            }
+        }
+
+        [Fact]
         public void VisibleFlagIsPerElement()
         {
             Document doc = new Document();
