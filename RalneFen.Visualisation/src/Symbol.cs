@@ -113,7 +113,6 @@ namespace RalneFen.Visualisation
             {
                 if (block.Display1D)
                 {
-                    string folderpath = (block.IsFullPath ? "" : Path + "\\");
                     var zipfile = false;
 
                     //defensive, BlockComputer had problems with path-separators that seem to end up here
@@ -121,6 +120,7 @@ namespace RalneFen.Visualisation
                     {
                         block.IsFullPath = true;
                     }
+                    string folderpath = (block.IsFullPath ? "" : Path + "\\");
                     string dwgFolder = block.DwgPath;
                     // Ensures a separator between folder and file name, e.g. "C:\dwg" plus "a.dwg"
                     // gives "C:\dwg\a.dwg".

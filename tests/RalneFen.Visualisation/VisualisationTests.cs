@@ -63,6 +63,27 @@ namespace RalneFen.Tests.RalneFenVisualisation
             Assert.Equal("valve dn50", symbol.Name);
         }
 
+        private class CoarseSymbol : Symbol
+        {
+            public void Coarse(BlockComposer3d composer) => Compose1d(composer);
+        }
+
+        [Fact]
+        public void CoarseBlockWithADrivePathNotYetFlaggedFullIsDrawnFromThatPath()
+        {
+            Part part = GetSymbolPart("VALVE", false);
+            part.GetBlocks()[0].IsFullPath = false;
+            BlockComposer3d composer = new BlockComposer3d(m_uiDocument, "Box", "Metric Mechanical Equipment", "box");
+            using (Transaction t = new Transaction(composer.FamilyDocument, "compose"))
+            {
+                t.Start();
+                composer.initComposeBase("box");
+                new CoarseSymbol { Part = part }.Coarse(composer);
+                t.Commit();
+            }
+            Assert.Single(new FilteredElementCollector(composer.FamilyDocument).OfClass(typeof(ImportInstance)).ToElements());
+        }
+
         [Fact]
         public void BlockNameComesFromTheBlocks()
         {
