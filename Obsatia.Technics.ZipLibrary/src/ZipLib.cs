@@ -284,7 +284,7 @@ namespace Obsatia.Technics.ZipLibrary
 					return returnCode;
 
 				entry.Extract( targetDirectory, ExtractExistingFileAction.OverwriteSilently );
-				returnCode = File.Exists( Path.Combine( targetDirectory, entry.FileName ) );
+				returnCode = File.Exists( Path.Combine( targetDirectory, m_flattenFoldersOnExtract ? Path.GetFileName( entry.FileName ) : entry.FileName ) );
 			}
 
 			return returnCode;

@@ -43,6 +43,19 @@ namespace RalneFen.Tests.ObsatiaTechnicsZipLibrary
         }
 
         [Fact]
+        public void FlattenedEntryFromASubfolderIsReportedExtracted()
+        {
+            string folder = NewFolder();
+            string container = Path.Combine(folder, "parts.aeclib");
+            var zip = new ZipLib { FlattenFoldersOnExtract = true };
+            Assert.True(zip.DoZipFile(container, new MemoryStream(new byte[] { 1 }), "part.xml", "data"));
+
+            string target = Path.Combine(folder, "out");
+            Assert.True(zip.UnzipFile(container, Path.Combine("data", "part.xml"), target, true));
+            Assert.True(File.Exists(Path.Combine(target, "part.xml")));
+        }
+
+        [Fact]
         public void ContainerNameFollowsTheFolderAndEntriesStayInsideTheTarget()
         {
             string folder = NewFolder();
