@@ -44,5 +44,14 @@ namespace RalneFen.Tests.ObsatiaTechnicsData
             select.Wheres.Add(where);
             Assert.Equal("select  *  from dbo.T where  ( dbo.T.SERIE =  N'X'  OR  ( dbo.T.SERIE    is null  )  ) ", Render(select));
         }
+
+        [Fact]
+        public void NewFieldTextAddsASortFieldOnItsRoute()
+        {
+            OrderByFieldCollection orderBy = new OrderByFieldCollection();
+            orderBy.NewField = "Order=1;Route=T.NAME;IsAscending=False;";
+            Assert.Equal("T.NAME", Assert.Single(orderBy).Route.Value);
+            Assert.False(orderBy[0].IsAscending);
+        }
     }
 }

@@ -237,7 +237,7 @@ namespace Obsatia.Technics.Data.Database.Query
 		{
 			set
 			{
-				OrderByField orderby = new OrderByField();
+				OrderByField orderby = new OrderByField(true, -1, new RouteString());
 
 				// IndexOf is case-sensitive and matches the first occurrence, so "Order" must not
 				// appear earlier inside the route value.
