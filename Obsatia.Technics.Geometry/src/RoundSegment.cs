@@ -135,9 +135,9 @@ namespace Obsatia.Technics.Geometry
     #region operations
 
     /// <summary>
-    /// Returns at most one point, on the cylinder surface, at the axial position where the line's
-    /// distance from the axis equals the radius. An empty array means parallel, no crossing, or
-    /// outside the segment's length.
+    /// Returns at most one point: where the line crosses the cylinder surface, the crossing
+    /// nearest the line's PointOnLine. An empty array means parallel, no crossing, or outside the
+    /// segment's length.
     /// </summary>
     public Point[] IntersectionWithLine(InfiniteLine line)
     {
@@ -160,32 +160,21 @@ namespace Obsatia.Technics.Geometry
       Point second = new Point(line.PointOnLine + line.Direction.MultiplyBy(1000));
       second.TransformBy(m_inverseTransform);
 
-      double ringtwee = Math.Sqrt(second.Y * second.Y + second.Z * second.Z);
+      // Along the line, start + u * (second - start), the squared distance from the axis is a
+      // quadratic in u; its root nearest the start is the crossing taken.
+      double dY = second.Y - start.Y, dZ = second.Z - start.Z;
+      double a = dY * dY + dZ * dZ, b = start.Y * dY + start.Z * dZ;
+      double discriminant = b * b - a * (ring * ring - m_radius * m_radius);
 
+      if (discriminant < 0) return points;
 
-      double[] x_intersections = GetTopIntersection(start.X, ring, second.X, ringtwee);
+      double u = (-b + (b > 0 ? Math.Sqrt(discriminant) : -Math.Sqrt(discriminant))) / a;
 
-      if (x_intersections.Length == 0) return points;
-
-      start.X = x_intersections[0];
+      start.X += u * (second.X - start.X);
       if (start.X < -m_halflength || start.X > m_halflength) return points;
 
-      // The radial direction is taken from whichever sample point lies at least 1 from the axis,
-      // so scaling to the radius does not divide by almost zero.
-      if (ring < 1)
-      {
-        if (ringtwee < 1) return points;
-
-        double factor = m_radius / ringtwee;
-        start.Y = factor * second.Y;
-        start.Z = factor * second.Z;
-      }
-      else
-      {
-        double factor = m_radius / ring;
-        start.Y = factor * start.Y;
-        start.Z = factor * start.Z;
-      }
+      start.Y += u * dY;
+      start.Z += u * dZ;
 
       start.TransformBy(m_transform);
       points = new Point[1] { start };

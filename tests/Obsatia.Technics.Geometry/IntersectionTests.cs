@@ -52,5 +52,14 @@ namespace RalneFen.Tests.ObsatiaTechnicsGeometry
             Near(500, 0, -50, hit[0]);
             Assert.Empty(pipe.IntersectionWithLine(new InfiniteLine(new Point(0, 200, 0), new Vector(1, 0, 0))));
         }
+
+        [Fact]
+        public void RoundSegmentHitOfASkewLineLiesOnTheLineAndTheMantle()
+        {
+            var pipe = new RoundSegment(new Point(0, 0, 0), new Point(1000, 0, 0), 100);
+            var hit = pipe.IntersectionWithLine(new InfiniteLine(new Point(0, 30, -300), new Vector(1, 0, 1)));
+            Assert.Single(hit);
+            Near(260, 30, -40, hit[0]);
+        }
     }
 }
