@@ -52,6 +52,7 @@ namespace RalneFen.Tests.ObsatiaTechnicsData
             orderBy.NewField = "Order=1;Route=T.NAME;IsAscending=False;";
             Assert.Equal("T.NAME", Assert.Single(orderBy).Route.Value);
             Assert.False(orderBy[0].IsAscending);
+            Assert.Equal(1, orderBy[0].OrderBy);
         }
     }
 }

@@ -252,11 +252,11 @@ namespace Obsatia.Technics.Data.Database.Query
 				string RouteValue	= value.Substring(IndexOfRoute, IndexOfSemi - IndexOfRoute).Replace("Route=", "");
 
 				IndexOfSemi			= value.IndexOf(";", IndexOfOrder);
-				// OrderValue is parsed here but never assigned to the new field.
 				string OrderValue	= value.Substring(IndexOfOrder, IndexOfSemi - IndexOfOrder).Replace("Order=", "");
 
 				orderby.IsAscending			= Convert.ToBoolean(IsAscendingValue);
 				orderby.Route.Value			= RouteValue;
+				orderby.OrderBy				= Convert.ToInt32(OrderValue);
 
 				// The new field is added only if no entry with the same ID exists.
 				if(!this.Contains(orderby))
