@@ -239,7 +239,7 @@ namespace RalneFen.Content
                     // A ProductGuid of the form "brand|id" names its own brand, and the part after
                     // the bar is the element id. Without a bar, the whole value is the id and the
                     // caller's brand applies. For example, "FLX|123" gives brand FLX and id 123.
-                    string[] scanType = ContentGlobal.browserContainer.ProductGuid.Split('|');
+                    string[] scanType = (ContentGlobal.browserContainer.ProductGuid ?? string.Empty).Split('|');
                     string elementGuidNumber = scanType.Length > 1 ? scanType[1] : ContentGlobal.browserContainer.ProductGuid;
                     string brnd = scanType.Length > 1 ? scanType[0] : brand;
 

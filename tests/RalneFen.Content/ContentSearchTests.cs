@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using RalneFen.Content;
+using RalneFen.Definitions;
 using RalneFen.General;
 using RalneFen.Stubs.WebService;
 using RalneFen.WinRegistry;
@@ -54,6 +55,28 @@ namespace RalneFen.Tests.RalneFenContent
                 Assert.Equal("EC010101", search.FamilyContainer.EtimClassId);
                 Assert.Equal("EC010101", dalrivikRegistry.GetRegValue("Search\\IDX", "LastClass", ""));
                 Assert.Equal("DN=110", dalrivikRegistry.GetRegValue("Search\\IDX\\EC010101", "LastCriteria", ""));
+            }
+        }
+
+        [Fact]
+        public void GenericProductChosenWithoutProductIdRemembersTheClassAndDoesNotFail()
+        {
+            using (WebServiceServer server = StartServer())
+            {
+                ContentGlobal.browserContainer = null;
+                FormsDriver.WhenOpen("BrowserContainer", browser =>
+                {
+                    // the page hands back a generic ETIM product, with no product id
+                    ((IComponentBrowser)browser).EtimProduct = new Product { ProductClassID = "EC000401" };
+                    ((IComponentBrowser)browser).EtimClassFilter = "EC000401";
+                    browser.DialogResult = DialogResult.OK;
+                });
+
+                ContentSearch search = new ContentSearch(new Uri(server.BaseUrl + "ASearch/Index/"), "IDX", new[] { "PipeFitting" }, string.Empty, null);
+                ContentGlobal.browserContainer = null;
+
+                Assert.Null(search.Result);
+                Assert.Equal("EC000401", dalrivikRegistry.GetRegValue("Search\\IDX", "LastClass", ""));
             }
         }
 
