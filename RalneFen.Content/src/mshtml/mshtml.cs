@@ -6,7 +6,7 @@ namespace mshtml {
 
     /// <summary>
     /// Local type-equivalent declarations of the MSHTML interfaces, matched by GUID, so only the
-    /// members used here need declaring.
+    /// members used here need declaring; _VtblGap placeholders keep the slots of the others.
     /// </summary>
     [ComImport]
     [ComVisible(true)]
@@ -28,6 +28,7 @@ namespace mshtml {
     [TypeLibType(0x1050)]
     [TypeIdentifier]
     public interface IHTMLElement {
+        void _VtblGap1_1();
         /// <summary>
         /// The lFlags default of 0 lets callers pass only the attribute name.
         /// </summary>
@@ -36,15 +37,19 @@ namespace mshtml {
         [TypeLibFunc(0x40)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         object getAttribute([In, MarshalAs(UnmanagedType.BStr)] string strAttributeName, [In] int lFlags = 0);
+        void _VtblGap2_3();
         [DispId(-2147417110)]
-        string id { [DispId(-2147417110)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [DispId(-2147417110)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+        string id { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [DispId(-2147417110)] [param: In, MarshalAs(UnmanagedType.BStr)] set; [DispId(-2147417110)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        void _VtblGap3_1();
         [DispId(-2147418104)]
         IHTMLElement parentElement { [DispId(-2147418104)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+        void _VtblGap4_41();
         [DispId(-2147417086)]
-        string innerHTML { [DispId(-2147417086)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; [DispId(-2147417086)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: MarshalAs(UnmanagedType.BStr), In] set; }
+        string innerHTML { [DispId(-2147417086)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [param: MarshalAs(UnmanagedType.BStr), In] set; [DispId(-2147417086)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; }
 
+        void _VtblGap5_2();
         [DispId(-2147417084)]
-        string outerHTML { [DispId(-2147417084)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [DispId(-2147417084)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+        string outerHTML { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [DispId(-2147417084)] [param: In, MarshalAs(UnmanagedType.BStr)] set; [DispId(-2147417084)] [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; }
 
     }
     /// <summary>
