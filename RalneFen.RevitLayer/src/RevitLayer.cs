@@ -929,7 +929,7 @@ namespace RalneFen.RevitLayer
 
                                         duplicateFinder += eId.IntegerValue.ToString();
 
-                                        selectedElements.Add(GetRowTextSelection(e));
+                                        selectedElements.Add(GetRowTextSelection(RalneFen.RevitLayer.RevitHelper.GetElement(eId)));
                                     }
                                 }
                             }
@@ -985,7 +985,7 @@ namespace RalneFen.RevitLayer
 
                                 selectedElements.Add(
                                     GetRowTextSelection(
-                                        RevitLayerGlobal.RevObj.UIApplication.ActiveUIDocument.Document.GetElement(element)));
+                                        RevitLayerGlobal.RevObj.UIApplication.ActiveUIDocument.Document.GetElement(ei)));
                             }
                         }
                     }

@@ -32,5 +32,29 @@ namespace RalneFen.Tests.RalneFenRevitLayer
 
             Assert.Same(pipe, picked.Single());
         }
+
+        [Fact]
+        public void TheRowsOfAnAssemblyDescribeEachMember()
+        {
+            Document doc = new Document("Building");
+            var uiApp = new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) };
+            RevitLayerGlobal.SetRevitObject(new RevitObject(new ExternalCommandData(uiApp)));
+            PipeType steel = doc.AddElement(new PipeType { Name = "Steel" });
+            Pipe first, second;
+            AssemblyInstance assembly;
+            using (Transaction t = new Transaction(doc, "draw"))
+            {
+                t.Start();
+                first = Pipe.Create(doc, ElementId.InvalidElementId, steel.Id, ElementId.InvalidElementId, XYZ.Zero, new XYZ(4, 0, 0));
+                second = Pipe.Create(doc, ElementId.InvalidElementId, steel.Id, ElementId.InvalidElementId, new XYZ(4, 0, 0), new XYZ(8, 0, 0));
+                assembly = AssemblyInstance.Create(doc, new[] { first.Id, second.Id }, ElementId.InvalidElementId);
+                t.Commit();
+            }
+            uiApp.ActiveUIDocument.Selection.SetElementIds(new[] { assembly.Id });
+            var expected = new[] { assembly.Id, first.Id, second.Id }.Select(id => "(" + id.IntegerValue + ")");
+
+            Assert.Equal(expected, RevitHelper.GetSelection(new[] { assembly.Id.IntegerValue.ToString() }).Select(r => r.Substring(r.LastIndexOf('('))));
+            Assert.Equal(expected, RevitHelper.GetSelection().Select(r => r.Substring(r.LastIndexOf('('))));
+        }
     }
 }
