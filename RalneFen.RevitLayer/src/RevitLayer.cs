@@ -514,7 +514,7 @@ namespace RalneFen.RevitLayer
         /// <summary>
         /// Returns the member ids of a group, selection filter or assembly as one string separated
         /// by ";", for example "12;40;7". It returns an empty string when the id is none of these.
-        /// Ids are only appended when neither "id;" nor ";id" already occurs as text in the string.
+        /// Ids are only appended when they are not listed yet.
         /// </summary>
         public static string GetGroupMembersByInt(int id)
         {
@@ -525,9 +525,9 @@ namespace RalneFen.RevitLayer
             {
                 foreach (ElementId elementId in group.GetMemberIds())
                 {
-                    if (!memberIds.Contains(elementId.IntegerValue + ";"))
+                    if (!(memberIds + ";").StartsWith(elementId.IntegerValue + ";"))
                     {
-                        if (!memberIds.Contains(";" + elementId.IntegerValue))
+                        if (!(memberIds + ";").Contains(";" + elementId.IntegerValue + ";"))
                         {
                             if (!string.IsNullOrEmpty(memberIds))
                             {
@@ -543,9 +543,9 @@ namespace RalneFen.RevitLayer
             {
                 foreach (var elementId in selectionFilterElement.GetElementIds())
                 {
-                    if (!memberIds.Contains(elementId.IntegerValue + ";"))
+                    if (!(memberIds + ";").StartsWith(elementId.IntegerValue + ";"))
                     {
-                        if (!memberIds.Contains(";" + elementId.IntegerValue))
+                        if (!(memberIds + ";").Contains(";" + elementId.IntegerValue + ";"))
                         {
                             if (!string.IsNullOrEmpty(memberIds))
                             {
@@ -561,9 +561,9 @@ namespace RalneFen.RevitLayer
             {
                 foreach (ElementId elementId in instance.GetMemberIds())
                 {
-                    if (!memberIds.Contains(elementId.IntegerValue + ";"))
+                    if (!(memberIds + ";").StartsWith(elementId.IntegerValue + ";"))
                     {
-                        if (!memberIds.Contains(";" + elementId.IntegerValue))
+                        if (!(memberIds + ";").Contains(";" + elementId.IntegerValue + ";"))
                         {
                             if (!string.IsNullOrEmpty(memberIds))
                             {
@@ -899,9 +899,9 @@ namespace RalneFen.RevitLayer
                     var e = RalneFen.RevitLayer.RevitHelper.GetElement(new ElementId(n));
                     if (e != null)
                     {
-                        if (!duplicateFinder.Contains(e.Id.IntegerValue + ";"))
+                        if (!(duplicateFinder + ";").StartsWith(e.Id.IntegerValue + ";"))
                         {
-                            if (!duplicateFinder.Contains(";" + e.Id.IntegerValue))
+                            if (!(duplicateFinder + ";").Contains(";" + e.Id.IntegerValue + ";"))
                             {
                                 if (!string.IsNullOrEmpty(duplicateFinder))
                                 {
@@ -918,9 +918,9 @@ namespace RalneFen.RevitLayer
                         {
                             foreach (var eId in instance.GetMemberIds())
                             {
-                                if (!duplicateFinder.Contains(eId.IntegerValue + ";"))
+                                if (!(duplicateFinder + ";").StartsWith(eId.IntegerValue + ";"))
                                 {
-                                    if (!duplicateFinder.Contains(";" + eId.IntegerValue))
+                                    if (!(duplicateFinder + ";").Contains(";" + eId.IntegerValue + ";"))
                                     {
                                         if (!string.IsNullOrEmpty(duplicateFinder))
                                         {
@@ -953,9 +953,9 @@ namespace RalneFen.RevitLayer
             foreach (var element in RevitLayerGlobal.RevObj.UIApplication.ActiveUIDocument.Selection.GetElementIds())
             {
                 var e = RevitLayerGlobal.RevObj.UIApplication.ActiveUIDocument.Document.GetElement(element);
-                if (!duplicateFinder.Contains(element.IntegerValue + ";"))
+                if (!(duplicateFinder + ";").StartsWith(element.IntegerValue + ";"))
                 {
-                    if (!duplicateFinder.Contains(";" + element.IntegerValue))
+                    if (!(duplicateFinder + ";").Contains(";" + element.IntegerValue + ";"))
                     {
                         if (!string.IsNullOrEmpty(duplicateFinder))
                         {
@@ -972,9 +972,9 @@ namespace RalneFen.RevitLayer
                 {
                     foreach (var ei in instance.GetMemberIds())
                     {
-                        if (!duplicateFinder.Contains(ei.IntegerValue + ";"))
+                        if (!(duplicateFinder + ";").StartsWith(ei.IntegerValue + ";"))
                         {
-                            if (!duplicateFinder.Contains(";" + ei.IntegerValue))
+                            if (!(duplicateFinder + ";").Contains(";" + ei.IntegerValue + ";"))
                             {
                                 if (!string.IsNullOrEmpty(duplicateFinder))
                                 {
@@ -1005,9 +1005,9 @@ namespace RalneFen.RevitLayer
 
             foreach (var element in RevitLayerGlobal.RevObj.UIApplication.ActiveUIDocument.Selection.GetElementIds())
             {
-                if (!names.Contains(element.IntegerValue + ";"))
+                if (!(names + ";").StartsWith(element.IntegerValue + ";"))
                 {
-                    if (!names.Contains(";" + element.IntegerValue))
+                    if (!(names + ";").Contains(";" + element.IntegerValue + ";"))
                     {
                         if (!string.IsNullOrEmpty(names))
                         {
@@ -1022,9 +1022,9 @@ namespace RalneFen.RevitLayer
                 {
                     foreach (var ei in instance.GetMemberIds())
                     {
-                        if (!names.Contains(ei.IntegerValue + ";"))
+                        if (!(names + ";").StartsWith(ei.IntegerValue + ";"))
                         {
-                            if (!names.Contains(";" + ei.IntegerValue))
+                            if (!(names + ";").Contains(";" + ei.IntegerValue + ";"))
                             {
                                 if (!string.IsNullOrEmpty(names))
                                 {

@@ -56,5 +56,19 @@ namespace RalneFen.Tests.RalneFenRevitLayer
             Assert.Equal(expected, RevitHelper.GetSelection(new[] { assembly.Id.IntegerValue.ToString() }).Select(r => r.Substring(r.LastIndexOf('('))));
             Assert.Equal(expected, RevitHelper.GetSelection().Select(r => r.Substring(r.LastIndexOf('('))));
         }
+
+        [Fact]
+        public void AnIdWhoseDigitsEndAnotherListedIdIsStillListed()
+        {
+            Document doc = new Document("Building");
+            var uiApp = new UIApplication(doc.Application) { ActiveUIDocument = new UIDocument(doc) };
+            RevitLayerGlobal.SetRevitObject(new RevitObject(new ExternalCommandData(uiApp)));
+            for (int i = 0; i < 12; i++) doc.AddElement(new PipeType { Name = "Type " + i });
+            uiApp.ActiveUIDocument.Selection.SetElementIds(new[] { new ElementId(12), new ElementId(5), new ElementId(2) });
+
+            Assert.Equal("12;5;2", RevitHelper.GetSelectionIds());
+            Assert.Equal(3, RevitHelper.GetSelection().Count);
+            Assert.Equal(3, RevitHelper.GetSelection(new[] { "12", "5", "2" }).Count);
+        }
     }
 }
