@@ -885,22 +885,22 @@ namespace RalneFen.RevitLayer
 
         /// <summary>
         /// When an entry for name exists, replaces its "|..." part with the selection and keeps the
-        /// rest of the '#'-separated list. Otherwise it only appends '#', with no new entry. Errors
+        /// rest of the '#'-separated list. Otherwise it appends the entry "name:|selection". Errors
         /// are logged and the input returned.
         /// </summary>
         public static string SaveProjectRange(string name, string selection, string eData)
         {
             try
             {
-                // Contains also matches names that end with name, e.g. "AB:" for "B", so another
-                // entry can be changed.
-                if (eData.Contains(name + ":"))
+                // A match counts only at the start or right after '#', so names that end with name
+                // are not changed; the '#' put in front keeps the index that of name in eData.
+                if (("#" + eData).Contains("#" + name + ":"))
                 {
                     int startIndex = 0;
                     int endIndex = 0;
                     string savedString = "";
 
-                    startIndex = eData.IndexOf(name + ":");
+                    startIndex = ("#" + eData).IndexOf("#" + name + ":");
                     endIndex = eData.IndexOf("#", startIndex);
 
                     string curVal = eData.Substring(startIndex, (endIndex < 0 ? eData.Length : endIndex) - startIndex).Split('|')[0];
@@ -918,7 +918,7 @@ namespace RalneFen.RevitLayer
                     if (!string.IsNullOrEmpty(eData))
                         eData += "#";
 
-                    eData = eData + "";
+                    eData = eData + name + ":|" + selection;
                 }
             }
             catch (Exception ex)

@@ -72,5 +72,13 @@ namespace RalneFen.Tests.RalneFenRevitLayer
             // the group placed to bring the type in is gone, with its pipes
             Assert.Empty(new FilteredElementCollector(building).WhereElementIsNotElementType());
         }
+
+        [Fact]
+        public void AProjectRangeForANewNameIsStoredBesideANameEndingWithIt()
+        {
+            string eData = GroupHelper.SaveProjectRange("B", "7", "AB:1;2|3");
+            Assert.Equal("AB:1;2|3#B:|7", eData);
+            Assert.Equal("AB:1;2|3#B:|8", GroupHelper.SaveProjectRange("B", "8", eData));
+        }
     }
 }
