@@ -46,6 +46,17 @@ namespace RalneFen.Tests.ObsatiaTechnicsData
         }
 
         [Fact]
+        public void AWrappedFieldTakesItsAliasOnlyInTheFieldListAndKeepsItsWrapper()
+        {
+            SqlQuery select = new SqlQuery(QueryType.SELECT, "T");
+            select.Fields.Add(new Field("T", "%UPPER(%NAME%)%"));
+            select.Wheres.Add(new Where(new Field("T", "%UPPER(%NAME%)%", FieldType.String, "X"), Operator.Eq));
+            string expected = "select UPPER(dbo.T.NAME) as NAME from dbo.T where  ( UPPER(dbo.T.NAME) =  N'X'  ) ";
+            Assert.Equal(expected, Render(select));
+            Assert.Equal(expected, Render(select));
+        }
+
+        [Fact]
         public void NewFieldTextAddsASortFieldOnItsRoute()
         {
             OrderByFieldCollection orderBy = new OrderByFieldCollection();

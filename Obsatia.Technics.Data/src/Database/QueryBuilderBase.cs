@@ -147,10 +147,13 @@ namespace Obsatia.Technics.Data.Database
                 if (operatorExp.Length == 3)
                 {
                     sql.Write(operatorExp[0]);
+                    string name = field.Name;
                     field.Name = operatorExp[1];
-                    RenderField(sql, field, renderAlias, renderTableName);
+                    RenderField(sql, field, false, renderTableName);
+                    field.Name = name;
                     sql.Write(operatorExp[2]);
-                    sql.Write(" as {0}", field.Name);
+                    if (renderAlias)
+                        sql.Write(" as {0}", field.Alias ?? operatorExp[1]);
                 }
                 return;
             }
