@@ -154,6 +154,7 @@ namespace RalneFen.Tests.ObsatiaTechnicsData
             select.Wheres.Add(new Where(new Field("PART", "PART_NAME", FieldType.String, ""), Operator.IsNotNull));
             select.Wheres.Add(new Where(new Field("PART", "PART_DIAM", FieldType.Int, " in (20, 30)"), Operator.IN));
             Assert.Equal(2L, _db.ExecuteScalar(_db.QueryBuilder.RenderSql(select)));
+            Assert.Equal(2L, _db.ExecuteScalar(_db.QueryBuilder.RenderSql(select, true)));
         }
     }
 }

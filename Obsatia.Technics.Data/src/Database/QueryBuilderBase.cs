@@ -348,7 +348,7 @@ namespace Obsatia.Technics.Data.Database
                 if ( where.OtherField != null )
                     RenderField(sql, where.OtherField, false, true);
                 else if (where.Operator == Operator.In || where.Operator == Operator.NotIn)
-                    RenderDefaultValue(sql, this.GetValue(where.Field)); // an SQL fragment such as " in (1,2)", whatever the field type
+                    RenderDefaultValue(sql, where.Field.Value); // an SQL fragment such as " in (1,2)", whatever the field type or parameters
                 else
                     RenderValue(sql, where.Field, true);
             }
