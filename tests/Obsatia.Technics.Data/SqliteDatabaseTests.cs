@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using Obsatia.Technics.Data.Database;
 using Obsatia.Technics.Data.Database.Query;
@@ -108,6 +109,15 @@ namespace RalneFen.Tests.ObsatiaTechnicsData
             parameters.Add(new StatementParameter(null, "code", "PVC"));
             Assert.Equal(1, _db.ExecuteNonQuery("insert into MAT (MAT_CODE) values (@code)", parameters));
             Assert.Equal("PVC", _db.ExecuteScalar("select MAT_CODE from MAT"));
+        }
+
+        [Fact]
+        public void ADataAdapterFillsFromItsStatement()
+        {
+            InsertPart(1, "A", 10, true);
+            DataTable table = new DataTable();
+            Assert.Equal(1, _db.CreateDataAdapter("select PART_NAME from PART").Fill(table));
+            Assert.Equal("A", table.Rows[0]["PART_NAME"]);
         }
 
         [Fact]

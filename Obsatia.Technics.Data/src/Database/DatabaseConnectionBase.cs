@@ -253,6 +253,7 @@ namespace Obsatia.Technics.Data.Database
 		public virtual DbDataAdapter CreateDataAdapter(string statement)
 		{
 			DbDataAdapter adapter = this.ProviderFactory.CreateDataAdapter();
+			adapter.SelectCommand = this.CreateCommand(statement);
 			DataTable reader = this.ExecuteDataSetReader(statement);
 
 			if (reader.HasErrors)
