@@ -57,6 +57,15 @@ namespace RalneFen.Tests.ObsatiaTechnicsData
         }
 
         [Fact]
+        public void ADataSourceBesideACatalogNamesTheServer()
+        {
+            DatabaseConnectionInfo info = new DatabaseConnectionInfo("Initial Catalog=CAT;Data Source=HOST;Integrated Security=SSPI", "System.Data.SqlClient", "dbo.");
+            Assert.Equal("HOST", info.GetServerName());
+            Assert.Equal("CAT", info.GetDatabaseName());
+            Assert.Equal("x.db", new DatabaseConnectionInfo("Data Source=x.db", "Mono.Data.Sqlite", "").GetDatabaseName());
+        }
+
+        [Fact]
         public void NewFieldTextAddsASortFieldOnItsRoute()
         {
             OrderByFieldCollection orderBy = new OrderByFieldCollection();

@@ -175,8 +175,9 @@ namespace Obsatia.Technics.Data.Database
 							this.m_serverName = value;
 							break;
 						// Both "server" and "provider" fill the server name, as do "initial
-						// catalog", "attachdbfilename" and "data source" the database name, so
-						// whichever comes last in the string wins.
+						// catalog" and "attachdbfilename" the database name, so whichever comes
+						// last in the string wins. "data source" names the server beside either of
+						// those (SQL Server), and the database file without them.
 						case "provider":
 							this.m_serverName = value;
 							break;
@@ -187,7 +188,10 @@ namespace Obsatia.Technics.Data.Database
 							this.m_databaseName = value;
 							break;
 						case "data source":
-							this.m_databaseName = value;
+							if (this.GetConnectionProperty("initial catalog") != null || this.GetConnectionProperty("attachdbfilename") != null)
+								this.m_serverName = value;
+							else
+								this.m_databaseName = value;
 							break;
 						case "user id":
 							this.m_userName = value;
