@@ -708,6 +708,7 @@ namespace Obsatia.Technics.Catalog
                     databaseTransaction.Commit();
                 }
                 saved = true;
+                m_manufacturerCache.Flush();
             }
             catch (Exception ex)
             {

@@ -151,5 +151,19 @@ namespace RalneFen.Tests.ObsatiaTechnicsCatalog
             Assert.Throws<TechnicsException>(() => segment.GetBend(90, 0));
             Assert.Throws<TechnicsException>(() => segment.GetBend(100, 400));
         }
+
+        [Fact]
+        public void ASavedManufacturerIsListedAndLookedUpAsSaved()
+        {
+            Assert.NotNull(CatalogTestDatabase.Catalog);
+            ManufacturerController controller = new ManufacturerController();
+            int listed = controller.getManufacturerCollection().Count;
+
+            Assert.True(controller.SaveOrUpdateManufacturer(new Manufacturer { Code = "OWN", Description = "Own" }));
+            Assert.Equal(listed + 1, controller.getManufacturerCollection().Count);
+
+            Assert.True(controller.SaveOrUpdateManufacturer(new Manufacturer { Code = "OWN", Description = "Own make" }));
+            Assert.Equal("Own make", controller.getManufacturer(0, "OWN").Description);
+        }
     }
 }
