@@ -1324,7 +1324,7 @@ namespace Obsatia.Technics.Catalog
 
         /// <summary>
         /// Builds one ConnectionMethod from the current reader row. Any exception during mapping is
-        /// swallowed, so callers get a partly filled object rather than an error. The reader must
+        /// rethrown as a TechnicsException, so no partly filled object is returned. The reader must
         /// expose every column that AddConnectionMethodFields selects, plus C007_IDCONTRA when
         /// getContraMethod is true.
         /// </summary>
@@ -1374,7 +1374,7 @@ namespace Obsatia.Technics.Catalog
             }
             catch (Exception ex)
             {
-                ex.ToString();
+                throw new TechnicsException(ex.ToString());
             }
             return connectionMethod;
         }

@@ -265,8 +265,8 @@ namespace Obsatia.Technics.Catalog
         }
 
         /// <summary>
-        /// Read errors are swallowed, so the family that comes back can be partly filled. Port
-        /// starts at 0 until the caller sets it.
+        /// Read errors are rethrown as a TechnicsException, so no partly filled family comes back.
+        /// Port starts at 0 until the caller sets it.
         /// </summary>
         private ConnectionMethodFamily CreateConnectionMethodFamily(DbDataReaderHelper dataReader, Connector connector)
         {
@@ -286,7 +286,7 @@ namespace Obsatia.Technics.Catalog
             }
             catch (Exception ex)
             {
-                ex.ToString();
+                throw new TechnicsException(ex.ToString());
             }
 
             return connectionMethodFamily;

@@ -165,5 +165,24 @@ namespace RalneFen.Tests.ObsatiaTechnicsCatalog
             Assert.True(controller.SaveOrUpdateManufacturer(new Manufacturer { Code = "OWN", Description = "Own make" }));
             Assert.Equal("Own make", controller.getManufacturer(0, "OWN").Description);
         }
+
+        [Fact]
+        public void ConnectionMethodFamilyIsNotKeptWithoutItsParameterLinks()
+        {
+            CatalogTestDatabase.Execute(CatalogTestDatabase.Catalog, @"
+insert into R188_PARAMETRICFAMILIES (R188_ID,R188_CODE,R188_FAMILYNAME) values (341,'KLF','Klem.rfa');
+insert into R189_FAMILYPARAMETERS (R189_ID,R189_CODE,R189_NAAM) values (341,'KL_L','L');
+insert into R191_PARAMETERMAPPING (R191_ID,R189_ID,R188_ID) values (341,341,341);
+insert into C007_AANSLUITINGSMETHODES (C007_ID,C007_CODE,C007_OMSCHRIJVING,R188_ID) values (341,'KL','Klem',341)");
+            Connector connector = new Connector { Port = 1, Shape = Shape.Round, ConnectionMethod = new ConnectionMethod { Code = "KL", Description = "Klem" } };
+            ConnectionMethodFamilyController controller = new ConnectionMethodFamilyController();
+
+            // the family's parameter links can't be read while their table is away
+            CatalogTestDatabase.Execute(CatalogTestDatabase.Catalog, "alter table R189_FAMILYPARAMETERS rename to R189_AWAY");
+            try { Assert.Throws<TechnicsException>(() => controller.GetFamilyForConnectionMethod(connector)); }
+            finally { CatalogTestDatabase.Execute(CatalogTestDatabase.Catalog, "alter table R189_AWAY rename to R189_FAMILYPARAMETERS"); }
+
+            Assert.True(controller.GetFamilyForConnectionMethod(connector).ParameterLinkCollection.Contains("L"));
+        }
     }
 }
