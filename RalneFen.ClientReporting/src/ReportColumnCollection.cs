@@ -212,7 +212,8 @@ namespace RalneFen.ClientReporting
 
         /// <summary>
         /// Expression columns are written back with a leading "=" so PropertyName parsing restores
-        /// them. Skipping empty columns can misalign this list with the header list.
+        /// them. A column with neither is written as a bare "=", which reads back empty, so this
+        /// list stays aligned with the header list.
         /// </summary>
         public string GetPropertyString()
         {
@@ -225,26 +226,19 @@ namespace RalneFen.ClientReporting
 
             foreach (ReportColumn col in this)
             {
-                //only add this element if it has a property or an
-                //expression. For example, don't add empty elements
-                if (!string.IsNullOrEmpty(col.PropertyName)
-                || !string.IsNullOrEmpty(col.Expression)
-                )
+                if (sb.Length > 0)
                 {
-                    if (sb.Length > 0)
-                    {
-                        sb.Append(";");
-                    }
+                    sb.Append(";");
+                }
 
-                    if (!string.IsNullOrEmpty(col.PropertyName))
-                    {
-                        sb.Append(col.PropertyName);
-                    }
-                    else
-                    {
-                        sb.Append("=");
-                        sb.Append(col.Expression);
-                    }
+                if (!string.IsNullOrEmpty(col.PropertyName))
+                {
+                    sb.Append(col.PropertyName);
+                }
+                else
+                {
+                    sb.Append("=");
+                    sb.Append(col.Expression);
                 }
             }
 

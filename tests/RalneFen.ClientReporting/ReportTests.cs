@@ -119,5 +119,15 @@ namespace RalneFen.Tests.RalneFenClientReporting
             Assert.True(column.Totaled && column.Grouped && column.Editable);
             Assert.Equal(SortMethod.Ascending, column.SortMethod);
         }
+
+        [Fact]
+        public void AnEmptyColumnKeepsThePropertyListAligned()
+        {
+            ReportColumnCollection columns = new ReportColumnCollection().CreateFromList("Note;Length", ";Length", null);
+            ReportColumnCollection read = new ReportColumnCollection().CreateFromList(columns.GetHeaderString(), columns.GetPropertyString(), null);
+
+            Assert.Equal("Length", read["Length"].PropertyName);
+            Assert.Equal("", read["Note"].PropertyName + read["Note"].Expression);
+        }
     }
 }
