@@ -261,12 +261,11 @@ internal class HalfEdgeLabelComparer : IComparer<HalfEdge>
 {
     public int Compare(HalfEdge a,HalfEdge b)
     {
-        // The difference is cut to an int, so origins closer than 1 unit in X (and then in Y)
-        // compare as equal.
-        int cmp = (int)(a.Origin.X - b.Origin.X);
+        // Origins are ordered by X, then by Y, exactly as Vertex compares them.
+        int cmp = a.Origin.X.CompareTo(b.Origin.X);
         if(cmp == 0)
         {
-            cmp = (int)(a.Origin.Y - b.Origin.Y);
+            cmp = a.Origin.Y.CompareTo(b.Origin.Y);
         }
         // Label is compared by reference. Different labels always give -1 in both directions, so
         // this is not a consistent ordering for sorting.
