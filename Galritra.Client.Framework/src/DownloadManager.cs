@@ -159,8 +159,8 @@ namespace Galritra.Client.Framework
                 var file = new FileItem(uri, Path.Combine(_destinationDirectory, filename));
                 file.StatusChanged += Item_StatusChanged;
                 // Keyed by an MD5 of the lower-cased destination, so ids are case-insensitive
-                // paths.
-                _files.Add(file.Id, file);
+                // paths; a later URL with the same file name replaces the earlier one.
+                _files[file.Id] = file;
             }
 
             _urls.Clear();

@@ -90,6 +90,22 @@ namespace RalneFen.Tests.GalritraClientFramework
         }
 
         [Fact]
+        public void TwoUrlsWithTheSameFileNameDownloadOneFile()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            using (var server = WebStandIn.Start())
+            {
+                var url = server.BaseUrl + "blob/store/ContentStore.ver";
+                var result = Globals.GetFileManager().DownloadFiles(new List<string> { url, url }, folder);
+
+                Assert.Equal("ContentStore.ver", Path.GetFileName(Assert.Single(result.DownloadedFiles)));
+                Assert.Empty(result.FailedFiles);
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void DownloadingNoFilesCompletesWithAnEmptyResult()
         {
             var download = Task.Run(() => Globals.GetFileManager().DownloadFiles(new List<string>(), Path.GetTempPath()));
