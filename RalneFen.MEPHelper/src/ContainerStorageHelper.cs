@@ -735,8 +735,8 @@ namespace RalneFen.MEPHelper
 
         /// <summary>
         /// A type name over 50 characters becomes its first 40 characters plus its string hash.
-        /// That hash is not stable across .NET runtimes or processes, so folder names can differ
-        /// between builds.
+        /// The hash is the one the 64-bit .NET Framework gives, so folder names are the same on
+        /// every runtime and match stores saved by the host.
         /// </summary>
         private string GetContainerPathName(string familyName, string typeName, string culture, string standardName)
         {
@@ -751,7 +751,7 @@ namespace RalneFen.MEPHelper
             if (typeName.Length > 50)
             {
                 // need to shorten
-                typeName = string.Format("{0} {1}", typeName.Substring(0, 40), typeName.GetHashCode().ToString());
+                typeName = string.Format("{0} {1}", typeName.Substring(0, 40), GetTypeNameHash(typeName).ToString());
             }
 
             // consider culture
@@ -849,7 +849,7 @@ namespace RalneFen.MEPHelper
                     if (familyContainer.TypeName.Length > 50)
                     {
                         // need to shorten
-                        sb.AppendFormat(" {0}", familyContainer.TypeName.GetHashCode());
+                        sb.AppendFormat(" {0}", GetTypeNameHash(familyContainer.TypeName));
                     }
 
                     sb.Append(".json");
@@ -863,6 +863,22 @@ namespace RalneFen.MEPHelper
             // The apostrophe is missing from this character set, so apostrophes stay in file names
             // while other illegal characters become underscores.
             return Util.ReplaceIllegalChars(sb.ToString(), "\\<>/?:;*|,=\"");
+        }
+
+        /// <summary>
+        /// The 64-bit .NET Framework string hash, computed here because string.GetHashCode differs
+        /// between runtimes and processes.
+        /// </summary>
+        private static int GetTypeNameHash(string typeName)
+        {
+            int hash1 = 5381, hash2 = 5381;
+            for (int i = 0; i < typeName.Length && typeName[i] != '\0'; i++)
+            {
+                if (i % 2 == 0) hash1 = unchecked(((hash1 << 5) + hash1) ^ typeName[i]);
+                else hash2 = unchecked(((hash2 << 5) + hash2) ^ typeName[i]);
+            }
+
+            return unchecked(hash1 + hash2 * 1566083941);
         }
 
         private string GetParameterValue(Dictionary<string, string> parameterValues, string parameterName)

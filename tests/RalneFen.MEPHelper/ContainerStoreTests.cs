@@ -62,6 +62,18 @@ namespace RalneFen.Tests.RalneFenMEPHelper
         }
 
         [Fact]
+        public void ALongTypeNameIsShortenedWithTheHashTheHostSavedItsStoresWith()
+        {
+            FamilyContainer elbow = Elbow("110", "45");
+            elbow.TypeName = "PP-HT bocht met een typenaam die langer is dan vijftig tekens";
+            string store = CloudServer.TempFolder();
+            Assert.True(new ContainerStorageHelper(store, false, "nl-NL", "").AddToStore(elbow));
+
+            // -1787596169 is this name's string hash on the 64-bit .NET Framework
+            Assert.True(File.Exists(Path.Combine(store, "Store", "52_Bocht_PP-HT", "PP-HT bocht met een typenaam die langer  -1787596169", "110x110 45\u00b0 -1787596169.json")));
+        }
+
+        [Fact]
         public void NamesWithAnInchOrFeetMarkAreStoredFoundAndMerged()
         {
             FamilyContainer Inch(string size)
