@@ -828,6 +828,7 @@ namespace RalneFen.IO
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

@@ -89,6 +89,14 @@ namespace RalneFen.Tests.RalneFenIO
         }
 
         [Fact]
+        public void UnzipIterateReportsAFileThatIsNoZip()
+        {
+            string zip = Path.Combine(NewFolder(), "download.zip");
+            File.WriteAllText(zip, "not a zip");
+            Assert.ThrowsAny<System.Exception>(() => IOHelper.UnzipIterate(zip, NewFolder(), true));
+        }
+
+        [Fact]
         public void ImageIsFoundInTheFolderResizedAndCroppedToItsObject()
         {
             string folder = NewFolder();
