@@ -1,13 +1,17 @@
+using System.Linq;
 using DecisionModel.Selectie;
 using Obsatia.Technics.Catalog;
+using Obsatia.Technics.Catalog.Elektra;
 using Obsatia.Technics.Catalog.Etim;
+using Obsatia.Technics.Catalog.Preferences;
 using RalneFen.Definitions;
 using Xunit;
 
 namespace RalneFen.Tests.ObsatiaTechnicsCatalog
 {
     /// <summary>
-    /// Lookups by component part and ETIM value, ETIM ranges and pressure classes.
+    /// Lookups by component part and ETIM value, ETIM ranges, pressure classes, fittings by size,
+    /// sizes per recipe and Revit materials.
     /// </summary>
     [Collection("catalogue")]
     public class CatalogLookupTests
@@ -70,6 +74,20 @@ namespace RalneFen.Tests.ObsatiaTechnicsCatalog
 
             Assert.True(pn75.AppliesTo(new Part { PressureIncrement = new PressureIncrement { Code = "PN10" } }));
             Assert.False(pn75.AppliesTo(new Part { PressureIncrement = new PressureIncrement { Code = "PN7" } }));
+        }
+
+        [Fact]
+        public void LightFittingsAreFoundByTheLengthAndWidthTheyReport()
+        {
+            CatalogTestDatabase.Execute(CatalogTestDatabase.Catalog, @"
+insert into C010_HULPSTUKKEN (C010_ID,C010_ARTIKELNR,C005_ID,C009_ID,C012_ID,C010_IS_USERCONTENT) values (3701,'ARM600',1,1,1,0);
+insert into C064_COMPONENTEN (C064_ID,C010_ID,C064_CODE,C064_BREEDTE,C064_HOOGTE,C064_DIEPTE) values (3701,3701,'A600',600,100,300);
+insert into E165_ARMATUREN (E165_ID,C064_ID,E165_VERMOGEN,E165_AANTAL_LAMPEN) values (3701,3701,36,2)");
+
+            Armatuur fitting = Assert.Single(new ArmatuurController().getArmatuurCollection(null, null, 500, 700, 0, 0, 250, 350));
+
+            Assert.Equal(600, fitting.Length);
+            Assert.Equal(300, fitting.Width);
         }
     }
 }

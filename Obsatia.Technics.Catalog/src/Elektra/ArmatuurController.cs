@@ -76,6 +76,8 @@ namespace Obsatia.Technics.Catalog.Elektra
                     CatalogDatabaseSource.AddTypeFields(m_query);
                     CatalogDatabaseSource.AddDomainFields(m_query);
                     CatalogDatabaseSource.AddInterpretationFields(m_query);
+                    CatalogDatabaseSource.AddAutocadSymbolFields(m_query);
+                    CatalogDatabaseSource.AddNodeImplementationFields(m_query);
 
 					m_query.Fields.Add(new Field("C010_HULPSTUKKEN", "C010_ID"));
 					m_query.Fields.Add(new Field("C010_HULPSTUKKEN", "C010_ARTIKELNR"));
@@ -199,14 +201,14 @@ namespace Obsatia.Technics.Catalog.Elektra
 				        , true));
 				}
 				
-				// Length bounds compare against C064_LENGTE, which this query never selects;
-				// CreateArmatuur fills Length from C064_BREEDTE instead.
+				// Length bounds compare against C064_BREEDTE and width bounds against C064_DIEPTE,
+				// the columns CreateArmatuur fills Length and Width from.
 				if (minLength > 0)
                 {
 					// The number is written with the current culture's ToString, so a culture with
 					// a decimal comma renders values like 1,5 into the SQL text.
 					query.Wheres.Add(new Where(
-                        new Field("C064_COMPONENTEN", "C064_LENGTE", FieldType.Number, minLength.ToString())
+                        new Field("C064_COMPONENTEN", "C064_BREEDTE", FieldType.Number, minLength.ToString())
                         , Operator.GreaterThenOrEqual
 				        , true));
                 }
@@ -214,7 +216,7 @@ namespace Obsatia.Technics.Catalog.Elektra
 				if (maxLength > 0)
                 {
 					query.Wheres.Add(new Where(
-                        new Field("C064_COMPONENTEN", "C064_LENGTE", FieldType.Number, maxLength.ToString())
+                        new Field("C064_COMPONENTEN", "C064_BREEDTE", FieldType.Number, maxLength.ToString())
 			        	, Operator.SmallerThenOrEqual
 				        , true));
 				}
@@ -238,7 +240,7 @@ namespace Obsatia.Technics.Catalog.Elektra
 				if (minWidth > 0)
                 {
 					query.Wheres.Add(new Where(
-                        new Field("C064_COMPONENTEN", "C064_BREEDTE", FieldType.Number, minWidth.ToString())
+                        new Field("C064_COMPONENTEN", "C064_DIEPTE", FieldType.Number, minWidth.ToString())
 				        , Operator.GreaterThenOrEqual
 				        , true));
 				}
@@ -246,7 +248,7 @@ namespace Obsatia.Technics.Catalog.Elektra
 				if (maxWidth > 0)
                 {
 					query.Wheres.Add(new Where(
-                        new Field("C064_COMPONENTEN", "C064_BREEDTE", FieldType.Number, maxWidth.ToString())
+                        new Field("C064_COMPONENTEN", "C064_DIEPTE", FieldType.Number, maxWidth.ToString())
 				        , Operator.SmallerThenOrEqual
 				        , true));
 				}
@@ -485,9 +487,8 @@ namespace Obsatia.Technics.Catalog.Elektra
                 item.Manufacturer = CatalogDatabaseSource.CreateManufacturer(dataReader);
 
                 item.ComponentCode = dataReader.GetString("C064_CODE");
-				// Length takes width, Height takes height and Width takes depth; callers of
-				// getArmatuurCollection filter on length and width columns that are not the ones
-				// filled here.
+				// Length takes width, Height takes height and Width takes depth, as for radiators;
+				// getArmatuurCollection filters on these same columns.
 				item.Length = dataReader.GetDouble("C064_BREEDTE");
 				item.Height = dataReader.GetDouble("C064_HOOGTE");
 				item.Width = dataReader.GetDouble("C064_DIEPTE");
