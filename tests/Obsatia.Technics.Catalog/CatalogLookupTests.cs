@@ -89,5 +89,24 @@ insert into E165_ARMATUREN (E165_ID,C064_ID,E165_VERMOGEN,E165_AANTAL_LAMPEN) va
             Assert.Equal(600, fitting.Length);
             Assert.Equal(300, fitting.Width);
         }
+
+        [Fact]
+        public void RecipeOfTwoMaterialsListsTheSizesOfThoseMaterialsInTheirRanges()
+        {
+            CatalogTestDatabase.Execute(CatalogTestDatabase.Catalog, @"
+insert into C034_LEIDINGMATERIALEN (C034_ID,C034_CODE) values (3801,'PE'),(3802,'PP'),(3803,'ST');
+insert into C035_DIAMETERSPERMATERIAAL (C035_ID,C034_ID,C035_DIAMETER) values (3801,3801,40),(3802,3801,50),(3803,3802,75),(3804,3802,160),(3805,3803,60);
+insert into C036_VOORKEURMATENRH (C036_ID,C034_ID,C036_TYPE,C036_MAAT) values (3801,3801,'B',100),(3802,3802,'H',200),(3803,3803,'B',300),(3804,3803,'H',400)");
+            MaterialRecipe recipe = new MaterialRecipe();
+            recipe.Add(new MaterialRecipeItem { Material = new Material { Id = 3801 }, DiameterFrom = 0, DiameterUntil = 50 });
+            recipe.Add(new MaterialRecipeItem { Material = new Material { Id = 3802 }, DiameterFrom = 50, DiameterUntil = 110 });
+
+            MaterialSizes sizes = new MaterialSizesController().getMaterialSizesCollection(recipe)[0];
+
+            Assert.Equal(new[] { 40.0, 50, 75 }, sizes.DiameterCollection.Select(d => d.Value).ToArray());
+            Assert.Equal(new[] { 100.0 }, sizes.WidthCollection.Select(w => w.Value).ToArray());
+            Assert.Equal(new[] { 200.0 }, sizes.HeightCollection.Select(h => h.Value).ToArray());
+            Assert.Equal(75, new MaterialSizesController().GetClosestSmallerOrEqualDiameter(3802, null, 100).Value);
+        }
     }
 }

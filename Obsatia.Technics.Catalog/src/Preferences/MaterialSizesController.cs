@@ -404,12 +404,14 @@ namespace Obsatia.Technics.Catalog.Preferences
                 SqlQuery diameterQuery = DiameterQuery;
 
                 Field materialFilterField = null;
+                Where materialsFilter = null;
 
                 // Filter op basis van materiaal, diameterFrom en diameterUntil
                 if (aMateriaalId != null)
                 {
                     // A single id filters on material alone, so its diameter range goes unused.
-                    // Two or more ids filter each material by its own range.
+                    // Two or more ids filter each material by its own range, and the widths and
+                    // heights below on any of these materials.
                     if (aMateriaalId.GetLength(0) == 1)
                     {
                         materialFilterField = new Field("C034_LEIDINGMATERIALEN", "C034_ID", FieldType.Numeric, aMateriaalId[0].ToString());
@@ -420,6 +422,13 @@ namespace Obsatia.Technics.Catalog.Preferences
                         Where aFilter1;
                         aFilter1 = GetDiameterCriterium(aMateriaalId, aVanDiameter, aTotDiameter);
                         diameterQuery.Wheres.Add(aFilter1);
+
+                        foreach (int materiaalId in aMateriaalId)
+                        {
+                            Where materialFilter = new Where(new Field("C034_LEIDINGMATERIALEN", "C034_ID", FieldType.Numeric, materiaalId.ToString()), Operator.Equal, false);
+                            if (materialsFilter == null) materialsFilter = materialFilter;
+                            else materialsFilter.Wheres.Add(materialFilter);
+                        }
                     }
                 }
                 else if (materiaalCode != null)
@@ -486,11 +495,14 @@ namespace Obsatia.Technics.Catalog.Preferences
                 SqlQuery widthQuery = WidthQuery;
 
                 // The width query reuses the material filter from the diameter lookup. With a
-                // recipe of several materials this field is null, so all widths come back
-                // unfiltered.
+                // recipe of several materials it takes any of those materials instead.
                 if (materialFilterField != null)
                 {
                     widthQuery.Wheres.Add(new Where(materialFilterField, Operator.Equal, true));
+                }
+                else if (materialsFilter != null)
+                {
+                    widthQuery.Wheres.Add(materialsFilter);
                 }
 
                 // Type "B" picks the width rows of the shared preferred-sizes table, and "H" picks
@@ -546,6 +558,10 @@ namespace Obsatia.Technics.Catalog.Preferences
                 if (materialFilterField != null)
                 {
                     heightQuery.Wheres.Add(new Where(materialFilterField, Operator.Equal, true));
+                }
+                else if (materialsFilter != null)
+                {
+                    heightQuery.Wheres.Add(materialsFilter);
                 }
 
                 heightQuery.Wheres.Add(new Where(new Field("C036_VOORKEURMATENRH", "C036_TYPE", FieldType.Text, "H"), Operator.Equal, true));
@@ -627,9 +643,9 @@ namespace Obsatia.Technics.Catalog.Preferences
                 // The bound is formatted with the current culture's ToString, so the decimal
                 // separator follows the locale.
                 Field aField1 = new Field("C035_DIAMETERSPERMATERIAAL", "C035_DIAMETER", FieldType.Numeric, aVanDiameter[index].ToString());
-                aFilter2.Wheres.Add(new Where(aField1, Operator.SmallerOrEqual, true));
+                aFilter2.Wheres.Add(new Where(aField1, Operator.BiggerOrEqual, true));
                 Field aField2 = new Field("C035_DIAMETERSPERMATERIAAL", "C035_DIAMETER", FieldType.Numeric, aTmDiameter[index].ToString());
-                aFilter2.Wheres.Add(new Where(aField2, Operator.BiggerOrEqual, true));
+                aFilter2.Wheres.Add(new Where(aField2, Operator.SmallerOrEqual, true));
 
                 if (index == 0)
                 {
@@ -812,7 +828,7 @@ namespace Obsatia.Technics.Catalog.Preferences
                 SqlQuery diameterQuery = DiameterQuery;
 
                 diameterQuery.Wheres.Add(new Where(new Field("C035_DIAMETERSPERMATERIAAL", "C035_DIAMETER", FieldType.Numeric,
-                diameterValue.ToString()), Operator.BiggerOrEqual, true));
+                diameterValue.ToString()), Operator.SmallerOrEqual, true));
 
                 if (materiaalId != 0)
                 {
