@@ -71,6 +71,9 @@ namespace Obsatia.Technics.Catalog
 					//Join for filtering
 					m_materialQuery.Joins.Add(new Join(new Field("C009_HULPSTUKMATERIALEN", "R137_ID"), new Field("R137_MATERIALS", "R137_ID")));
 					m_materialQuery.Joins.Add(new Join(new Field("C034_LEIDINGMATERIALEN", "R137_ID"), new Field("R137_MATERIALS", "R137_ID")));
+					// The joins give a row per fitting or pipe material using a material; each
+					// material is read once.
+					m_materialQuery.Distinct = true;
 				}
 				return m_materialQuery;
 			}

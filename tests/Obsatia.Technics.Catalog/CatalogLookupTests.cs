@@ -108,5 +108,17 @@ insert into C036_VOORKEURMATENRH (C036_ID,C034_ID,C036_TYPE,C036_MAAT) values (3
             Assert.Equal(new[] { 200.0 }, sizes.HeightCollection.Select(h => h.Value).ToArray());
             Assert.Equal(75, new MaterialSizesController().GetClosestSmallerOrEqualDiameter(3802, null, 100).Value);
         }
+
+        [Fact]
+        public void RevitMaterialsAreEachListedOnceWhateverUsesThem()
+        {
+            CatalogTestDatabase.Execute(CatalogTestDatabase.Catalog, @"
+insert into R137_MATERIALS (R137_ID,R137_CODE,R137_OMSCHRIJVING) values (3901,'RVT-PVC','PVC'),(3902,'RVT-ST','Staal');
+insert into C009_HULPSTUKMATERIALEN (C009_ID,C009_CODE,R137_ID) values (3901,'PVC-U',3901),(3902,'PVC-C',3901)");
+
+            string[] codes = new RvtMaterialController().getMaterialCollection().Select(m => m.Code).ToArray();
+
+            Assert.Equal(new[] { "RVT-PVC", "RVT-ST" }, codes.Where(c => c.StartsWith("RVT-")).ToArray());
+        }
     }
 }
