@@ -1119,12 +1119,11 @@ namespace RalneFen.CloudServices
                 }
                 if (rows == null || rows.Length.Equals(0))
                 {
-                    return ret;
+                    return defaultValue;
                 }
             }
 
-            // Only a found but empty value gives defaultValue; when no row is found the result is
-            // null, not defaultValue.
+            // No row, or a found but empty value, gives defaultValue.
             ret = (rows[0]["S212_VALUE"])?.ToString() ?? "";
             if (string.IsNullOrEmpty(ret))
             {

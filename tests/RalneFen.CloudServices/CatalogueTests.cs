@@ -60,5 +60,17 @@ namespace RalneFen.Tests.RalneFenCloudServices
                 Assert.Equal("Not Found", PipeDefinitionProvider.ErrorMessage);
             }
         }
+
+        [Fact]
+        public void TranslationFallsBackToEnglishThenToTheDefaultValue()
+        {
+            using (CloudServer.Start())
+            {
+                RESTComponentPartFamilyController controller = new RESTComponentPartFamilyController();
+                Assert.Equal("angle", controller.GetFieldTranslation("R189", "HOEK", "", "de-DE", "", "Winkel"));
+                // a key with no row gives the default value, not null
+                Assert.Equal("Lengte", controller.GetFieldTranslation("R189", "LENGTE", "", "de-DE", "", "Lengte"));
+            }
+        }
     }
 }
