@@ -179,10 +179,13 @@ namespace RalneFen.CloudServices
             if (!string.IsNullOrEmpty(standardName))
             {
                 // The standard is fetched only when its name differs from the cached one, so
-                // consecutive parts of the same standard reuse it.
+                // consecutive parts of the same standard reuse it. A part without a standard
+                // clears it.
                 if (m_modelingStandard == null || !m_modelingStandard.StandardName.Equals(standardName))
                     m_modelingStandard = m_restComponentPartFamilyController.GetStandard(standardName);
             }
+            else
+                m_modelingStandard = null;
 
             familyContainer = new FamilyContainer();
             familyContainer.Culture = culture;

@@ -393,6 +393,8 @@ namespace RalneFen.MEP
           m_modelingStandard = ctrl.GetStandard(standardName);
         }
       }
+      else
+        m_modelingStandard = null;
 
       // 4. Common (Variable) definition : 
       familyContainer = new FamilyContainer();

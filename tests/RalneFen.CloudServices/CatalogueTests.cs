@@ -62,6 +62,26 @@ namespace RalneFen.Tests.RalneFenCloudServices
         }
 
         [Fact]
+        public void PartWithoutStandardDoesNotTakeTheStandardOfThePartBefore()
+        {
+            using (CloudServer.Start())
+            {
+                Obsatia.Technics.Catalog.Part Elbow() => new Obsatia.Technics.Catalog.Part
+                {
+                    Domain = Obsatia.Technics.Catalog.Domain.Hulpstuk,
+                    Type = new Obsatia.Technics.Catalog.PartType { Id = 1, Code = "B" },
+                    NodeImplementation = new Obsatia.Technics.Catalog.NodeImplementation { Description = "Lijmen" },
+                    ComponentPartFamily = new Obsatia.Technics.Catalog.ComponentPartFamily { Name = "Bocht.rfa", Path = "Pipe Fittings" },
+                };
+                LocalFamilyContainerConverter converter = new LocalFamilyContainerConverter();
+                string plain = new LocalFamilyContainerConverter().GetFamilyContainer(Elbow(), true).TypeName;
+
+                Assert.NotEqual(plain, converter.GetFamilyContainer(Elbow(), true, "nl-NL", "NEN").TypeName);
+                Assert.Equal(plain, converter.GetFamilyContainer(Elbow(), true).TypeName);
+            }
+        }
+
+        [Fact]
         public void TranslationFallsBackToEnglishThenToTheDefaultValue()
         {
             using (CloudServer.Start())

@@ -27,6 +27,7 @@ insert into C011_VERBINDINGEN (C011_ID,C010_ID,C008_ID,C011_DIAMETER,C011_ZAAGMA
 insert into R189_FAMILYPARAMETERS (R189_ID,R189_CODE,R189_NAAM,R189_PARAMETERTYPE,R189_FORMULA,R189_WAARDENUM) values (350,'D1','nominale diameter',1,'D1',0);
 insert into R191_PARAMETERMAPPING (R191_ID,R189_ID,R188_ID) values (350,350,350);
 insert into ET01_VERTAALKLASSE (ET01_ID,ET01_ECKLASSECODE,R188_ID) values (350,'EC010367',350);
+insert into S213_STANDARD (S213_ID,S213_STANDARD,S213_TYPESYNTAX,S213_TYPESYNTAXFIT) values (350,'NEN','%_material%','%_material%_%_subtype%');
 ";
         private static readonly object s_lock = new object();
         private static bool s_seeded;
@@ -88,6 +89,15 @@ insert into ET01_VERTAALKLASSE (ET01_ID,ET01_ECKLASSECODE,R188_ID) values (350,'
             // a reducer's family name gets "_m", leaving one character after the underscore
             Assert.True(container != null, converter.ErrorMessage);
             Assert.Equal("PVC Bocht 45_m", container.FamilyName);
+        }
+
+        [Fact]
+        public void PartWithoutStandardDoesNotTakeTheStandardOfThePartBefore()
+        {
+            FamilyContainerConverter converter = new FamilyContainerConverter();
+
+            Assert.Equal("pvc_bocht 45", converter.GetFamilyContainer(GetPart("B45-110"), false, "nl-NL", "NEN").TypeName);
+            Assert.Equal("bocht 45 lijmen pvc_wavin", converter.GetFamilyContainer(GetPart("B45-110")).TypeName);
         }
 
         [Fact]
