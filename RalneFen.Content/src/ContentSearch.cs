@@ -54,6 +54,9 @@ namespace RalneFen.Content
             ContentGlobal.browserContainer.Brand = brand;
             ContentGlobal.browserContainer.FilterProduct = filterProduct;
             ContentGlobal.browserContainer.SearchLanguage = Global.Language;
+            ContentGlobal.browserContainer.EtimClassFilter = string.Empty;
+            ContentGlobal.browserContainer.EtimGroupFilter = string.Empty;
+            ContentGlobal.browserContainer.PreSetSearchCriteria = string.Empty;
 
             bool doSearch = false;
 

@@ -104,5 +104,30 @@ namespace RalneFen.Tests.RalneFenContent
                 Assert.Null(search.FamilyContainer);
             }
         }
+
+        [Fact]
+        public void NextSearchOnTheKeptWindowDoesNotInheritTheEarlierFilters()
+        {
+            using (WebServiceServer server = StartServer())
+            {
+                Uri searchPage = new Uri(server.BaseUrl + "ASearch/Index/");
+                string[] filters = null;
+                Action<Form> read = browser =>
+                {
+                    IComponentBrowser page = (IComponentBrowser)browser;
+                    filters = new[] { page.EtimGroupFilter, page.EtimClassFilter, page.PreSetSearchCriteria };
+                    browser.Close();
+                };
+                FormsDriver.WhenOpen("BrowserContainer", read);
+                new ContentSearch(searchPage, "UNIEK", new[] { "PipeFitting", "EG000020", "DN=110$" }, string.Empty, null);
+                Assert.Equal(new[] { "EG000020", "", "DN=110$" }, filters);
+
+                FormsDriver.WhenOpen("BrowserContainer", read);
+                new ContentSearch(searchPage, "UNIEK", new[] { "PipeFitting" }, string.Empty, null);
+                ContentGlobal.browserContainer = null;
+
+                Assert.Equal(new[] { "", "", "" }, filters);
+            }
+        }
     }
 }
