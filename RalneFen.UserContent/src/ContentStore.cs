@@ -198,6 +198,9 @@ namespace RalneFen.UserContent
             BooleanQuery query = new BooleanQuery();
             if (!String.IsNullOrEmpty(criteria))
             {
+                // Query syntax in the typed text is escaped, as in GetSearchItems; only a typed "*"
+                // stays a wildcard.
+                criteria = QueryParser.Escape(criteria).Replace("\\*", "*");
                 Query nameQuery = new QueryParser(Lucene.Net.Util.Version.LUCENE_30, "SearchKeys", m_analyzer).Parse(criteria);
                 Query nameQueryUser = new QueryParser(Lucene.Net.Util.Version.LUCENE_30, "UserSearchKeys", m_analyzer).Parse(criteria);
                 query.Add(nameQuery, Occur.SHOULD);

@@ -73,6 +73,8 @@ namespace RalneFen.Tests.RalneFenUserContent
             ContentItem found = Assert.Single(searcher.SearchItems("brass", "", "", "", RalneFenContentType.None));
             Assert.Equal("Ball valve", found.Name);
             Assert.Equal("DN50", found.TypeName);
+            // query syntax in the typed text is searched as text
+            Assert.Single(searcher.SearchItems("(\"brass", "", "", "", RalneFenContentType.None));
             Assert.Equal(new[] { "Project A" }, searcher.GetStandardNames());
 
             found.UserSearchKeys = "bronze";
