@@ -97,12 +97,12 @@ namespace Galritra.Revit
             {
                 return geomelemts;
             }
-            // This reads objects until Current becomes null. The do-while always adds the first
-            // Current, so an empty GeometryElement yields a list holding one null. The callers'
-            // as-casts then ignore it.
+            // This reads objects until Current becomes null. An empty GeometryElement yields an
+            // empty list.
             IEnumerator<GeometryObject> enumerator = geometryElement.GetEnumerator();
             enumerator.Reset();
-            enumerator.MoveNext();
+            if (!enumerator.MoveNext())
+                return geomelemts;
             do
             {
                 geomelemts.Add(enumerator.Current);

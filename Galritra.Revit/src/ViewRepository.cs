@@ -1145,15 +1145,16 @@ namespace Galritra.Revit
         }
 
         /// <summary>
-        /// Collects the geometry objects in order. The enumerator is stepped by hand, so the first
-        /// Current is added before the null check.
+        /// Collects the geometry objects in order. The enumerator is stepped by hand; an empty
+        /// geometry element gives an empty list.
         /// </summary>
         private List<GeometryObject> GetGeometryObjects(GeometryElement geomElement)
         {
             var objects = new List<GeometryObject>();
             var geoobjectenum = geomElement.GetEnumerator();
             geoobjectenum.Reset();
-            geoobjectenum.MoveNext();
+            if (!geoobjectenum.MoveNext())
+                return objects;
             do
             {
                 objects.Add(geoobjectenum.Current);

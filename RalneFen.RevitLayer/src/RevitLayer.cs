@@ -51,7 +51,8 @@ namespace RalneFen.RevitLayer
             var list = new List<GeometryObject>();
             var geoElementEnumerator = geometryElement.GetEnumerator();
             geoElementEnumerator.Reset();
-            geoElementEnumerator.MoveNext();
+            if (!geoElementEnumerator.MoveNext())
+                return list;
 
             do
             {

@@ -70,5 +70,13 @@ namespace RalneFen.Tests.RalneFenRevitLayer
             Assert.Equal(3, RevitHelper.GetSelection().Count);
             Assert.Equal(3, RevitHelper.GetSelection(new[] { "12", "5", "2" }).Count);
         }
+
+        [Fact]
+        public void AnEmptyGeometryElementHasNoGeometryObjects()
+        {
+            Assert.Empty(RevitHelper.GetGeometryObjects(new GeometryElement(new GeometryObject[0])));
+            var line = Line.CreateBound(XYZ.Zero, XYZ.BasisX);
+            Assert.Equal(new GeometryObject[] { line }, RevitHelper.GetGeometryObjects(new GeometryElement(new GeometryObject[] { line })));
+        }
     }
 }
